@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 
 namespace TorvoTor.PerfectIt.Tests
 {
-    public class GatherMethods
+    public partial class GatherMethods
     {
         public void ApplyParagraphLogic2(ref int[] intParagraphFontSize, ref int[] intParagraphHeadingLevel, ref int[] intParagraphListLevel, ref int[] intParagraphFirstLineIndent, ref int[] bytNumberingCheck, ref int[] intParagraphJustification, int intNumberofParagraphs, ref int[] arrConfirmedType, int[,] arrByteConditions, int[,] arrIntegerConditions, ref int[] arrExpectedType, ref bool[] arrBooleanFormattedLikeParagraph)
         {
@@ -723,7 +723,7 @@ namespace TorvoTor.PerfectIt.Tests
         {
             bool blnfnReturn = false;
             // The pattern is compiled again on every call.
-            System.Text.RegularExpressions.Regex objSWEdictIsXRef = new Regex(Properties.Resources.regexReferenceSweep);
+            System.Text.RegularExpressions.Regex objSWEdictIsXRef = new Regex(RegexTestPatterns.References);
             MatchCollection objSWEXrefMC = objSWEdictIsXRef.Matches(strTextToCheck);
             if (objSWEXrefMC.Count > 0)
             {

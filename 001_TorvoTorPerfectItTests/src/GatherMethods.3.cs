@@ -3,7 +3,7 @@ using TorvoTor;
 using System.Linq;
 namespace TorvoTor.PerfectIt.Tests
 {
-    public class GatherMethods
+    public partial class GatherMethods
     {
         public void HeaderSort(ref int[] arrConfirmedType,ref int[] arrExpectedType,int intNumberofParagraphs, int[,] arrIntegerConditions, int[,] arrByteConditions, bool[] arrBooleanFormattedLikeParagraph, int[] intParagraphFontSize, int[] arrLngHighestColumnPerTable, bool[] arrBlnNumbersInTable, int[,] arrTableFormat, int intNumberOfParagraphFormats, string[,] arrStringConditions, ref int[,] arrIntegerHeaderDescriptions, int[] arrLngHighestRowPerTable,int[,] arrLowerAndUpperTableBounds, int[] intParagraphJustification,int[] bytNumberingCheck,int[] intParagraphHeadingLevel,ref int lngCountHeader,int[] intParagraphListLevel,ref int[] arrHeaderPerPara)
         {

@@ -3,7 +3,7 @@ namespace TorvoTor.PerfectIt.Tests
 {
     using System.Linq;
 
-	public class GatherMethods	
+	public partial class GatherMethods	
 	{
 
        /// <summary>

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace TorvoTor.PerfectIt.Tests
 {
-	public class GatherMethods
+	public partial class GatherMethods
 	{
 		public GatherMethods()
 		{

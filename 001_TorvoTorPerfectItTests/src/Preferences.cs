@@ -13,7 +13,7 @@ namespace TorvoTor.PerfectIt.Tests
         //Name of the preferences file is given by strFullFilePath() and it is stored in the user's local
         //application data folder.
 
-        public enum RevisionsMode { Never, Sometimes, Always }
+        public enum RevisionsMode { Never, Sometimes, Always, Automatic }
  
         /// <summary>
         /// Indexed from 1; slot 0 is never written or read by the string conversions, so the
@@ -119,12 +119,10 @@ namespace TorvoTor.PerfectIt.Tests
 
                             if (strLine.IndexOf("RevisionsMode:.................¥") == 0)
                             {
-                                // Only the names are recognised here, but WriteToFile stores the
-                                // number (0, 1 or 2), so after a save and reload the mode falls
-                                // back to Sometimes.
                                 if (strVal == "Never") revMode = RevisionsMode.Never;
                                 else if (strVal == "Sometimes") revMode = RevisionsMode.Sometimes;
                                 else if (strVal == "Always") revMode = RevisionsMode.Always;
+                                else if (strVal == "Automatic") revMode = RevisionsMode.Automatic;
                                 continue;
                             }
                             // Checked last, because every labelled line also contains ¥; only a
@@ -268,8 +266,7 @@ namespace TorvoTor.PerfectIt.Tests
 
                     sw.WriteLine("BubbleHelpOn:...................¥" + Convert.ToString(blnBubbleHelp));
                     sw.WriteLine("RevisionsModeWarning:..........¥" + Convert.ToString(blnRevisionsModeWarning));
-                    // Written as a number, while ReadFromFile only parses the enum names.
-                    sw.WriteLine("RevisionsMode:.................¥" + Convert.ToString((int)revMode));
+                    sw.WriteLine("RevisionsMode:.................¥" + Convert.ToString(revMode));
                     sw.WriteLine("IgnoreRefs:....................¥" + Convert.ToString(blnIgnoreReferences));
                     sw.WriteLine("CheckDontCheckSpelling:........¥" + Convert.ToString(blnCheckSectionsWithDoNotCheckSpelling));
                     sw.WriteLine("ListOfStyles:.................¥" + strListOfStyles);

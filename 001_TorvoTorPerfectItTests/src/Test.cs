@@ -17,7 +17,8 @@ namespace TorvoTor.PerfectIt.Tests
         {
             styleFindReplace = 0,
             styleExcludeWords = 1,
-            styleListsNumbersCompounds = 2
+            styleListsNumbersCompounds = 2,
+            Filters, TestList, TestView, edManagerImport, edManagerReset, edManagerExport, replace, rcl, lcr
         }
         /// <summary>
         /// Every argument defaults to 0, so a check may report progress with only some of the

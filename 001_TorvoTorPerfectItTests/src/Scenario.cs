@@ -1,0 +1,8 @@
+namespace TorvoTor.PerfectIt.Tests.Scenarios
+{
+    public enum Scenario
+    {
+        ActivateRelatedTaskPane,
+        ShowRelatedTaskPane
+    }
+}
