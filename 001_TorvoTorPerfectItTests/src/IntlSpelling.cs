@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace TorvoTor.PerfectIt.Tests
 {
@@ -36,6 +38,139 @@ namespace TorvoTor.PerfectIt.Tests
         }
 
         #endregion
+
+        /// <summary>
+        /// Check 4. Words of the text that start with the same letter and give the same spelling
+        /// key (TextAdjuster.CreateUpperCaseGenericVersion, which merges -ise and -ize among
+        /// others) but are spelled differently, such as "organise" and "organize", are variants of
+        /// one word. Each less used spelling gets a row against the most used one: strings [form
+        /// to change, form most used, the same two as searched and replaced by Fix, bespoke note],
+        /// counts [count of column 0, count of column 1, group 0, bespoke flag]. Returns each
+        /// stored spelling after a "|", as Abbreviations.GetInitialList does.
+        /// </summary>
+        public string GetInitialList(ref string[,] arrString, ref int[,] arrInt)
+        {
+            bool blnFoundBespoke = oStyle != null && oStyle.BespokeExists;
+            // Left out: the words routePath lists for this check and, with a bespoke style, its
+            // '¬'-separated exclusions. Spellings taken by a bespoke row go into strDone.
+            string strExcluded = "¬";
+            foreach (string strWord in routePath(4, 0, string.Empty).Split('\n'))
+            {
+                strExcluded = strExcluded + strWord.Trim().ToUpper() + "¬";
+            }
+            if (blnFoundBespoke && !string.IsNullOrEmpty(oStyle.strExclude))
+            {
+                strExcluded = strExcluded + oStyle.strExclude.ToUpper() + "¬";
+            }
+            string strDone = "¬";
+            List<string[]> lstRows = new List<string[]>();
+            List<int[]> lstCounts = new List<int[]>();
+
+            // A bespoke row [find, replace, extra] whose find occurs is reported even when its
+            // replacement never does; count column 3 marks it for the pane and SearchFunctions.
+            if (blnFoundBespoke && oStyle.arrFindReplace != null)
+            {
+                for (int j = 0; j <= oStyle.arrFindReplace.GetUpperBound(0); j++)
+                {
+                    string strFind = oStyle.arrFindReplace[j, 0];
+                    string strReplace = oStyle.arrFindReplace[j, 1];
+                    if (string.IsNullOrEmpty(strFind) || string.IsNullOrEmpty(strReplace))
+                    {
+                        continue;
+                    }
+                    int intFind = Regex.Matches(_spattern, @"\b" + Regex.Escape(strFind) + @"\b", RegexOptions.IgnoreCase).Count;
+                    if (intFind > 0)
+                    {
+                        lstRows.Add(new string[] { strFind, strReplace, strFind, strReplace, oStyle.arrFindReplace[j, 2] });
+                        lstCounts.Add(new int[] { intFind, Regex.Matches(_spattern, @"\b" + Regex.Escape(strReplace) + @"\b", RegexOptions.IgnoreCase).Count, 0, 1 });
+                        strDone = strDone + strFind.ToLower() + "¬" + strReplace.ToLower() + "¬";
+                    }
+                }
+            }
+
+            // Spellings are compared in lower case, so a capital at the start of a sentence makes
+            // no second spelling. dicKeys keeps the spellings of each key in the order found.
+            Dictionary<string, List<string>> dicKeys = new Dictionary<string, List<string>>();
+            Dictionary<string, int> dicCounts = new Dictionary<string, int>();
+            MatchCollection mcWords = Regex.Matches(_spattern, @"\b\p{L}+\b");
+            if (pUpdateHandler != null)
+            {
+                pUpdateHandler(0, mcWords.Count, 25, 0);
+            }
+            foreach (Match mWord in mcWords)
+            {
+                if (pUpdateHandler != null)
+                {
+                    pUpdateHandler(1, 0, 0, 0);
+                }
+                string strWord = mWord.Value.ToLower();
+                if (strExcluded.IndexOf("¬" + strWord.ToUpper() + "¬") > -1)
+                {
+                    continue;
+                }
+                if (dicCounts.ContainsKey(strWord))
+                {
+                    dicCounts[strWord]++;
+                    continue;
+                }
+                dicCounts[strWord] = 1;
+                TextAdjuster oText = new TextAdjuster(strWord);
+                string strKey = strWord.Substring(0, 1) + oText.CreateUpperCaseGenericVersion();
+                if (!dicKeys.ContainsKey(strKey))
+                {
+                    dicKeys[strKey] = new List<string>();
+                }
+                dicKeys[strKey].Add(strWord);
+            }
+
+            foreach (List<string> lstSpellings in dicKeys.Values)
+            {
+                // On a tie the spelling found first stays the most used, so the second goes to
+                // column 0. A key that shares a spelling with a bespoke row is left to that row.
+                string strMost = lstSpellings[0];
+                bool blnDone = false;
+                foreach (string strWord in lstSpellings)
+                {
+                    if (dicCounts[strWord] > dicCounts[strMost])
+                    {
+                        strMost = strWord;
+                    }
+                    blnDone = blnDone || strDone.IndexOf("¬" + strWord + "¬") > -1;
+                }
+                foreach (string strWord in lstSpellings)
+                {
+                    if (strWord != strMost && !blnDone)
+                    {
+                        lstRows.Add(new string[] { strWord, strMost, strWord, strMost, null });
+                        lstCounts.Add(new int[] { dicCounts[strWord], dicCounts[strMost], 0, 0 });
+                    }
+                }
+            }
+
+            string[,] arrStrIntl = new string[lstRows.Count, 5];
+            int[,] arrIntIntl = new int[lstRows.Count, 4];
+            string strRegexMatch = string.Empty;
+            for (int i = 0; i < lstRows.Count; i++)
+            {
+                for (int j = 0; j < 5; j++)
+                {
+                    arrStrIntl[i, j] = lstRows[i][j];
+                    if (j < 4)
+                    {
+                        arrIntIntl[i, j] = lstCounts[i][j];
+                    }
+                    if (j < 2 && (strRegexMatch + "|").IndexOf("|" + lstRows[i][j] + "|") == -1)
+                    {
+                        strRegexMatch = strRegexMatch + "|" + lstRows[i][j];
+                    }
+                }
+            }
+            MultiArrayAdjuster oMultiArray = new MultiArrayAdjuster(arrStrIntl);
+            oMultiArray.SortItTwoArrays(ref arrStrIntl, ref arrIntIntl);
+            arrString = arrStrIntl;
+            arrInt = arrIntIntl;
+            return strRegexMatch;
+        }
 
         /// <summary>
         /// Returns the newline-separated word list for check 1 to 14; jMap and strMakeLookface

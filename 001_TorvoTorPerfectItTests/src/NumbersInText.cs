@@ -1,3 +1,7 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+
 namespace TorvoTor.PerfectIt.Tests
 {
     /// <summary>
@@ -33,6 +37,130 @@ namespace TorvoTor.PerfectIt.Tests
         }
 
         #endregion
+
+        /// <summary>
+        /// Check 5. Finds the numbers 1 to 99 written in words (ListSpelledNumbers, with a hyphen
+        /// or a space between the parts) and in digits, leaving out a number right after a word of
+        /// WordsWithNumbersAfter (such as "page 5") and the spellings a bespoke style excludes.
+        /// Mode 1 groups the numbers by range, row 0 one to nine and row 1 10 to 99, each row in
+        /// its place; mode 3 gives each number its own row. A row is kept when both forms occur:
+        /// strings [spellings of the less used form, of the more used form ("|"-separated), the
+        /// same two between bars as SearchFunctions searches them, the instruction the pane shows
+        /// and Fix reads the range from, free for a bespoke note], counts [count of column 0, count
+        /// of column 1, range, 0, 0, bespoke flag 0]. Returns every stored spelling followed by
+        /// "|", as SearchFunctions.GetRegexString expects.
+        /// </summary>
+        public string GetInitialList(ref string[,] arrString, ref int[,] arrInt, int mode)
+        {
+            string[] arrWhole = ListSpelledNumbers();
+            string strWordsBefore = WordsWithNumbersAfter(false);
+            string strExcluded = "¬";
+            if (oStyle != null && oStyle.BespokeExists && !string.IsNullOrEmpty(oStyle.strExclude))
+            {
+                strExcluded = strExcluded + oStyle.strExclude.ToUpper() + "¬";
+            }
+
+            // The words longest first, so that "twenty-one" is taken before "twenty", then the
+            // digits. Decimals, thousands, percentages and ordinals such as "5th" are not numbers
+            // here.
+            string strNumbers = string.Empty;
+            foreach (string strWord in arrWhole.Skip(1).OrderByDescending(s => s.Length))
+            {
+                strNumbers = strNumbers + Regex.Escape(strWord).Replace("-", "[- ]") + "|";
+            }
+            Regex rX_Numbers = new Regex(@"(?<![\d.,])\b(" + strNumbers + @"[1-9]\d?)\b(?![.,]?\d|%)", RegexOptions.IgnoreCase);
+            MatchCollection mcNumbers = rX_Numbers.Matches(_spattern);
+            if (pUpdateHandler != null)
+            {
+                pUpdateHandler(0, mcNumbers.Count, 25, 0);
+            }
+
+            // One slot per range (mode 1) or per number (mode 3): counts of words and digits and
+            // which form came first (1 words, 2 digits); the spellings of each form between bars.
+            int intSlots = (mode == 3) ? 100 : 2;
+            int[,] arrIntFound = new int[intSlots, 3];
+            string[,] arrStrFound = new string[intSlots, 2];
+            foreach (Match mNumber in mcNumbers)
+            {
+                if (pUpdateHandler != null)
+                {
+                    pUpdateHandler(1, 0, 0, 0);
+                }
+                string strFound = mNumber.Value;
+                int p = mNumber.Index - 1;
+                while (p >= 0 && char.IsWhiteSpace(_spattern[p]))
+                {
+                    p--;
+                }
+                int q = p;
+                while (q >= 0 && char.IsLetter(_spattern[q]))
+                {
+                    q--;
+                }
+                string strBefore = _spattern.Substring(q + 1, p - q);
+                if (strExcluded.IndexOf("¬" + strFound.ToUpper() + "¬") > -1)
+                {
+                    continue;
+                }
+                if (strBefore.Length > 0 && Regex.IsMatch(strWordsBefore, @"\b" + Regex.Escape(strBefore) + @"\b", RegexOptions.IgnoreCase))
+                {
+                    continue;
+                }
+                int intForm = 0;
+                int intValue = Array.FindIndex(arrWhole, 1, s => string.Equals(s, strFound.Replace(' ', '-'), StringComparison.OrdinalIgnoreCase));
+                if (intValue == -1)
+                {
+                    intForm = 1;
+                    intValue = Convert.ToInt32(strFound);
+                }
+                int intSlot = (mode == 3) ? intValue : (intValue < 10 ? 0 : 1);
+                arrIntFound[intSlot, intForm]++;
+                if (arrIntFound[intSlot, 2] == 0)
+                {
+                    arrIntFound[intSlot, 2] = intForm + 1;
+                }
+                if (arrStrFound[intSlot, intForm] == null)
+                {
+                    arrStrFound[intSlot, intForm] = "|";
+                }
+                if (arrStrFound[intSlot, intForm].ToUpper().IndexOf("|" + strFound.ToUpper() + "|") == -1)
+                {
+                    arrStrFound[intSlot, intForm] = arrStrFound[intSlot, intForm] + strFound + "|";
+                }
+            }
+
+            string[,] arrStrNum = new string[intSlots, 6];
+            int[,] arrIntNum = new int[intSlots, 6];
+            int intX = 0;
+            string strRegexMatch = string.Empty;
+            for (int k = 0; k < intSlots; k++)
+            {
+                if (arrIntFound[k, 0] > 0 && arrIntFound[k, 1] > 0)
+                {
+                    int intRow = (mode == 3) ? intX : k;
+                    int intRange = (mode == 3) ? (k < 10 ? 0 : 1) : k;
+                    // The less used form goes to column 0; on a tie, the form found second.
+                    int intMinor = (arrIntFound[k, 0] < arrIntFound[k, 1] || (arrIntFound[k, 0] == arrIntFound[k, 1] && arrIntFound[k, 2] == 2)) ? 0 : 1;
+                    for (int c = 0; c < 2; c++)
+                    {
+                        int intForm = (c == 0) ? intMinor : 1 - intMinor;
+                        arrStrNum[intRow, c] = arrStrFound[k, intForm].Trim('|');
+                        arrStrNum[intRow, c + 2] = arrStrFound[k, intForm];
+                        arrIntNum[intRow, c] = arrIntFound[k, intForm];
+                        strRegexMatch = strRegexMatch + arrStrNum[intRow, c] + "|";
+                    }
+                    arrIntNum[intRow, 2] = intRange;
+                    arrStrNum[intRow, 4] = ResourceLoader.ResolveString(intRange == 0 ? 1376144082 : 1376143935);
+                    intX = intRow + 1;
+                }
+            }
+            // Rows after the last one kept are dropped; nothing found gives grids with no rows.
+            arrString = new string[intX, 6];
+            arrInt = new int[intX, 6];
+            Array.Copy(arrStrNum, arrString, intX * 6);
+            Array.Copy(arrIntNum, arrInt, intX * 6);
+            return strRegexMatch;
+        }
 
         /// <summary>
         /// Builds the list fresh from resources on every call, so callers can change the returned
