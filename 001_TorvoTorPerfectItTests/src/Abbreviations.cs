@@ -2313,9 +2313,323 @@ namespace TorvoTor.PerfectIt.Tests
             // All results are left in arrAcronymMatches; the return value is always empty.
             return string.Empty;
         }
+
+        //! Fills sentences with the places where an accepted acronym stands beside a bracket or before a colon
+        /*! One entry per whole-word occurrence of an acronym of arrAcronymMatches (column 1) that has an
+         opening bracket directly before it or after it (Abbreviation) or a colon after it (Definition),
+         in the order of the rows and then of the document. Other occurrences are not kept. */
+        public void SetAcroLocations()
+        {
+            List<SentenceToInvestigate> lstSentences = new List<SentenceToInvestigate>();
+            if (arrAcronymMatches != null)
+            {
+                List<int[]> lstBounds = SplitIntoSentences();
+                if (OnProgressUpdated != null)
+                {
+                    OnProgressUpdated(0, arrAcronymMatches.GetUpperBound(0) + 1, 25, 0);
+                }
+                for (int i = 0; i <= arrAcronymMatches.GetUpperBound(0); i++)
+                {
+                    if (OnProgressUpdated != null)
+                    {
+                        OnProgressUpdated(1, 0, 0, 0);
+                    }
+                    string strAcro = arrAcronymMatches[i, 1];
+                    if (string.IsNullOrEmpty(strAcro))
+                    {
+                        continue;
+                    }
+                    int intBound = 0;
+                    // The positions rise, so each one is looked for from the sentence of the last.
+                    foreach (int intPos in LocateWholeTerm(strAcro, false))
+                    {
+                        while (intBound < lstBounds.Count - 1 && lstBounds[intBound][1] <= intPos)
+                        {
+                            intBound++;
+                        }
+                        int intStart = lstBounds[intBound][0];
+                        // A sentence end inside the acronym itself is moved to its end.
+                        int intEnd = Math.Max(lstBounds[intBound][1], intPos + strAcro.Length);
+                        string strBefore = dt.Substring(intStart, intPos - intStart).TrimEnd();
+                        string strAfter = dt.Substring(intPos + strAcro.Length, intEnd - intPos - strAcro.Length).TrimStart();
+                        bool blnBracketed = strBefore.EndsWith("(") | strBefore.EndsWith("[") | strAfter.StartsWith("(") | strAfter.StartsWith("[");
+                        bool blnColon = strAfter.StartsWith(":");
+                        if (blnBracketed | blnColon)
+                        {
+                            SentenceToInvestigate oSentence = new SentenceToInvestigate();
+                            oSentence.Abbreviation = blnBracketed;
+                            oSentence.Definition = blnColon;
+                            oSentence.LocationInDocument = intStart;
+                            oSentence.Sentence = dt.Substring(intStart, intEnd - intStart);
+                            oSentence.AbbrevNumber = i;
+                            oSentence.CheckNoCharacterBefore = intPos - intStart;
+                            oSentence.CheckNoCharacterAfter = intEnd - intPos - strAcro.Length;
+                            lstSentences.Add(oSentence);
+                        }
+                    }
+                }
+            }
+            sentences = lstSentences.ToArray();
+        }
+
+        //! Start and end (exclusive) in the text of each sentence, in order
+        private List<int[]> SplitIntoSentences()
+        {
+            List<int[]> lstBounds = new List<int[]>();
+            // A sentence ends at a paragraph, line, page or cell mark (left out of it), or at a full stop,
+            // question or exclamation mark, with any closing quote or bracket, that is followed by
+            // spaces and a capital or a digit. A full stop after a single letter, as in "U.S." or the
+            // initial "J.", does not end it.
+            Regex rX_SentenceEnd = new Regex("[\r\n\v\f\a]|(?<!(^|[\\s.])\\w)[.?!][\"'\u2019\u201D)\\]]*(?= +[\"'\u2018\u201C(\\[]?[A-Z0-9])");
+            int intStart = 0;
+            foreach (Match mEnd in rX_SentenceEnd.Matches(dt))
+            {
+                int intNext = mEnd.Index + mEnd.Length;
+                int intEnd = intNext;
+                if (char.IsControl(mEnd.Value, 0))
+                {
+                    intEnd = mEnd.Index;
+                }
+                AddSentenceBounds(lstBounds, intStart, intEnd);
+                intStart = intNext;
+            }
+            AddSentenceBounds(lstBounds, intStart, dt.Length);
+            return lstBounds;
+        }
+
+        //! Adds a sentence without its leading spaces, unless nothing is left of it
+        private void AddSentenceBounds(List<int[]> lstBounds, int intStart, int intEnd)
+        {
+            while (intStart < intEnd && char.IsWhiteSpace(dt, intStart))
+            {
+                intStart++;
+            }
+            if (intStart < intEnd)
+            {
+                lstBounds.Add(new int[] { intStart, intEnd });
+            }
+        }
+
+        //! Positions in the text where strTerm stands as a whole word; a plural or possessive ending may follow
+        private List<int> LocateWholeTerm(string strTerm, bool blnIgnoreCase)
+        {
+            List<int> lstPositions = new List<int>();
+            // The two spaces let CheckNoCharacterAfter look past a term at the end of the text.
+            string strPadded = dt + "  ";
+            StringComparison intComparison = blnIgnoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
+            int intPos = dt.IndexOf(strTerm, intComparison);
+            while (intPos > -1)
+            {
+                if (CheckNoCharacterBefore(dt, intPos))
+                {
+                    if (CheckNoCharacterAfter(strPadded, intPos + strTerm.Length, ListOfAllAcronyms, strTerm))
+                    {
+                        lstPositions.Add(intPos);
+                    }
+                }
+                intPos = dt.IndexOf(strTerm, intPos + strTerm.Length, intComparison);
+            }
+            return lstPositions;
+        }
         #endregion
 
         #region tests
+
+        //! Checks 11, 12, 14 and 18: where the defined acronyms are defined and used
+        /*! Works on sentences (located first when null) and the definitions in arrAcronymMatches. A
+         definition is a located sentence of the acronym that holds one of its definitions (columns 2,
+         4, 5-16); the first one counts as where it is defined, and uses inside any definition do not
+         count. One row per acronym with the fault; "span" is the defining text, acronym and
+         definition with a closing bracket, and "definitions" all of them joined by '|'.
+         - 11 (abbreviation not used again, the full form is): 0 definition, 1 first span, 2 acronym,
+           3 definition, 4 full form as first used after it; counts: full-form uses after, definitions.
+         - 12 (used before it is defined): 0 acronym, 1 first span, 2 definition, 3 acronym,
+           4 definitions; counts: uses before plus the definition (the last item), 0.
+         - 14 (defined more than once): 0 first span, 1 acronym, 2 definition, 4 definitions;
+           counts: definitions (the first is item 0), 0.
+         - 18 (full form repeated after it, the abbreviation being used too): 0 first span,
+           1 definitions, 2 acronym, 3 definition, 4 definitions; counts: 1 + full-form uses after
+           (item 0 the definition), full-form uses after.
+         Returns each reported acronym and its definition after a separator, as GetInitialList
+         returns its spellings. inAspose changes nothing here. */
+        public string AcronymSentenceReturnMatches(ref string[,] arrString, ref int[,] arrInt, int testNumber, bool inAspose)
+        {
+            string strRegexMatch = string.Empty;
+            List<string[]> lstRows = new List<string[]>();
+            List<int[]> lstCounts = new List<int[]>();
+            // Test hands over null when no earlier check located the sentences.
+            if (sentences == null)
+            {
+                SetAcroLocations();
+            }
+            int intRows = 0;
+            if (arrAcronymMatches != null)
+            {
+                intRows = arrAcronymMatches.GetUpperBound(0) + 1;
+            }
+            if (OnProgressUpdated != null)
+            {
+                OnProgressUpdated(0, intRows, 25, 0);
+            }
+            for (int i = 0; i < intRows; i++)
+            {
+                if (OnProgressUpdated != null)
+                {
+                    OnProgressUpdated(1, 0, 0, 0);
+                }
+                string strAcro = arrAcronymMatches[i, 1];
+                string strDefinition = arrAcronymMatches[i, 2];
+                if (string.IsNullOrEmpty(strAcro) || string.IsNullOrEmpty(strDefinition))
+                {
+                    continue;
+                }
+                List<string> lstDefs = new List<string>();
+                for (int q = 2; q <= 16; q++)
+                {
+                    if (q != 3 && !string.IsNullOrEmpty(arrAcronymMatches[i, q]))
+                    {
+                        lstDefs.Add(arrAcronymMatches[i, q]);
+                    }
+                }
+                List<SentenceToInvestigate> lstDefSentences = new List<SentenceToInvestigate>();
+                List<string> lstSpans = new List<string>();
+                foreach (SentenceToInvestigate oSentence in sentences)
+                {
+                    // Two bracketed occurrences in one sentence make one definition.
+                    if (oSentence.AbbrevNumber != i || lstDefSentences.Exists(s => s.LocationInDocument == oSentence.LocationInDocument))
+                    {
+                        continue;
+                    }
+                    string strSpan = DefinitionSpan(oSentence, lstDefs, strAcro.Length);
+                    if (strSpan != null)
+                    {
+                        lstDefSentences.Add(oSentence);
+                        lstSpans.Add(strSpan);
+                    }
+                }
+                if (lstDefSentences.Count == 0)
+                {
+                    continue;
+                }
+                int intDefStart = lstDefSentences[0].LocationInDocument;
+                int intDefEnd = intDefStart + lstDefSentences[0].Sentence.Length;
+                int intAcroBefore = 0;
+                int intAcroAfter = 0;
+                foreach (int intPos in LocateWholeTerm(strAcro, false))
+                {
+                    if (intPos < intDefStart)
+                    {
+                        intAcroBefore++;
+                    }
+                    else if (intPos >= intDefEnd && !IsInSentences(lstDefSentences, intPos))
+                    {
+                        intAcroAfter++;
+                    }
+                }
+                // Full-form uses counted by where they start, so a variant holding another is one use.
+                SortedDictionary<int, string> dicFullAfter = new SortedDictionary<int, string>();
+                foreach (string strDef in lstDefs)
+                {
+                    foreach (int intPos in LocateWholeTerm(strDef, true))
+                    {
+                        if (intPos >= intDefEnd && !IsInSentences(lstDefSentences, intPos) && !dicFullAfter.ContainsKey(intPos))
+                        {
+                            dicFullAfter.Add(intPos, dt.Substring(intPos, strDef.Length));
+                        }
+                    }
+                }
+                int intFullAfter = dicFullAfter.Count;
+                string strDefs = string.Join("|", lstDefs);
+                string[] arrRow = null;
+                int[] arrCount = null;
+                switch (testNumber)
+                {
+                    case 11:
+                        if (intAcroAfter == 0 && intFullAfter > 0)
+                        {
+                            arrRow = new string[] { strDefinition, lstSpans[0], strAcro, strDefinition, dicFullAfter.Values.First() };
+                            arrCount = new int[] { intFullAfter, lstDefSentences.Count };
+                        }
+                        break;
+                    case 12:
+                        if (intAcroBefore > 0)
+                        {
+                            arrRow = new string[] { strAcro, lstSpans[0], strDefinition, strAcro, strDefs };
+                            arrCount = new int[] { intAcroBefore + 1, 0 };
+                        }
+                        break;
+                    case 14:
+                        if (lstDefSentences.Count > 1)
+                        {
+                            arrRow = new string[] { lstSpans[0], strAcro, strDefinition, null, strDefs };
+                            arrCount = new int[] { lstDefSentences.Count, 0 };
+                        }
+                        break;
+                    case 18:
+                        if (intAcroAfter > 0 && intFullAfter > 0)
+                        {
+                            arrRow = new string[] { lstSpans[0], strDefs, strAcro, strDefinition, strDefs };
+                            arrCount = new int[] { intFullAfter + 1, intFullAfter };
+                        }
+                        break;
+                }
+                if (arrRow != null)
+                {
+                    lstRows.Add(arrRow);
+                    lstCounts.Add(arrCount);
+                    strRegexMatch = strRegexMatch + ResourceLoader.ResolveString(1376139890) + new TextAdjuster(strAcro).MakeSafeForRegex(false) +
+                        ResourceLoader.ResolveString(1376139890) + new TextAdjuster(strDefinition).MakeSafeForRegex(false);
+                }
+            }
+            arrString = new string[lstRows.Count, 5];
+            arrInt = new int[lstRows.Count, 2];
+            for (int r = 0; r < lstRows.Count; r++)
+            {
+                for (int c = 0; c < 5; c++)
+                {
+                    arrString[r, c] = lstRows[r][c];
+                }
+                arrInt[r, 0] = lstCounts[r][0];
+                arrInt[r, 1] = lstCounts[r][1];
+            }
+            return strRegexMatch;
+        }
+
+        //! The text of a located sentence that defines the acronym, from the definition nearest it to the acronym (or the other way round), or null
+        private string DefinitionSpan(SentenceToInvestigate oSentence, List<string> lstDefs, int intAcroLength)
+        {
+            string strSentence = oSentence.Sentence;
+            int intAcro = oSentence.CheckNoCharacterBefore;
+            foreach (string strDef in lstDefs)
+            {
+                int intDef = -1;
+                if (intAcro > 0)
+                {
+                    intDef = strSentence.LastIndexOf(strDef, intAcro - 1, StringComparison.OrdinalIgnoreCase);
+                }
+                if (intDef == -1)
+                {
+                    intDef = strSentence.IndexOf(strDef, intAcro + intAcroLength, StringComparison.OrdinalIgnoreCase);
+                }
+                if (intDef > -1)
+                {
+                    int intStart = Math.Min(intDef, intAcro);
+                    int intEnd = Math.Max(intDef + strDef.Length, intAcro + intAcroLength);
+                    if (intEnd < strSentence.Length && (strSentence[intEnd] == ')' || strSentence[intEnd] == ']'))
+                    {
+                        intEnd++;
+                    }
+                    return strSentence.Substring(intStart, intEnd - intStart);
+                }
+            }
+            return null;
+        }
+
+        //! Whether a position of the text lies in one of the sentences
+        private bool IsInSentences(List<SentenceToInvestigate> lstSentences, int intPos)
+        {
+            return lstSentences.Exists(s => intPos >= s.LocationInDocument && intPos < s.LocationInDocument + s.Sentence.Length);
+        }
 
         //! To detect acronyms without definitions at the first position.
         public string AcronymsWithoutDefintitions(ref string[,] arrString, ref int[,] arrInt, int FunctionChooser, int[] arrExpectationPara, string[] arrStringsFirstWord)
