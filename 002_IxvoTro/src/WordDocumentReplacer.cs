@@ -1,4 +1,5 @@
 using System;
+using Word = Microsoft.Office.Interop.Word;
 
 /// <summary>
 /// Moves a search position through a Word document in blocks, through tables and paragraph groups,

@@ -12,6 +12,7 @@ using TorvoTor.PerfectIt.Tests;
 using ProgressODoom; 
 
 using BitFactory.Logging;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace IxvoTro
 {

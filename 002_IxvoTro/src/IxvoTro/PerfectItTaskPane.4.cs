@@ -15,6 +15,7 @@ using ProgressODoom;
 
 
 using BitFactory.Logging;
+using Word = Microsoft.Office.Interop.Word;
 
 
 namespace IxvoTro

@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace IxvoTro
 {

@@ -13,6 +13,7 @@ namespace IxvoTro
     using TorvoTor.PerfectIt.Styles;
     using TorvoTor.PerfectIt.Tests;
     using TorvoTor.Licensing;
+    using Word = Microsoft.Office.Interop.Word;
 
     public partial class PerfectItTaskPane : ADXWordTaskPane, ITaskPaneContent
     {

@@ -12,6 +12,7 @@ using TorvoTor.PerfectIt.Styles;
 using TorvoTor.PerfectIt.Tests;
 using TorvoTor.Licensing;
 using NetSpell.SpellChecker;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace IxvoTro
 {
