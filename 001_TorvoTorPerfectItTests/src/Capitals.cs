@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace TorvoTor.PerfectIt.Tests
 {
@@ -41,6 +43,196 @@ namespace TorvoTor.PerfectIt.Tests
 		public Capitals(string strToSearch)
 		{
 			strToCheck = strToSearch;
+		}
+
+		/// <summary>
+		/// Check 19, capitalised phrases. A phrase is a run of capitalised words (a capital then a
+		/// small letter, so acronyms and single letters are left out) in a body paragraph; a word at
+		/// a sentence start says nothing about capitals, so it is dropped from the front of its run.
+		/// The phrases, apart from entries of listOfAllAcronyms, and the capitalised definitions in
+		/// definedPhrases go into strThingsInCaps, separator-delimited with a separator at each end
+		/// (empty when there are none), and that list is returned. Unless blnNamesOnly is set, each
+		/// phrase is then counted in every capitalisation it has in the body paragraphs, skipping
+		/// sentence starts and all-capital forms, and each rarer form becomes a row against the
+		/// commonest form (the first found on a tie), as in Abbreviations.GetInitialList: strings
+		/// [rare form, common form, -, style-sheet note], counts [rare count, common count, -, 1 for
+		/// a style-sheet row]. A style-sheet replacement is the common form of its phrase whatever
+		/// the counts; style-sheet exclusions and one-word names that are also ordinary words
+		/// (SmartCase.NamesThatAreNames) get no row. With blnNamesOnly the grids are left as given.
+		/// </summary>
+		public string GetInitialList(ref string[,] arrString, ref int[,] arrInt, int[] arrExpectedParas, string strListOfAllAcronyms, string strDefinedPhrases, string[] arrParagraphStrings, bool blnNamesOnly)
+		{
+			string strSep = ResourceLoader.ResolveString(1376140962);
+			string strCapWord = @"\p{Lu}\p{Ll}\p{L}*(?:-\p{L}+)*";
+			Regex rxCapRun = new Regex(@"(?<![\p{L}\p{N}])" + strCapWord + "(?: " + strCapWord + ")*");
+			int intParas = Math.Min(arrParagraphStrings.Length, arrExpectedParas.Length);
+			List<string> lstPhrases = new List<string>();
+
+			if (OnProgressUpdated != null)
+			{
+				OnProgressUpdated(0, intParas, 25, 0);
+			}
+			for (int i = 1; i < intParas; i++)
+			{
+				if (OnProgressUpdated != null)
+				{
+					OnProgressUpdated(1, 0, 0, 0);
+				}
+				string strPara = BodyParagraph(arrExpectedParas[i], arrParagraphStrings[i]);
+				if (strPara == null) continue;
+				foreach (Match mRun in rxCapRun.Matches(strPara))
+				{
+					string strPhrase = mRun.Value;
+					if (!BlnTestNoFullStop(strPara, mRun.Index))
+					{
+						int intSpace = strPhrase.IndexOf(' ');
+						if (intSpace == -1) continue;
+						strPhrase = strPhrase.Substring(intSpace + 1);
+					}
+					if (!string.IsNullOrEmpty(strListOfAllAcronyms) && strListOfAllAcronyms.IndexOf(strSep + strPhrase + strSep) > -1) continue;
+					if (!lstPhrases.Contains(strPhrase)) lstPhrases.Add(strPhrase);
+				}
+			}
+			if (!string.IsNullOrEmpty(strDefinedPhrases))
+			{
+				foreach (string strDefined in strDefinedPhrases.Split(new string[] { strSep }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string strPhrase = strDefined.Trim();
+					if (strPhrase != strPhrase.ToLower() && !lstPhrases.Contains(strPhrase)) lstPhrases.Add(strPhrase);
+				}
+			}
+			strThingsInCaps = lstPhrases.Count == 0 ? string.Empty : strSep + string.Join(strSep, lstPhrases) + strSep;
+			if (blnNamesOnly)
+			{
+				return strThingsInCaps;
+			}
+
+			// Style-sheet exclusions are '¬'-separated; replacements (column 1 of arrFindReplace)
+			// are the preferred capitalisations, keyed here by their upper-case form.
+			string strExcluded = "¬";
+			Dictionary<string, int> dicStyleRow = new Dictionary<string, int>();
+			if (oStyle != null && oStyle.BespokeExists)
+			{
+				if (!string.IsNullOrEmpty(oStyle.strExclude)) strExcluded += oStyle.strExclude.ToUpper() + "¬";
+				if (oStyle.arrFindReplace != null)
+				{
+					for (int j = 0; j <= oStyle.arrFindReplace.GetUpperBound(0); j++)
+					{
+						if (!string.IsNullOrEmpty(oStyle.arrFindReplace[j, 1]) && !dicStyleRow.ContainsKey(oStyle.arrFindReplace[j, 1].ToUpper()))
+						{
+							dicStyleRow.Add(oStyle.arrFindReplace[j, 1].ToUpper(), j);
+						}
+					}
+				}
+			}
+			string strNames = ";" + SmartCase.NamesThatAreNames.ToUpper();
+			List<string> lstSearch = new List<string>();
+			foreach (string strPhrase in lstPhrases)
+			{
+				string strKey = strPhrase.ToUpper();
+				if (strNames.IndexOf(";" + strKey + ";") == -1 && !lstSearch.Contains(strKey)) lstSearch.Add(strKey);
+			}
+			foreach (string strKey in dicStyleRow.Keys)
+			{
+				if (!lstSearch.Contains(strKey)) lstSearch.Add(strKey);
+			}
+			lstSearch.RemoveAll(strKey => strExcluded.IndexOf("¬" + strKey + "¬") > -1);
+
+			// Every form met, in the order found, with its count, under the upper-case phrase.
+			Dictionary<string, List<string>> dicForms = new Dictionary<string, List<string>>();
+			Dictionary<string, int> dicCounts = new Dictionary<string, int>();
+			if (lstSearch.Count > 0)
+			{
+				// Longest first, so that a phrase inside a longer one does not take its place.
+				lstSearch.Sort((a, b) => b.Length.CompareTo(a.Length));
+				List<string> lstEscaped = lstSearch.ConvertAll(strKey => Regex.Escape(strKey));
+				Regex rxForms = new Regex(@"(?<![\p{L}\p{N}])(?:" + string.Join("|", lstEscaped) + @")(?![\p{L}\p{N}])", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+				if (OnProgressUpdated != null)
+				{
+					OnProgressUpdated(0, intParas, 25, 0);
+				}
+				for (int i = 1; i < intParas; i++)
+				{
+					if (OnProgressUpdated != null)
+					{
+						OnProgressUpdated(1, 0, 0, 0);
+					}
+					string strPara = BodyParagraph(arrExpectedParas[i], arrParagraphStrings[i]);
+					if (strPara == null) continue;
+					foreach (Match mForm in rxForms.Matches(strPara))
+					{
+						if (mForm.Value == mForm.Value.ToUpper() || !BlnTestNoFullStop(strPara, mForm.Index)) continue;
+						string strKey = mForm.Value.ToUpper();
+						if (!dicForms.ContainsKey(strKey)) dicForms.Add(strKey, new List<string>());
+						if (!dicCounts.ContainsKey(mForm.Value))
+						{
+							dicForms[strKey].Add(mForm.Value);
+							dicCounts.Add(mForm.Value, 0);
+						}
+						dicCounts[mForm.Value]++;
+					}
+				}
+			}
+
+			List<string[]> lstRowStrings = new List<string[]>();
+			List<int[]> lstRowCounts = new List<int[]>();
+			foreach (KeyValuePair<string, List<string>> kvForms in dicForms)
+			{
+				string strCommon = kvForms.Value[0];
+				int intStyle = 0;
+				string strNote = null;
+				if (dicStyleRow.ContainsKey(kvForms.Key))
+				{
+					int j = dicStyleRow[kvForms.Key];
+					strCommon = oStyle.arrFindReplace[j, 1];
+					intStyle = 1;
+					if (oStyle.arrFindReplace.GetUpperBound(1) >= 2) strNote = oStyle.arrFindReplace[j, 2];
+				}
+				else
+				{
+					foreach (string strForm in kvForms.Value)
+					{
+						if (dicCounts[strForm] > dicCounts[strCommon]) strCommon = strForm;
+					}
+				}
+				int intCommon = dicCounts.ContainsKey(strCommon) ? dicCounts[strCommon] : 0;
+				foreach (string strForm in kvForms.Value)
+				{
+					if (strForm == strCommon) continue;
+					lstRowStrings.Add(new string[] { strForm, strCommon, null, strNote });
+					lstRowCounts.Add(new int[] { dicCounts[strForm], intCommon, 0, intStyle });
+				}
+			}
+			arrString = new string[lstRowStrings.Count, 4];
+			arrInt = new int[lstRowStrings.Count, 4];
+			for (int i = 0; i < lstRowStrings.Count; i++)
+			{
+				for (int c = 0; c < 4; c++)
+				{
+					arrString[i, c] = lstRowStrings[i][c];
+					arrInt[i, c] = lstRowCounts[i][c];
+				}
+			}
+			return strThingsInCaps;
+		}
+
+		/// <summary>
+		/// The paragraph text with a paragraph mark in front, so that its first word counts as a
+		/// sentence start, when the paragraph is body text (a paragraph, bullet or list item);
+		/// otherwise null.
+		/// </summary>
+		private string BodyParagraph(int intType, string strParagraph)
+		{
+			if (string.IsNullOrEmpty(strParagraph)) return null;
+			switch (intType)
+			{
+				case ParagraphTypes.intExpectedParagraph:
+				case ParagraphTypes.intConfirmedParagraph:
+				case ParagraphTypes.intExpectedBullet:
+				case ParagraphTypes.intExpectedNumberedList:
+					return "\r" + strParagraph;
+			}
+			return null;
 		}
 
 		/// <summary>

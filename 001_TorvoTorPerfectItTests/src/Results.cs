@@ -3,7 +3,7 @@ namespace TorvoTor.PerfectIt.Tests
     /// <summary>
     /// Decides whether a check's result message should use the singular form.
     /// </summary>
-    public class Results
+    public partial class Results
     {
 
         /// <summary>
