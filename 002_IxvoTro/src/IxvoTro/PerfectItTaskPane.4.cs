@@ -20,7 +20,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace IxvoTro
 {
-    public partial class PerfectItTaskPane : ADXWordTaskPane, ITaskPaneHost 
+    public partial class PerfectItTaskPane : ADXWordTaskPane, ITaskPaneContent
     {
 
         private void OnTaskListSelectedIndexChanged(object sender, System.EventArgs e)
@@ -895,7 +895,7 @@ namespace IxvoTro
                         string[,] localBookmarkID = new string[1, 1];
                         string[,] PrintList = new string[1, 1];
                         MyListBoxProperties objMyListBoxToUse = new MyListBoxProperties();
-                        ListBox ListboxToUse = GetActiveListBox(ref BookmarkRanges, ref localBookmarkID, ref PrintList, ref objMyListBoxToUse);
+                        ListBox ListboxToUse = getListBoxProperties(ref BookmarkRanges, ref localBookmarkID, ref PrintList, ref objMyListBoxToUse);
                         // Up and Down clamp at the ends of the active list. The first key press
                         // with nothing selected selects the first item. Only the main and reverse
                         // lists also move the document selection.

@@ -28,7 +28,7 @@ namespace IxvoTro {
 
             MyListBoxProperties mylbpTextInstances = new MyListBoxProperties();
 
-            ListBox lstBoxInLoop = GetNoOfListBoxItems(ref rngInstances, ref strTextInstances, ref TestTextInstances, ref mylbpTextInstances);
+            ListBox lstBoxInLoop = getListBoxProperties(ref rngInstances, ref strTextInstances, ref TestTextInstances, ref mylbpTextInstances);
 
             Int32 Iterator = lstBoxInLoop.SelectedIndex;
 

@@ -23,17 +23,17 @@ namespace IxvoTro
         {
             try
             {
-                using (var frm = new RegisterForm(this.pf))
+                using (var frm = new RegisterForm(this.logger))
                 {
                     frm.StartPosition = FormStartPosition.CenterParent;
                     frm.ShowDialog();
 
-                    // After an error, the form's logger replaces pf before it is shown. Otherwise
-                    // the form's log goes to file and pf is kept.
+                    // After an error, the form's logger replaces logger before it is shown. Otherwise
+                    // the form's log goes to file and logger is kept.
                     if (frm.blnHitError)
                     {
-                        this.pf = frm.logger;
-                        this.ShowErrorFormAndContinue(this.pf.ToString(), true);
+                        this.logger = frm.logger;
+                        this.ShowErrorFormAndContinue(this.logger.ToString(), true);
                     }
                     else
                     {
@@ -43,11 +43,11 @@ namespace IxvoTro
 
                 // The pane closes only when a key is in the registry, verifies, and the licence is
                 // NONE. If verification fails, the pane stays open.
-                if (this.ox.IsKeyInRegistry())
+                if (this.registration.IsKeyInRegistry())
                 {
-                    if (this.ox.VerifyLicense())
+                    if (this.registration.VerifyLicense())
                     {
-                        if (this.ox.license == Registration.LicenseType.NONE)
+                        if (this.registration.license == Registration.LicenseType.NONE)
                         {
                             this.Close();
                         }
@@ -64,32 +64,32 @@ namespace IxvoTro
         {
             try
             {
-                this.qt = base.WordAppObj as Word.Application;
+                this.wordApp = base.WordAppObj as Word.Application;
 
                 using (var frm = new MultiSettings())
                 {
                     frm.StartPosition = FormStartPosition.CenterParent;
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
-                        this.nz.Text = frm.strTestName;
-                        this.rh = frm.strFolderList;
+                        this.licenseLabel.Text = frm.strTestName;
+                        this.folderList = frm.strFolderList;
 
-                        // Exact, case-sensitive matches. Any other test name leaves ri unchanged.
+                        // Exact, case-sensitive matches. Any other test name leaves paneState unchanged.
                         if (frm.strTestName == "Hyphenate errors")
                         {
-                            this.ri = PaneState.HY;
+                            this.paneState = PaneState.HY;
                         }
                         else
                         {
                             if (frm.strTestName == "Dash errors")
                             {
-                                this.ri = PaneState.DE;
+                                this.paneState = PaneState.DE;
                             }
                             else
                             {
                                 if (frm.strTestName == "Consistency checks")
                                 {
-                                    this.ri = PaneState.CC;
+                                    this.paneState = PaneState.CC;
                                 }
                             }
                         }
@@ -105,26 +105,26 @@ namespace IxvoTro
         public string strFullFilePath()
         {
             string strTempDirectory = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            // Also sets ph, which TidyUpOnClose and ZoomAdjustQuickFix_Load combine with their own
+            // Also sets appDataFolder, which TidyUpOnClose and ZoomAdjustQuickFix_Load combine with their own
             // file names.
-            this.ph = Path.Combine(strTempDirectory, "PerfectItDev");
+            this.appDataFolder = Path.Combine(strTempDirectory, "PerfectItDev");
 
             // The folder is created first, so a StreamWriter on the returned path does not fail
             // for a missing directory.
-            if (!(Directory.Exists(this.ph)))
+            if (!(Directory.Exists(this.appDataFolder)))
             {
-                Directory.CreateDirectory(this.ph);
+                Directory.CreateDirectory(this.appDataFolder);
             }
 
-            string strPath = Path.Combine(this.ph, "HarnessHistory.txt");
+            string strPath = Path.Combine(this.appDataFolder, "HarnessHistory.txt");
             return strPath;
         }
 
         private void DoStyleTest()
         {
-            // A run always restarts at function 0 with po cleared.
+            // A run always restarts at function 0 with IsRunningAll cleared.
             this.FunctionChooser = 0;
-            this.po = false;
+            this.IsRunningAll = false;
             this.SetVisibilityOfControls();
             // When arrCountResults is null, nothing is recorded. Only docTesting is taken from the
             // active document.
@@ -165,7 +165,7 @@ namespace IxvoTro
                     strreport += ", ";
                     // The row total goes directly before "Count:", so three rows give
                     // "3Count:...".
-                    this.rg += (this.arrCountResults.GetUpperBound(0) + 1) + strreport;
+                    this.lastErrorMessage += (this.arrCountResults.GetUpperBound(0) + 1) + strreport;
                     this.PointInFunctionOnScreen = -1;
                     this.FunctionChooser += 1;
 
@@ -222,7 +222,7 @@ namespace IxvoTro
                             }
 
                             strreport1 += ", ";
-                            this.rg += (this.arrCountResults.GetUpperBound(0) + 1) + strreport1;
+                            this.lastErrorMessage += (this.arrCountResults.GetUpperBound(0) + 1) + strreport1;
                             this.PointInFunctionOnScreen = -1;
                             this.FunctionChooser += 1;
                         }
@@ -231,14 +231,14 @@ namespace IxvoTro
             }
             else
             {
-                this.docTesting = this.qt.ActiveDocument;
+                this.docTesting = this.wordApp.ActiveDocument;
             }
         }
 
         private void DoMultipleTest(EventArgs e)
         {
             this.FunctionChooser = 0;
-            this.po = false;
+            this.IsRunningAll = false;
             this.SetVisibilityOfControls();
 
             if (!(this.arrCountResults == null))
@@ -249,10 +249,10 @@ namespace IxvoTro
                     // called from its body advances FunctionChooser to 33.
                     while ((this.FunctionChooser < 33))
                     {
-                        // Two passes run when lv is shown: "-" with lv as it is, then "=" with lv
-                        // ticked. When lv is hidden, only the "-" pass runs.
+                        // Two passes run when FirstBonusCheckBox is shown: "-" with FirstBonusCheckBox as it is, then "=" with FirstBonusCheckBox
+                        // ticked. When FirstBonusCheckBox is hidden, only the "-" pass runs.
                         int intTopForFinds = 2;
-                        if (!(this.lv.Visible))
+                        if (!(this.FirstBonusCheckBox.Visible))
                         {
                             intTopForFinds = 1;
                         }
@@ -263,27 +263,27 @@ namespace IxvoTro
                             if (intModeCounter == 1)
                             {
                                 strMode = "=";
-                                // Ticking lv changes which list the loop below walks through: nb
-                                // when ticked, na otherwise.
-                                this.lv.Checked = true;
+                                // Ticking FirstBonusCheckBox changes which list the loop below walks through: ExtraMatchList
+                                // when ticked, FirstTaskList otherwise.
+                                this.FirstBonusCheckBox.Checked = true;
                                 this.RefreshPanelLayout();
                             }
 
                             ListBox lb;
-                            if (((this.lv.Visible)))
+                            if (((this.FirstBonusCheckBox.Visible)))
                             {
-                                if ((this.lv.Checked))
+                                if ((this.FirstBonusCheckBox.Checked))
                                 {
-                                    lb = this.nb;
+                                    lb = this.ExtraMatchList;
                                 }
                                 else
                                 {
-                                    lb = this.na;
+                                    lb = this.FirstTaskList;
                                 }
                             }
                             else
                             {
-                                lb = this.na;
+                                lb = this.FirstTaskList;
                             }
 
                             for (int intActionCounter = 0; intActionCounter <= (lb.Items.Count - 1); intActionCounter++)
@@ -291,20 +291,20 @@ namespace IxvoTro
                                 try
                                 {
                                     lb.SelectedIndex = intActionCounter;
-                                    // The selection is read before and after pressing lx, so each
+                                    // The selection is read before and after pressing FindButton, so each
                                     // row shows what the find moved the selection from and to.
-                                    string strBeforeFind = this.qt.Selection.Text;
-                                    if ((this.lx.Enabled))
+                                    string strBeforeFind = this.wordApp.Selection.Text;
+                                    if ((this.FindButton.Enabled))
                                     {
-                                        this.HandleButtonClick(this.lx, e);
+                                        this.HandleButtonClick(this.FindButton, e);
                                     }
 
-                                    string strAfterFind = this.qt.Selection.Text;
+                                    string strAfterFind = this.wordApp.Selection.Text;
                                     // Each row holds
                                     // document,,function,,mode,,position,,before,,after and ends
                                     // with a line break.
                                     string strResult = this.docTesting.Name + ",," + this.FunctionChooser + ",," + strMode + ",," + this.PointInFunctionOnScreen + ",," + strBeforeFind + ",," + strAfterFind + "\r\n";
-                                    this.rg += strResult;
+                                    this.lastErrorMessage += strResult;
                                 }
                                 catch (Exception)
                                 {
@@ -323,14 +323,14 @@ namespace IxvoTro
             }
             else
             {
-                this.docTesting = this.qt.ActiveDocument;
+                this.docTesting = this.wordApp.ActiveDocument;
             }
         }
 
         private void CheckPara(EventArgs e)
         {
             this.FunctionChooser = 0;
-            this.po = false;
+            this.IsRunningAll = false;
             this.SetVisibilityOfControls();
 
             if (!(this.arrCountResults == null))
@@ -340,36 +340,36 @@ namespace IxvoTro
                     System.Text.StringBuilder strWB = new StringBuilder();
                     // Index 0 is skipped. A row is written only where both arrays have an entry at
                     // j.
-                    for (int j = 1; j <= this.pi.arrExpectedParaTypes.GetUpperBound(0); j++)
+                    for (int j = 1; j <= this.gatherInfo.arrExpectedParaTypes.GetUpperBound(0); j++)
                     {
-                        if ((j <= this.pi.arrParagraphStrings.GetUpperBound(0)))
+                        if ((j <= this.gatherInfo.arrParagraphStrings.GetUpperBound(0)))
                         {
-                            if (this.pi.arrParagraphStrings[j] == null)
+                            if (this.gatherInfo.arrParagraphStrings[j] == null)
                             {
                                 // A null entry is stored back as empty, so the text field in the
                                 // row is blank rather than missing.
-                                this.pi.arrParagraphStrings[j] = string.Empty;
+                                this.gatherInfo.arrParagraphStrings[j] = string.Empty;
                             }
                             else
                             {
                                 // Only text containing "<Range" or "Section Break" is passed
                                 // through TextAdjuster. Other text is written unchanged.
-                                if ((this.pi.arrParagraphStrings[j].IndexOf("<Range") > -1 || this.pi.arrParagraphStrings[j].IndexOf("Section Break") > -1))
+                                if ((this.gatherInfo.arrParagraphStrings[j].IndexOf("<Range") > -1 || this.gatherInfo.arrParagraphStrings[j].IndexOf("Section Break") > -1))
                                 {
-                                    TextAdjuster ta = new TextAdjuster(this.pi.arrParagraphStrings[j]);
-                                    this.pi.arrParagraphStrings[j] = ta.CleanUpParaText();
+                                    TextAdjuster ta = new TextAdjuster(this.gatherInfo.arrParagraphStrings[j]);
+                                    this.gatherInfo.arrParagraphStrings[j] = ta.CleanUpParaText();
                                 }
                             }
 
                             strWB.Append(
                                 Convert.ToString(
-                                    this.docTesting.Name + ",," + j + ",," + this.pi.arrExpectedParaTypes[j] + ",," + this.pi.arrParagraphStrings[j] + "\r\n"));
+                                    this.docTesting.Name + ",," + j + ",," + this.gatherInfo.arrExpectedParaTypes[j] + ",," + this.gatherInfo.arrParagraphStrings[j] + "\r\n"));
                         }
                     }
 
                     // All rows are appended at once here. If an exception is thrown partway, none
-                    // of this document's paragraph rows reach rg.
-                    this.rg += strWB.ToString();
+                    // of this document's paragraph rows reach lastErrorMessage.
+                    this.lastErrorMessage += strWB.ToString();
                 }
                 catch (Exception)
                 {
@@ -377,36 +377,36 @@ namespace IxvoTro
             }
             else
             {
-                this.docTesting = this.qt.ActiveDocument;
+                this.docTesting = this.wordApp.ActiveDocument;
             }
         }
 
         private void repeatFirstBelt_Click(object sender, EventArgs e)
         {
             string strTempDirectory = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            // Sets ph before strFullFilePath runs, so ph is already set if that call throws.
-            this.ph = Path.Combine(strTempDirectory, "PerfectItDev");
+            // Sets appDataFolder before strFullFilePath runs, so appDataFolder is already set if that call throws.
+            this.appDataFolder = Path.Combine(strTempDirectory, "PerfectItDev");
 
             try
             {
                 string strHistoryPath = this.strFullFilePath();
-                if (!(string.IsNullOrEmpty(this.rh)))
+                if (!(string.IsNullOrEmpty(this.folderList)))
                 {
                     // Only when no "\r" is present are "\n" breaks turned into "\r", so the split
                     // below works on "\n"-only lists.
-                    if ((this.rh.IndexOf("\r") == -1))
+                    if ((this.folderList.IndexOf("\r") == -1))
                     {
-                        this.rh = this.rh.Replace("\n", "\r");
+                        this.folderList = this.folderList.Replace("\n", "\r");
                     }
 
-                    if ((this.ri == PaneState.CC))
+                    if ((this.paneState == PaneState.CC))
                     {
-                        // In consistency mode, rg is replaced with the header row before any
+                        // In consistency mode, lastErrorMessage is replaced with the header row before any
                         // folder is read.
-                        this.rg = "Timestamp,,Function,,Style Name,,Find,,Replace,,Before After,,Loc1,,Loc2";
+                        this.lastErrorMessage = "Timestamp,,Function,,Style Name,,Find,,Replace,,Before After,,Loc1,,Loc2";
                     }
 
-                    string[] astrFoldersList = this.rh.Split('\r');
+                    string[] astrFoldersList = this.folderList.Split('\r');
                     for (int i = 0; i <= astrFoldersList.GetUpperBound(0); i++)
                     {
                         // Empty entries, such as one left after a trailing break, are skipped.
@@ -436,36 +436,36 @@ namespace IxvoTro
                                         object oVisible = System.Reflection.Missing.Value;
                                         object oOpenConflict = System.Reflection.Missing.Value;
                                         object oOpenXML = System.Reflection.Missing.Value;
-                                        this.qt.Documents.Open(ref oFileName, ref oMissing, ref oFalse, ref oFalse, ref oFalse, ref oFalse, ref oFormat, ref oFormat, ref oFormat, ref oRevert, ref oFormat, ref oOpenConflict);
-                                        this.qt.Activate();
+                                        this.wordApp.Documents.Open(ref oFileName, ref oMissing, ref oFalse, ref oFalse, ref oFalse, ref oFalse, ref oFormat, ref oFormat, ref oFormat, ref oRevert, ref oFormat, ref oOpenConflict);
+                                        this.wordApp.Activate();
                                         // The file path and ",," open the row before the
                                         // test-specific output is appended.
-                                        this.rg = this.rg + astrFilesList[j] + ",,";
-                                        if ((this.ri == PaneState.HY))
+                                        this.lastErrorMessage = this.lastErrorMessage + astrFilesList[j] + ",,";
+                                        if ((this.paneState == PaneState.HY))
                                         {
                                             this.DoStyleTest();
                                         }
-                                        else if ((this.ri == PaneState.DE))
+                                        else if ((this.paneState == PaneState.DE))
                                         {
                                             this.DoMultipleTest(e);
                                         }
-                                        else if ((this.ri == PaneState.CC))
+                                        else if ((this.paneState == PaneState.CC))
                                         {
-                                            this.rg += "Consistency,,";
+                                            this.lastErrorMessage += "Consistency,,";
                                             this.CheckPara(e);
                                         }
 
-                                        if (this.ri != PaneState.CC)
+                                        if (this.paneState != PaneState.CC)
                                         {
-                                            this.rg += "end,,";
+                                            this.lastErrorMessage += "end,,";
                                         }
 
-                                        // The file is rewritten with the whole of rg after each
+                                        // The file is rewritten with the whole of lastErrorMessage after each
                                         // document. It always holds every result so far, so a
                                         // failure later keeps the documents already done.
                                         using (var sw = new StreamWriter(strHistoryPath))
                                         {
-                                            sw.WriteLine(this.rg);
+                                            sw.WriteLine(this.lastErrorMessage);
                                             sw.Close();
                                         }
 
@@ -479,7 +479,7 @@ namespace IxvoTro
                                     }
                                     catch (System.Runtime.InteropServices.COMException comErr)
                                     {
-                                        this.pf.Log(LogSeverity.Info, "There is a problem with opening file:" + astrFilesList[j], comErr);
+                                        this.logger.Log(LogSeverity.Info, "There is a problem with opening file:" + astrFilesList[j], comErr);
                                     }
                                 }
                             }
@@ -503,7 +503,7 @@ namespace IxvoTro
         {
             this.FunctionChooser = 0;
             this.MakeScreen();
-            this.ng.Focus();
+            this.startButton.Focus();
         }
 
         private void refresh_Click(object sender, EventArgs e)
@@ -521,10 +521,10 @@ namespace IxvoTro
             string strKeyOwner = "Trial Version";
 
             // The trial labels stay unless the licence verifies.
-            if ((this.ox.VerifyLicense()))
+            if ((this.registration.VerifyLicense()))
             {
-                strPrimeName = Convert.ToString(this.ox.license);
-                strKeyOwner = this.ox.strName;
+                strPrimeName = Convert.ToString(this.registration.license);
+                strKeyOwner = this.registration.strName;
             }
 
             using (var x = new AboutForm(strKeyOwner, strPrimeName))
@@ -541,18 +541,18 @@ namespace IxvoTro
             {
                 try
                 {
-                    if (!(this.qt == null))
+                    if (!(this.wordApp == null))
                     {
-                        if ((this.ov.blnStartedWithRulers))
+                        if ((this.preferences.blnStartedWithRulers))
                         {
-                            this.qt.ActiveWindow.DisplayRulers = true;
+                            this.wordApp.ActiveWindow.DisplayRulers = true;
                         }
 
-                        if (!(this.qt.Selection == null))
+                        if (!(this.wordApp.Selection == null))
                         {
-                            this.qt.Selection.Find.MatchCase = this.ov.blnStartedSearchMatchCase;
-                            this.qt.Selection.Find.MatchWildcards = this.ov.blnStartedSearchMatchWild;
-                            if ((this.ov.blnStartedWithRevisions))
+                            this.wordApp.Selection.Find.MatchCase = this.preferences.blnStartedSearchMatchCase;
+                            this.wordApp.Selection.Find.MatchWildcards = this.preferences.blnStartedSearchMatchWild;
+                            if ((this.preferences.blnStartedWithRevisions))
                             {
                                 this.docTesting.ShowRevisions = true;
                             }
@@ -566,7 +566,7 @@ namespace IxvoTro
 
             try
             {
-                string strPath = Path.Combine(this.ph, "MessagePaneStyleSettings.txt");
+                string strPath = Path.Combine(this.appDataFolder, "MessagePaneStyleSettings.txt");
                 // Opening a StreamWriter without append truncates the file, so writing an empty
                 // string leaves it empty.
                 using (var gFile = new StreamWriter(strPath))
@@ -574,11 +574,11 @@ namespace IxvoTro
                     gFile.Write(string.Empty);
                 }
 
-                // rj is set only when the pane is not being forced shut. ZoomAdjustQuickFix_Load
-                // then writes StyleRestore.txt once and clears rj.
+                // isClosing is set only when the pane is not being forced shut. ZoomAdjustQuickFix_Load
+                // then writes StyleRestore.txt once and clears isClosing.
                 if (!(this.blnMustClose))
                 {
-                    this.rj = true;
+                    this.isClosing = true;
                 }
             }
             catch (Exception)
@@ -594,28 +594,28 @@ namespace IxvoTro
                 Cursor.Current = Cursors.WaitCursor;
                 // The style is made to exist and its read-only state is read before the dialog
                 // opens, so the form receives the current readOnly value.
-                this.oz.MakeSureMyStyleExists();
-                this.oz.CheckIfReadOnly();
-                using (var x = new AdvancedForm(this.oz, this.pf, this.ov.strDefaultStyle, this.ov))
+                this.styleDefinitions.MakeSureMyStyleExists();
+                this.styleDefinitions.CheckIfReadOnly();
+                using (var x = new AdvancedForm(this.styleDefinitions, this.logger, this.preferences.strDefaultStyle, this.preferences))
                 {
                     x.StartPosition = FormStartPosition.CenterParent;
-                    x.readOnly = this.oz.readOnly;
+                    x.readOnly = this.styleDefinitions.readOnly;
                     if (x.ShowDialog() == DialogResult.OK)
                     {
-                        this.oz = x.oStyles;
-                        // The returned style set is checked again, because it replaces oz.
-                        this.oz.CheckIfReadOnly();
-                        this.ov.strDefaultStyle = x.strDefaultStyle;
-                        this.ov.WriteToFile();
-                        this.oh.Text = this.oz.CurrentStyle;
+                        this.styleDefinitions = x.oStyles;
+                        // The returned style set is checked again, because it replaces styleDefinitions.
+                        this.styleDefinitions.CheckIfReadOnly();
+                        this.preferences.strDefaultStyle = x.strDefaultStyle;
+                        this.preferences.WriteToFile();
+                        this.styleCombo.Text = this.styleDefinitions.CurrentStyle;
 
                         if ((this.FunctionChooser == 12))
                         {
-                            this.pr.BespokeExists = this.oz.BespokeExists(this.FunctionChooser);
-                            // If arrSettings is null, pr keeps its previous settings.
-                            if (!(this.oz.arrSettings == null))
+                            this.styleResults.BespokeExists = this.styleDefinitions.BespokeExists(this.FunctionChooser);
+                            // If arrSettings is null, styleResults keeps its previous settings.
+                            if (!(this.styleDefinitions.arrSettings == null))
                             {
-                                this.pr.arrSettings = this.oz.arrSettings;
+                                this.styleResults.arrSettings = this.styleDefinitions.arrSettings;
                             }
                         }
                     }
@@ -623,7 +623,7 @@ namespace IxvoTro
                     // The cursor is reset whether or not the dialog returned OK. The catch below
                     // resets it as well.
                     Cursor.Current = Cursors.Default;
-                    this.pf = x.logger;
+                    this.logger = x.logger;
                     bReadOnlyError = x.blnHitError;
                 }
 
@@ -636,10 +636,10 @@ namespace IxvoTro
             }
 
             // The read-only error is shown only after the dialog is disposed. Declining to
-            // continue sets blnMustClose, which stops TidyUpOnClose from setting rj.
+            // continue sets blnMustClose, which stops TidyUpOnClose from setting isClosing.
             if ((bReadOnlyError))
             {
-                if (!(this.ShowErrorFormAndContinue(this.pf.ToString(), true)))
+                if (!(this.ShowErrorFormAndContinue(this.logger.ToString(), true)))
                 {
                     this.blnMustClose = true;
                     this.Hide();
@@ -657,26 +657,26 @@ namespace IxvoTro
             string[] arrTables;
             if ((blnLoad))
             {
-                arrTables = this.ov.strListOfStyles.Split('|');
+                arrTables = this.preferences.strListOfStyles.Split('|');
                 // A blank or whitespace-only default leaves CurrentStyle as it is. Only null or
                 // empty falls back to "PerfectItDev".
-                if (!string.IsNullOrEmpty(this.ov.strDefaultStyle))
+                if (!string.IsNullOrEmpty(this.preferences.strDefaultStyle))
                 {
-                    if (!string.IsNullOrEmpty(this.ov.strDefaultStyle.Trim()))
+                    if (!string.IsNullOrEmpty(this.preferences.strDefaultStyle.Trim()))
                     {
-                        this.oz.CurrentStyle = this.ov.strDefaultStyle;
+                        this.styleDefinitions.CurrentStyle = this.preferences.strDefaultStyle;
                     }
                 }
                 else
                 {
-                    this.oz.CurrentStyle = "PerfectItDev";
+                    this.styleDefinitions.CurrentStyle = "PerfectItDev";
                 }
             }
             else
             {
                 // When not loading, the list is rebuilt from the stored tables and "PerfectItDev"
                 // is always added if absent.
-                arrTables = this.oz.GetTables(string.Empty);
+                arrTables = this.styleDefinitions.GetTables(string.Empty);
 
                 bool bThereIsAPerfectITDevStyle = false;
 
@@ -696,7 +696,7 @@ namespace IxvoTro
                         {
                             if (string.IsNullOrEmpty(arrTables[i]))
                             {
-                                this.oz.DatabaseDo(Definitions.DataBaseAction.Create, "PerfectItDev", string.Empty);
+                                this.styleDefinitions.DatabaseDo(Definitions.DataBaseAction.Create, "PerfectItDev", string.Empty);
                                 arrTables[i] = "PerfectItDev";
                                 bThereIsAPerfectITDevStyle = true;
                             }
@@ -732,7 +732,7 @@ namespace IxvoTro
                 // Reached when GetTables returned null. A single-entry list is created.
                 if ((!bThereIsAPerfectITDevStyle))
                 {
-                    this.oz.DatabaseDo(Definitions.DataBaseAction.Create, "PerfectItDev", string.Empty);
+                    this.styleDefinitions.DatabaseDo(Definitions.DataBaseAction.Create, "PerfectItDev", string.Empty);
                     arrTables = new string[1];
                     arrTables[0] = "PerfectItDev";
                 }
@@ -746,19 +746,19 @@ namespace IxvoTro
                 // Removes the final "|", so {"A","B"} is saved as "A|B".
                 strKnownStyles = strKnownStyles.Substring(0, strKnownStyles.Length - 1);
 
-                this.ov.strListOfStyles = strKnownStyles;
-                this.ov.WriteToFile();
+                this.preferences.strListOfStyles = strKnownStyles;
+                this.preferences.WriteToFile();
             }
 
-            this.oh.Items.Clear();
+            this.styleCombo.Items.Clear();
             bool blnIPutTheStyleThere = false;
             // Empty entries are left out of the combo box.
             for (int i = 0; i <= arrTables.GetUpperBound(0); i++)
             {
                 if ((!string.IsNullOrEmpty(arrTables[i])))
                 {
-                    this.oh.Items.Add(arrTables[i]);
-                    if ((this.oz.CurrentStyle == arrTables[i]))
+                    this.styleCombo.Items.Add(arrTables[i]);
+                    if ((this.styleDefinitions.CurrentStyle == arrTables[i]))
                     {
                         blnIPutTheStyleThere = true;
                     }
@@ -767,18 +767,18 @@ namespace IxvoTro
 
             if ((blnIPutTheStyleThere))
             {
-                this.oh.Text = this.oz.CurrentStyle;
+                this.styleCombo.Text = this.styleDefinitions.CurrentStyle;
             }
             else
             {
                 // If the current style is not in the list, the box shows "PerfectItDev" instead.
-                this.oh.Text = "PerfectItDev";
+                this.styleCombo.Text = "PerfectItDev";
             }
         }
 
         private void Callback_SelectedPageChange(object sender, EventArgs e)
         {
-            this.oz.CurrentStyle = this.oh.Text;
+            this.styleDefinitions.CurrentStyle = this.styleCombo.Text;
         }
 
         private void Help_Click(object sender, EventArgs e)
@@ -837,7 +837,7 @@ namespace IxvoTro
                 // without notice.
                 if (err.ErrorCode == -2147467259)
                 {
-                    this.PopUpMsgBox(err.Message, string.Empty, false);
+                    this.ShowMessage(err.Message, string.Empty, false);
                 }
             }
             catch (Exception err)
@@ -870,9 +870,9 @@ namespace IxvoTro
 
             try
             {
-                if ((this.rj))
+                if ((this.isClosing))
                 {
-                    strWVPath = Path.Combine(this.ph, "StyleRestore.txt");
+                    strWVPath = Path.Combine(this.appDataFolder, "StyleRestore.txt");
                     try
                     {
                         using (sw = new StreamWriter(strWVPath))
@@ -882,28 +882,28 @@ namespace IxvoTro
                     }
                     catch (Exception berr)
                     {
-                        // A failed write is kept in err and not rethrown. rj is cleared below
+                        // A failed write is kept in err and not rethrown. isClosing is cleared below
                         // either way.
                         err = berr;
                     }
                 }
 
-                this.rj = false;
-                this.qt = base.WordAppObj as Word.Application;
+                this.isClosing = false;
+                this.wordApp = base.WordAppObj as Word.Application;
 
                 if ((base.Item) != null)
                 {
-                    if ((this.qt.Windows.Count > 0))
+                    if ((this.wordApp.Windows.Count > 0))
                     {
                         // The height is recorded only for this position. Otherwise, a usable
                         // height under 100 changes the region state.
                         if (base.Item.Position == (ADXWordTaskPanePosition)6)
                         {
-                            this.rk = this.qt.ActiveWindow.UsableHeight;
+                            this.originalHeight = this.wordApp.ActiveWindow.UsableHeight;
                         }
                         else
                         {
-                            if ((this.qt.ActiveWindow.UsableHeight < 100))
+                            if ((this.wordApp.ActiveWindow.UsableHeight < 100))
                             {
                                 base.RegionState = (ADXRegionState)3;
                             }
@@ -944,13 +944,13 @@ namespace IxvoTro
             string strDocName = string.Empty;
             // Side effect: docTesting becomes the active document. An empty name is returned when
             // Word or a document is unavailable.
-            this.qt = base.WordAppObj as Word.Application;
+            this.wordApp = base.WordAppObj as Word.Application;
 
             try
             {
-                if (!(this.qt == null))
+                if (!(this.wordApp == null))
                 {
-                    this.docTesting = this.qt.ActiveDocument;
+                    this.docTesting = this.wordApp.ActiveDocument;
                     strDocName = this.docTesting.Name;
                 }
             }
@@ -976,8 +976,8 @@ namespace IxvoTro
 
         private void ToggleBubbleHelp_Click(object sender, EventArgs e)
         {
-            this.ov.blnBubbleHelp = this.of.Checked;
-            this.ov.WriteToFile();
+            this.preferences.blnBubbleHelp = this.bubbleHelpCheck.Checked;
+            this.preferences.WriteToFile();
         }
 
         #endregion PerfectIt ribbon stuff, form startup and terminate etc
@@ -992,46 +992,46 @@ namespace IxvoTro
             // arrExpectedParaTypes is empty, because the loop then never runs.
             bool result = true;
 
-            // With po set, functions 22 to 24 are checked the same way as 21.
+            // With IsRunningAll set, functions 22 to 24 are checked the same way as 21.
             if ((FunctionChooser == 21
-                 || (this.po && (FunctionChooser == 22 || FunctionChooser == 23 || FunctionChooser == 24))))
+                 || (this.IsRunningAll && (FunctionChooser == 22 || FunctionChooser == 23 || FunctionChooser == 24))))
             {
                 // The result is false only when the loop reaches the last index without meeting
                 // one of the listed types. For example, types {1, 2} give false, and {1, 7} give
                 // true.
-                for (int i = 0; i <= this.pi.arrExpectedParaTypes.GetUpperBound(0); i++)
+                for (int i = 0; i <= this.gatherInfo.arrExpectedParaTypes.GetUpperBound(0); i++)
                 {
-                    if ((this.pi.arrExpectedParaTypes[i] == 6))
+                    if ((this.gatherInfo.arrExpectedParaTypes[i] == 6))
                     {
                         break;
                     }
 
-                    if ((this.pi.arrExpectedParaTypes[i] == 31))
+                    if ((this.gatherInfo.arrExpectedParaTypes[i] == 31))
                     {
                         break;
                     }
 
-                    if ((this.pi.arrExpectedParaTypes[i] == 7))
+                    if ((this.gatherInfo.arrExpectedParaTypes[i] == 7))
                     {
                         break;
                     }
 
-                    if ((this.pi.arrExpectedParaTypes[i] == 41))
+                    if ((this.gatherInfo.arrExpectedParaTypes[i] == 41))
                     {
                         break;
                     }
 
-                    if ((this.pi.arrExpectedParaTypes[i] == 34))
+                    if ((this.gatherInfo.arrExpectedParaTypes[i] == 34))
                     {
                         break;
                     }
 
-                    if ((this.pi.arrExpectedParaTypes[i] == 35))
+                    if ((this.gatherInfo.arrExpectedParaTypes[i] == 35))
                     {
                         break;
                     }
 
-                    if ((i == this.pi.arrExpectedParaTypes.GetUpperBound(0)))
+                    if ((i == this.gatherInfo.arrExpectedParaTypes.GetUpperBound(0)))
                     {
                         result = false;
                     }
@@ -1039,46 +1039,46 @@ namespace IxvoTro
             }
             else
             {
-                if ((this.FunctionChooser == 25 || (this.po && this.FunctionChooser == 26)))
+                if ((this.FunctionChooser == 25 || (this.IsRunningAll && this.FunctionChooser == 26)))
                 {
-                    for (int i = 0; i <= this.pi.arrExpectedParaTypes.GetUpperBound(0); i++)
+                    for (int i = 0; i <= this.gatherInfo.arrExpectedParaTypes.GetUpperBound(0); i++)
                     {
-                        if ((this.pi.arrExpectedParaTypes[i] == 16))
+                        if ((this.gatherInfo.arrExpectedParaTypes[i] == 16))
                         {
                             break;
                         }
 
-                        if ((this.pi.arrExpectedParaTypes[i] == 33))
+                        if ((this.gatherInfo.arrExpectedParaTypes[i] == 33))
                         {
                             break;
                         }
 
-                        if ((this.pi.arrExpectedParaTypes[i] == 31))
+                        if ((this.gatherInfo.arrExpectedParaTypes[i] == 31))
                         {
                             break;
                         }
 
-                        if ((this.pi.arrExpectedParaTypes[i] == 12))
+                        if ((this.gatherInfo.arrExpectedParaTypes[i] == 12))
                         {
                             break;
                         }
 
-                        if ((this.pi.arrExpectedParaTypes[i] == 41))
+                        if ((this.gatherInfo.arrExpectedParaTypes[i] == 41))
                         {
                             break;
                         }
 
-                        if ((this.pi.arrExpectedParaTypes[i] == 32))
+                        if ((this.gatherInfo.arrExpectedParaTypes[i] == 32))
                         {
                             break;
                         }
 
-                        if ((this.pi.arrExpectedParaTypes[i] == 9))
+                        if ((this.gatherInfo.arrExpectedParaTypes[i] == 9))
                         {
                             break;
                         }
 
-                        if ((i == this.pi.arrExpectedParaTypes.GetUpperBound(0)))
+                        if ((i == this.gatherInfo.arrExpectedParaTypes.GetUpperBound(0)))
                         {
                             result = false;
                         }
@@ -1087,56 +1087,56 @@ namespace IxvoTro
                 else
                 {
                     // Uses the list from the branch above plus 30 and 8.
-                    if ((this.FunctionChooser == 27 || (this.po && (this.FunctionChooser == 29 || this.FunctionChooser == 30))))
+                    if ((this.FunctionChooser == 27 || (this.IsRunningAll && (this.FunctionChooser == 29 || this.FunctionChooser == 30))))
                     {
-                        for (int i = 0; i <= this.pi.arrExpectedParaTypes.GetUpperBound(0); i++)
+                        for (int i = 0; i <= this.gatherInfo.arrExpectedParaTypes.GetUpperBound(0); i++)
                         {
-                            if ((this.pi.arrExpectedParaTypes[i] == 16))
+                            if ((this.gatherInfo.arrExpectedParaTypes[i] == 16))
                             {
                                 break;
                             }
 
-                            if ((this.pi.arrExpectedParaTypes[i] == 33))
+                            if ((this.gatherInfo.arrExpectedParaTypes[i] == 33))
                             {
                                 break;
                             }
 
-                            if ((this.pi.arrExpectedParaTypes[i] == 31))
+                            if ((this.gatherInfo.arrExpectedParaTypes[i] == 31))
                             {
                                 break;
                             }
 
-                            if ((this.pi.arrExpectedParaTypes[i] == 12))
+                            if ((this.gatherInfo.arrExpectedParaTypes[i] == 12))
                             {
                                 break;
                             }
 
-                            if ((this.pi.arrExpectedParaTypes[i] == 41))
+                            if ((this.gatherInfo.arrExpectedParaTypes[i] == 41))
                             {
                                 break;
                             }
 
-                            if ((this.pi.arrExpectedParaTypes[i] == 32))
+                            if ((this.gatherInfo.arrExpectedParaTypes[i] == 32))
                             {
                                 break;
                             }
 
-                            if ((this.pi.arrExpectedParaTypes[i] == 9))
+                            if ((this.gatherInfo.arrExpectedParaTypes[i] == 9))
                             {
                                 break;
                             }
 
-                            if ((this.pi.arrExpectedParaTypes[i] == 30))
+                            if ((this.gatherInfo.arrExpectedParaTypes[i] == 30))
                             {
                                 break;
                             }
 
-                            if ((this.pi.arrExpectedParaTypes[i] == 8))
+                            if ((this.gatherInfo.arrExpectedParaTypes[i] == 8))
                             {
                                 break;
                             }
 
-                            if ((i == this.pi.arrExpectedParaTypes.GetUpperBound(0)))
+                            if ((i == this.gatherInfo.arrExpectedParaTypes.GetUpperBound(0)))
                             {
                                 result = false;
                             }
@@ -1161,7 +1161,7 @@ namespace IxvoTro
         /// True - No as an answer or hit ok only.
         /// False - ok and cancel answers.
         /// </param>
-        private DialogResult PopUpMsgBox(string strMsg, string strType, bool blnWarningOnly)
+        private DialogResult ShowMessage(string strMsg, string strType, bool blnWarningOnly)
         {
             Msgbox frmUserMsg = new Msgbox(strMsg, strType, blnWarningOnly);
             {

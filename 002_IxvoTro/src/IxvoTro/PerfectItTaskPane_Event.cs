@@ -893,7 +893,7 @@ namespace IxvoTro {
         }
 
         private void OnRefreshClick(object sender, System.EventArgs e) {
-            OpenUrl(sender);
+            perfectItLinkLabel_LinkClicked(sender);
         }
 
         /// <summary>
