@@ -27,4 +27,23 @@ internal sealed partial class LabelSet
     this.keys[4] = StringTable.aj(1446249609);
     this.flags = new bool[this.labels.Length];
   }
+
+  /// <summary>
+  /// The five bubble-help hints, as indexes into labels, keys and flags. The last four names are
+  /// the occasions a hint is shown on and share the index of the hint they show: the first list
+  /// hint for the hit rate, the second for check 8's grammar choices, the radio hint for the
+  /// explanatory text, the label hint for the abbreviation checks (initial capitals).
+  /// </summary>
+  public enum OptionGroup
+  {
+    btnCheckQuotes = 0,
+    lstCommonErrorsData = 1,
+    lstCommonErrorsDataTwo = 2,
+    radCommaQuotes = 3,
+    lblDifferenceBetweenQuotes = 4,
+    HitRate = lstCommonErrorsData,
+    Grammar = lstCommonErrorsDataTwo,
+    ExplanatoryText = radCommaQuotes,
+    InitCaps = lblDifferenceBetweenQuotes
+  }
 }

@@ -4,6 +4,7 @@ using Xunit;
 
 namespace UnitTests.Engine
 {
+    [Collection("Preferences file")]
     public class EngineRulesTests
     {
         [Fact]
