@@ -43,3 +43,10 @@ namespace NetSpell.SpellChecker
         public void Dispose() { }
     }
 }
+
+// The pane names this namespace in a using directive only (PerfectItTaskPane_Event.cs), so one
+// empty class is just enough for it to exist.
+namespace NetSpell.SpellChecker.Dictionary.Affix
+{
+    internal static class NamespaceMarker { }
+}
