@@ -1395,6 +1395,7 @@ namespace TorvoTor.PerfectIt.Tests
                         case 26 : // AbbreviationsAllCaps
                             oAbbTest = new Abbreviations(text);
                             oAbbTest.docTextForRegex = docTextForRegex;
+                            oAbbTest.oStyle = oStyle;
                             oAbbTest.OnProgressUpdated += updateProgressBar;
                             if (string.IsNullOrEmpty(ListOfAllAcronyms))
                             {

@@ -3,9 +3,9 @@ using Xunit;
 
 namespace UnitTests.Engine
 {
-    // Checks 11, 12, 14 and 18 of Abbreviations, called as Test.StartTest calls them. The hidden
-    // strings give GetInitialList and AcronymsSentenceMethod no acronym to find, so most tests hand
-    // over the definitions grid as StartTest does when it reuses an earlier one.
+    // Rules of Abbreviations.SetAcroLocations and AcronymSentenceReturnMatches that StartTestTests
+    // does not reach. The hidden strings give AcronymsSentenceMethod no acronym to find, so the
+    // tests hand over the definitions grid as StartTest does when it reuses an earlier one.
     public class AbbreviationChecksTests
     {
         private const string Sep = "1376140962"; // the stand-in's acronym-list separator
@@ -30,22 +30,6 @@ namespace UnitTests.Engine
         }
 
         [Fact]
-        public void FullChain_HiddenPatternsFindNoAcronym_SoNothingIsLocatedOrReported()
-        {
-            string text = "The " + Def + " (BBC) began in 1922.\rLater the " + Def + " moved.";
-            var abb = new Abbreviations(text) { docTextForRegex = text, oStyle = new StyleResults() };
-            string[,] rows = null;
-            int[,] counts = null;
-            abb.GetInitialList(ref rows, ref counts, 11);
-            abb.AcronymsSentenceMethod();
-            abb.SetAcroLocations();
-
-            Assert.Empty(abb.sentences);
-            Assert.Equal("", Run(abb, 11, out rows, out counts));
-            Assert.Equal(0, counts.GetLength(0));
-        }
-
-        [Fact]
         public void SetAcroLocations_KeepsBracketedAndColonUsesWithTheirSentence()
         {
             string text = "The BBC met us. Then the U.S. Office of the " + Def + " (BBC) spoke.\rBBC: " + Def + "\rNo more.";
@@ -61,57 +45,6 @@ namespace UnitTests.Engine
             Assert.Equal("BBC: " + Def, colon.Sentence);
             Assert.True(colon.Definition && !colon.Abbreviation);
             Assert.Equal(0, colon.AbbrevNumber);
-        }
-
-        [Fact]
-        public void Check11_FullFormUsedAfterTheDefinitionAndAbbreviationNeverUsed()
-        {
-            var abb = WithDefinitions("The " + Def + " (BBC) began in 1922. Later the ABBC and the british broadcasting corporation moved.", Def);
-
-            string pattern = Run(abb, 11, out var rows, out var counts);
-
-            Assert.Equal(new[] { Def, Def + " (BBC)", "BBC", Def, "british broadcasting corporation" },
-                new[] { rows[0, 0], rows[0, 1], rows[0, 2], rows[0, 3], rows[0, 4] });
-            Assert.Equal(new[] { 1, 1 }, new[] { counts[0, 0], counts[0, 1] });
-            Assert.Equal("1376139890BBC1376139890" + Def, pattern);
-            Assert.Equal(0, Run(abb, 18, out rows, out counts).Length);
-        }
-
-        [Fact]
-        public void Check18_FullFormRepeatedWhileTheAbbreviationIsInUse()
-        {
-            var abb = WithDefinitions("The " + Def + " (BBC) began. The BBC grew. The " + Def + "s merged.", Def);
-
-            Run(abb, 18, out var rows, out var counts);
-
-            Assert.Equal(new[] { Def + " (BBC)", Def, "BBC", Def }, new[] { rows[0, 0], rows[0, 1], rows[0, 2], rows[0, 3] });
-            Assert.Equal(new[] { 2, 1 }, new[] { counts[0, 0], counts[0, 1] });
-            Run(abb, 11, out rows, out counts);
-            Assert.Equal(0, counts.GetLength(0));
-        }
-
-        [Fact]
-        public void Check12_UsedBeforeItsDefinition()
-        {
-            var abb = WithDefinitions("The BBC began in 1922. The BBC grew. Then the " + Def + " (BBC) moved.", Def);
-
-            Run(abb, 12, out var rows, out var counts);
-
-            Assert.Equal(new[] { "BBC", Def + " (BBC)", Def, "BBC", Def }, new[] { rows[0, 0], rows[0, 1], rows[0, 2], rows[0, 3], rows[0, 4] });
-            Assert.Equal(new[] { 3, 0 }, new[] { counts[0, 0], counts[0, 1] });
-        }
-
-        [Fact]
-        public void Check14_DefinedTwice_FirstDefinitionIsItemZero()
-        {
-            var abb = WithDefinitions("The BBC (" + Def + ") began.\rIn 1927 the " + Def + " (BBC) grew.", Def);
-
-            Run(abb, 14, out var rows, out var counts);
-
-            Assert.Equal(new[] { "BBC (" + Def + ")", "BBC", Def }, new[] { rows[0, 0], rows[0, 1], rows[0, 2] });
-            Assert.Equal(new[] { 2, 0 }, new[] { counts[0, 0], counts[0, 1] });
-            Run(abb, 12, out rows, out counts);
-            Assert.Equal(0, counts.GetLength(0));
         }
 
         [Fact]

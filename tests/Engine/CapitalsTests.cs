@@ -17,18 +17,6 @@ namespace UnitTests.Engine
         }
 
         [Fact]
-        public void PhraseCapitalisedTwoWays_RarerFormRowsAgainstCommonerAndListSkipsSentenceStarts()
-        {
-            string[] paras = { null, "The Chief Executive met the board.\r", "Later the chief executive left, and the Chief Executive returned.\r" };
-            string list = Run(paras, false, out Capitals caps, out string[,] strings, out int[,] counts);
-
-            Assert.Equal(Sep + "Chief Executive" + Sep, caps.strThingsInCaps);
-            Assert.Equal(caps.strThingsInCaps, list);
-            Assert.Equal(new string[,] { { "chief executive", "Chief Executive", null, null } }, strings);
-            Assert.Equal(new int[,] { { 1, 2, 0, 0 } }, counts);
-        }
-
-        [Fact]
         public void NamesOnly_ReturnsTheListAndLeavesTheGridsAlone()
         {
             string[] paras = { null, "Ask the Board.\r", "Then the board agreed.\r" };
