@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Word = Microsoft.Office.Interop.Word;
 
 /// <summary>
@@ -706,5 +707,415 @@ internal sealed class WordDocumentReplacer
         hasText = false;
     }
     return hasText;
+  }
+  /// <summary>
+  /// Turns a check's result grids into document ranges. Each result row gets its main matches (the
+  /// form to change), its reverse matches (the other form) and, as extra matches, those standing
+  /// in headings or references the check left out. Columns 0 and 1 of countResults and of
+  /// extraCountResults become the numbers of ranges found; rows SearchFunctions.GoPastResults
+  /// passes over, and rows left without a main match, are dropped, and when no row is left every
+  /// grid is null. The paragraph checks (20-30) give a row
+  /// per paragraph: those rows are grouped by column 0 and kept in classicCounts. An error raises
+  /// isEnabled and goes to the logger.
+  /// </summary>
+  public void Fixes(
+    int[] expectedTypes,
+    ref Word.Range[,] mainMatches,
+    ref Word.Range[,] reverseMatches,
+    ref Word.Range[,] extraMainMatches,
+    ref Word.Range[,] extraReverseMatches,
+    ref string[,] stringResults,
+    ref int[,] countResults,
+    ref int[,] extraCountResults,
+    ref int[,] classicCounts,
+    TorvoTor.PerfectIt.Tests.SectionsOfDocument sections,
+    TorvoTor.PerfectIt.Tests.Test test,
+    string pattern)
+  {
+    try
+    {
+      // Check 32 comes here even when it found nothing.
+      if (countResults == null || stringResults == null)
+        return;
+      TorvoTor.PerfectIt.Tests.SearchFunctions search = new TorvoTor.PerfectIt.Tests.SearchFunctions();
+      search.FunctionChooser = this.documentKind;
+      search.arrStringResults = stringResults;
+      List<Word.Range>[,] found;
+      if (search.ResultsBasedOnParagraph())
+        found = this.FindParagraphs(expectedTypes, ref stringResults, ref countResults, ref classicCounts, test);
+      else
+        found = this.FindTerms(expectedTypes, ref stringResults, ref countResults, sections, search, pattern);
+      // A row is shown when it has main matches in the text.
+      bool[] keep = new bool[found.GetLength(0)];
+      int rows = 0;
+      int width = 1;
+      for (int row = 0; row < keep.Length; ++row)
+      {
+        keep[row] = found[row, 0].Count > 0;
+        if (!keep[row])
+          continue;
+        for (int list = 0; list < 4; ++list)
+          width = Math.Max(width, found[row, list].Count);
+        ++rows;
+      }
+      if (rows == 0)
+      {
+        mainMatches = reverseMatches = extraMainMatches = extraReverseMatches = null;
+        stringResults = null;
+        countResults = extraCountResults = null;
+        return;
+      }
+      bool hasReverse = search.ReverseExists();
+      Word.Range[][,] grids = new Word.Range[4][,];
+      for (int list = 0; list < 4; ++list)
+        grids[list] = list % 2 == 1 && !hasReverse ? null : new Word.Range[rows, width];
+      string[,] keptStrings = new string[rows, stringResults.GetLength(1)];
+      int[,] keptCounts = new int[rows, countResults.GetLength(1)];
+      extraCountResults = new int[rows, 2];
+      int kept = 0;
+      for (int row = 0; row < keep.Length; ++row)
+      {
+        if (!keep[row])
+          continue;
+        for (int column = 0; column < keptStrings.GetLength(1); ++column)
+          keptStrings[kept, column] = stringResults[row, column];
+        for (int column = 0; column < keptCounts.GetLength(1); ++column)
+          keptCounts[kept, column] = countResults[row, column];
+        for (int list = 0; list < 4; ++list)
+        {
+          if (grids[list] == null)
+            continue;
+          for (int item = 0; item < found[row, list].Count; ++item)
+            grids[list][kept, item] = found[row, list][item];
+        }
+        extraCountResults[kept, 0] = found[row, 2].Count;
+        extraCountResults[kept, 1] = found[row, 3].Count;
+        ++kept;
+      }
+      mainMatches = grids[0];
+      reverseMatches = grids[1];
+      extraMainMatches = grids[2];
+      extraReverseMatches = grids[3];
+      // Check 16 is shown as one set whose item j is row j's abbreviation, so its string rows
+      // stay as they are.
+      if (this.documentKind != 16)
+        stringResults = keptStrings;
+      countResults = keptCounts;
+    }
+    catch (Exception ex)
+    {
+      this.isEnabled = true;
+      if (this.logger != null)
+        this.logger.Log(BitFactory.Logging.LogSeverity.Error, "Fixes could not place the results of check " + this.documentKind + " in the document.", ex);
+    }
+  }
+
+  /// <summary>
+  /// Finds the forms of every result row in the document (Find ignores case) and gives each hit
+  /// to the row and direction SearchFunctions.GetGroup names. Returns per row the main, reverse,
+  /// extra main and extra reverse ranges, and sets count columns 0 and 1 to the first two.
+  /// </summary>
+  private List<Word.Range>[,] FindTerms(
+    int[] expectedTypes,
+    ref string[,] stringResults,
+    ref int[,] countResults,
+    TorvoTor.PerfectIt.Tests.SectionsOfDocument sections,
+    TorvoTor.PerfectIt.Tests.SearchFunctions search,
+    string pattern)
+  {
+    Word.Document document = this.activeDocument;
+    int rows = countResults.GetLength(0);
+    search.ReverseExists();
+    search.Delimited();
+    search.BeforeAndAfter();
+    search.arrMainStringsUCase = new string[rows];
+    search.arrReverseStringsUCase = new string[rows];
+    search.SetUpGroupArrays();
+    // Checks 4, 5 and 9 keep the forms they search in columns 2 and 3, "|"-separated.
+    int formColumn = this.documentKind == 4 || this.documentKind == 5 || this.documentKind == 9 ? 2 : 0;
+    List<Word.Range> hits = new List<Word.Range>();
+    List<int> hitRows = new List<int>();
+    HashSet<string> searched = new HashSet<string>();
+    int[] starts = new int[2];
+    int startCount = 0;
+    // The check's own counts say which rows are worth placing at all.
+    bool[] passed = new bool[rows];
+    if (this.progressCallback != null)
+      this.progressCallback(0, rows, 25, 0);
+    for (int row = 0; row < rows; ++row)
+    {
+      if (this.progressCallback != null)
+        this.progressCallback(1, 0, 0, 0);
+      passed[row] = search.GoPastResults(row, countResults);
+      for (int direction = 0; direction < 2 && !passed[row] && (direction == 0 || search.blnReverseExists); ++direction)
+      {
+        string forms = stringResults[row, formColumn + direction];
+        if (string.IsNullOrEmpty(forms))
+          continue;
+        foreach (string form in forms.Split('|'))
+        {
+          if (form.Length == 0 || !searched.Add(form.ToUpper()))
+            continue;
+          object blockStart = sections == null ? 0 : sections.StartPoint;
+          object blockEnd = document.Content.End;
+          Word.Range block = document.Range(ref blockStart, ref blockEnd);
+          bool started = false;
+          bool continued = false;
+          int position = 0;
+          int accepted = 0;
+          while (true)
+          {
+            object hitStart = block.Start;
+            object hitEnd = block.End;
+            Word.Range hit = document.Range(ref hitStart, ref hitEnd);
+            if (this.TryFindText(document, ref hit, form, false, false))
+            {
+              block.SetRange(hit.End, document.Content.End);
+              // A new position counts as progress: AddUniqueIndex then resets the retry state
+              // NextSearchBlock keeps. A hit met again after a retry is not taken twice.
+              if (this.AddUniqueIndex(ref starts, ref startCount, hit.Start, ref started, ref continued, ref position))
+                continue;
+              if (sections != null && !sections.IsRangeAllowed(hit.Start, hit.End))
+                continue;
+              // Word's Find knows no word edges, so a hit inside a longer word is none. Checks
+              // that allow a possessive or plural ending look past the term with
+              // TrimTrailingPunctuation; check 6 takes in the rest of the word below.
+              bool openingPunctuation = false;
+              bool inWord = this.CheckCapitalization(hit, ref openingPunctuation, !search.blnAllowApostropheOrS && this.documentKind != 6);
+              if (!inWord && search.blnAllowApostropheOrS)
+                inWord = !this.TrimTrailingPunctuation(ref hit);
+              if (inWord)
+                continue;
+              hits.Add(hit);
+              hitRows.Add(row);
+              ++accepted;
+              continue;
+            }
+            // Word's Find can stop short (in tables, for one); while the check counted more of
+            // this form than were found, the search goes on from the next block.
+            if (accepted >= countResults[row, direction] || expectedTypes == null || this.NextSearchBlock(document, ref started, ref continued, ref block, expectedTypes, position, pattern))
+              break;
+          }
+        }
+      }
+    }
+
+    // The hits in document order, the longer first where two start together; a hit inside one
+    // already taken is not another match.
+    int[] order = new int[hits.Count];
+    for (int index = 0; index < order.Length; ++index)
+      order[index] = index;
+    Array.Sort(order, (x, y) => hits[x].Start != hits[y].Start ? hits[x].Start.CompareTo(hits[y].Start) : hits[y].End.CompareTo(hits[x].End));
+    List<Word.Range>[,] found = WordDocumentReplacer.NewLists(rows);
+    int[,] located = new int[rows, 2];
+    bool[] stopped = new bool[rows];
+    bool[] spanFound = new bool[rows];
+    int takenEnd = -1;
+    foreach (int index in order)
+    {
+      Word.Range hit = hits[index];
+      if (hit.Start < takenEnd)
+        continue;
+      string text = hit.Text;
+      bool isMain = false;
+      bool isReverse = false;
+      bool lookAgain = true;
+      int row;
+      // SearchFunctions sets up no forms for check 32: a heading is the row it was searched for,
+      // written as the row gives it.
+      if (this.documentKind == 32)
+      {
+        row = hitRows[index];
+        isMain = text == stringResults[row, 0];
+      }
+      else
+      {
+        search.GetTester(ref text);
+        row = search.GetGroup(ref isMain, ref isReverse, countResults, ref lookAgain);
+      }
+      if (!(isMain || isReverse) || passed[row] || stopped[row])
+        continue;
+      // A find word holding a capital (group 1 of checks 3, 6, 7 and 8) counts only in its own
+      // case.
+      if ((this.documentKind == 3 || this.documentKind == 6 || this.documentKind == 7 || this.documentKind == 8) && countResults[row, 2] == 1 && hit.Text != stringResults[row, isMain ? 0 : 1])
+        continue;
+      // Checks 11 and 18 report what follows the defining span: for 11 the span is the reverse
+      // form, for 18 the main one.
+      if (this.documentKind == 11 || this.documentKind == 18)
+      {
+        if (this.documentKind == 11 ? isReverse : isMain)
+          spanFound[row] = true;
+        else if (!spanFound[row])
+          continue;
+      }
+      if (this.documentKind == 6)
+      {
+        int end;
+        do
+        {
+          end = hit.End;
+          ++hit.End;
+        }
+        while (hit.End > end && char.IsLetter(hit.Text, hit.Text.Length - 1));
+        hit.End = end;
+      }
+      bool inText = sections == null || sections.IsRangeOutsideOfHeaders(hit.Start, hit.End) && sections.IsRangeOutsideOfReferences(hit.Start, hit.End);
+      int list = (isMain ? 0 : 1) + (inText ? 0 : 2);
+      found[row, list].Add(hit);
+      // The last main item of check 12 is the definition (its reverse match); check 18's full
+      // forms after the span are its main items too.
+      if ((this.documentKind == 12 || this.documentKind == 18) && isReverse)
+        found[row, list - 1].Add(hit);
+      takenEnd = hit.End;
+      located[row, 0] = found[row, 0].Count;
+      located[row, 1] = found[row, 1].Count;
+      search.AcroFilter(ref lookAgain, located, row, string.Empty, isReverse);
+      stopped[row] = !lookAgain;
+    }
+
+    if (this.documentKind == 16)
+    {
+      // One set: item j is the first use of row j's abbreviation, so rows without one go.
+      List<Word.Range>[,] single = WordDocumentReplacer.NewLists(1);
+      List<int> withUse = new List<int>();
+      for (int row = 0; row < rows; ++row)
+      {
+        if (found[row, 0].Count == 0)
+          continue;
+        single[0, 0].Add(found[row, 0][0]);
+        withUse.Add(row);
+      }
+      string[,] usedStrings = new string[withUse.Count, stringResults.GetLength(1)];
+      for (int row = 0; row < withUse.Count; ++row)
+      {
+        for (int column = 0; column < usedStrings.GetLength(1); ++column)
+          usedStrings[row, column] = stringResults[withUse[row], column];
+      }
+      stringResults = usedStrings;
+      int[,] singleCounts = new int[1, countResults.GetLength(1)];
+      singleCounts[0, 0] = withUse.Count;
+      countResults = singleCounts;
+      return single;
+    }
+    int[,] counts = (int[,]) countResults.Clone();
+    for (int row = 0; row < rows; ++row)
+    {
+      counts[row, 0] = found[row, 0].Count;
+      counts[row, 1] = found[row, 1].Count;
+    }
+    countResults = counts;
+    return found;
+  }
+
+  /// <summary>
+  /// Paragraph checks: groups the rows (one per paragraph, column 0 the group, 1 the value found,
+  /// 2 the one expected) in order of first appearance. Paragraphs that differ are main matches,
+  /// those that agree reverse ones; checks 27, 29 and 30 show all their paragraphs as main
+  /// matches, and check 30 marks the ones in step in column 0 of its string row. A range is the
+  /// part of the paragraph the fix works on.
+  /// </summary>
+  private List<Word.Range>[,] FindParagraphs(
+    int[] expectedTypes,
+    ref string[,] stringResults,
+    ref int[,] countResults,
+    ref int[,] classicCounts,
+    TorvoTor.PerfectIt.Tests.Test test)
+  {
+    classicCounts = countResults;
+    string[,] classicStrings = stringResults;
+    IxvoTro.GatherInfo gather = new IxvoTro.GatherInfo(this.activeDocument);
+    int[] localTypes = expectedTypes == null ? null : test.TransformToLocal(expectedTypes);
+    int paragraphs = Math.Min(classicCounts.GetUpperBound(0), this.activeDocument.Paragraphs.Count);
+    int[] groups = new int[2];
+    int groupCount = 0;
+    bool firstFlag = false;
+    bool secondFlag = false;
+    int position = 0;
+    for (int paragraph = 1; paragraph <= paragraphs; ++paragraph)
+    {
+      if (classicCounts[paragraph, 0] != 0)
+        this.AddUniqueIndex(ref groups, ref groupCount, classicCounts[paragraph, 0], ref firstFlag, ref secondFlag, ref position);
+    }
+    List<Word.Range>[,] found = WordDocumentReplacer.NewLists(groupCount);
+    countResults = new int[groupCount, Math.Max(3, classicCounts.GetLength(1))];
+    stringResults = new string[groupCount, classicStrings.GetLength(1)];
+    if (this.progressCallback != null)
+      this.progressCallback(0, paragraphs, 25, 0);
+    for (int paragraph = 1; paragraph <= paragraphs; ++paragraph)
+    {
+      if (this.progressCallback != null)
+        this.progressCallback(1, 0, 0, 0);
+      if (classicCounts[paragraph, 0] == 0)
+        continue;
+      int group = Array.IndexOf(groups, classicCounts[paragraph, 0], 1, groupCount) - 1;
+      if (found[group, 0].Count + found[group, 1].Count == 0)
+      {
+        countResults[group, 2] = classicCounts[paragraph, 0];
+        for (int column = 3; column < classicCounts.GetLength(1); ++column)
+          countResults[group, column] = classicCounts[paragraph, column];
+        for (int column = 0; column < classicStrings.GetLength(1); ++column)
+          stringResults[group, column] = classicStrings[paragraph, column];
+      }
+      bool inStep = classicCounts[paragraph, 1] == classicCounts[paragraph, 2];
+      bool allShown = this.documentKind == 27 || this.documentKind == 29 || this.documentKind == 30;
+      Word.Range range = this.ParagraphRange(gather, paragraph, localTypes);
+      if (!inStep || allShown)
+      {
+        if (this.documentKind == 30 && inStep)
+          stringResults[group, 0] += "UnpairedIndex" + found[group, 0].Count + "UnpairedIndex";
+        found[group, 0].Add(range);
+      }
+      if (inStep && this.documentKind != 27 && this.documentKind != 29)
+        found[group, 1].Add(range);
+      countResults[group, 0] = found[group, 0].Count;
+      countResults[group, 1] = found[group, 1].Count;
+    }
+    return found;
+  }
+
+  /// <summary>
+  /// The part of a paragraph a paragraph check's fix works on, as GatherInfo reads it: the end
+  /// punctuation (21, 22, 25), the first word (23, 24), the heading without its mark and spacing
+  /// (20, 26), or the paragraph without its mark.
+  /// </summary>
+  private Word.Range ParagraphRange(IxvoTro.GatherInfo gather, int paragraph, int[] localTypes)
+  {
+    Word.Range range = this.activeDocument.Paragraphs.Item(paragraph).Range;
+    switch (this.documentKind)
+    {
+      case 21:
+      case 22:
+      case 25:
+        gather.GetRangeForTablePunctuation(ref range, true, 0);
+        break;
+      case 23:
+      case 24:
+        string firstWord = string.Empty;
+        bool listFormatted = localTypes == null || localTypes[paragraph] != 7 || range.ListFormat.ListType != Word.WdListType.wdListNoNumbering;
+        range = range.Words.Item(gather.FindNumberOfFirstWordNumberedList(range, ref firstWord, 0, listFormatted));
+        // A word takes its trailing spaces; the fix replaces the word alone.
+        while (range.Text.Length > 1 && range.Text.EndsWith(" "))
+          --range.End;
+        break;
+      case 20:
+      case 26:
+        gather.AdjustParaForHeading(ref range);
+        break;
+      default:
+        gather.fnRemoveParaMarks(ref range);
+        break;
+    }
+    return range;
+  }
+
+  private static List<Word.Range>[,] NewLists(int rows)
+  {
+    List<Word.Range>[,] lists = new List<Word.Range>[rows, 4];
+    for (int row = 0; row < rows; ++row)
+    {
+      for (int list = 0; list < 4; ++list)
+        lists[row, list] = new List<Word.Range>();
+    }
+    return lists;
   }
 }

@@ -264,7 +264,7 @@ namespace Microsoft.Office.Interop.Word
     public class Items<T> : IEnumerable
     {
         readonly Func<int, T> item;
-        internal Items() : this(0, null) { }
+        internal Items() : this(0, i => default(T)) { }
         internal Items(int count, Func<int, T> item) { Count = count; this.item = item; }
         internal static Items<T> Of(List<T> list) => new Items<T>(list.Count, i => list[i - 1]);
 
