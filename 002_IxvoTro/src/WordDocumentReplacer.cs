@@ -708,15 +708,15 @@ internal sealed class WordDocumentReplacer
     }
     return hasText;
   }
+
   /// <summary>
   /// Turns a check's result grids into document ranges. Each result row gets its main matches (the
   /// form to change), its reverse matches (the other form) and, as extra matches, those standing
   /// in headings or references the check left out. Columns 0 and 1 of countResults and of
   /// extraCountResults become the numbers of ranges found; rows SearchFunctions.GoPastResults
   /// passes over, and rows left without a main match, are dropped, and when no row is left every
-  /// grid is null. The paragraph checks (20-30) give a row
-  /// per paragraph: those rows are grouped by column 0 and kept in classicCounts. An error raises
-  /// isEnabled and goes to the logger.
+  /// grid is null. The paragraph checks (20-30) give a row per paragraph: those rows are grouped
+  /// by column 0 and kept in classicCounts. An error raises isEnabled and goes to the logger.
   /// </summary>
   public void Fixes(
     int[] expectedTypes,
@@ -997,11 +997,13 @@ internal sealed class WordDocumentReplacer
       countResults = singleCounts;
       return single;
     }
+    // Without a reverse form column 1 keeps the check's count (check 19's descriptions read it).
     int[,] counts = (int[,]) countResults.Clone();
     for (int row = 0; row < rows; ++row)
     {
       counts[row, 0] = found[row, 0].Count;
-      counts[row, 1] = found[row, 1].Count;
+      if (search.blnReverseExists)
+        counts[row, 1] = found[row, 1].Count;
     }
     countResults = counts;
     return found;

@@ -43,3 +43,10 @@ namespace NetSpell.SpellChecker
         public void Dispose() { }
     }
 }
+
+// The pane names NetSpell's affix namespace in a using directive (PerfectItTaskPane_Event.cs) and
+// takes nothing from it, so this one empty class is just enough for the namespace to exist.
+namespace NetSpell.SpellChecker.Dictionary.Affix
+{
+    internal static class NamespaceMarker { }
+}
