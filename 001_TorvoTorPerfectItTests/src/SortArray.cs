@@ -17,6 +17,8 @@ namespace TorvoTor.PerfectIt.Tests
         {
             int cols = array.GetLength(1);
             int rows = array.GetLength(0);
+            // One row or none is already in order.
+            if (rows < 2) return;
 
             if (!(sortCol < cols) || sortCol < 0)
                 throw new ArgumentOutOfRangeException(ResourceLoader.ResolveString(1376181095), ResourceLoader.ResolveString(1376181097));
