@@ -2581,17 +2581,8 @@ namespace TorvoTor.PerfectIt.Tests
                         ResourceLoader.ResolveString(1376139890) + new TextAdjuster(strDefinition).MakeSafeForRegex(false);
                 }
             }
-            arrString = new string[lstRows.Count, 5];
-            arrInt = new int[lstRows.Count, 2];
-            for (int r = 0; r < lstRows.Count; r++)
-            {
-                for (int c = 0; c < 5; c++)
-                {
-                    arrString[r, c] = lstRows[r][c];
-                }
-                arrInt[r, 0] = lstCounts[r][0];
-                arrInt[r, 1] = lstCounts[r][1];
-            }
+            arrString = MultiArrayAdjuster.ToGrid(lstRows, 5);
+            arrInt = MultiArrayAdjuster.ToGrid(lstCounts, 2);
             return strRegexMatch;
         }
 

@@ -203,16 +203,8 @@ namespace TorvoTor.PerfectIt.Tests
 					lstRowCounts.Add(new int[] { dicCounts[strForm], intCommon, 0, intStyle });
 				}
 			}
-			arrString = new string[lstRowStrings.Count, 4];
-			arrInt = new int[lstRowStrings.Count, 4];
-			for (int i = 0; i < lstRowStrings.Count; i++)
-			{
-				for (int c = 0; c < 4; c++)
-				{
-					arrString[i, c] = lstRowStrings[i][c];
-					arrInt[i, c] = lstRowCounts[i][c];
-				}
-			}
+			arrString = MultiArrayAdjuster.ToGrid(lstRowStrings, 4);
+			arrInt = MultiArrayAdjuster.ToGrid(lstRowCounts, 4);
 			return strThingsInCaps;
 		}
 

@@ -144,19 +144,8 @@ namespace TorvoTor.PerfectIt.Tests
 				lstCount.Add(new int[] { intChange, arrWayCount[intKept], lstKind[g], intOption });
 			}
 
-			arrString = new string[lstText.Count, 7];
-			arrInt = new int[lstText.Count, 4];
-			for (int i = 0; i < lstText.Count; i++)
-			{
-				for (int j = 0; j < 7; j++)
-				{
-					arrString[i, j] = lstText[i][j];
-				}
-				for (int j = 0; j < 4; j++)
-				{
-					arrInt[i, j] = lstCount[i][j];
-				}
-			}
+			arrString = MultiArrayAdjuster.ToGrid(lstText, 7);
+			arrInt = MultiArrayAdjuster.ToGrid(lstCount, 4);
 			MultiArrayAdjuster oMultiArray = new MultiArrayAdjuster(arrString);
 			oMultiArray.SortItTwoArrays(ref arrString, ref arrInt);
 			string strRegexMatch = string.Empty;

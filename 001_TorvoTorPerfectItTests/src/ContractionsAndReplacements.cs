@@ -93,16 +93,8 @@ namespace TorvoTor.PerfectIt.Tests
 					}
 				}
 			}
-			arrString = new string[lstText.Count, 3];
-			arrInt = new int[lstText.Count, 3];
-			for (int i = 0; i < lstText.Count; i++)
-			{
-				for (int j = 0; j < 3; j++)
-				{
-					arrString[i, j] = lstText[i][j];
-					arrInt[i, j] = lstCount[i][j];
-				}
-			}
+			arrString = MultiArrayAdjuster.ToGrid(lstText, 3);
+			arrInt = MultiArrayAdjuster.ToGrid(lstCount, 3);
 			MultiArrayAdjuster oMultiArray = new MultiArrayAdjuster(arrString);
 			oMultiArray.SortItTwoArrays(ref arrString, ref arrInt);
 			string strRegexMatch = string.Empty;

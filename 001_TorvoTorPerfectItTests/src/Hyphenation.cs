@@ -68,14 +68,7 @@ namespace TorvoTor.PerfectIt.Tests
                     lstPairs.Add(arrForms);
                 }
             }
-            arrHyphenMatches = new string[lstPairs.Count, 3];
-            for (int i = 0; i < lstPairs.Count; i++)
-            {
-                for (int j = 0; j < 3; j++)
-                {
-                    arrHyphenMatches[i, j] = lstPairs[i][j];
-                }
-            }
+            arrHyphenMatches = MultiArrayAdjuster.ToGrid(lstPairs, 3);
         }
 
         /// <summary>
@@ -164,16 +157,8 @@ namespace TorvoTor.PerfectIt.Tests
                 bAbortedDueToError = true;
                 errorLog = errorLog + "Hyphenation check " + _lChooseFunction + " stopped: " + ex.Message + " ";
             }
-            arrString = new string[lstText.Count, 3];
-            arrInt = new int[lstText.Count, 3];
-            for (int i = 0; i < lstText.Count; i++)
-            {
-                for (int j = 0; j < 3; j++)
-                {
-                    arrString[i, j] = lstText[i][j];
-                    arrInt[i, j] = lstCount[i][j];
-                }
-            }
+            arrString = MultiArrayAdjuster.ToGrid(lstText, 3);
+            arrInt = MultiArrayAdjuster.ToGrid(lstCount, 3);
             MultiArrayAdjuster oMultiArray = new MultiArrayAdjuster(arrString);
             oMultiArray.SortItTwoArrays(ref arrString, ref arrInt);
             string strPattern = string.Empty;

@@ -147,19 +147,14 @@ namespace TorvoTor.PerfectIt.Tests
                 }
             }
 
-            string[,] arrStrIntl = new string[lstRows.Count, 5];
-            int[,] arrIntIntl = new int[lstRows.Count, 4];
+            string[,] arrStrIntl = MultiArrayAdjuster.ToGrid(lstRows, 5);
+            int[,] arrIntIntl = MultiArrayAdjuster.ToGrid(lstCounts, 4);
             string strRegexMatch = string.Empty;
             for (int i = 0; i < lstRows.Count; i++)
             {
-                for (int j = 0; j < 5; j++)
+                for (int j = 0; j < 2; j++)
                 {
-                    arrStrIntl[i, j] = lstRows[i][j];
-                    if (j < 4)
-                    {
-                        arrIntIntl[i, j] = lstCounts[i][j];
-                    }
-                    if (j < 2 && (strRegexMatch + "|").IndexOf("|" + lstRows[i][j] + "|") == -1)
+                    if ((strRegexMatch + "|").IndexOf("|" + lstRows[i][j] + "|") == -1)
                     {
                         strRegexMatch = strRegexMatch + "|" + lstRows[i][j];
                     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace TorvoTor.PerfectIt.Tests
 {
@@ -13,6 +14,23 @@ namespace TorvoTor.PerfectIt.Tests
         public MultiArrayAdjuster(string[,] arrStringArray)
         {
             _multiArray = arrStringArray;
+        }
+
+        /// <summary>
+        /// A result grid of the rows collected by a check, one grid row per list item; items longer
+        /// than intColumns are cut to it.
+        /// </summary>
+        public static T[,] ToGrid<T>(List<T[]> lstRows, int intColumns)
+        {
+            T[,] arrGrid = new T[lstRows.Count, intColumns];
+            for (int i = 0; i < lstRows.Count; i++)
+            {
+                for (int j = 0; j < intColumns; j++)
+                {
+                    arrGrid[i, j] = lstRows[i][j];
+                }
+            }
+            return arrGrid;
         }
 
         /// <summary>
