@@ -44,8 +44,8 @@ namespace NetSpell.SpellChecker
     }
 }
 
-// The pane names this namespace in a using directive only (PerfectItTaskPane_Event.cs), so one
-// empty class is just enough for it to exist.
+// The pane names NetSpell's affix namespace in a using directive (PerfectItTaskPane_Event.cs) and
+// takes nothing from it, so this one empty class is just enough for the namespace to exist.
 namespace NetSpell.SpellChecker.Dictionary.Affix
 {
     internal static class NamespaceMarker { }
