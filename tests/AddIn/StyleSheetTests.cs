@@ -8,6 +8,8 @@ using Xunit;
 
 namespace UnitTests.AddIn
 {
+    // Points Settings.Default.AppSettingsFolder elsewhere, as TaskPaneTests do, so the two never run at once.
+    [Collection("Preferences file")]
     public class StyleSheetTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "styles-" + Guid.NewGuid().ToString("N"));

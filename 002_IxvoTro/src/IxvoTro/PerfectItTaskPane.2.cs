@@ -836,7 +836,7 @@ namespace IxvoTro
                             fixesValid = true;
                             WordDocumentReplacer newFix = new WordDocumentReplacer();
 
-                            // The replacer gets the active test number, the logger, the selection
+                            // The replacer gets Word's version (activeTestNumber), the logger, the selection
                             // flag and the document it works on.
                             newFix.retryCount = activeTestNumber;
                             newFix.logger = logger;

@@ -179,6 +179,9 @@ namespace IxvoTro
             {
                 IsRunningAll = true;
                 TurnScreenOff();
+                PrepareTaskPane();
+                // The checks of this run read the range PrepareTaskPane set, as it stands.
+                isUpdatingScreen = true;
                 object obj1 = System.Reflection.Missing.Value;
                 object obj2 = System.Reflection.Missing.Value;
                 // Keeps the user's selection, which the tests move, so it can be put back at the
@@ -201,6 +204,7 @@ namespace IxvoTro
                         strResults += currentTest.PresentResults(1, currentTest, string.Empty);
                     }
                 }
+                isUpdatingScreen = false;
                 FunctionChooser = intFunctionChooserNow;
                 MakeScreen();
 

@@ -515,7 +515,7 @@ namespace IxvoTro {
                 if (ReplaceRng.Revisions.Count == 0) {
 
                     // The per-character method is used only when there are no revisions, the
-                    // lengths match and there is more than one character. Test 9 also needs track
+                    // lengths match and there is more than one character. Word 9 (2000) also needs track
                     // changes to be off. In every other case the branch below is used.
                     if (intNoOfCharsInReplaceRng == strToUse.Length) {
 

@@ -57,7 +57,6 @@ namespace IxvoTro
             {
                 ApplyRevisionsMode();
                 PrepareTaskPane();
-                TestCompleted = new bool[35];
                 FunctionChooser = 1;
                 PointInFunctionOnScreen = -1;
                 MakeScreen();
@@ -67,10 +66,10 @@ namespace IxvoTro
         }
 
         /// <summary>
-        /// Readies a run on docTesting: the wait form is shown (and the pane disabled) until the
-        /// run hides it; Word's major version goes to activeTestNumber, which GatherInfo and the
-        /// replacer read as the Word version; the document text is loaded, and GatherInfo reads the
-        /// paragraphs and the document's sections.
+        /// Readies a run on docTesting after CanRunTests: the wait form is shown (and the pane
+        /// disabled) until the run hides it; no check is done yet; Word's major version goes to
+        /// activeTestNumber, which GatherInfo and the replacer read as the Word version; the
+        /// document text is loaded, and GatherInfo reads the paragraphs and the document's sections.
         /// </summary>
         private void PrepareTaskPane()
         {
@@ -81,6 +80,7 @@ namespace IxvoTro
             this.Enabled = false;
             waitForm.Show();
 
+            TestCompleted = new bool[35];
             activeTestNumber = (int)Convert.ToDouble(wordApp.Version, CultureInfo.InvariantCulture);
             LoadDocumentRange();
 
