@@ -12,64 +12,11 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace UnitTests.AddIn
 {
-    // The pane reads and writes the user's preferences file and the settings folder.
-    [Collection("Preferences file")]
-    public class TaskPaneTests : IDisposable
+    public class TaskPaneTests : PaneHarness
     {
         private const string Text = "The NATO report.\rIt was sent on time.\r";
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "pane-" + Guid.NewGuid().ToString("N"));
-        private readonly string savedFolder = Settings.Default.AppSettingsFolder;
-        private readonly string prefsFile = new Preferences().strFullFilePath();
-        private readonly string savedPrefs;
-        private readonly Word.Document doc;
-        private readonly AddinModule module = new AddinModule();
-        private readonly PerfectItTaskPane pane;
-        // Each modal dialog the pane shows: its class and its message, closed as soon as it shows.
-        private readonly List<string> dialogs = new List<string>();
 
-        public TaskPaneTests()
-        {
-            Directory.CreateDirectory(folder);
-            Settings.Default.AppSettingsFolder = folder;
-            savedPrefs = File.Exists(prefsFile) ? File.ReadAllText(prefsFile) : null;
-            string path = Path.Combine(folder, "Report.txt");
-            File.WriteAllText(path, Text);
-            var word = new Word.Application();
-            doc = word.Documents.Open(path);
-            Application.Idle += CloseDialogs;
-
-            // As Word does: the module connects, and the add-in's button opens the pane of the
-            // active document. The button then asks User32 for Word's window and releases the
-            // document as a COM object, which Mono and the stand-in do not have (the host example
-            // handles that), so the click ends in an exception once the pane is shown.
-            module.ConnectToHost(word);
-            Record.Exception(() => module.GetHostButtons().First().Value());
-            pane = Application.OpenForms.OfType<PerfectItTaskPane>().Single();
-        }
-
-        public void Dispose()
-        {
-            Application.Idle -= CloseDialogs;
-            pane.Dispose();
-            module.DisconnectFromHost();
-            Settings.Default.AppSettingsFolder = savedFolder;
-            if (savedPrefs == null) File.Delete(prefsFile); else File.WriteAllText(prefsFile, savedPrefs);
-            Directory.Delete(folder, true);
-        }
-
-        private void CloseDialogs(object sender, EventArgs e)
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-            {
-                dialogs.Add(form.GetType().Name + ": " + form.Controls["lblMessage"]?.Text);
-                form.Close();
-            }
-        }
-
-        private T Field<T>(string name)
-        {
-            return (T)typeof(PerfectItTaskPane).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pane);
-        }
+        public TaskPaneTests() : base(Text) { }
 
         [Fact]
         public void OpenButton_ShowsThePaneOfTheActiveDocumentAtItsStartScreen()
@@ -106,8 +53,7 @@ namespace UnitTests.AddIn
         [Fact]
         public void CommentsReport_NoComments_ShowMessageReachesTheMessageBox()
         {
-            typeof(PerfectItTaskPane).GetMethod("ReportComments", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(pane, new object[] { pane, EventArgs.Empty });
+            Call("ReportComments", pane, EventArgs.Empty);
 
             Assert.Equal(new[] { "Msgbox: " + ResourceStrings.Get(1446272138) }, dialogs);
         }
