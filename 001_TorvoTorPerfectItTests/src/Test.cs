@@ -18,7 +18,10 @@ namespace TorvoTor.PerfectIt.Tests
             styleFindReplace = 0,
             styleExcludeWords = 1,
             styleListsNumbersCompounds = 2,
-            Filters, TestList, TestView, edManagerImport, edManagerReset, edManagerExport, replace, rcl, lcr
+            Filters, TestList, TestView, edManagerImport, edManagerReset, edManagerExport, rcl, lcr,
+            // The pane asks in this mode whether a check takes exclusion words: its item that adds
+            // the found forms to the style sheet adds them as exclusions (OnAddStyleItemClick).
+            replace = styleExcludeWords
         }
         /// <summary>
         /// Every argument defaults to 0, so a check may report progress with only some of the
