@@ -55,6 +55,7 @@ namespace IxvoTro
             this.AdditionalTaskList = new System.Windows.Forms.ListBox();
             this.FirstBonusCheckBox = new System.Windows.Forms.CheckBox();
             this.SecondBonusCheckBox = new System.Windows.Forms.CheckBox();
+            this.bonusPanel = new System.Windows.Forms.Panel();
             this.DescriptionGroupBox = new System.Windows.Forms.GroupBox();
             this.DescriptionLabel2 = new System.Windows.Forms.Label();
             this.InstructionGroup = new System.Windows.Forms.GroupBox();
@@ -411,9 +412,18 @@ namespace IxvoTro
             this.AdditionalTaskList.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.OnAdditionalTaskDrawItem);
             this.AdditionalTaskList.SelectedIndexChanged += new System.EventHandler(this.OnTaskListSelectedIndexChanged);
             //
+            // bonusPanel (holds the two bonus check boxes, which lie on one another: bringing one
+            // to the front leaves the result lists' order in the pane, which IsTopmostListBox reads)
+            //
+            this.bonusPanel.Controls.Add(this.FirstBonusCheckBox);
+            this.bonusPanel.Controls.Add(this.SecondBonusCheckBox);
+            this.bonusPanel.Location = new System.Drawing.Point(8, 312);
+            this.bonusPanel.Name = "bonusPanel";
+            this.bonusPanel.Size = new System.Drawing.Size(284, 20);
+            //
             // FirstBonusCheckBox
             //
-            this.FirstBonusCheckBox.Location = new System.Drawing.Point(8, 312);
+            this.FirstBonusCheckBox.Location = new System.Drawing.Point(0, 0);
             this.FirstBonusCheckBox.Name = "FirstBonusCheckBox";
             this.FirstBonusCheckBox.Size = new System.Drawing.Size(284, 20);
             this.FirstBonusCheckBox.TabIndex = 10;
@@ -423,7 +433,7 @@ namespace IxvoTro
             //
             // SecondBonusCheckBox
             //
-            this.SecondBonusCheckBox.Location = new System.Drawing.Point(8, 312);
+            this.SecondBonusCheckBox.Location = new System.Drawing.Point(0, 0);
             this.SecondBonusCheckBox.Name = "SecondBonusCheckBox";
             this.SecondBonusCheckBox.Size = new System.Drawing.Size(284, 20);
             this.SecondBonusCheckBox.TabIndex = 11;
@@ -786,8 +796,7 @@ namespace IxvoTro
             this.Controls.Add(this.KeyboardPictureBox);
             this.Controls.Add(this.KeyboardLabel);
             this.Controls.Add(this.StatusGroupBox);
-            this.Controls.Add(this.FirstBonusCheckBox);
-            this.Controls.Add(this.SecondBonusCheckBox);
+            this.Controls.Add(this.bonusPanel);
             this.Controls.Add(this.DescriptionGroupBox);
             this.Controls.Add(this.InstructionGroup);
             this.Controls.Add(this.FindButton);
@@ -838,5 +847,7 @@ namespace IxvoTro
         }
 
         #endregion
+
+        private System.Windows.Forms.Panel bonusPanel;
     }
 }

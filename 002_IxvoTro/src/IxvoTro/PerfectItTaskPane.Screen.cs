@@ -36,7 +36,7 @@ namespace IxvoTro
             ShowControls(blnStart, filterGroup, styleLabel, styleCombo, editStylesButton, bubbleHelpCheck, PreviousButton);
             ShowControls(blnSeveralDocuments, licenseGroup);
             ShowControls(blnCheck, StatusGroupBox, FirstTaskList, ReverseMatchList, ExtraMatchList, ExtraReverseMatchList,
-                InstructionGroup, FindButton, SelectAllButton, UndoButton, BackButton, NoButton, NextTestButton);
+                bonusPanel, InstructionGroup, FindButton, SelectAllButton, UndoButton, BackButton, NoButton, NextTestButton);
             ShowControls(blnCheck && blnTrial, RetryButton);
             ShowControls(blnEnd, countLabel, AdditionalTaskList, DescriptionGroupBox, GoButton, NextButton);
             ShowControls(!blnEnd, startButton);
@@ -74,7 +74,7 @@ namespace IxvoTro
                 FirstTaskList.BringToFront();
                 intTop = PlaceRow(intTop, StatusGroupBox);
                 intTop = PlaceRow(intTop, FirstTaskList, ReverseMatchList, ExtraMatchList, ExtraReverseMatchList);
-                intTop = PlaceRow(intTop, FirstBonusCheckBox, SecondBonusCheckBox);
+                intTop = PlaceRow(intTop, bonusPanel);
                 // The description box takes this slot when it is shown (LayoutWithDescription).
                 DescriptionGroupBox.Top = intTop;
                 intTop = PlaceRow(intTop, InstructionGroup);
@@ -109,7 +109,7 @@ namespace IxvoTro
         /// </summary>
         private void LayoutWithDescription()
         {
-            DescriptionGroupBox.Top = FirstBonusCheckBox.Bottom + ScreenGap;
+            DescriptionGroupBox.Top = bonusPanel.Bottom + ScreenGap;
             PlaceLowerSection(DescriptionGroupBox.Bottom + ScreenGap);
         }
 
@@ -119,7 +119,7 @@ namespace IxvoTro
         /// </summary>
         private void LayoutWithoutDescription()
         {
-            PlaceLowerSection(FirstBonusCheckBox.Bottom + ScreenGap);
+            PlaceLowerSection(bonusPanel.Bottom + ScreenGap);
         }
 
         /// <summary>
