@@ -49,6 +49,9 @@ namespace IxvoTro
             loadMenuItem.Enabled = false;
             exportMenuItem.Enabled = false;
             insertMenuItem.Enabled = blnCheck;
+            // A check chosen from the Tests menu runs in the run Start prepared once CanRunTests
+            // allowed it (OnTestMenuItemClick); the start screen has no such run.
+            testsMenuItem.Enabled = !blnStart;
             SetDescriptionHeight(0);
 
             int intTop = hintLabel.Bottom + 4;
