@@ -1036,6 +1036,7 @@ namespace IxvoTro
 
                 clsAbreviationChecker.blnHitError = false;
                 clsAbreviationChecker.logger = logger;
+                clsAbreviationChecker.oStyle = objLocalStyleHolderBrilliant;
 
 
                 // The acronym list and matches are cached across calls. They are rebuilt only when
