@@ -182,6 +182,8 @@ namespace IxvoTro
                                         wordApp.Selection.MoveStart(ref tscUnit, ref tscMove);   //drop the first character of the match
                                         docRange.SetRange(wordApp.Selection.Start, wordApp.Selection.End);
                                     }
+                                    // Only the first space of the run goes, so two spaces become one.
+                                    docRange.SetRange(docRange.Start, docRange.Start + 1);
 
                                     // Nothing is deleted unless the trimmed range is empty. This
                                     // keeps punctuation or other text from ever being removed
