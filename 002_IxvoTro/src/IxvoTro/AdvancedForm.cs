@@ -531,7 +531,9 @@ namespace IxvoTro
 				{
 
 					oEdit.StartPosition = FormStartPosition.CenterParent;
-					oEdit.ShowDialog(this);
+					// An editor that could not load has closed itself in its constructor.
+					if (!oEdit.blnHitError)
+						oEdit.ShowDialog(this);
 
 					// The editor may swap its logger or record an error, so both are copied back
 					// and the caller sees them after this dialog closes.
