@@ -29,19 +29,6 @@ namespace UnitTests.AddIn
         // Start (StartPITTest) once CanRunTests lets it through, which the licence stand-in never
         // does: the checks chosen are the selected ones and CanRunTests has taken the document's
         // range; the revisions mode is set, the document read and the first selected check run.
-        private void StartBehindLicence(params int[] checks)
-        {
-            for (int intNum = 0; intNum < 33; intNum++)
-                pane.arrTestsSelected[intNum] = checks.Contains(intNum);
-            pane.docRange = doc.Range();
-            Call("ApplyRevisionsMode");
-            Call("PrepareTaskPane");
-            pane.FunctionChooser = 1;
-            pane.PointInFunctionOnScreen = -1;
-            Call("MakeScreen");
-            Call("RunSelectedTest");
-        }
-
         [Fact]
         public void PaneStart_LicenceRefused_StyleDatabaseCopied_ItsSheetListed_ChecksCounted()
         {

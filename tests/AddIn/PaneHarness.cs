@@ -57,8 +57,18 @@ namespace UnitTests.AddIn
             Directory.Delete(folder, true);
         }
 
+        // Where a test sets it, each modal dialog goes to answer once as it opens; the harness closes what is left.
+        private Action<Form> answer;
+        private readonly HashSet<Form> answered = new HashSet<Form>();
+
+        protected void Answer(Action<Form> answerDialog) => answer = answerDialog;
+
         private void CloseDialogs(object sender, EventArgs e)
         {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && answer != null && answered.Add(f)).ToList())
+            {
+                answer(form);
+            }
             foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
             {
                 dialogs.Add(form.GetType().Name + ": " + form.Controls["lblMessage"]?.Text);
@@ -75,6 +85,31 @@ namespace UnitTests.AddIn
         {
             return typeof(PerfectItTaskPane).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
                 .Invoke(pane, args);
+        }
+
+        protected static T Get<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+
+        protected void Set(string name, object value) =>
+            typeof(PerfectItTaskPane).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(pane, value);
+
+        protected static void Click(Form form, string button) => ((Button)form.Controls[button]).PerformClick();
+
+        // What StartPITTest does once CanRunTests lets it (CanRunTests takes Word and the active
+        // document's range), with only the given checks selected. Tests and tries start here,
+        // behind the licence check.
+        protected void StartBehindLicence(params int[] checks)
+        {
+            for (int intNum = 0; intNum < pane.arrTestsSelected.Length; intNum++)
+                pane.arrTestsSelected[intNum] = checks.Contains(intNum);
+            Set("wordApp", pane.WordAppObj);
+            pane.docRange = doc.Range();
+            Call("ApplyRevisionsMode");
+            Call("PrepareTaskPane");
+            pane.FunctionChooser = 1;
+            pane.PointInFunctionOnScreen = -1;
+            Call("MakeScreen");
+            Call("RunSelectedTest");
         }
     }
 }

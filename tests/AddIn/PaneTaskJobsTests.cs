@@ -11,51 +11,7 @@ using Xunit;
 namespace UnitTests.AddIn
 {
     // The harness, plus answers to chosen dialogs and the start behind the licence check.
-    public abstract class AnsweringHarness : PaneHarness
-    {
-        protected AnsweringHarness(string text) : base(text) { }
-
-        // Each modal dialog, as it opens, goes to answer once; the harness closes what is left.
-        protected void Answer(Action<Form> answer)
-        {
-            var handled = new HashSet<Form>();
-            var close = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this,
-                typeof(PaneHarness).GetMethod("CloseDialogs", BindingFlags.NonPublic | BindingFlags.Instance));
-            EventHandler answering = null;
-            answering = (s, e) =>
-            {
-                if (pane.IsDisposed) Application.Idle -= answering;
-                else foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && handled.Add(f)).ToList()) answer(f);
-            };
-            Application.Idle -= close;
-            Application.Idle += answering;
-            Application.Idle += close;
-        }
-
-        protected static T Get<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
-
-        protected void Set(string name, object value) =>
-            typeof(PerfectItTaskPane).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(pane, value);
-
-        protected static void Click(Form form, string button) => ((Button)form.Controls[button]).PerformClick();
-
-        // What StartPITTest does once CanRunTests lets it (CanRunTests takes the active document's
-        // range), with only the given check and the end screen selected.
-        protected void StartBehindLicence(int check)
-        {
-            Set("wordApp", pane.WordAppObj);
-            Set("docRange", doc.Range());
-            for (int i = 0; i < pane.arrTestsSelected.Length; i++) pane.arrTestsSelected[i] = i == check || i == 33;
-            Call("PrepareTaskPane");
-            pane.FunctionChooser = check;
-            Set("PointInFunctionOnScreen", -1);
-            Call("MakeScreen");
-            Call("RunSelectedTest");
-        }
-    }
-
-    public class PaneTaskJobsTests : AnsweringHarness
+    public class PaneTaskJobsTests : PaneHarness
     {
         private const string Text = "We organise it.  They organize it.\rWe realise it. They realize it.\rWe recognise it. They recognize it.\r";
 
@@ -148,7 +104,7 @@ namespace UnitTests.AddIn
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(check, new object[] { EventArgs.Empty });
             Assert.True(check.Checked && Saved().blnBubbleHelp);
 
-            StartBehindLicence(4);
+            StartBehindLicence(4, 33);
             bool[] flags = Get<bool[]>(Field<object>("TaskState"), "flags");
             Field<Button>("NoButton").PerformClick();
             Assert.False(flags[3]);
@@ -189,7 +145,7 @@ namespace UnitTests.AddIn
         [Fact]
         public void EndScreenTasks_EachRunsOnTheDocument_AndItsRowIsRedrawnWhenDone()
         {
-            StartBehindLicence(4);
+            StartBehindLicence(4, 33);
             Field<ToolStripMenuItem>("insertMenuItem").PerformClick(); // next check: none left, so the end screen
             Assert.Equal(33, pane.FunctionChooser);
             ListBox list = Field<ListBox>("AdditionalTaskList");
@@ -265,7 +221,7 @@ namespace UnitTests.AddIn
         [Fact]
         public void ResetRefreshExitAndClose_LeaveThePaneAtItsStartScreen_AnErrorClosesItAfterTheErrorForm()
         {
-            StartBehindLicence(4);
+            StartBehindLicence(4, 33);
             foreach (Action leave in new Action[]
             {
                 () => Field<ToolStripMenuItem>("importMenuItem").PerformClick(),

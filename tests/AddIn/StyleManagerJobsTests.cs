@@ -9,7 +9,7 @@ using Xunit;
 
 namespace UnitTests.AddIn
 {
-    public class StyleManagerJobsTests : AnsweringHarness
+    public class StyleManagerJobsTests : PaneHarness
     {
         public StyleManagerJobsTests() : base("Text.\r") { }
 
