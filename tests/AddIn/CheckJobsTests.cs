@@ -26,9 +26,6 @@ namespace UnitTests.AddIn
 
         private void Click(string button) => Field<Button>(button).PerformClick();
 
-        // Start (StartPITTest) once CanRunTests lets it through, which the licence stand-in never
-        // does: the checks chosen are the selected ones and CanRunTests has taken the document's
-        // range; the revisions mode is set, the document read and the first selected check run.
         [Fact]
         public void PaneStart_LicenceRefused_StyleDatabaseCopied_ItsSheetListed_ChecksCounted()
         {

@@ -1,14 +1,9 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using IxvoTro;
-using IxvoTro.Properties;
 using TorvoTor.PerfectIt.Tests;
 using Xunit;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace UnitTests.AddIn
 {
