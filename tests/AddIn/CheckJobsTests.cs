@@ -173,3 +173,29 @@ namespace UnitTests.AddIn
         }
     }
 }
+
+namespace UnitTests.AddIn
+{
+    // Check 6 through the pane: it takes its find and replace rows from the style sheet.
+    public class StyleSheetCheckJobTests : PaneHarness
+    {
+        private const string Text = "I dont know it.\rYou dont see it. We dont stop.\r";
+
+        public StyleSheetCheckJobTests() : base(Text) { }
+
+        [Fact]
+        public void Check6_ListsWhatTheSheetFinds_AndFixAllReplacesIt()
+        {
+            Definitions defs = Field<Definitions>("styleDefinitions");
+            defs.AddItem(6, defs.CurrentStyle, "dont", "don't", string.Empty, string.Empty, string.Empty);
+
+            StartBehindLicence(6);
+            Assert.Equal(6, pane.FunctionChooser);
+            Assert.Equal(3, Field<ListBox>("FirstTaskList").Items.Cast<ImageItem>().Count(item => item.label.Contains("dont")));
+            Field<Button>("SelectAllButton").PerformClick();
+
+            Assert.Equal(Text.Replace("dont", "don't"), doc.Content.Text);
+            Assert.Empty(dialogs);
+        }
+    }
+}

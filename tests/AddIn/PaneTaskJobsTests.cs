@@ -13,7 +13,7 @@ namespace UnitTests.AddIn
     // The harness, plus answers to chosen dialogs and the start behind the licence check.
     public class PaneTaskJobsTests : PaneHarness
     {
-        private const string Text = "We organise it.  They organize it.\rWe realise it. They realize it.\rWe recognise it. They recognize it.\r";
+        private const string Text = "We organise it.  They organize it.\rWe realise it!   They realize it.\t\rWe recognise it. They recognize it.\r";
 
         public PaneTaskJobsTests() : base(Text) { }
 
@@ -166,11 +166,13 @@ namespace UnitTests.AddIn
                 "Msgbox: " + ResourceStrings.Get(1446272662),
                 "Msgbox: The document has no table of contents.",
                 "Msgbox: " + ResourceStrings.Get(1446272293),
-                "Msgbox: Removed 1 match with two spaces between characters.",
+                "Msgbox: Removed 3 matches with two spaces between characters.",
                 "Msgbox: " + ResourceStrings.Get(1446272138),
-                "Msgbox: Removed 0 matches with one space after a full stop.",
+                "Msgbox: Removed 1 match with one space after a full stop.",
             }, dialogs);
-            Assert.StartsWith("We organise it. They organize it.\r", doc.Content.Text);
+            // Task 5 leaves one space of each run and drops the tab before the paragraph mark; task 8
+            // then takes the space that was left over from the run of three.
+            Assert.Equal(Text.Replace(".  ", ". ").Replace("!   ", "! ").Replace("\t", string.Empty), doc.Content.Text);
             ReportDisplay log = Application.OpenForms.OfType<ReportDisplay>().Except(reports).Single();
             Assert.Equal(ResourceStrings.Get(1446272282), log.Text);
             Assert.Contains("- organize (1) / organise (1)", log.Controls["txtReport"].Text);
@@ -255,14 +257,15 @@ namespace UnitTests.AddIn
         }
 
         [Fact]
-        public void MultiDocumentHarness_OpensEachFileOfTheFolder_WritesItsHistory_AndClosesItUnsaved()
+        public void MultiDocumentHarness_ChecksEachFileOfTheFolder_WritesItsHistory_AndClosesItUnsaved()
         {
             string docs = Path.Combine(folder, "docs");
             Directory.CreateDirectory(docs);
-            File.WriteAllText(Path.Combine(docs, "a.txt"), "One.\r");
+            File.WriteAllText(Path.Combine(docs, "a.txt"), "We organise it. They organize it.\r");
             File.WriteAllText(Path.Combine(docs, "b.txt"), "Three.\r");
             Answer(f =>
             {
+                if (!(f is MultiSettings)) return;
                 ((ComboBox)f.Controls["cboTestName"]).SelectedItem = "Dash errors";
                 f.Controls["txtFolderList"].Text = docs;
                 Click(f, "btnOK");
@@ -271,16 +274,25 @@ namespace UnitTests.AddIn
             string saved = File.Exists(history) ? File.ReadAllText(history) : null;
             try
             {
-                // Its buttons show only with a licence and MultiDoc; their handlers run behind that.
+                // Its buttons show only with a licence and MultiDoc, and each file's Start asks for the
+                // licence again: the test begins behind it, after a first run of check 4 on the pane's document.
                 Call("UserControl_Load", pane, EventArgs.Empty);
                 Assert.Equal(PaneState.DE, Field<PaneState>("paneState"));
+                StartBehindLicence(4);
+                Set("isLicensed", true);
                 Call("repeatFirstBelt_Click", pane, EventArgs.Empty);
 
-                // No check has run yet (no results), so each row holds the file and "end".
+                // Each row holds the file, then what the harness did in it: check 4 fixes a.txt's one set.
                 string[] files = Directory.GetFiles(docs);
-                Assert.Equal(files[0] + ",,end,," + files[1] + ",,end,," + Environment.NewLine, File.ReadAllText(history));
-                Assert.Equal(1, ((Microsoft.Office.Interop.Word.Application)pane.WordAppObj).Documents.Count);
-                Assert.Empty(dialogs);
+                Assert.Equal(string.Concat(files.Select(file => file + ",,"
+                    + (file.EndsWith("a.txt") ? "a.txt,,4,,-,,0,,organize,,organise\r\n" : string.Empty) + "end,,")) + Environment.NewLine,
+                    File.ReadAllText(history));
+                // The files are closed unsaved, and the pane's own document stays open.
+                Assert.Equal("We organise it. They organize it.\r", File.ReadAllText(Path.Combine(docs, "a.txt")));
+                var word = (Microsoft.Office.Interop.Word.Application)pane.WordAppObj;
+                Assert.Equal(1, word.Documents.Count);
+                Assert.Same(doc, word.ActiveDocument);
+                Assert.Equal(Text, doc.Content.Text);
             }
             finally
             {

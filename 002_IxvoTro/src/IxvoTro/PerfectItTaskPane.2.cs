@@ -85,6 +85,7 @@ namespace IxvoTro
                         case 3:
                         case 4:
                         case 5:
+                        case 6:
                         case 7:
                         case 8:
                         case 9:

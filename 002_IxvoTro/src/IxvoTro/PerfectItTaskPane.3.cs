@@ -209,8 +209,8 @@ namespace IxvoTro
                 MakeScreen();
 
                 string strDocName = this.docTesting.Name.ToUpper();
-                strDocName = strDocName.Replace(".DOC", string.Empty);
                 strDocName = strDocName.Replace(".DOCX", string.Empty);
+                strDocName = strDocName.Replace(".DOC", string.Empty);
                 // Two spaces are added after each confidence rating label in the report.
                 strResults = strResults.Replace("CONFIDENCE RATING", "CONFIDENCE RATING  ");
                 strResults = "Summary over all tests: " + Environment.NewLine + Environment.NewLine + "FILE NAME: " + strDocName + ".XXX" + Environment.NewLine + strResults;

@@ -356,6 +356,8 @@ namespace IxvoTro
                                         wordApp.Selection.MoveEnd(ref tscUnit, ref tscMove);   //drop the last character of the match
                                         docRange.SetRange(wordApp.Selection.Start, wordApp.Selection.End);
                                     }
+                                    // The punctuation goes out of the range too, so only the tab is left.
+                                    docRange.SetRange(docRange.Start + 1, docRange.End);
                                     try
                                     {
                                         // A deletion is counted only when the remaining range
@@ -620,7 +622,8 @@ namespace IxvoTro
                                             object tscUnit = Word.WdUnits.wdCharacter; object tscMove = -1;
                                             // Dropping the last character of the match leaves the
                                             // punctuation plus one space. The check below deletes
-                                            // the range only if it trims to nothing.
+                                            // the range only if it trims to nothing, so the
+                                            // punctuation is dropped too, after this.
                                             docRange.MoveEnd(ref tscUnit, ref tscMove);   //drop the last character of the match
                                         }
                                         else
@@ -629,6 +632,7 @@ namespace IxvoTro
                                             wordApp.Selection.MoveEnd(ref tscUnit, ref tscMove);   //drop the last character of the match
                                             docRange.SetRange(wordApp.Selection.Start, wordApp.Selection.End);
                                         }
+                                        docRange.SetRange(docRange.Start + 1, docRange.End);
 
                                         try
                                         {

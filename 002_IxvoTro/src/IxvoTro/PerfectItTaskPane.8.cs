@@ -438,6 +438,8 @@ namespace IxvoTro
                                         object oOpenXML = System.Reflection.Missing.Value;
                                         this.wordApp.Documents.Open(ref oFileName, ref oMissing, ref oFalse, ref oFalse, ref oFalse, ref oFalse, ref oFormat, ref oFormat, ref oFormat, ref oRevert, ref oFormat, ref oOpenConflict);
                                         this.wordApp.Activate();
+                                        // The opened file is the one Start checks and the one closed below.
+                                        this.docTesting = this.wordApp.ActiveDocument;
                                         // The file path and ",," open the row before the
                                         // test-specific output is appended.
                                         this.lastErrorMessage = this.lastErrorMessage + astrFilesList[j] + ",,";
