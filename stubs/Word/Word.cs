@@ -2,8 +2,8 @@
 // Microsoft.Office.Core), not a rebuild of it: plain classes with only the members the add-in
 // calls. A document is a UTF-8 text file, one paragraph a line, each paragraph ending in Word's
 // paragraph mark "\r". What plain text cannot hold (tables, fields, comments, revisions, notes,
-// shapes, bookmarks, indexes and tables of contents, templates) reads as empty collections, and
-// formatting reads as Word's defaults for Normal text. Enum members keep Word's numeric values.
+// shapes, bookmarks, indexes and tables of contents) reads as empty collections, the only template
+// is Word's global Normal.dotm, and formatting reads as Word's defaults for Normal text. Enum members keep Word's numeric values.
 // Ranges, the selection and Find are in Range.cs.
 using System;
 using System.Collections;
@@ -28,7 +28,8 @@ namespace Microsoft.Office.Interop.Word
         public Window ActiveWindow => ActiveDocument.window;
         public Selection Selection => ActiveDocument.selection;
         public Items<Window> Windows => Items<Window>.Of(open.Select(d => d.window).ToList());
-        public Items<Template> Templates => Items<Template>.Of(new List<Template>());
+        // Word always has its global template loaded.
+        public Items<Template> Templates => Items<Template>.Of(new List<Template> { new Template { Name = "Normal.dotm" } });
         public Microsoft.Office.Core.CommandBars CommandBars { get; } = new Microsoft.Office.Core.CommandBars();
         public bool ScreenUpdating { get; set; } = true;
         public string Version => "16.0";
@@ -356,7 +357,7 @@ namespace Microsoft.Office.Interop.Word
     public class TableOfContents { public Range Range { get; } public void Update() { } }
     public class TableOfAuthorities { public Range Range { get; } }
     public class TableOfFigures { public Range Range { get; } }
-    public class Template { public string Name { get; } }
+    public class Template { public string Name { get; internal set; } }
 
     public class Comment
     {

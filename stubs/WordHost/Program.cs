@@ -54,6 +54,8 @@ namespace WordHost
                 return 2;
             }
             Word.Application word = new Word.Application();
+            // An error in a handler of the add-in's own controls is logged as Run logs it.
+            Application.ThreadException += (sender, e) => Log(e.Exception);
             Application.Run(new Program(word, word.Documents.Open(args[0])));
             return 0;
         }
@@ -79,8 +81,13 @@ namespace WordHost
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine("WordHost: add-in handler: " + ex.GetType().Name + ": " + ex.Message);
+                Log(ex);
             }
+        }
+
+        private static void Log(Exception ex)
+        {
+            Console.Error.WriteLine("WordHost: add-in handler: " + ex.GetType().Name + ": " + ex.Message);
         }
 
         // The document's text with "\r\n" line ends, and its selection while it is the active

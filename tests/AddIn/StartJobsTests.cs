@@ -21,7 +21,7 @@ namespace UnitTests.AddIn
         }
 
         [Fact]
-        public void AddinInitialize_MainBarHidden_ShowsTheFallbackBarButNotTheTemplateTab()
+        public void AddinInitialize_MainBarHidden_ShowsTheFallbackBarAndTheTemplateTab()
         {
             var word = new Word.Application();
             word.Documents.Open(Path.Combine(folder, "Report.txt"));
@@ -33,8 +33,8 @@ namespace UnitTests.AddIn
 
             Assert.True(Member<ADXCommandBar>(addin, "toolMenuCommandBar").Visible);
             Assert.True(word.CommandBars["PerfectItToolHarness"].Visible);
-            // The stand-in Word has no templates loaded, so the extra tab stays hidden.
-            Assert.False(Member<ADXRibbonTab>(addin, "ribbonTab").Visible);
+            // Word's global template Normal.dotm is always loaded, so the extra tab shows.
+            Assert.True(Member<ADXRibbonTab>(addin, "ribbonTab").Visible);
         }
 
         [Fact]
