@@ -3,7 +3,8 @@
 // calls. A document is a UTF-8 text file, one paragraph a line, each paragraph ending in Word's
 // paragraph mark "\r". What plain text cannot hold (tables, fields, comments, revisions, notes,
 // shapes, bookmarks, indexes and tables of contents) reads as empty collections, the only template
-// is Word's global Normal.dotm, and formatting reads as Word's defaults for Normal text. Enum members keep Word's numeric values.
+// is Word's global Normal.dotm, and formatting reads as Word's defaults for Normal text. Enum
+// members keep Word's numeric values.
 // Ranges, the selection and Find are in Range.cs.
 using System;
 using System.Collections;
