@@ -331,11 +331,8 @@ namespace TorvoTor.PerfectIt.Tests
 
             if (blnFoundBespoke == true)
             {
-                // Each bespoke find/replace row reserves a slot in the variant arrays. For
-                // example, 2 excluded hits plus 3 bespoke rows give k = 2 + 2 + 1 = 5.
-                int intI = oStyle.arrFindReplace.GetUpperBound(0);
-
-                k = k + intI + 1;
+                // Each bespoke find/replace row with a replacement reserves a slot in the variant
+                // arrays. For example, 2 excluded hits plus 3 such rows give k = 2 + 3 = 5.
                 for (int j = 0; j <= oStyle.arrFindReplace.GetUpperBound(0); j++)
                 {
                     if (!string.IsNullOrEmpty(oStyle.arrFindReplace[j, 0]))
@@ -347,7 +344,9 @@ namespace TorvoTor.PerfectIt.Tests
                         strBespokeForFindReplace2 = strBespokeForFindReplace2 + oStyle.arrFindReplace[j, 1] + ResourceLoader.ResolveString(1376140962);
                         // Bespoke replacement wordings are appended to the excluded list, so they
                         // also receive variant slots below.
+                        if (string.IsNullOrEmpty(strFoundExcluded)) strFoundExcluded = ResourceLoader.ResolveString(1376140962);
                         strFoundExcluded = strFoundExcluded + oStyle.arrFindReplace[j, 1] + ResourceLoader.ResolveString(1376140962);
+                        k++;
                     }
                 }
             }
