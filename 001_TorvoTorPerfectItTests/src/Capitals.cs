@@ -281,7 +281,7 @@ namespace TorvoTor.PerfectIt.Tests
 								// Needs at least one character before the bracket; with three or
 								// fewer characters before the start, the bracket is treated as a
 								// break.
-								if (iPointWhereStart > 3)
+								if (iPointWhereStart > 3 && iPointWhereStart - intThisPoint - 1 >= 0)
 								{
 									intCheckCharacter = strToCheck.Substring(iPointWhereStart - intThisPoint - 1, 1);
 									intCheckCharacter = intCheckCharacter.ToUpper();
