@@ -165,7 +165,7 @@ internal sealed class CaseCorrector
             }
         }
         
-        for (int nMainRow = 0; nMainRow <= nRowHead.GetUpperBound(0); nMainRow++)
+        for (int nMainRow = 0; nMainRow <= nLastIndex; nMainRow++)
         {
             if (nRowHead[nMainRow] >= n1stNotFoundValue)
             {
@@ -508,7 +508,7 @@ internal sealed class CaseCorrector
         // per heading level.
         if (bUseGroups == false)
         {
-            for (int nRow = 0; nRow <= nRowHead.GetUpperBound(0); nRow++)
+            for (int nRow = 0; nRow <= nLastIndex; nRow++)
             {
                 if ((nRowHead[nRow] >= nUpperBound) && (nRowHead[nRow] <= nMaxRow))
                     nCaseCounts[nRowHead[nRow], nSimpleHeadtmp[nRow]]++;
