@@ -111,13 +111,14 @@ internal sealed class ConsistencyChecker
                     }
             }
         }
-        // Cluster arrays are 1-based and sized to the caller's upper bound; that bound is lowered
-        // later to the number of clusters actually found.
-        string[] alCapRefTermClusters = new string[lLAWGraduatingRefTerm + 1];
-        bool[] fUCCluster = new bool[lLAWGraduatingRefTerm + 1];
-        bool[,] fOtherReferential = new bool[lLAWGraduatingRefTerm + 1, 3];
-        int[,] ContainsLowerCase = new int[lLAWGraduatingRefTerm + 1, 3];
-        int[,] ContainsUpperCase = new int[lLAWGraduatingRefTerm + 1, 3];
+        // Cluster arrays are 1-based and sized to hold every cluster the input can form; the
+        // caller's upper bound is lowered later to the number of clusters actually found.
+        int lClusterBound = Math.Max(lLAWGraduatingRefTerm, alConfidence.Length);
+        string[] alCapRefTermClusters = new string[lClusterBound + 1];
+        bool[] fUCCluster = new bool[lClusterBound + 1];
+        bool[,] fOtherReferential = new bool[lClusterBound + 1, 3];
+        int[,] ContainsLowerCase = new int[lClusterBound + 1, 3];
+        int[,] ContainsUpperCase = new int[lClusterBound + 1, 3];
         int CERTAIN = 1;
         int PROBABLE = 2;
         bool bIsReferential = false;
