@@ -112,7 +112,7 @@ namespace TorvoTor.PerfectIt.Tests
         {
             // Starts at 0, so a column that holds only zero or negative counts gives 0.
             int maxCount = 0;
-            for (int i = 0; i < arrCountResults.GetUpperBound(0); i++)
+            for (int i = 0; i <= arrCountResults.GetUpperBound(0); i++)
             {
                 if (arrCountResults[i, iDirection] > maxCount)
                 {
@@ -2103,7 +2103,7 @@ namespace TorvoTor.PerfectIt.Tests
         {
             // The contents stay null. The width is the largest main count.
             int localiMain = iMainCountResult(0);
-            string[,] arrLocalUndoArray = new string[arrStringResults.GetUpperBound(0), localiMain];
+            string[,] arrLocalUndoArray = new string[arrStringResults.GetUpperBound(0) + 1, localiMain];
             string[,] tempptr = arrLocalUndoArray;
             return tempptr;
         }
@@ -2116,7 +2116,7 @@ namespace TorvoTor.PerfectIt.Tests
         {
             // The contents stay null. The width is the largest reverse count.
             int localiReverse = iMainCountResult(1);
-            string[,] arrLocalUndoArray = new string[arrStringResults.GetUpperBound(0), localiReverse];
+            string[,] arrLocalUndoArray = new string[arrStringResults.GetUpperBound(0) + 1, localiReverse];
             string[,] tempptr = arrLocalUndoArray;
             return tempptr;
         }
