@@ -167,7 +167,7 @@ namespace TorvoTor.PerfectIt.Tests
                                     {
                                         if (arrExpectedPara[b] != 24)
                                         {
-                                            if (!((arrExpectedPara[b] == 17) || (arrExpectedPara[b] == 33) || (arrExpectedPara[b] == 16) || (arrSignsOfReference[b] > 0) || (arrExpectedPara[a] == 28)))
+                                            if (!((arrExpectedPara[b] == 17) || (arrExpectedPara[b] == 33) || (arrExpectedPara[b] == 16) || (arrSignsOfReference[b] > 0) || (arrExpectedPara[b] == 28)))
                                             {
                                                 break;
                                             }
