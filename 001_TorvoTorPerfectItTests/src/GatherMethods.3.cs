@@ -182,7 +182,7 @@ namespace TorvoTor.PerfectIt.Tests
                 {
                     if (arrExpectedType[intIncrementPara] != 16)
                     {
-                        if ((arrExpectedType[intIncrementPara] == 8) | (arrExpectedType[intIncrementPara] == 6) | (arrExpectedType[intIncrementPara] == 17))
+                        if ((arrExpectedType[intIncrementPara] != 8) & (arrExpectedType[intIncrementPara] != 6) & (arrExpectedType[intIncrementPara] != 17))
                         {
                             if (arrExpectedType[intIncrementPara] == 12)
                             {
@@ -550,7 +550,7 @@ namespace TorvoTor.PerfectIt.Tests
                             // Zeros are removed before the conversion, so different layouts of the
                             // same non-zero digits give the same key.
                             strconvert = strconvert.Replace("0", string.Empty);
-                            arrSolution[intIncrementPara] = Convert.ToDouble(strconvert);
+                            arrSolution[intIncrementPara] = strconvert.Length == 0 ? 0 : Convert.ToDouble(strconvert);
                             bool blnHeaderNotFound = true;
                             // Paragraphs whose key is already in arrHeaders share that heading
                             // group. A new key gets the next number after lngCountHeader, so group
@@ -795,7 +795,7 @@ namespace TorvoTor.PerfectIt.Tests
                                     arrExpectedType[intPara] = 14;
                                 }
                             }
-                            else if (arrExpectedType[intPara - 2] == 7)
+                            else if (intPara > 1 && arrExpectedType[intPara - 2] == 7)
                             {
                                 if (arrExpectedType[intPara - 1] == 17)
                                 { }

@@ -73,5 +73,19 @@ namespace UnitTests.Engine
             Assert.Equal((int)ESRuleType.esrtBlock, confirmed[3]);
             Assert.Equal((int)ESRuleType.esrtBlock, expected[3]);
         }
+
+        [Fact]
+        public void NumberedList_ALoneListItemAsTheFirstParagraph_BecomesUnknownAgain()
+        {
+            // Sized as GatherInfo sizes them: a list item with no list item before or after it is not a list.
+            const int paragraphs = 3;
+            int[] confirmed = new int[paragraphs + 2];
+            int[] expected = { 0, 7, 14, 14, 0 };
+            var descriptions = new int[paragraphs + 1, 21];
+            new GatherMethods().NumberedList(ref confirmed, ref expected, paragraphs, new int[paragraphs + 1, 14], new int[paragraphs + 3, 21],
+                new string[paragraphs + 1, 5], new int[paragraphs + 1], new int[paragraphs + 1], ref descriptions, 0);
+
+            Assert.Equal(new[] { 0, 14, 14, 14, 0 }, expected);
+        }
     }
 }
