@@ -427,8 +427,8 @@ namespace TorvoTor.PerfectIt.Tests
                                         for (intLoc5 = 1; intLoc5 <= 25; intLoc5 += 1)
                                         {
                                             if (arrExpectedType[lngApp + intLoc5] == arrExpectedType[lngApp + 1] |
-                                                arrExpectedType[lngApp + intLoc5] == arrExpectedType[14] |
-                                                arrExpectedType[lngApp + intLoc5] == arrExpectedType[7])
+                                                arrExpectedType[lngApp + intLoc5] == 14 |
+                                                arrExpectedType[lngApp + intLoc5] == 7)
                                             {
                                                 if (arrByteConditions[lngApp + intLoc5, 5] == arrByteConditions[lngApp + 1, 5])
                                                 {
@@ -868,9 +868,9 @@ namespace TorvoTor.PerfectIt.Tests
                             lngFormatNumber = intNumberOfParagraphFormats;
                             while ((lngFormatNumber <= intNumberOfParagraphFormats + intLoc))
                             {
-                                // A slot index above the paragraph count is skipped without being
-                                // filled.
-                                if (lngFormatNumber <= intNumberofParagraphs)
+                                // A slot index above the last index of the slot array is skipped
+                                // without being filled.
+                                if (lngFormatNumber <= arrLongParFormatCount.GetUpperBound(0))
                                 {
                                     if (arrLongParFormatCount[lngFormatNumber] ==
                                         arrLongParType[lngApp])
