@@ -40,16 +40,17 @@ namespace TorvoTor.PerfectIt.Tests
       // Inserts are numbered from 1 to lngTotalInserts, so arrInsertsFound and
       // arrTopAndBottomOfInserts must have at least lngTotalInserts + 1 rows.
       int lngBoxTableCounter = 1;
+      bool blnCheckNextConditionStart = blnCheckNextCondition;
 
       while (lngBoxTableCounter <= lngTotalInserts) {
         if (!arrInsertsFound[lngBoxTableCounter, 1] && !arrInsertsFound[lngBoxTableCounter, 2]) {
           int lngBoxOrTableNumber1 = arrBoxTableOrFigureNumber[lngBoxTableCounter];
           int lngTopOfTable = arrTopAndBottomOfInserts[lngBoxTableCounter, 1];
 
-          // The window runs from two paragraphs above the insert top to two below it. An insert
-          // whose top is 1 or 2 would read index -1 or 0, and one near the last paragraph reads
-          // past intNumberofParagraphs, so the arrays need that margin.
-          int lngTablePara = lngTopOfTable - 2;
+          // The window runs from two paragraphs above the insert top to two below it, but starts
+          // no lower than paragraph 1. An insert near the last paragraph reads past
+          // intNumberofParagraphs, so the arrays need that margin.
+          int lngTablePara = Math.Max(lngTopOfTable - 2, 1);
 
           while (lngTablePara <= lngTopOfTable + 2) {
 
@@ -94,6 +95,7 @@ namespace TorvoTor.PerfectIt.Tests
                 }
 
               if (blnContinue) {
+                blnCheckNextCondition = blnCheckNextConditionStart;
 
                 //no tables before figures
                 if (arrByteConditions[lngTablePara, 5] == 0) {
@@ -108,9 +110,8 @@ namespace TorvoTor.PerfectIt.Tests
                   blnCheckNextCondition = false;
                 }
 
-                // blnCheckNextCondition is a by-value parameter that is never reset per insert or
-                // per paragraph. Once a paragraph clears it, every later candidate in this call is
-                // skipped, unless the heading branch below sets it back to true.
+                // blnCheckNextCondition is a by-value parameter that is reset to its passed value
+                // for each candidate, so clearing it skips only the current candidate.
                 if (blnCheckNextCondition) {
                   if (arrExpectedType[lngTablePara] != 16) {
                     if (arrLngInABorder[lngTablePara] != arrLngInABorder[lngTopOfTable]) {
@@ -220,8 +221,8 @@ namespace TorvoTor.PerfectIt.Tests
       while (lngBoxTableCounter <= lngTotalInserts) {
 
         // blnVanish marks a type 1 insert that already has a caption and whose top is preceded by
-        // a label word. It is only read inside the content branch, which blnStop = true blocks for
-        // the same insert, so the type 14 step below is reached only when blnVanish is false.
+        // a label word. It is only read inside the content branch, which still runs for such an
+        // insert, so the type 14 step below can be reached.
         Boolean blnStop = false;
         Boolean blnVanish = false;
 
@@ -245,7 +246,7 @@ namespace TorvoTor.PerfectIt.Tests
           }
         }
 
-        if (!blnStop) {
+        if (!blnStop || blnVanish) {
 
           if (arrInsertsFound[lngBoxTableCounter, 2]) {
             //this is a table and has been identified as a table no need to check content
