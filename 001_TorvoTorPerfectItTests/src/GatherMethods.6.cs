@@ -55,13 +55,15 @@ namespace TorvoTor.PerfectIt.Tests {
 								if (arrFnStringFromRangeFirstWord[intCounterParaGen].IndexOf("0") != 0) {
 									// If the first word is not a whole number, Convert throws
 									// FormatException, and the run is reset in the catch. The
-									// continuation branch at 71 has no such catch, so a
-									// non-numeric word met mid-run throws out of the method.
+									// continuation branch treats a non-numeric word met
+									// mid-run as a gap, which closes the run.
 									intFixedAlphaCompare = Convert.ToInt32(arrFnStringFromRangeFirstWord[intCounterParaGen]);
 									blnAlphaRunning = true;
 									intStartingAlphaValue++;
 									if ((arrByteConditions[intCounterParaGen, 2] > 0)) {
 										blnSetVerticalPunctLevel = true;
+									} else {
+										blnSetVerticalPunctLevel = false;
 									}
 									intLengthAlphaRow = 1;
 									blnIgnoreFalseAlpha = false;
@@ -77,7 +79,8 @@ namespace TorvoTor.PerfectIt.Tests {
 							if ((arrFnStringFromRangeFirstWord[intCounterParaGen].IndexOf("0") != 0)) {
 								// The numbers must rise by exactly one. A gap or a repeat closes
 								// the run and tests whether it is long enough to mark.
-								if ((Convert.ToInt32(arrFnStringFromRangeFirstWord[intCounterParaGen]) == (intFixedAlphaCompare + 1))) {
+								int intNextAlphaValue;
+								if ((int.TryParse(arrFnStringFromRangeFirstWord[intCounterParaGen], out intNextAlphaValue) && intNextAlphaValue == (intFixedAlphaCompare + 1))) {
 									intLengthAlphaRow++;
 									blnIgnoreFalseAlpha = true;
 									intFixedAlphaCompare = Convert.ToInt32(arrFnStringFromRangeFirstWord[intCounterParaGen]);
