@@ -125,7 +125,7 @@ namespace TorvoTor.PerfectIt.Tests
 			//   the content of the first word in the sentence so that I can arrive at the content of the first word in the sentence or the punctuation mark
 			//   that terminates the 1st sentence.
 			// Note:  It's set up to work with the strParagraphText were the first listed word is capitalised since we're testing for the start of a new sentence.
-			string strlocalExclusionWords = ResourceLoader.ResolveString(1376142537) + Convert.ToString(Convert.ToChar(2013)) + Convert.ToString(Convert.ToChar(2014)) + Convert.ToString(Convert.ToChar(2015)) + Convert.ToString(Convert.ToChar(9)) + Convert.ToString(Convert.ToChar(8230)) + Convert.ToString(Convert.ToChar(8226)) + Convert.ToString(Convert.ToChar(8220)) + Convert.ToString(Convert.ToChar(9632)) + Convert.ToString(Convert.ToChar(34)) + Convert.ToString(Convert.ToChar(45)) + Convert.ToString(Convert.ToChar(21)) + Convert.ToString(Convert.ToChar(8216)) + Convert.ToString(Convert.ToChar(12));
+			string strlocalExclusionWords = ResourceLoader.ResolveString(1376142537) + Convert.ToString(Convert.ToChar(0x2013)) + Convert.ToString(Convert.ToChar(0x2014)) + Convert.ToString(Convert.ToChar(0x2015)) + Convert.ToString(Convert.ToChar(9)) + Convert.ToString(Convert.ToChar(8230)) + Convert.ToString(Convert.ToChar(8226)) + Convert.ToString(Convert.ToChar(8220)) + Convert.ToString(Convert.ToChar(9632)) + Convert.ToString(Convert.ToChar(34)) + Convert.ToString(Convert.ToChar(45)) + Convert.ToString(Convert.ToChar(21)) + Convert.ToString(Convert.ToChar(8216)) + Convert.ToString(Convert.ToChar(12));
 
 			string strWord = string.Empty;
 			int bytCounterWordInParagraph = 0;
