@@ -186,7 +186,7 @@ namespace TorvoTor.PerfectIt.Tests
                             else
                             {
                                 //start looking for just starts with lower case
-                                Regex oLookforInternalLower2 = new Regex("^(?![A-Z])");
+                                Regex oLookforInternalLower2 = new Regex("^\\p{Ll}");
                                 MatchCollection oColLookforInternalLower2 = oLookforInternalLower2.Matches(strTextToCheck);
                                 if (oColLookforInternalLower2.Count > 0)
                                 {
@@ -335,7 +335,7 @@ namespace TorvoTor.PerfectIt.Tests
                                 if (blnMakeSentenceCase)
                                 {
                                     strTruncation = strTruncation.Replace(" . ", string.Empty);
-                                    string strRegexSearchString = "['])(\u0022|“|”)(" + Convert.ToString('‘') + Convert.ToString('“') + "])(" + strTruncation + "'";
+                                    string strRegexSearchString = "(['\u0022“”" + Convert.ToString('‘') + Convert.ToString('“') + "])([" + strTruncation + "]+)'";
                                     Regex oQuoteCheck = new Regex(strRegexSearchString, RegexOptions.IgnoreCase);
                                     MatchCollection oQuoteCheckCollection = oQuoteCheck.Matches(strTextToCheck);
                                     if (oQuoteCheckCollection.Count > 0)
