@@ -171,18 +171,18 @@ namespace TorvoTor.PerfectIt.Tests
                                     // Removes the captured prefix from the start of the match. For
                                     // example, a trimmed match "'x'3|" with the group "'x'" gives
                                     // SourceSLen 3 and leaves "3|".
-                                    IsolatedMarker = IsolatedMarker.Substring(SourceSLen + 1, IsolatedMarker.Length - (SourceSLen + 1)).Trim();
+                                    IsolatedMarker = IsolatedMarker.Substring(Math.Min(SourceSLen + 1, IsolatedMarker.Length)).Trim();
                                     int LastCharacterOfMarker = IsolatedMarker.Length;
                                     // A closing '|' or '(' is dropped, so "3|" becomes "3". Only
                                     // one of the two is dropped, and only when it is the last
                                     // character.
-                                    if (IsolatedMarker.IndexOf(SplitFlag) == (LastCharacterOfMarker - 1))
+                                    if (LastCharacterOfMarker > 0 && IsolatedMarker.IndexOf(SplitFlag) == (LastCharacterOfMarker - 1))
                                     {
                                         IsolatedMarker = IsolatedMarker.Substring(0, IsolatedMarker.Length - 1).Trim();
                                     }
                                     else
                                     {
-                                        if (IsolatedMarker.IndexOf("(") == (LastCharacterOfMarker - 1))
+                                        if (LastCharacterOfMarker > 0 && IsolatedMarker.IndexOf("(") == (LastCharacterOfMarker - 1))
                                         {
                                             IsolatedMarker = IsolatedMarker.Substring(0, IsolatedMarker.Length - 1).Trim();
                                         }
@@ -190,9 +190,9 @@ namespace TorvoTor.PerfectIt.Tests
                                 }
                                 // Each branch that fires overwrites columns 1 and 2 set by an
                                 // earlier branch, so the last non-empty group decides the marker.
-                                if (string.IsNullOrEmpty(m.Groups[6].ToString()) == false)//Match a roman numeral and convert it to numeric
+                                if (string.IsNullOrEmpty(m.Groups[4].ToString()) == false)//Match a roman numeral and convert it to numeric
                                 {
-                                    RedInterimValue[LowestIndex, 1] = m.Groups[6].ToString() + " ";
+                                    RedInterimValue[LowestIndex, 1] = m.Groups[4].ToString() + " ";
                                     IsolatedMarker = string.Copy(m.Value.ToString());
                                     IsolatedMarker = IsolatedMarker.Trim();
                                     int SourceSLen = RedInterimValue[LowestIndex, 1].Length-1;
@@ -214,10 +214,10 @@ namespace TorvoTor.PerfectIt.Tests
                                     // classification pass below puts it into no run.
                                     IsolatedMarker = "(" + TA.RomanToArabic();
                                 }
-                                if (string.IsNullOrEmpty(m.Groups[8].ToString()) == false)//Match either a non-roman letter or a numeric
+                                if (string.IsNullOrEmpty(m.Groups[6].ToString()) == false)//Match either a non-roman letter or a numeric
                                 {
                                     //If it is using '.' then we cannot differentiate if it is a letter or a numeral..... so we must guess... and we can only have one guess or it is too messy
-                                    RedInterimValue[LowestIndex, 1] = m.Groups[8].ToString() + " ";
+                                    RedInterimValue[LowestIndex, 1] = m.Groups[6].ToString() + " ";
                                     IsolatedMarker = string.Copy(m.Value.ToString());
                                     IsolatedMarker = IsolatedMarker.Trim();
                                     int SourceSLen = RedInterimValue[LowestIndex, 1].Length-1;
