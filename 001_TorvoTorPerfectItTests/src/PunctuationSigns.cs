@@ -34,7 +34,7 @@ namespace TorvoTor.PerfectIt.Tests
             if (blnSpaceBeforeAnd == true)
             {
                 arrPanDatSigns[8] = @" :";
-                arrPanDatSigns[10] = @"! ";
+                arrPanDatSigns[10] = @" !";
             } 
             else 
             {
