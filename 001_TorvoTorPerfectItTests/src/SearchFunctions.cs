@@ -700,9 +700,9 @@ namespace TorvoTor.PerfectIt.Tests
             {
                 case ".":
                 case ",":
-                    // Length is unchanged here, so a trailing "." or "," is kept; throws on an
+                    // A trailing "." or "," is removed; throws on an
                     // empty string.
-                    strToTest = strToTest.Substring(0, strToTest.Length);
+                    strToTest = strToTest.Substring(0, strToTest.Length - 1);
                     break;
             }
             #endregion
