@@ -73,8 +73,8 @@ internal sealed class StyleCheckEngine
 		PunctuationSigns punctuationSigns = new PunctuationSigns();
 		string[] punctuationSymbols = punctuationSigns.PunctuationSymbols(false);
 		string[] punctuationNames = punctuationSigns.PresentPunctuationNames();
-		// The last element of styleIds is left out here. The grouping pass below still reads up to
-		// the true upper bound.
+		// The last element of styleIds is left out here. The grouping passes below stop at the
+		// same index.
 		int lastIndex = styleIds.GetUpperBound(0) - 1;
 		int[] paraSizes = new int[lastIndex + 1];
 		int[] caseTypes = new int[lastIndex + 1];
@@ -138,7 +138,7 @@ internal sealed class StyleCheckEngine
 		bool groupFlag = false;
 		int groupLevel = 0;
 		int groupCount = 0;
-		for (int i = 1; i <= styleIds.GetUpperBound(0); i++)
+		for (int i = 1; i <= lastIndex; i++)
 		{
 			if (styleIds[i] == targetStyle)
 			{
@@ -235,6 +235,10 @@ internal sealed class StyleCheckEngine
 					groups[groupIndex, 1] = i;
 					groups[groupIndex, 3] = previousNonBlank[i, 0];
 					groups[groupIndex, 4] = previousNonBlank[i, 1];
+					if (i == lastIndex)
+					{
+						groups[groupIndex, 2] = i;
+					}
 				}
 				// Once set to 2, the marker stays 2 for the group. It selects the alternate
 				// house-style key below.
@@ -1184,8 +1188,7 @@ internal sealed class StyleCheckEngine
 		{
 			if (styleIds[i] != 17)
 			{
-				// A group can reach past the end of cases, because the grouping pass runs one
-				// paragraph further than the classification loop.
+				// Reads are kept within the bounds of cases.
 				if (i <= cases.GetUpperBound(0))
 				{
 					value = cases[i];
