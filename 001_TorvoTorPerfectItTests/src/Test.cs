@@ -1460,9 +1460,9 @@ namespace TorvoTor.PerfectIt.Tests
                             StyleCheckEngine oFullCapsTest = new StyleCheckEngine(text);
                             oFullCapsTest.AddProgress(updateProgressBar);
                             int[] arrExpectedParers = TransformToLocal(arrExpectedParagraphs);
-                            // Both operands test 23, so this block runs only for test 23. Tests
-                            // 21, 22 and 24 use whatever strPhrasesInCaps already holds.
-                            if (TestNumber == 23 | TestNumber == 23)
+                            // This block runs only for tests 23 and 24. Tests 21 and 22 use
+                            // whatever strPhrasesInCaps already holds.
+                            if (TestNumber == 23 | TestNumber == 24)
                             {
                                 if (string.IsNullOrEmpty(strPhrasesInCaps))
                                 {
