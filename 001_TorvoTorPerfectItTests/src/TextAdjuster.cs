@@ -836,12 +836,11 @@ namespace TorvoTor.PerfectIt.Tests
             }
 
             int iIndexer, iCounterThrough;
-            // Note that ^ in C# is bitwise XOR, not a power, so 26 ^ n is not 26 to the power n.
             iIndexer = arrCol.GetUpperBound(0) - 1;
             for (iCounterThrough = 0; iCounterThrough <= arrCol.GetUpperBound(0); iCounterThrough++)
             {
-                iTotalOfNums = iTotalOfNums + (arrCol[iCounterThrough] * (26 ^ iIndexer));
-                iIndexer++;
+                iTotalOfNums = iTotalOfNums + (arrCol[iCounterThrough] * (int)Math.Pow(26, iIndexer));
+                iIndexer--;
             }
             return iTotalOfNums;
         }
@@ -1239,11 +1238,11 @@ namespace TorvoTor.PerfectIt.Tests
             {
                 if (strStartText.IndexOf(ResourceLoader.ResolveString(1376139437)) == -1)
                 {
-                    // The word is looked up here without upper-casing, unlike the check above, so
-                    // mixed-case words are only found if the sentence holds them in the same case.
-                    if (strUCaseSentence.IndexOf(strStartText) > 0)
+                    // The word is upper-cased here, as in the check above, to match the upper-case
+                    // sentence.
+                    if (strUCaseSentence.IndexOf(strStartText.ToUpper()) > 0)
                     {
-                        string strCharBracket = strUCaseSentence.Substring((strUCaseSentence.IndexOf(strStartText) - 1), 1);
+                        string strCharBracket = strUCaseSentence.Substring((strUCaseSentence.IndexOf(strStartText.ToUpper()) - 1), 1);
                         if (strCharBracket == ResourceLoader.ResolveString(1376139437))
                         {
                             blnToReturn = true;
@@ -2131,9 +2130,9 @@ namespace TorvoTor.PerfectIt.Tests
                 for (int iCounter = IUpperNever - 1; iCounter >= 0; iCounter--)
                 {
                     int iUpperNil = System.Convert.ToInt32(System.Convert.ToChar(strStartText.Substring((iCounter), 1)));
-                    // Codes up to 33 and the non-breaking space are skipped as blank. '!' is code
-                    // 33, so it is skipped here and the '!' case below is never reached.
-                    if ((iUpperNil > 33) && (iUpperNil != 160))
+                    // Codes up to 32 and the non-breaking space are skipped as blank. '!' is code
+                    // 33, so it is kept here and reaches the '!' case below.
+                    if ((iUpperNil > 32) && (iUpperNil != 160))
                     {
                         if ((iUpperNil >= 65 && iUpperNil <= 90) || (iUpperNil >= 97 && iUpperNil <= 122) || (iUpperNil >= 48 && iUpperNil <= 57))
                         {
@@ -2408,6 +2407,11 @@ namespace TorvoTor.PerfectIt.Tests
                     iPlaceGrave = strPreCut.IndexOf(ResourceLoader.ResolveString(1376171056));
                     iPlaceFull = strPreCut.IndexOf(ResourceLoader.ResolveString(1376137052));
 
+                    if (iPlaceEX == -1)
+                    {
+                        iPlaceEX = 1000;
+                    }
+
                     if (iPlaceGrave == -1)
                     {
                         iPlaceGrave = 1000;
@@ -2439,6 +2443,11 @@ namespace TorvoTor.PerfectIt.Tests
                         {
                             iPlace = iPlaceFull;
                         }
+                    }
+
+                    if (iPlace == 1000)
+                    {
+                        iPlace = -1;
                     }
 
                     if (iPlace != -1)

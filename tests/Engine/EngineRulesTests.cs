@@ -54,6 +54,12 @@ namespace UnitTests.Engine
         }
 
         [Fact]
+        public void GetGatherPunctuationCode_TextEndingInAnExclamationMark_GivesCode4()
+        {
+            Assert.Equal(4, new TextAdjuster("Stop it!").GetGatherPunctuationCode());
+        }
+
+        [Fact]
         public void TableSort_MapsInlineParagraphsByEquationCodeAndForcesBorderedHeadingsToBlocks()
         {
             const int paragraphs = 3;
