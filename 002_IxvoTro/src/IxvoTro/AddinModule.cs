@@ -513,6 +513,7 @@ namespace IxvoTro
                 {
                     if (this.activeDoc != null)
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(this.activeDoc);
+                    this.activeDoc = null;
                 }
             }
         }
