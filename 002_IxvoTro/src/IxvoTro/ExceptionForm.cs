@@ -186,10 +186,10 @@ namespace IxvoTro
 				// before it go to the front.
 				if (markerIndex > 1995)
 				{
-					// A marker below 400 gives a negative start and Substring throws; so does
-					// fewer than 430 characters from the start.
+					// A marker below 400 gives a negative start and Substring throws; fewer than
+					// 430 characters from the start take only what remains.
 					int excerptStart = markerIndex - 400;
-					message = ResourceStrings.aj(1446256410) + message.Substring(excerptStart, 430) + ResourceStrings.aj(1446256492) + message;
+					message = ResourceStrings.aj(1446256410) + message.Substring(excerptStart, Math.Min(430, message.Length - excerptStart)) + ResourceStrings.aj(1446256492) + message;
 				}
 
 				message = message.Substring(0, Math.Min(2000, message.Length));
@@ -198,7 +198,7 @@ namespace IxvoTro
 			// A failed launch shows a message instead of throwing.
 			try
 			{
-				string url = ResourceStrings.aj(1446256500) + message;
+				string url = ResourceStrings.aj(1446256500) + Uri.EscapeDataString(message);
 				
 				var process = new Process();
 				process.StartInfo.FileName = url;
