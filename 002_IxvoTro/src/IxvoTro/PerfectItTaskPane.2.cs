@@ -876,14 +876,13 @@ namespace IxvoTro
                             }
 
                             // A raised isEnabled flag on the replacer is only logged with the
-                            // replacer's logger. boolFixError is set to false here, so this case
-                            // on its own never shows the error form.
+                            // replacer's logger. It leaves boolFixError as it is, so this case on
+                            // its own never shows the error form.
                             if (newFix.isEnabled)
                             {
                                 errorMessage = ErrorInfo("Error raised when getting fixes.");
                                 logger = newFix.logger;
                                 logger.Log(LogSeverity.Info, errorMessage);
-                                boolFixError = false;
                             }
 
                             if (boolFixError)
