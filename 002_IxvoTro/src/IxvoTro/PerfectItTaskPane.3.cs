@@ -958,7 +958,7 @@ namespace IxvoTro
                 // matches the slider value.
                 PointInFunctionOnScreen = PositionTrackBar.Value - 1;
                 RefreshPositionDisplay();
-                if (FirstTaskList.SelectedIndex == -1)
+                if (FirstTaskList.SelectedIndex == -1 && FirstTaskList.Items.Count > 0)
                 {
                     // A selection is forced because the refresh skips the default selection while
                     // the drag flag is set.
