@@ -34,7 +34,9 @@ namespace IxvoTro {
 
             // This must run before the loop. It refreshes the stored text for any item the user
             // edited by hand and relabels it, so that the loop skips those items.
-            MarkUnchangedItems(lstBoxInLoop, TestTextInstances, rngInstances, mylbpTextInstances);
+            if (sender != UndoButton) {
+                MarkUnchangedItems(lstBoxInLoop, TestTextInstances, rngInstances, mylbpTextInstances);
+            }
 
 
             // A single replace or undo covers only the selected index. If nothing is selected,
@@ -754,6 +756,10 @@ namespace IxvoTro {
                         intCurrentRangeNoOfChars = strToUse.Length;
                     } else {
                         intCurrentRangeNoOfChars = intNoOfCharsInReplaceRng;
+                    }
+
+                    if (intCurrentRangeNoOfChars == 0) {
+                        ReplaceRng.Text = strToUse;
                     }
 
 
