@@ -216,12 +216,17 @@ namespace IxvoTro
                                     {
                                         varAfter = strPunctuationAfter.Substring(ii1 - 1,
                                                                                  strPunctuationAfter.Length - ii1 + 1);
+                                        break;
                                     }
                                     else
                                     {
                                         // On a match, the character just past the prefix is
                                         // checked. Letters, English or foreign, mean the word is
                                         // still going, so the scan carries on.
+                                        if (ii1 >= strCurrentText.Length)
+                                        {
+                                            break;
+                                        }
                                         strVarBefore = strCurrentText.Substring(ii1, 1);
                                         otaTextAdjusterTesting = new TextAdjuster(strVarBefore);
                                         if (otaTextAdjusterTesting.IsCharacterALetterInEnglish())
