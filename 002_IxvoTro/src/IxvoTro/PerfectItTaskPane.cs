@@ -830,8 +830,9 @@ namespace IxvoTro
             // The sender's ToString text is recorded as Error_Details. Passing a string such as
             // "Instantiation" labels where the failure happened.
             string strAnyLog = ErrorInfo(sender.ToString());
-            if (logger != null)
-                logger.Log(LogSeverity.Fatal, strAnyLog, ex);
+            if (logger == null)
+                logger = new MemoryLogger(5000);
+            logger.Log(LogSeverity.Fatal, strAnyLog, ex);
 
             // Closes the pane unless the user chose to continue. When blnShowContinue is false,
             // the dialog offers no continue option for this to depend on.
