@@ -1682,10 +1682,10 @@ namespace IxvoTro
 
                     try
                     {
-                        // cbStep.Text is overwritten with the numeric step value so that the step
-                        // can be parsed; a value that does not parse leaves the flag controls
+                        // The numeric step value is read from the row so that the step can be
+                        // parsed; a value that does not parse leaves the flag controls
                         // unchanged.
-                        string strStep = cbStep.Text = dgEntries.Rows[e.RowIndex].Cells[ResourceStrings.aj(1446273906)].Value.ToString();
+                        string strStep = dgEntries.Rows[e.RowIndex].Cells[ResourceStrings.aj(1446273906)].Value.ToString();
                         int intStep = System.Convert.ToInt32(strStep);
 
                         if (intStep == 3)
@@ -1744,6 +1744,10 @@ namespace IxvoTro
                 catch (InvalidOperationException)
                 {
                     //the current row cannot be hidden
+                }
+                finally
+                {
+                    cmEntries.ResumeBinding();
                 }
             }
         }
