@@ -1,5 +1,5 @@
 // Replacement for the namespace JDOOM: the pane only names it in a using directive
-// (PerfectItTaskPane.7.cs), so this one empty class is just enough for the namespace to exist.
+// (PerfectItTaskPane.Spaces.cs), so this one empty class is just enough for the namespace to exist.
 namespace JDOOM
 {
     internal static class NamespaceMarker { }

@@ -1,4 +1,4 @@
-// Characters and message parts the space-removal passes (PerfectItTaskPane.7.cs) build their
+// Characters and message parts the space-removal passes (PerfectItTaskPane.Spaces.cs) build their
 // search patterns and count messages from.
 namespace IxvoTro
 {
