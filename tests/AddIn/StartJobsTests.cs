@@ -10,7 +10,7 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace UnitTests.AddIn
 {
-    // The start jobs (jobs.md A): the module as Word loads it, its open-pane buttons, F6 keyboard mode.
+    // The start jobs: the module as Word loads it, its open-pane buttons, F6 keyboard mode.
     public class StartJobsTests : PaneHarness
     {
         public StartJobsTests() : base("The NATO report.\rIt was sent on time.\r") { }
