@@ -8,7 +8,7 @@ using IxvoTro.Forms;
 using Microsoft.Win32;
 using Word = Microsoft.Office.Interop.Word;
 using TorvoTor.PerfectIt.Styles;
-using JDOOM;
+using ProgressODoom;
 
 namespace IxvoTro
 {
