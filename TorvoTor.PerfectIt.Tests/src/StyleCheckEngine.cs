@@ -6,7 +6,7 @@ using TorvoTor.PerfectIt.Tests;
 using NetSpell.SpellChecker.Dictionary;
 
 /// <summary>
-/// Checks one document style at a time for consistent ending punctuation (tests 21 and 22) or
+/// Checks one paragraph type at a time for consistent ending punctuation (tests 21 and 22) or
 /// first-word capitalisation (tests 23 and 24). All per-paragraph arrays are indexed from 1, and
 /// slot 0 is never a paragraph.
 /// </summary>
@@ -16,13 +16,13 @@ internal sealed class StyleCheckEngine
 
 	private ProgressCallback progress;
 
-	private string nameList = string.Empty;
+	private string documentText = string.Empty;
 
 	public delegate void ProgressCallback(int mode = 0, int total = 0, int scale = 0, int extra = 0);
 
-	public StyleCheckEngine(string nameList)
+	public StyleCheckEngine(string documentText)
 	{
-		this.nameList = nameList;
+		this.documentText = documentText;
 	}
 
 	/// <summary>
@@ -65,7 +65,7 @@ internal sealed class StyleCheckEngine
 	/// found value, 2 expected value, 3 first differing value found in that group, 4 house-style
 	/// setting.
 	/// </summary>
-	public string CheckText(ref string[,] textResults, ref int[,] codeResults, int[] styleIds, int testId, int targetStyle, string phraseList, string[] paragraphTexts, int[] indents, int[] levels, bool[] flags, int[] endPunctuation, int[] listTypes, string[] firstWords)
+	public string CheckText(ref string[,] textResults, ref int[,] codeResults, int[] paraTypes, int testId, int targetParaType, string phraseList, string[] paragraphTexts, int[] indents, int[] tableCells, bool[] boldBullets, int[] endPunctuation, int[] listTypes, string[] firstWords)
 	{
 		bool bespokeExists = Results.BespokeExists;
 		int punctuationColumn = 7;
@@ -73,9 +73,9 @@ internal sealed class StyleCheckEngine
 		PunctuationSigns punctuationSigns = new PunctuationSigns();
 		string[] punctuationSymbols = punctuationSigns.PunctuationSymbols(false);
 		string[] punctuationNames = punctuationSigns.PresentPunctuationNames();
-		// The last element of styleIds is left out here. The grouping passes below stop at the
+		// The last element of paraTypes is left out here. The grouping passes below stop at the
 		// same index.
-		int lastIndex = styleIds.GetUpperBound(0) - 1;
+		int lastIndex = paraTypes.GetUpperBound(0) - 1;
 		int[] paraSizes = new int[lastIndex + 1];
 		int[] caseTypes = new int[lastIndex + 1];
 		WordDictionary dictionary = new WordDictionary();
@@ -96,7 +96,7 @@ internal sealed class StyleCheckEngine
 			{
 				progress(1, 0, 0, 0);
 			}
-			if (styleIds[i] == targetStyle)
+			if (paraTypes[i] == targetParaType)
 			{
 				TextAdjuster adjuster = new TextAdjuster(paragraphTexts[i]);
 				if (!string.IsNullOrEmpty(paragraphTexts[i]))
@@ -112,7 +112,7 @@ internal sealed class StyleCheckEngine
 				if (testId == 23 | testId == 24)
 				{
 					adjuster = new TextAdjuster(firstWords[i]);
-					if (!adjuster.IsItAName(dictionary, nameList))
+					if (!adjuster.IsItAName(dictionary, documentText))
 					{
 						if (!ContainsPhrase(paragraphTexts[i], phraseList))
 						{
@@ -135,12 +135,12 @@ internal sealed class StyleCheckEngine
 		bool inGroup = false;
 		int groupIndent = 0;
 		int groupListType = 0;
-		bool groupFlag = false;
-		int groupLevel = 0;
+		bool groupBoldBullet = false;
+		int groupTableCell = 0;
 		int groupCount = 0;
 		for (int i = 1; i <= lastIndex; i++)
 		{
-			if (styleIds[i] == targetStyle)
+			if (paraTypes[i] == targetParaType)
 			{
 				bool startsGroup = false;
 				if (!inGroup)
@@ -155,11 +155,11 @@ internal sealed class StyleCheckEngine
 				{
 					startsGroup = true;
 				}
-				else if (flags[i] != groupFlag)
+				else if (boldBullets[i] != groupBoldBullet)
 				{
 					startsGroup = true;
 				}
-				else if (levels[i] != groupLevel)
+				else if (tableCells[i] != groupTableCell)
 				{
 					startsGroup = true;
 				}
@@ -168,12 +168,12 @@ internal sealed class StyleCheckEngine
 					inGroup = true;
 					groupIndent = indents[i];
 					groupListType = listTypes[i];
-					groupLevel = levels[i];
-					groupFlag = flags[i];
+					groupTableCell = tableCells[i];
+					groupBoldBullet = boldBullets[i];
 					groupCount++;
 				}
 			}
-			else if (styleIds[i] != 17 && inGroup)
+			else if (paraTypes[i] != 17 && inGroup)
 			{
 				inGroup = false;
 			}
@@ -189,10 +189,10 @@ internal sealed class StyleCheckEngine
 		int groupIndex = 0;
 		inGroup = false;
 		GatherMethods gatherer = new GatherMethods();
-		int[,] previousNonBlank = gatherer.intPreviousNonBlank(styleIds, lastIndex);
+		int[,] previousNonBlank = gatherer.intPreviousNonBlank(paraTypes, lastIndex);
 		for (int i = 1; i <= lastIndex; i++)
 		{
-			if (styleIds[i] == targetStyle)
+			if (paraTypes[i] == targetParaType)
 			{
 				newGroup = false;
 				if (!inGroup)
@@ -207,11 +207,11 @@ internal sealed class StyleCheckEngine
 				{
 					newGroup = true;
 				}
-				else if (flags[i] != groupFlag)
+				else if (boldBullets[i] != groupBoldBullet)
 				{
 					newGroup = true;
 				}
-				else if (levels[i] != groupLevel)
+				else if (tableCells[i] != groupTableCell)
 				{
 					newGroup = true;
 				}
@@ -229,8 +229,8 @@ internal sealed class StyleCheckEngine
 					inGroup = true;
 					groupIndent = indents[i];
 					groupListType = listTypes[i];
-					groupFlag = flags[i];
-					groupLevel = levels[i];
+					groupBoldBullet = boldBullets[i];
+					groupTableCell = tableCells[i];
 					groupIndex++;
 					groups[groupIndex, 1] = i;
 					groups[groupIndex, 3] = previousNonBlank[i, 0];
@@ -251,7 +251,7 @@ internal sealed class StyleCheckEngine
 					groups[groupIndex, 6] = 1;
 				}
 			}
-			else if (styleIds[i] != 17)
+			else if (paraTypes[i] != 17)
 			{
 				if (inGroup)
 				{
@@ -261,7 +261,7 @@ internal sealed class StyleCheckEngine
 					inGroup = false;
 				}
 			}
-			// When a new group starts straight after another target-style group, the previous
+			// When a new group starts straight after another target-type group, the previous
 			// group was never closed. Its end is filled from the current paragraph's previous
 			// non-blank entry.
 			if (inGroup)
@@ -361,7 +361,7 @@ internal sealed class StyleCheckEngine
 				}
 				if (useMajority)
 				{
-					groups[groupNo, punctuationColumn] = PickBestCase(endPunctuation, styleIds, groups, groupNo, true);
+					groups[groupNo, punctuationColumn] = PickBestCase(endPunctuation, paraTypes, groups, groupNo, true);
 					// Only a majority of 2, 11 or 7 and above is enforced. Any other result flags
 					// the group in column 5 and leaves it unchecked, so its items are cleared
 					// below.
@@ -420,7 +420,7 @@ internal sealed class StyleCheckEngine
 						// are cleared in the else branch.
 						if (endPunctuation[para] == 2 | endPunctuation[para] >= 7)
 						{
-							if (styleIds[para] != 17)
+							if (paraTypes[para] != 17)
 							{
 								bool mismatch = false;
 								if (endPunctuation[para] != groups[groupNo, punctuationColumn])
@@ -669,8 +669,7 @@ internal sealed class StyleCheckEngine
 						{
 							if (codes[index, 1] != codes[index, 2])
 							{
-								int value = codes[index, 1];
-								groupSummary[groupKey, 1] = value;
+								groupSummary[groupKey, 1] = codes[index, 1];
 								break;
 							}
 						}
@@ -692,7 +691,7 @@ internal sealed class StyleCheckEngine
 			{
 				if (!bespokeExists)
 				{
-					groups[groupNo, caseColumn] = PickBestCase(caseTypes, styleIds, groups, groupNo, false);
+					groups[groupNo, caseColumn] = PickBestCase(caseTypes, paraTypes, groups, groupNo, false);
 				}
 				else if (groups[groupNo, 6] != 2)
 				{
@@ -731,7 +730,7 @@ internal sealed class StyleCheckEngine
 					}
 					else
 					{
-						groups[groupNo, caseColumn] = PickBestCase(caseTypes, styleIds, groups, groupNo, false);
+						groups[groupNo, caseColumn] = PickBestCase(caseTypes, paraTypes, groups, groupNo, false);
 					}
 				}
 				else
@@ -769,7 +768,7 @@ internal sealed class StyleCheckEngine
 					}
 					else
 					{
-						groups[groupNo, caseColumn] = PickBestCase(caseTypes, styleIds, groups, groupNo, false);
+						groups[groupNo, caseColumn] = PickBestCase(caseTypes, paraTypes, groups, groupNo, false);
 					}
 				}
 			}
@@ -798,7 +797,7 @@ internal sealed class StyleCheckEngine
 					}
 					if (found)
 					{
-						if (styleIds[para] != 17)
+						if (paraTypes[para] != 17)
 						{
 							if (caseTypes[para] != 0)
 							{
@@ -834,7 +833,7 @@ internal sealed class StyleCheckEngine
 													{
 														skip = true;
 													}
-													else if (styleIds[other] != 17)
+													else if (paraTypes[other] != 17)
 													{
 														if (firstWord.ToUpper() == firstWords[other].ToUpper())
 														{
@@ -899,7 +898,7 @@ internal sealed class StyleCheckEngine
 													{
 														if (other != para)
 														{
-															if (styleIds[other] != 17)
+															if (paraTypes[other] != 17)
 															{
 																if (caseTypes[other] == groups[groupNo, caseColumn])
 																{
@@ -1171,12 +1170,12 @@ internal sealed class StyleCheckEngine
 	}
 
 	/// <summary>
-	/// Returns the most common value in the group, counting only paragraphs not of style 17. In
+	/// Returns the most common value in the group, counting only paragraphs not of type 17. In
 	/// punctuation mode 2 and 7 or above are preferred; in case mode 3 and 4 are. Any other value
 	/// wins only at the group's last item, and only if nothing has been chosen. The count is
 	/// quadratic in group size.
 	/// </summary>
-	public int PickBestCase(int[] cases, int[] styleIds, int[,] groups, int groupNo, bool punctuationMode)
+	public int PickBestCase(int[] codes, int[] paraTypes, int[,] groups, int groupNo, bool punctuationMode)
 	{
 		int value = 0;
 		int count = 0;
@@ -1186,18 +1185,18 @@ internal sealed class StyleCheckEngine
 		int end = groups[groupNo, 2];
 		for (int i = start; i <= end; i++)
 		{
-			if (styleIds[i] != 17)
+			if (paraTypes[i] != 17)
 			{
-				// Reads are kept within the bounds of cases.
-				if (i <= cases.GetUpperBound(0))
+				// Reads are kept within the bounds of codes.
+				if (i <= codes.GetUpperBound(0))
 				{
-					value = cases[i];
+					value = codes[i];
 					count = 0;
 					for (int j = start; j <= end; j++)
 					{
-						if (styleIds[j] != 17)
+						if (paraTypes[j] != 17)
 						{
-							if (cases[j] == value)
+							if (codes[j] == value)
 							{
 								count++;
 							}
