@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 namespace TorvoTor.PerfectIt.Tests
 {
     /// <summary>
-    /// Holds the pattern to search and the chosen function number for the hyphenation check, and
+    /// Holds the text to search and the chosen function number for the hyphenation check, and
     /// raises progress events through OnProgressUpdated.
     /// </summary>
     public class Hyphenation
@@ -14,14 +14,14 @@ namespace TorvoTor.PerfectIt.Tests
             int proportionOfBar = 0, int countDirect = 0);
 
         public StyleResults oStyle;
-		private string _spattern = String.Empty;
+		private string _sText = String.Empty;
         private int _lChooseFunction;
 
         public string[,] arrHyphenMatches;
 
         public Hyphenation(string strToSearch, int ChooseFunction)
         {
-            _spattern = strToSearch;
+            _sText = strToSearch;
             _lChooseFunction = ChooseFunction;
         }
 
@@ -42,7 +42,7 @@ namespace TorvoTor.PerfectIt.Tests
             }
             List<string[]> lstPairs = new List<string[]>();
             string strFound = "|";
-            MatchCollection mcHyphens = Regex.Matches(_spattern, @"(?<![\w-])[^\W\d_]+(?:-[^\W\d_]+)+(?![\w-])");
+            MatchCollection mcHyphens = Regex.Matches(_sText, @"(?<![\w-])[^\W\d_]+(?:-[^\W\d_]+)+(?![\w-])");
             foreach (Match mHyphen in mcHyphens)
             {
                 string strHyphen = mHyphen.Value;
@@ -175,7 +175,7 @@ namespace TorvoTor.PerfectIt.Tests
         /// </summary>
         private int CountForm(ref string strForm)
         {
-            MatchCollection mcForm = Regex.Matches(_spattern, @"(?<![\w-])" + Regex.Escape(strForm) + @"(?![\w-])", RegexOptions.IgnoreCase);
+            MatchCollection mcForm = Regex.Matches(_sText, @"(?<![\w-])" + Regex.Escape(strForm) + @"(?![\w-])", RegexOptions.IgnoreCase);
             if (mcForm.Count > 0)
             {
                 strForm = mcForm[0].Value;

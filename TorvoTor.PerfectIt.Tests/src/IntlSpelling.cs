@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 namespace TorvoTor.PerfectIt.Tests
 {
     /// <summary>
-    /// Holds the search pattern for the international-spelling check; its event accessors do no
+    /// Holds the text to search for the international-spelling check; its event accessors do no
     /// locking, unlike the ones in Hyphenation.
     /// </summary>
     public class IntlSpelling
@@ -14,11 +14,11 @@ namespace TorvoTor.PerfectIt.Tests
                                                    int proportionOfBar = 0, int countDirect = 0);
 
         public StyleResults oStyle;
-        private string _spattern = string.Empty;
+        private string _sText = string.Empty;
 
         public IntlSpelling(string strToSearch)
         {
-            _spattern = strToSearch;
+            _sText = strToSearch;
         }
 
         #region OnProgressUpdated
@@ -78,11 +78,11 @@ namespace TorvoTor.PerfectIt.Tests
                     {
                         continue;
                     }
-                    int intFind = Regex.Matches(_spattern, @"\b" + Regex.Escape(strFind) + @"\b", RegexOptions.IgnoreCase).Count;
+                    int intFind = Regex.Matches(_sText, @"\b" + Regex.Escape(strFind) + @"\b", RegexOptions.IgnoreCase).Count;
                     if (intFind > 0)
                     {
                         lstRows.Add(new string[] { strFind, strReplace, strFind, strReplace, oStyle.arrFindReplace[j, 2] });
-                        lstCounts.Add(new int[] { intFind, Regex.Matches(_spattern, @"\b" + Regex.Escape(strReplace) + @"\b", RegexOptions.IgnoreCase).Count, 0, 1 });
+                        lstCounts.Add(new int[] { intFind, Regex.Matches(_sText, @"\b" + Regex.Escape(strReplace) + @"\b", RegexOptions.IgnoreCase).Count, 0, 1 });
                         strDone = strDone + strFind.ToLower() + "¬" + strReplace.ToLower() + "¬";
                     }
                 }
@@ -92,7 +92,7 @@ namespace TorvoTor.PerfectIt.Tests
             // no second spelling. dicKeys keeps the spellings of each key in the order found.
             Dictionary<string, List<string>> dicKeys = new Dictionary<string, List<string>>();
             Dictionary<string, int> dicCounts = new Dictionary<string, int>();
-            MatchCollection mcWords = Regex.Matches(_spattern, @"\b\p{L}+\b");
+            MatchCollection mcWords = Regex.Matches(_sText, @"\b\p{L}+\b");
             if (pUpdateHandler != null)
             {
                 pUpdateHandler(0, mcWords.Count, 25, 0);

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 namespace TorvoTor.PerfectIt.Tests
 {
     /// <summary>
-    /// Holds the search pattern for the number-word check and supplies the number-word lists it
+    /// Holds the text to search for the number-word check and supplies the number-word lists it
     /// uses.
     /// </summary>
     public class NumbersInText
@@ -13,11 +13,11 @@ namespace TorvoTor.PerfectIt.Tests
 		public delegate void ProgressUpdateHandler(int count = 0, int topValue = 0, int proportionOfBar = 0, int countDirect = 0);
 
 		public StyleResults oStyle;
-		private string _spattern = string.Empty;
+		private string _sText = string.Empty;
 
         public NumbersInText(string strToSearch)
         {
-            _spattern = strToSearch;
+            _sText = strToSearch;
         }
 
         #region  OnProgresssUpdated 
@@ -69,7 +69,7 @@ namespace TorvoTor.PerfectIt.Tests
                 strNumbers = strNumbers + Regex.Escape(strWord).Replace("-", "[- ]") + "|";
             }
             Regex rX_Numbers = new Regex(@"(?<![\d.,])\b(" + strNumbers + @"[1-9]\d?)\b(?![.,]?\d|%)", RegexOptions.IgnoreCase);
-            MatchCollection mcNumbers = rX_Numbers.Matches(_spattern);
+            MatchCollection mcNumbers = rX_Numbers.Matches(_sText);
             if (pUpdateHandler != null)
             {
                 pUpdateHandler(0, mcNumbers.Count, 25, 0);
@@ -88,16 +88,16 @@ namespace TorvoTor.PerfectIt.Tests
                 }
                 string strFound = mNumber.Value;
                 int p = mNumber.Index - 1;
-                while (p >= 0 && char.IsWhiteSpace(_spattern[p]))
+                while (p >= 0 && char.IsWhiteSpace(_sText[p]))
                 {
                     p--;
                 }
                 int q = p;
-                while (q >= 0 && char.IsLetter(_spattern[q]))
+                while (q >= 0 && char.IsLetter(_sText[q]))
                 {
                     q--;
                 }
-                string strBefore = _spattern.Substring(q + 1, p - q);
+                string strBefore = _sText.Substring(q + 1, p - q);
                 if (strExcluded.IndexOf("¬" + strFound.ToUpper() + "¬") > -1)
                 {
                     continue;
