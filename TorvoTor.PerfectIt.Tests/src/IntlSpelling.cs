@@ -51,10 +51,10 @@ namespace TorvoTor.PerfectIt.Tests
         public string GetInitialList(ref string[,] arrString, ref int[,] arrInt)
         {
             bool blnFoundBespoke = oStyle != null && oStyle.BespokeExists;
-            // Left out: the words routePath lists for this check and, with a bespoke style, its
-            // '¬'-separated exclusions. Spellings taken by a bespoke row go into strDone.
+            // Left out: the words WordListForCheck lists for this check and, with a bespoke style,
+            // its '¬'-separated exclusions. Spellings taken by a bespoke row go into strDone.
             string strExcluded = "¬";
-            foreach (string strWord in routePath(4, 0, string.Empty).Split('\n'))
+            foreach (string strWord in WordListForCheck(4, 0, string.Empty).Split('\n'))
             {
                 strExcluded = strExcluded + strWord.Trim().ToUpper() + "¬";
             }
@@ -168,10 +168,10 @@ namespace TorvoTor.PerfectIt.Tests
         }
 
         /// <summary>
-        /// Returns the newline-separated word list for check 1 to 14; jMap and strMakeLookface
+        /// Returns the newline-separated word list for check 1 to 14; lVariant and strForm
         /// choose the variant. Any other check number returns an empty string.
         /// </summary>
-        private string routePath(int lCheckForWhichSpecific, int jMap, string strMakeLookface)
+        private string WordListForCheck(int lCheckForWhichSpecific, int lVariant, string strForm)
         {
             string strFunctionResult;
             strFunctionResult = string.Empty;
@@ -182,9 +182,9 @@ namespace TorvoTor.PerfectIt.Tests
                 case 2:
                 case 3:
                 case 4:
-                    // Both jMap branches return the same list, so jMap has no effect for checks 1
-                    // to 4.
-                    if (jMap == 0)
+                    // Both lVariant branches return the same list, so lVariant has no effect for
+                    // checks 1 to 4.
+                    if (lVariant == 0)
                     {
                         strFunctionResult = "cannot \n vice versa \n vis a vis \n reconsider \n Indydiary \n reactivate";
                     }
@@ -196,7 +196,7 @@ namespace TorvoTor.PerfectIt.Tests
                     break;
                 case 5:
                 case 6:
-                    if (jMap == 0)
+                    if (lVariant == 0)
                     {
                         strFunctionResult = "over-ride \n over-rode \n over-rides \n over-riding \n";
                     }
@@ -206,29 +206,29 @@ namespace TorvoTor.PerfectIt.Tests
                     }
 
                     break;
-                // Only jMap 1 or 2 give a list for check 7; any other value returns an empty
+                // Only lVariant 1 or 2 give a list for check 7; any other value returns an empty
                 // string.
                 case 7:
-                    if (jMap == 1)
+                    if (lVariant == 1)
                     {
                         strFunctionResult = "web  site \n internet  site";
                     }
-                    else if (jMap == 2)
+                    else if (lVariant == 2)
                     {
                         strFunctionResult = "LR Data profile vs LR Data profile \n Application properties vs Application properties";
                     }
 
                     break;
                 case 8:
-                    if (jMap == 0)
+                    if (lVariant == 0)
                     {
                         strFunctionResult = "non-party";
                     }
                     else
                     {
-                        // An empty strMakeLookface gives the unhyphenated form; any other value
+                        // An empty strForm gives the unhyphenated form; any other value
                         // takes the resource string.
-                        switch (strMakeLookface)
+                        switch (strForm)
                         {
                             case "":
                                 strFunctionResult = "nonparty";
@@ -241,7 +241,7 @@ namespace TorvoTor.PerfectIt.Tests
 
                     break;
                 case 9:
-                    if (jMap == 0)
+                    if (lVariant == 0)
                     {
                         strFunctionResult = "reoccur vs re-occur";
                     }
@@ -254,24 +254,24 @@ namespace TorvoTor.PerfectIt.Tests
                 case 10:
                     strFunctionResult = "10th \n 10 th";
                     break;
-                // jMap values other than 0, 1 or 2 return an empty string for check 11.
+                // lVariant values other than 0, 1 or 2 return an empty string for check 11.
                 case 11:
-                    if (jMap == 0)
+                    if (lVariant == 0)
                     {
                         strFunctionResult = "co-ordination vs coordination \n co-ordinates \n co-ordinate \n co-ordinated";
                     }
-                    else if (jMap == 2)
+                    else if (lVariant == 2)
                     {
                         strFunctionResult = "co-conspirators \n co-conspirator";
                     }
-                    else if (jMap == 1)
+                    else if (lVariant == 1)
                     {
                         strFunctionResult = "coordination \n \n coordinate \n coordinated";
                     }
 
                     break;
                 case 12:
-                    if (jMap == 0)
+                    if (lVariant == 0)
                     {
                         strFunctionResult = ResourceLoader.ResolveString(1376160716);
                     }
@@ -280,7 +280,7 @@ namespace TorvoTor.PerfectIt.Tests
                         // "!hyphenate_only" returns only the hyphenated form, "hyphenate_only"
                         // only the spaced form, and anything else returns both, separated by a
                         // newline.
-                        switch (strMakeLookface)
+                        switch (strForm)
                         {
                             case "!hyphenate_only":
                                 strFunctionResult = "cost-effective";
@@ -296,13 +296,13 @@ namespace TorvoTor.PerfectIt.Tests
 
                     break;
                 case 13:
-                    if (jMap == 0)
+                    if (lVariant == 0)
                     {
                         strFunctionResult = "PKI";
                     }
                     else
                     {
-                        switch (strMakeLookface)
+                        switch (strForm)
                         {
                             // Matches only the exact spellings "PKI" and "pki", so mixed case such
                             // as "Pki" falls to the default.
@@ -318,7 +318,7 @@ namespace TorvoTor.PerfectIt.Tests
 
                     break;
                 case 14:
-                    if (jMap == 0)
+                    if (lVariant == 0)
                     {
                         strFunctionResult = "public key infrastructure";
                     }
