@@ -131,13 +131,13 @@ namespace TorvoTor.PerfectIt.Tests
 
             string[,] arrStrNum = new string[intSlots, 6];
             int[,] arrIntNum = new int[intSlots, 6];
-            int intX = 0;
+            int intRowCount = 0;
             string strRegexMatch = string.Empty;
             for (int k = 0; k < intSlots; k++)
             {
                 if (arrIntFound[k, 0] > 0 && arrIntFound[k, 1] > 0)
                 {
-                    int intRow = (mode == 3) ? intX : k;
+                    int intRow = (mode == 3) ? intRowCount : k;
                     int intRange = (mode == 3) ? (k < 10 ? 0 : 1) : k;
                     // The less used form goes to column 0; on a tie, the form found second.
                     int intMinor = (arrIntFound[k, 0] < arrIntFound[k, 1] || (arrIntFound[k, 0] == arrIntFound[k, 1] && arrIntFound[k, 2] == 2)) ? 0 : 1;
@@ -151,14 +151,14 @@ namespace TorvoTor.PerfectIt.Tests
                     }
                     arrIntNum[intRow, 2] = intRange;
                     arrStrNum[intRow, 4] = ResourceLoader.ResolveString(intRange == 0 ? 1376144082 : 1376143935);
-                    intX = intRow + 1;
+                    intRowCount = intRow + 1;
                 }
             }
             // Rows after the last one kept are dropped; nothing found gives grids with no rows.
-            arrString = new string[intX, 6];
-            arrInt = new int[intX, 6];
-            Array.Copy(arrStrNum, arrString, intX * 6);
-            Array.Copy(arrIntNum, arrInt, intX * 6);
+            arrString = new string[intRowCount, 6];
+            arrInt = new int[intRowCount, 6];
+            Array.Copy(arrStrNum, arrString, intRowCount * 6);
+            Array.Copy(arrIntNum, arrInt, intRowCount * 6);
             return strRegexMatch;
         }
 
@@ -168,8 +168,6 @@ namespace TorvoTor.PerfectIt.Tests
         /// </summary>
         public string[] ListSpelledNumbers()
         {
-            string[] functionReturnValue = null;
-
             string[] arrFullWordNumbers = new string[]
             {
                 ResourceLoader.ResolveString(1376147091), ResourceLoader.ResolveString(1376129729),
@@ -224,8 +222,7 @@ namespace TorvoTor.PerfectIt.Tests
                 ResourceLoader.ResolveString(1376185604), ResourceLoader.ResolveString(1376185619)
             };
 
-            functionReturnValue = arrFullWordNumbers;
-            return functionReturnValue;
+            return arrFullWordNumbers;
         }
 
         /// <summary>
@@ -235,20 +232,20 @@ namespace TorvoTor.PerfectIt.Tests
         public string WordsWithNumbersAfter(bool ListForCaps)
         {
             string functionReturnValue = string.Empty;
-            var valueLimit = string.Empty;
-            var valueLimit2 = string.Empty;
+            var strFirstList = string.Empty;
+            var strSecondList = string.Empty;
 
 
-            valueLimit = ResourceLoader.ResolveString(1376185697);
-            valueLimit2 = ResourceLoader.ResolveString(1376183936);
+            strFirstList = ResourceLoader.ResolveString(1376185697);
+            strSecondList = ResourceLoader.ResolveString(1376183936);
 
             if ((ListForCaps))
             {
-                functionReturnValue = valueLimit.ToUpper();
+                functionReturnValue = strFirstList.ToUpper();
             }
             else
             {
-                functionReturnValue = valueLimit + valueLimit2;
+                functionReturnValue = strFirstList + strSecondList;
             }
 
             return functionReturnValue;
