@@ -172,16 +172,16 @@ namespace TorvoTor.PerfectIt.Tests
             }
             for (int iStage = 0; iStage <= iMax; iStage++)
             {
-                bool blnIsANumberedHeader = false;
+                bool blnIsAnAddress = false;
                 if (blnIncludeAddresses)
                 {
                     if (arrExpected[iStage] == 28)
                     {
-                        blnIsANumberedHeader = true;
+                        blnIsAnAddress = true;
                     }
                 }
                 // arrParasToRemoveForRefs must be at least as long as iMax, or this throws.
-                if (arrParasToRemoveForRefs[iStage] | blnIsANumberedHeader)
+                if (arrParasToRemoveForRefs[iStage] | blnIsAnAddress)
                 {
                     arrReferenceRanges[iStage, 0] = arrParagraphRanges[iStage, 0];
                     arrReferenceRanges[iStage, 1] = arrParagraphRanges[iStage, 1];
