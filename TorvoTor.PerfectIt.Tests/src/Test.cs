@@ -756,8 +756,7 @@ namespace TorvoTor.PerfectIt.Tests
                         break;
                 }
             }
-            string[] arrReturn = arrStrDetail;
-            return arrReturn;
+            return arrStrDetail;
         }
         public string WordDescriptionBox()
         {
@@ -1438,28 +1437,28 @@ namespace TorvoTor.PerfectIt.Tests
                                 int[] arrExpectedParasForCaps = TransformToLocal(arrExpectedParagraphs);
                                 strPhrasesInCaps = oAcroCapsTest2.GetInitialList(ref arrStrText, ref arrIntCount, arrExpectedParasForCaps, ListOfAllAcronyms, strDefinedPhrases, arrParagraphStrings, false);
                             }
-                            int[] arrExpectedPara = TransformToLocal(arrExpectedParagraphs);
+                            int[] arrExpectedParasForHeadings = TransformToLocal(arrExpectedParagraphs);
                             // Uses the unmodified text, not docTextForRegex.
-                            CaseCorrector oFigTest = new CaseCorrector(text);
-                            oFigTest.AddProgressHandler(updateProgressBar);
+                            CaseCorrector oHeadingCaseTest = new CaseCorrector(text);
+                            oHeadingCaseTest.AddProgressHandler(updateProgressBar);
                             // Test 20 passes 100 as the fourth argument to CorrectHeadingCase, and
                             // test 26 passes 0.
                             if (TestNumber == 20)
                             {
-                                RegexPattern = oFigTest.CorrectHeadingCase(ref arrStrText, ref arrIntCount, arrExpectedPara, 100, arrParagraphStrings, ListOfAllAcronyms, strPhrasesInCaps, arrStringFontName, arrTableNoAndHeading, arrOutsideBorder);
+                                RegexPattern = oHeadingCaseTest.CorrectHeadingCase(ref arrStrText, ref arrIntCount, arrExpectedParasForHeadings, 100, arrParagraphStrings, ListOfAllAcronyms, strPhrasesInCaps, arrStringFontName, arrTableNoAndHeading, arrOutsideBorder);
                             }
                             else
                             {
-                                RegexPattern = oFigTest.CorrectHeadingCase(ref arrStrText, ref arrIntCount, arrExpectedPara, 0, arrParagraphStrings, ListOfAllAcronyms, strPhrasesInCaps, arrStringFontName, arrTableNoAndHeading, arrOutsideBorder);
+                                RegexPattern = oHeadingCaseTest.CorrectHeadingCase(ref arrStrText, ref arrIntCount, arrExpectedParasForHeadings, 0, arrParagraphStrings, ListOfAllAcronyms, strPhrasesInCaps, arrStringFontName, arrTableNoAndHeading, arrOutsideBorder);
                             }
                             break;
                        case 21 : // BilingualCaps : Capitals
                        case 22 : // ..French
                        case 23 : // CapitalsAcronyms two letters
                        case 24: // CapitalsAcronyms five letters
-                            StyleCheckEngine oFullCapsTest = new StyleCheckEngine(text);
-                            oFullCapsTest.AddProgress(updateProgressBar);
-                            int[] arrExpectedParers = TransformToLocal(arrExpectedParagraphs);
+                            StyleCheckEngine oListTest = new StyleCheckEngine(text);
+                            oListTest.AddProgress(updateProgressBar);
+                            int[] arrExpectedParasForLists = TransformToLocal(arrExpectedParagraphs);
                             // This block runs only for tests 23 and 24. Tests 21 and 22 use
                             // whatever strPhrasesInCaps already holds.
                             if (TestNumber == 23 | TestNumber == 24)
@@ -1483,23 +1482,23 @@ namespace TorvoTor.PerfectIt.Tests
                                     strPhrasesInCaps = oPhrasesCapsTest.GetInitialList(ref arrStrText, ref arrIntCount, arrExpectedParas, ListOfAllAcronyms, string.Empty, arrParagraphStrings, false);
                                 }
                             }
-                            oFullCapsTest.Results = oStyle;
+                            oListTest.Results = oStyle;
                             // Tests 21 and 23 pass 6 to CheckText, and tests 22 and 24 pass 7.
                             if (TestNumber == 21 | TestNumber == 23)
                             {
-                                RegexPattern = oFullCapsTest.CheckText(ref arrStrText, ref arrIntCount, arrExpectedParers, TestNumber, 6, strPhrasesInCaps, arrParagraphStrings, arrLngParaStop, arrLngParaTableCell, arrBlnBoldBullet, arrParaPunctuationCode, arrLngTypeOfCharacter, arrStrFirstWordsSplit);
+                                RegexPattern = oListTest.CheckText(ref arrStrText, ref arrIntCount, arrExpectedParasForLists, TestNumber, 6, strPhrasesInCaps, arrParagraphStrings, arrLngParaStop, arrLngParaTableCell, arrBlnBoldBullet, arrParaPunctuationCode, arrLngTypeOfCharacter, arrStrFirstWordsSplit);
                             }
                             else
                             {
-                                RegexPattern = oFullCapsTest.CheckText(ref arrStrText, ref arrIntCount, arrExpectedParers, TestNumber, 7, strPhrasesInCaps, arrParagraphStrings, arrLngParaStop, arrLngParaTableCell, arrBlnBoldBullet, arrParaPunctuationCode, arrLngTypeOfCharacter, arrStrFirstWordsSplit);
+                                RegexPattern = oListTest.CheckText(ref arrStrText, ref arrIntCount, arrExpectedParasForLists, TestNumber, 7, strPhrasesInCaps, arrParagraphStrings, arrLngParaStop, arrLngParaTableCell, arrBlnBoldBullet, arrParaPunctuationCode, arrLngTypeOfCharacter, arrStrFirstWordsSplit);
                             }
                            break;
                         case 25: // Tables
                             ConsistencyChecker oTablesTest = new ConsistencyChecker(text);
                             oTablesTest.AddProgressListener(updateProgressBar);
                             // TransformToLocal remaps code 31 or 32 to 12 for the tables test.
-                            int[] arrExpectedPars = TransformToLocal(arrExpectedParagraphs);
-                            RegexPattern = oTablesTest.Analyze(ref arrStrText, ref arrIntCount, arrExpectedPars, arrParagraphStrings, arrIntRangeCountWords, arrParaPunctuationCode, arrBlnNumeric, arrColumnNumber, arrRowNumber, arrPlaceInTable, arrStrFirstWordsSplit, intNumberOfTablesInDoc);
+                            int[] arrExpectedParasForTables = TransformToLocal(arrExpectedParagraphs);
+                            RegexPattern = oTablesTest.Analyze(ref arrStrText, ref arrIntCount, arrExpectedParasForTables, arrParagraphStrings, arrIntRangeCountWords, arrParaPunctuationCode, arrBlnNumeric, arrColumnNumber, arrRowNumber, arrPlaceInTable, arrStrFirstWordsSplit, intNumberOfTablesInDoc);
                             break;
                         case 27 : // Graphics 
                         case 30: // positioning
@@ -1516,12 +1515,12 @@ namespace TorvoTor.PerfectIt.Tests
                             oGraphicsTest.AddProgressHandler(updateProgressBar);
                             oGraphicsTest.LayoutFlags = arrAsposeFigures;
                              RegexPattern = oGraphicsTest.AnalyzeTable(ref arrStrText, ref arrIntCount,arrExpectedParagraphs, arrParagraphStrings, arrTrackGraphics, arrColumnNumber, arrRowNumber, arrLngRangeEnd, arrPlaceInTable, arrLngInABorder, arrBorderColour, false, TestNumber);
-                            ListNumbering oGraphEqnsTest = new ListNumbering(text);
-                            oGraphEqnsTest.AddProgressCallback(updateProgressBar);
+                            ListNumbering oNumberingTest = new ListNumbering(text);
+                            oNumberingTest.AddProgressCallback(updateProgressBar);
                             // The numbering pass needs the RowLinks from the AnalyzeTable call
                             // just before it, so the order of these calls matters. Its grid and
                             // pattern replace the ones from the graphics pass.
-                            RegexPattern = oGraphEqnsTest.ComputeNumbering(ref arrStrText, ref arrIntCount, arrExpectedParagraphs, arrParagraphStrings, oGraphicsTest.RowLinks);
+                            RegexPattern = oNumberingTest.ComputeNumbering(ref arrStrText, ref arrIntCount, arrExpectedParagraphs, arrParagraphStrings, oGraphicsTest.RowLinks);
                             break;
                         case 32: // Headings in all caps
                             TermScanner oHCTest = new TermScanner(docTextForRegex);
@@ -1661,8 +1660,7 @@ namespace TorvoTor.PerfectIt.Tests
 
                 }
             }
-            int[] arrReturn = arrPara;
-            return arrReturn;
+            return arrPara;
         }
         /// <summary>
         /// Builds the text shown after StartTest, working from oTest rather than this object,
@@ -1777,8 +1775,7 @@ namespace TorvoTor.PerfectIt.Tests
                     }
                 }
             }
-            string strReturn = printResults;
-            return strReturn;
+            return printResults;
         }
         /// <summary>
         /// Returns a percentage, 0–100 or slightly above, for the progress bar. It is the share of
@@ -1849,8 +1846,7 @@ namespace TorvoTor.PerfectIt.Tests
                ProgressBarPosition = intSelectedBoxCountBeforeFunction / intSelectedBoxCount * 100 + intStepPerTest;
             }
             // The cast truncates toward zero.
-            int iReturn = (int)ProgressBarPosition;
-            return iReturn;
+            return (int)ProgressBarPosition;
         }
         /// <summary>
         /// Builds the summary log of fixes for tests 0–32. Both grids must have at least 33 rows.
@@ -1900,7 +1896,7 @@ namespace TorvoTor.PerfectIt.Tests
                     }
 
                     // A throwaway Test with empty text, used only to look up the title for row i.
-                    Test oValidate = new Test(i, 1, string.Empty); // we use this just to get the test name
+                    Test oTestForName = new Test(i, 1, string.Empty); // we use this just to get the test name
                     switch (i)
                     {
                         case 1:
@@ -1927,7 +1923,7 @@ namespace TorvoTor.PerfectIt.Tests
                             }
 
                             // These tests report the two location counts added together.
-                            strLog = strLog + ResourceLoader.ResolveString(1376201017) + oValidate.TestName() + ResourceLoader.ResolveString(1376200976) + intTotalCount + ResourceLoader.ResolveString(1376201078) + strLocation + ResourceLoader.ResolveString(1376201030) + Convert.ToString(intDocLocation + intDocCycle) + strCycles + ResourceLoader.ResolveString(1376201033) + intFixed + strFixed + strPlace + ResourceLoader.ResolveString(1376200357);
+                            strLog = strLog + ResourceLoader.ResolveString(1376201017) + oTestForName.TestName() + ResourceLoader.ResolveString(1376200976) + intTotalCount + ResourceLoader.ResolveString(1376201078) + strLocation + ResourceLoader.ResolveString(1376201030) + Convert.ToString(intDocLocation + intDocCycle) + strCycles + ResourceLoader.ResolveString(1376201033) + intFixed + strFixed + strPlace + ResourceLoader.ResolveString(1376200357);
                             break;
                         case 16:
                         case 32:
@@ -1941,7 +1937,7 @@ namespace TorvoTor.PerfectIt.Tests
                             }
                            // Tests 16 and 32 report intDocCycle as their count and omit the cycles
                            // part.
-                           strLog = strLog + ResourceLoader.ResolveString(1376201017) + oValidate.TestName() + ResourceLoader.ResolveString(1376200976) + intDocCycle + ResourceLoader.ResolveString(1376201078) + strLocation + ResourceLoader.ResolveString(1376201033) + intFixed + strFixed + strPlace + ResourceLoader.ResolveString(1376200357);
+                           strLog = strLog + ResourceLoader.ResolveString(1376201017) + oTestForName.TestName() + ResourceLoader.ResolveString(1376200976) + intDocCycle + ResourceLoader.ResolveString(1376201078) + strLocation + ResourceLoader.ResolveString(1376201033) + intFixed + strFixed + strPlace + ResourceLoader.ResolveString(1376200357);
 
                             break;
                         case 3:
@@ -1953,13 +1949,13 @@ namespace TorvoTor.PerfectIt.Tests
                         case 14:
                         case 18:
                         case 29:
-                            strLog = strLog + ResourceLoader.ResolveString(1376201017) + oValidate.TestName() + ResourceLoader.ResolveString(1376200976) + intTotalCount + ResourceLoader.ResolveString(1376201078) + strLocation + ResourceLoader.ResolveString(1376201030) + intDocCycle + strCycles + ResourceLoader.ResolveString(1376201033) + intFixed + strFixed + strPlace + ResourceLoader.ResolveString(1376200357);
+                            strLog = strLog + ResourceLoader.ResolveString(1376201017) + oTestForName.TestName() + ResourceLoader.ResolveString(1376200976) + intTotalCount + ResourceLoader.ResolveString(1376201078) + strLocation + ResourceLoader.ResolveString(1376201030) + intDocCycle + strCycles + ResourceLoader.ResolveString(1376201033) + intFixed + strFixed + strPlace + ResourceLoader.ResolveString(1376200357);
                             break;
                         case 27:
                         case 30:
                             // Tests 27 and 30 differ from the group above only in the resource
                             // placed after the test name.
-                            strLog = strLog + ResourceLoader.ResolveString(1376201017) + oValidate.TestName() + ResourceLoader.ResolveString(1376200324) + intTotalCount + ResourceLoader.ResolveString(1376201078) + strLocation + ResourceLoader.ResolveString(1376201030) + intDocCycle + strCycles + ResourceLoader.ResolveString(1376201033) + intFixed + strFixed + strPlace + ResourceLoader.ResolveString(1376200357);
+                            strLog = strLog + ResourceLoader.ResolveString(1376201017) + oTestForName.TestName() + ResourceLoader.ResolveString(1376200324) + intTotalCount + ResourceLoader.ResolveString(1376201078) + strLocation + ResourceLoader.ResolveString(1376201030) + intDocCycle + strCycles + ResourceLoader.ResolveString(1376201033) + intFixed + strFixed + strPlace + ResourceLoader.ResolveString(1376200357);
                             break;
                     }
                 }
@@ -1968,8 +1964,7 @@ namespace TorvoTor.PerfectIt.Tests
             // A final text substitution is applied across the whole log.
             strLog = strLog.Replace(ResourceLoader.ResolveString(1376200315), ResourceLoader.ResolveString(1376200609));
 
-            string strReturn = strLog;
-            return strReturn;
+            return strLog;
         }
         /// <summary>
         /// Called by test 34 before its table is built. It has no body.
