@@ -1784,34 +1784,34 @@ namespace TorvoTor.PerfectIt.Tests
         /// current one, and 3 of 5 errors done: 2/4*100 + 3/6*25 = 62.5, returned as 62.
         /// arrTestsSelected needs at least 34 elements.
         /// </summary>
-        public int UpdateProgress(double FunctionChooser, double iErrorInFunction, double intCountTotalErrorsFoundInTest, bool[] arrTestsSelected)
+        public int UpdateProgress(double FunctionChooser, double dblErrorInFunction, double dblCountTotalErrorsFoundInTest, bool[] arrTestsSelected)
         {
-            double intSelectedBoxCount = 0;
-            double intSelectedBoxCountBeforeFunction = 0;
-            double intStepPerTest = 0;
+            double dblSelectedBoxCount = 0;
+            double dblSelectedBoxCountBeforeFunction = 0;
+            double dblStepPerTest = 0;
             double ProgressBarPosition = 0;
-            // first we need intStepPerTest
+            // first we need dblStepPerTest
             for (int i = 1; i <= 33; i++)
             {
                 if (arrTestsSelected[i] == true)
                 {
-                    intSelectedBoxCount++;
+                    dblSelectedBoxCount++;
                 }
                 else if (i == 33)
                 { // hyphenation variations
-                    intSelectedBoxCount++;
+                    dblSelectedBoxCount++;
                 }
             }
-            if (intSelectedBoxCount > 0)
+            if (dblSelectedBoxCount > 0)
             {
-                intStepPerTest = 100 / intSelectedBoxCount;
+                dblStepPerTest = 100 / dblSelectedBoxCount;
             }
             else
             {
-                intStepPerTest = 0;
+                dblStepPerTest = 0;
             }
             // then we work out the percentage of tests complete so far
-            intSelectedBoxCountBeforeFunction = 0;
+            dblSelectedBoxCountBeforeFunction = 0;
             // Counting stops at FunctionChooser. Test 33 is counted here only when it is actually
             // selected.
             for (int i = 1; i <= 33; i++)
@@ -1820,7 +1820,7 @@ namespace TorvoTor.PerfectIt.Tests
                 {
                     if (arrTestsSelected[i] == true)
                     {
-                        intSelectedBoxCountBeforeFunction++;
+                        dblSelectedBoxCountBeforeFunction++;
                     }
                 }
                 else
@@ -1828,22 +1828,22 @@ namespace TorvoTor.PerfectIt.Tests
                     break;
                 }
             }
-            if (iErrorInFunction > 0)
+            if (dblErrorInFunction > 0)
             {
                 // Adding 1 to the total avoids dividing by zero and keeps the partial step below a
                 // whole step.
-                intStepPerTest = iErrorInFunction / (intCountTotalErrorsFoundInTest + 1) * intStepPerTest;
+                dblStepPerTest = dblErrorInFunction / (dblCountTotalErrorsFoundInTest + 1) * dblStepPerTest;
             }
             else
             {
-                intStepPerTest = 0;
+                dblStepPerTest = 0;
             }
             
 
             ProgressBarPosition = 0;
-            if (intSelectedBoxCount > 0)
+            if (dblSelectedBoxCount > 0)
             {
-               ProgressBarPosition = intSelectedBoxCountBeforeFunction / intSelectedBoxCount * 100 + intStepPerTest;
+               ProgressBarPosition = dblSelectedBoxCountBeforeFunction / dblSelectedBoxCount * 100 + dblStepPerTest;
             }
             // The cast truncates toward zero.
             return (int)ProgressBarPosition;
