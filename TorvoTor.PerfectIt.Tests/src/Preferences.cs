@@ -244,8 +244,7 @@ namespace TorvoTor.PerfectIt.Tests
             if(! Directory.Exists(path))
                Directory.CreateDirectory(path);
 
-            string NewFilePath = Path.Combine(path, @"PerfectIt Preferences.txt");
-            return NewFilePath;
+            return Path.Combine(path, @"PerfectIt Preferences.txt");
         }
 
 
