@@ -78,17 +78,17 @@ internal sealed class ConsistencyChecker
     /// picks a dominant axis per cluster, then fills the operations arrays. The input arrays are
     /// read from index 1; index 0 is only a lookback target. The returned string is always empty.
     /// </summary>
-    public string Analyze(ref string[,] pstrOperations, ref int[,] plOperations, int[] alConfidence, string[] strCapRefTerm, int[] lWords, int[] lCapWords, bool[] fCapWordHasNoMiddle, int[] lStartCap, int[] alExclusions, int[] alHyphenExclusions, string[] strExclusion, int lLAWGraduatingRefTerm)
+    public string Analyze(ref string[,] pstrOperations, ref int[,] plOperations, int[] alExpectedParas, string[] strParaTexts, int[] lWords, int[] lPuncCode, bool[] fNumeric, int[] lColumn, int[] lRow, int[] alPlaceInTable, string[] strFirstWords, int lTablesInDoc)
     {
         int lLoop;
         var lpsPunctuationSigns = new PunctuationSigns();
         var aPunctuationSymbols = lpsPunctuationSigns.PunctuationSymbols(false);
-        int[] alRefTermType = new int[alConfidence.Length];
+        int[] alRefTermType = new int[alExpectedParas.Length];
         // Index 0 is skipped, so alRefTermType[0] stays 0; codes 36 to 40 all become type 9 and 41
         // becomes 12.
-        for (lLoop = 1; lLoop <= alConfidence.GetUpperBound(0); lLoop++)
+        for (lLoop = 1; lLoop <= alExpectedParas.GetUpperBound(0); lLoop++)
         {
-            switch (alConfidence[lLoop])
+            switch (alExpectedParas[lLoop])
             {
                 case 36:
                 case 37:
@@ -106,14 +106,14 @@ internal sealed class ConsistencyChecker
                     }
                 default:
                     {
-                        alRefTermType[lLoop] = alConfidence[lLoop];
+                        alRefTermType[lLoop] = alExpectedParas[lLoop];
                         break;
                     }
             }
         }
         // Cluster arrays are 1-based and sized to hold every cluster the input can form; the
         // caller's upper bound is lowered later to the number of clusters actually found.
-        int lClusterBound = Math.Max(lLAWGraduatingRefTerm, alConfidence.Length);
+        int lClusterBound = Math.Max(lTablesInDoc, alExpectedParas.Length);
         string[] alCapRefTermClusters = new string[lClusterBound + 1];
         bool[] fUCCluster = new bool[lClusterBound + 1];
         bool[,] fOtherReferential = new bool[lClusterBound + 1, 3];
@@ -123,20 +123,20 @@ internal sealed class ConsistencyChecker
         int PROBABLE = 2;
         bool bIsReferential = false;
         // Set when any entry has code 16; it later widens the look-ahead from 4 to 6.
-        for (lLoop = 0; lLoop < alConfidence.Length; lLoop++)
+        for (lLoop = 0; lLoop < alExpectedParas.Length; lLoop++)
         {
-            if (alConfidence[lLoop] == 16)
+            if (alExpectedParas[lLoop] == 16)
             {
                 bIsReferential = true;
                 break;
             }
         }
         // With no clusters allowed, no stage runs and the ref arrays are left as they were.
-        if (lLAWGraduatingRefTerm > 0)
+        if (lTablesInDoc > 0)
         {
             // The last two entries are left out of every scan so the lookahead at lScan + 1 and i
             // + 1 stays in range.
-            int lKeywordEnd = alConfidence.Length - 2;
+            int lKeywordEnd = alExpectedParas.Length - 2;
             int[] lMethods1 = new int[lKeywordEnd + 1];
             int[] lMethods2 = new int[lKeywordEnd + 1];
             int[] lMethods3 = new int[lKeywordEnd + 1];
@@ -157,25 +157,25 @@ internal sealed class ConsistencyChecker
                 }
                 bool bHasGraduation = false;
                 // A value of 1 opens or continues a cluster; any other positive value marks the
-                // entry with form 4 and as graduated. Zero closes the running cluster.
-                if (alHyphenExclusions[lScan] > 0)
+                // entry with form 4 and as an end-of-row mark. Zero closes the running cluster.
+                if (alPlaceInTable[lScan] > 0)
                 {
-                    switch (alHyphenExclusions[lScan])
+                    switch (alPlaceInTable[lScan])
                     {
                         case 1:
                             {
-                                if (!(string.IsNullOrEmpty(strCapRefTerm[lScan])))
+                                if (!(string.IsNullOrEmpty(strParaTexts[lScan])))
                                 {
-                                    string strStorageString = string.Copy(strCapRefTerm[lScan]);
+                                    string strStorageString = string.Copy(strParaTexts[lScan]);
                                     TextAdjuster lpText = new TextAdjuster(strStorageString);
                                     lMethods2[lScan] = lpText.GetParaSize(0);
                                 }
                                 lMethods1[lScan] = fDORAGONIST;
-                                if (alExclusions[lScan] <= 1 && lStartCap[lScan] <= 1)
+                                if (lRow[lScan] <= 1 && lColumn[lScan] <= 1)
                                 {
                                     // A new cluster starts only when the previous entry was
-                                    // outside any cluster and not graduated, and this entry has at
-                                    // most one word and start 1.
+                                    // outside any cluster and not an end-of-row mark, and this one
+                                    // is at most at row 1 and column 1.
                                     if (lMethods1[lScan - 1] == 0 && !bhasgraduation[lScan - 1])
                                     {
                                         lMethods1[lScan] = fDOANTAGONIST;
@@ -191,9 +191,9 @@ internal sealed class ConsistencyChecker
                                 }
                                 else
                                 {
-                                    if (alExclusions[lScan] == 1)
+                                    if (lRow[lScan] == 1)
                                     {
-                                        if (lStartCap[lScan] > 1)
+                                        if (lColumn[lScan] > 1)
                                         {
                                             if (alRefTermType[lScan] == 9)
                                             {
@@ -201,9 +201,9 @@ internal sealed class ConsistencyChecker
                                             }
                                         }
                                     }
-                                    else if (lStartCap[lScan] == 1)
+                                    else if (lColumn[lScan] == 1)
                                     {
-                                        if (alExclusions[lScan] > 1)
+                                        if (lRow[lScan] > 1)
                                         {
                                             if (alRefTermType[lScan] == 9)
                                             {
@@ -211,26 +211,26 @@ internal sealed class ConsistencyChecker
                                             }
                                         }
                                     }
-                                    if (fCapWordHasNoMiddle[lScan])
+                                    if (fNumeric[lScan])
                                     {
                                         fUCCluster[lReferences] = true;
                                     }
                                 }
                                 lMethods3[lScan] = lReferences;
-                                // Tracks the cluster's largest word count (CERTAIN) and largest
-                                // start position (PROBABLE); later stages size per-cluster slots
+                                // Tracks the cluster's largest row (CERTAIN) and largest column
+                                // (PROBABLE); later stages size per-cluster slots
                                 // from these maxima.
-                                if (alExclusions[lScan] > ContainsUpperCase[lReferences, CERTAIN])
+                                if (lRow[lScan] > ContainsUpperCase[lReferences, CERTAIN])
                                 {
-                                    ContainsUpperCase[lReferences, CERTAIN] = alExclusions[lScan];
+                                    ContainsUpperCase[lReferences, CERTAIN] = lRow[lScan];
                                 }
-                                if (lStartCap[lScan] > ContainsUpperCase[lReferences, PROBABLE])
+                                if (lColumn[lScan] > ContainsUpperCase[lReferences, PROBABLE])
                                 {
-                                    ContainsUpperCase[lReferences, PROBABLE] = lStartCap[lScan];
+                                    ContainsUpperCase[lReferences, PROBABLE] = lColumn[lScan];
                                 }
                                 // Builds a delimited list of the cluster's terms; the delimiter
                                 // comes from the resource table.
-                                alCapRefTermClusters[lReferences] = alCapRefTermClusters[lReferences] + ResourceLoader.ResolveString(1376139890) + strCapRefTerm[lScan] + ResourceLoader.ResolveString(1376139890);
+                                alCapRefTermClusters[lReferences] = alCapRefTermClusters[lReferences] + ResourceLoader.ResolveString(1376139890) + strParaTexts[lScan] + ResourceLoader.ResolveString(1376139890);
                                 break;
                             }
                         default:
@@ -250,7 +250,7 @@ internal sealed class ConsistencyChecker
                         // when the previous entry has code 16; that end entry is marked form 3.
                         if (lMethods1[lScan - 1] > 0)
                         {
-                            if (alConfidence[lScan - 1] == 16)
+                            if (alExpectedParas[lScan - 1] == 16)
                             {
                                 ContainsLowerCase[lReferences, 2] = lScan - 2;
                                 lMethods1[lScan - 2] = 3;
@@ -266,9 +266,9 @@ internal sealed class ConsistencyChecker
             }
             // Only lowers the bound; clusters beyond the caller's limit were still indexed, and
             // their data is dropped here.
-            if (lReferences <= lLAWGraduatingRefTerm)
+            if (lReferences <= lTablesInDoc)
             {
-                lLAWGraduatingRefTerm = lReferences;
+                lTablesInDoc = lReferences;
             }
             if (_reportProgress != null)
             {
@@ -290,9 +290,9 @@ internal sealed class ConsistencyChecker
                         int hold = lWords[lScan];
                         string strStorageString = String.Empty;
                         int si = 0;
-                        if (!(string.IsNullOrEmpty(strCapRefTerm[lScan])))
+                        if (!(string.IsNullOrEmpty(strParaTexts[lScan])))
                         {
-                            strStorageString = string.Copy(strCapRefTerm[lScan]);
+                            strStorageString = string.Copy(strParaTexts[lScan]);
                             si = strStorageString.Length;
                         }
                         bool bFlagNoMid = false;
@@ -314,9 +314,9 @@ internal sealed class ConsistencyChecker
                             }
                             else if (hold == 5)
                             {
-                                if (lCapWords[lScan] >= 1)
+                                if (lPuncCode[lScan] >= 1)
                                 {
-                                    if (lCapWords[lScan] != 11)
+                                    if (lPuncCode[lScan] != 11)
                                     {
                                         if (si < 15)
                                         {
@@ -337,9 +337,9 @@ internal sealed class ConsistencyChecker
                                 }
                             }
                         }
-                        // Priority order is: the caller's no-middle flag, then fewer than 2 words,
+                        // Priority order is: the caller's numeric flag, then fewer than 2 words,
                         // then the length test, then the word-type checks.
-                        if (fCapWordHasNoMiddle[lScan])
+                        if (fNumeric[lScan])
                         {
                             iReturn = 1;
                         }
@@ -349,7 +349,7 @@ internal sealed class ConsistencyChecker
                         }
                         else if (bFlagNoMid)
                         {
-                            if (lCapWords[lScan] == 11)
+                            if (lPuncCode[lScan] == 11)
                             {
                                 if (si > 3)
                                 {
@@ -369,7 +369,7 @@ internal sealed class ConsistencyChecker
                         {
                             if (lMethods2[lScan] == 3)
                             {
-                                if (lCapWords[lScan] == 11)
+                                if (lPuncCode[lScan] == 11)
                                 {
                                     iReturn = 10;
                                 }
@@ -378,17 +378,17 @@ internal sealed class ConsistencyChecker
                                     iReturn = 6;
                                 }
                             }
-                            else if (lCapWords[lScan] == 2)
+                            else if (lPuncCode[lScan] == 2)
                             {
                                 iReturn = 3;
                             }
-                            else if (lCapWords[lScan] > 2 && lCapWords[lScan] < 8)
+                            else if (lPuncCode[lScan] > 2 && lPuncCode[lScan] < 8)
                             {
                                 iReturn = 3;
                             }
                             else
                             {
-                                TextAdjuster lpText = new TextAdjuster(strExclusion[lScan]);
+                                TextAdjuster lpText = new TextAdjuster(strFirstWords[lScan]);
                                 if (lpText.IsNumeric())
                                 {
                                     iReturn = 9;
@@ -418,7 +418,7 @@ internal sealed class ConsistencyChecker
             {
                 _reportProgress(0, lKeywordEnd, 20, 0);
             }
-            // Runs of entries that share both start and word count are looked at from the end of
+            // Runs of entries in one cell (same column and row) are looked at from the end of
             // each run backward; a run with more than one word-type form, or with an unclassified
             // entry, is marked 12 throughout.
             for (int lScan = 2; lScan <= lKeywordEnd - 2; lScan++)
@@ -429,23 +429,23 @@ internal sealed class ConsistencyChecker
                 }
                 if (lMethods1[lScan] > 0)
                 {
-                    if (lStartCap[lScan] == lStartCap[lScan - 1])
+                    if (lColumn[lScan] == lColumn[lScan - 1])
                     {
-                        if (alExclusions[lScan] == alExclusions[lScan - 1])
+                        if (lRow[lScan] == lRow[lScan - 1])
                         {
-                            if (lStartCap[lScan] != lStartCap[lScan + 1] || alExclusions[lScan] != alExclusions[lScan + 1])
+                            if (lColumn[lScan] != lColumn[lScan + 1] || lRow[lScan] != lRow[lScan + 1])
                             {
                                 int iStarCap = 0;
-                                int numberofwords = alExclusions[lScan];
-                                int alStarCap = lStartCap[lScan];
+                                int numberofwords = lRow[lScan];
+                                int alStarCap = lColumn[lScan];
                                 for (int iWordsBack = 0; iWordsBack <= lScan; iWordsBack++)
                                 {
                                     int iIndex = lScan - iWordsBack;
-                                    if (lStartCap[iIndex] != alStarCap || alExclusions[iIndex] != numberofwords)
+                                    if (lColumn[iIndex] != alStarCap || lRow[iIndex] != numberofwords)
                                     {
                                         break;
                                     }
-                                    if (alConfidence[iIndex] != 17)
+                                    if (alExpectedParas[iIndex] != 17)
                                     {
                                         if (lMethods4[iIndex] == 3 || lMethods4[iIndex] == 8 || lMethods4[iIndex] == 2 || lMethods4[iIndex] == 10 || lMethods4[iIndex] == 6)
                                         {
@@ -460,7 +460,7 @@ internal sealed class ConsistencyChecker
                                             for (int iCount = 1; iCount <= lScan; iCount++)
                                             {
                                                 int iIndexWay = lScan - iCount;
-                                                if (lStartCap[iIndexWay] == alStarCap && alExclusions[iIndexWay] == numberofwords)
+                                                if (lColumn[iIndexWay] == alStarCap && lRow[iIndexWay] == numberofwords)
                                                 {
                                                     lMethods4[iIndexWay] = 12;
                                                 }
@@ -475,7 +475,7 @@ internal sealed class ConsistencyChecker
                                             for (int iCount = 0; iCount <= lScan; iCount++)
                                             {
                                                 int iIndexWay = lScan - iCount;
-                                                if (lStartCap[iIndexWay] == alStarCap && alExclusions[iIndexWay] == numberofwords)
+                                                if (lColumn[iIndexWay] == alStarCap && lRow[iIndexWay] == numberofwords)
                                                 {
                                                     lMethods4[iIndexWay] = 12;
                                                 }
@@ -494,7 +494,7 @@ internal sealed class ConsistencyChecker
                                         for (int iCount = 0; iCount <= lScan; iCount++)
                                         {
                                             int iIndexWay = lScan - iCount;
-                                            if (lStartCap[iIndexWay] == alStarCap && alExclusions[iIndexWay] == numberofwords)
+                                            if (lColumn[iIndexWay] == alStarCap && lRow[iIndexWay] == numberofwords)
                                             {
                                                 lMethods4[iIndexWay] = 12;
                                             }
@@ -514,12 +514,12 @@ internal sealed class ConsistencyChecker
             int RR = 1;
             int LL = 2;
             int N = 3;
-            int[,] alTally = new int[lLAWGraduatingRefTerm + 1, 6];
-            for (int lScan = 1; lScan <= lLAWGraduatingRefTerm; lScan++)
+            int[,] alTally = new int[lTablesInDoc + 1, 6];
+            for (int lScan = 1; lScan <= lTablesInDoc; lScan++)
             {
                 bool flgAdjust = false;
-                // Rebalancing applies only to clusters whose longest term has more than 4 words;
-                // the tally is rebuilt per cluster and indexed by start position.
+                // Rebalancing applies only to clusters with more than 4 rows; the tally is
+                // rebuilt per cluster and indexed by column.
                 if (ContainsUpperCase[lScan, CERTAIN] > 4)
                 {
                     flgAdjust = true;
@@ -528,23 +528,23 @@ internal sealed class ConsistencyChecker
                     {
                         if (alRefTermType[i] == 9)
                         {
-                            alTally[lStartCap[i], N] = alTally[lStartCap[i], N] + 1;
+                            alTally[lColumn[i], N] = alTally[lColumn[i], N] + 1;
                         }
                         else if (lMethods4[i] == 3)
                         {
-                            alTally[lStartCap[i], RR] = alTally[lStartCap[i], RR] + 1;
+                            alTally[lColumn[i], RR] = alTally[lColumn[i], RR] + 1;
                         }
                         else if (lMethods4[i] == 8)
                         {
-                            alTally[lStartCap[i], RR] = alTally[lStartCap[i], RR] + 1;
+                            alTally[lColumn[i], RR] = alTally[lColumn[i], RR] + 1;
                         }
                         else if (lMethods4[i] == 6)
                         {
-                            alTally[lStartCap[i], LL] = alTally[lStartCap[i], LL] + 1;
+                            alTally[lColumn[i], LL] = alTally[lColumn[i], LL] + 1;
                         }
                         else if (lMethods4[i] == 10)
                         {
-                            alTally[lStartCap[i], LL] = alTally[lStartCap[i], LL] + 1;
+                            alTally[lColumn[i], LL] = alTally[lColumn[i], LL] + 1;
                         }
                     }
                 }
@@ -558,7 +558,7 @@ internal sealed class ConsistencyChecker
                         {
                             if (iTotal != 0)
                             {
-                                // If more than 80% of the non-type-9 entries at one start position
+                                // If more than 80% of the non-type-9 entries in one column
                                 // use one form, a lone entry of the opposite form there is flipped
                                 // to match. For example, with 5 counted entries and 1 in column
                                 // LL: 4*100/5 = 80 does not pass, so nothing changes.
@@ -576,7 +576,7 @@ internal sealed class ConsistencyChecker
                         {
                             for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
                             {
-                                if (iValue == lStartCap[i])
+                                if (iValue == lColumn[i])
                                 {
                                     if (alRefTermType[i] != 9)
                                     {
@@ -612,12 +612,12 @@ internal sealed class ConsistencyChecker
                                         if (flgAdjust)
                                         {
                                             int iw = i;
-                                            int nw = alExclusions[iw];
+                                            int nw = lRow[iw];
                                             // The flip is skipped when another entry with the same
-                                            // word count already uses the same form.
+                                            // row already uses the same form.
                                             for (int j = ContainsLowerCase[lScan, 1]; j <= ContainsLowerCase[lScan, 2]; j++)
                                             {
-                                                if (nw == alExclusions[j])
+                                                if (nw == lRow[j])
                                                 {
                                                     if (j != iw)
                                                     {
@@ -659,21 +659,21 @@ internal sealed class ConsistencyChecker
                     }
                 }
             }
-            bool[] pflgAdjust = new bool[lLAWGraduatingRefTerm + 1];
+            bool[] pflgAdjust = new bool[lTablesInDoc + 1];
             if (_reportProgress != null)
             {
-                _reportProgress(0, lLAWGraduatingRefTerm, 20, 0);
+                _reportProgress(0, lTablesInDoc, 20, 0);
             }
-            for (int lScan = 1; lScan <= lLAWGraduatingRefTerm; lScan++)
+            for (int lScan = 1; lScan <= lTablesInDoc; lScan++)
             {
                 if (_reportProgress != null)
                 {
                     _reportProgress(1);
                 }
                 bool flgAdjust = false;
-                // Chooses the axis per cluster: pflgAdjust true groups occurrences by word count,
-                // false by start position. Single-word and single-start clusters decide it first,
-                // then the referential flags, then the four check rounds.
+                // Chooses the axis per cluster: pflgAdjust true groups occurrences by row, false
+                // by column. Single-row and single-column clusters decide it first, then the
+                // title-cell flags, then the four check rounds.
                 if (ContainsUpperCase[lScan, CERTAIN] == 1)
                 {
                     flgAdjust = true;
@@ -716,7 +716,7 @@ internal sealed class ConsistencyChecker
                 }
                 if (flgAdjust == false)
                 {
-                    // Round 1 runs only for clusters flagged as having no middle; rounds 2 to 4
+                    // Round 1 runs only for clusters with a numeric cell; rounds 2 to 4
                     // always run, and the first round that finds agreement decides the axis.
                     for (int flgFirstCheck = 1; flgFirstCheck <= 4; flgFirstCheck++)
                     {
@@ -741,15 +741,15 @@ internal sealed class ConsistencyChecker
                                 flgCheck = MatchesCheck(flgFirstCheck, lMethods4[i]);
                                 if (flgCheck)
                                 {
-                                    if (alExclusions[i] == 2)
+                                    if (lRow[i] == 2)
                                     {
-                                        if (lStartCap[i] > 1)
+                                        if (lColumn[i] > 1)
                                         {
                                             for (int j = ContainsLowerCase[lScan, 1]; j <= ContainsLowerCase[lScan, 2]; j++)
                                             {
-                                                if (lStartCap[j] == lStartCap[i])
+                                                if (lColumn[j] == lColumn[i])
                                                 {
-                                                    if (alExclusions[j] > 1)
+                                                    if (lRow[j] > 1)
                                                     {
                                                         if (j != i)
                                                         {
@@ -768,15 +768,15 @@ internal sealed class ConsistencyChecker
                                             }
                                         }
                                     }
-                                    else if (lStartCap[i] == 2)
+                                    else if (lColumn[i] == 2)
                                     {
-                                        if (alExclusions[i] > 1)
+                                        if (lRow[i] > 1)
                                         {
                                             for (int j = ContainsLowerCase[lScan, 1]; j <= ContainsLowerCase[lScan, 2]; j++)
                                             {
-                                                if (alExclusions[j] == alExclusions[i])
+                                                if (lRow[j] == lRow[i])
                                                 {
-                                                    if (lStartCap[j] > 1)
+                                                    if (lColumn[j] > 1)
                                                     {
                                                         if (j != i)
                                                         {
@@ -820,7 +820,7 @@ internal sealed class ConsistencyChecker
             // Total slots across clusters along the chosen axis; each cluster gets a contiguous
             // block starting at iElementOffset + 1.
             int iTotalElements = 0;
-            for (int iScan = 1; iScan <= lLAWGraduatingRefTerm; iScan++)
+            for (int iScan = 1; iScan <= lTablesInDoc; iScan++)
             {
                 if (pflgAdjust[iScan])
                 {
@@ -834,7 +834,7 @@ internal sealed class ConsistencyChecker
             int[,] CheckAgonists = new int[iTotalElements + 1, 9];
             // Sized for ten rows per group, since the slot formula reaches (groups-1)*10+10 at
             // most; row 0 is never used.
-            int[,] Checker = new int[lLAWGraduatingRefTerm * 10 + 1, 8];
+            int[,] Checker = new int[lTablesInDoc * 10 + 1, 8];
             int[] alInsUnit = new int[lKeywordEnd + 1];
             bool[] fBotchedInsert = new bool[lKeywordEnd + 1];
             int[,] alOperations = new int[lKeywordEnd + 1, 4];
@@ -845,9 +845,9 @@ internal sealed class ConsistencyChecker
             int iElementOffset = 0;
             if (_reportProgress != null)
             {
-                _reportProgress(0, lLAWGraduatingRefTerm, 20, 0);
+                _reportProgress(0, lTablesInDoc, 20, 0);
             }
-            for (int lScan = 1; lScan <= lLAWGraduatingRefTerm; lScan++)
+            for (int lScan = 1; lScan <= lTablesInDoc; lScan++)
             {
                 if (_reportProgress != null)
                 {
@@ -884,12 +884,12 @@ internal sealed class ConsistencyChecker
                         bool flgRing = false;
                         if (pflgAdjust[lScan])
                         {
-                            if (alExclusions[i] + iElementOffset == ab)
+                            if (lRow[i] + iElementOffset == ab)
                             {
                                 flgRing = true;
                             }
                         }
-                        else if (lStartCap[i] + iElementOffset == ab)
+                        else if (lColumn[i] + iElementOffset == ab)
                         {
                             flgRing = true;
                         }
@@ -900,19 +900,19 @@ internal sealed class ConsistencyChecker
                                 // Counts the occurrences at which the chosen value begins, i.e.
                                 // where it differs from the preceding entry, skipping over a code
                                 // 16 separator.
-                                if (lStartCap[i] >= lStartCap[i - 1] + 1 || alConfidence[i - 1] == 16 || lStartCap[i] == 1 && lStartCap[i - 1] > 1)
+                                if (lColumn[i] >= lColumn[i - 1] + 1 || alExpectedParas[i - 1] == 16 || lColumn[i] == 1 && lColumn[i - 1] > 1)
                                 {
                                     CheckAgonists[ab, 8] += 1;
                                 }
                             }
                             else if (alRefTermType[i - 1] == 16)
                             {
-                                if (lStartCap[i] != lStartCap[i - 2])
+                                if (lColumn[i] != lColumn[i - 2])
                                 {
                                     CheckAgonists[ab, 8] += 1;
                                 }
                             }
-                            else if (lStartCap[i] != lStartCap[i - 1])
+                            else if (lColumn[i] != lColumn[i - 1])
                             {
                                 CheckAgonists[ab, 8] += 1;
                             }
@@ -959,12 +959,12 @@ internal sealed class ConsistencyChecker
                 {
                     if (alRefTermType[i] == 12 || alRefTermType[i] == 17)
                     {
-                        // An entry of type 12 or 17 at start 1, directly before a code 16 entry in
-                        // a cluster with more than one start position, is flagged so the
-                        // start-position axis keeps it out of change marking.
+                        // An entry of type 12 or 17 at column 1, directly before a code 16 entry
+                        // in a cluster with more than one column, is flagged so the column axis
+                        // keeps it out of change marking.
                         if (alRefTermType[i + 1] == 16)
                         {
-                            if (lStartCap[i] == 1)
+                            if (lColumn[i] == 1)
                             {
                                 if (ContainsUpperCase[lScan, PROBABLE] > 1)
                                 {
@@ -985,12 +985,12 @@ internal sealed class ConsistencyChecker
                     {
                         // Column 3 receives the first qualifying type-12 occurrence of the slot;
                         // column 4 the last one seen while column 3 was already set.
-                        if (CheckAgonists[iElementOffset + alExclusions[i], 3] == 0)
+                        if (CheckAgonists[iElementOffset + lRow[i], 3] == 0)
                         {
                             flgRing = true;
                         }
                     }
-                    else if (CheckAgonists[iElementOffset + lStartCap[i], 3] == 0)
+                    else if (CheckAgonists[iElementOffset + lColumn[i], 3] == 0)
                     {
                         flgRing = true;
                     }
@@ -1000,14 +1000,14 @@ internal sealed class ConsistencyChecker
                         {
                             if (pflgAdjust[lScan])
                             {
-                                if (lStartCap[i] >= alppi)
+                                if (lColumn[i] >= alppi)
                                 {
-                                    CheckAgonists[iElementOffset + alExclusions[i], 3] = i;
+                                    CheckAgonists[iElementOffset + lRow[i], 3] = i;
                                 }
                             }
-                            else if (alExclusions[i] >= alppi)
+                            else if (lRow[i] >= alppi)
                             {
-                                CheckAgonists[iElementOffset + lStartCap[i], 3] = i;
+                                CheckAgonists[iElementOffset + lColumn[i], 3] = i;
                             }
                         }
                     }
@@ -1015,11 +1015,11 @@ internal sealed class ConsistencyChecker
                     {
                         if (pflgAdjust[lScan])
                         {
-                            CheckAgonists[iElementOffset + alExclusions[i], 4] = i;
+                            CheckAgonists[iElementOffset + lRow[i], 4] = i;
                         }
                         else
                         {
-                            CheckAgonists[iElementOffset + lStartCap[i], 4] = i;
+                            CheckAgonists[iElementOffset + lColumn[i], 4] = i;
                         }
                     }
                 }
@@ -1028,16 +1028,16 @@ internal sealed class ConsistencyChecker
                     bool flgRing = false;
                     if (pflgAdjust[lScan])
                     {
-                        if (CheckAgonists[iElementOffset + alExclusions[i], 3] == i)
+                        if (CheckAgonists[iElementOffset + lRow[i], 3] == i)
                         {
                             flgRing = true;
-                            iSlot = iElementOffset + alExclusions[i];
+                            iSlot = iElementOffset + lRow[i];
                         }
                     }
-                    else if (CheckAgonists[iElementOffset + lStartCap[i], 3] == i)
+                    else if (CheckAgonists[iElementOffset + lColumn[i], 3] == i)
                     {
                         flgRing = true;
-                        iSlot = iElementOffset + lStartCap[i];
+                        iSlot = iElementOffset + lColumn[i];
                     }
                     if (flgRing)
                     {
@@ -1051,12 +1051,12 @@ internal sealed class ConsistencyChecker
                             flgRing = false;
                             if (pflgAdjust[lScan])
                             {
-                                if (alExclusions[j] == CheckAgonists[iSlot, 2])
+                                if (lRow[j] == CheckAgonists[iSlot, 2])
                                 {
                                     flgRing = true;
                                 }
                             }
-                            else if (lStartCap[j] == CheckAgonists[iSlot, 2])
+                            else if (lColumn[j] == CheckAgonists[iSlot, 2])
                             {
                                 flgRing = true;
                             }
@@ -1103,18 +1103,18 @@ internal sealed class ConsistencyChecker
                                 }
                                 if (isok == false)
                                 {
-                                    if (lCapWords[j] == 2 || lCapWords[j] == 11)
+                                    if (lPuncCode[j] == 2 || lPuncCode[j] == 11)
                                     {
                                         flgRing = false;
                                         if (lMethods4[j] == 4)
                                         {
-                                            strStoreString = strCapRefTerm[j];
+                                            strStoreString = strParaTexts[j];
                                         }
                                         for (int k = ContainsLowerCase[lScan, 1]; k <= ContainsLowerCase[lScan, 2]; k++)
                                         {
                                             if (pflgAdjust[lScan])
                                             {
-                                                if (lStartCap[k] == lStartCap[j])
+                                                if (lColumn[k] == lColumn[j])
                                                 {
                                                     if (alRefTermType[k] == alRefTermType[j])
                                                     {
@@ -1122,7 +1122,7 @@ internal sealed class ConsistencyChecker
                                                         {
                                                             if (lMethods4[j] == 4)
                                                             {
-                                                                if (strStoreString == strCapRefTerm[k])
+                                                                if (strStoreString == strParaTexts[k])
                                                                 {
                                                                     flgRing = true;
                                                                     break;
@@ -1143,7 +1143,7 @@ internal sealed class ConsistencyChecker
                                             }
                                             else
                                             {
-                                                if (alExclusions[k] == alExclusions[j])
+                                                if (lRow[k] == lRow[j])
                                                 {
                                                     if (alRefTermType[k] == alRefTermType[j])
                                                     {
@@ -1151,7 +1151,7 @@ internal sealed class ConsistencyChecker
                                                         {
                                                             if (lMethods4[j] == 4)
                                                             {
-                                                                if (strStoreString == strCapRefTerm[k])
+                                                                if (strStoreString == strParaTexts[k])
                                                                 {
                                                                     flgRing = true;
                                                                     break;
@@ -1171,7 +1171,7 @@ internal sealed class ConsistencyChecker
                                         }
                                         if (!flgRing)
                                         {
-                                            if (alConfidence[j] != 17)
+                                            if (alExpectedParas[j] != 17)
                                             {
                                                 if (alRefTermType[j] == 12)
                                                 {
@@ -1241,18 +1241,18 @@ internal sealed class ConsistencyChecker
                 }
                 for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
                 {
-                    if (alConfidence[i] >= 36)
+                    if (alExpectedParas[i] >= 36)
                     {
-                        if (alConfidence[i] <= 40)
+                        if (alExpectedParas[i] <= 40)
                         {
                             // Each group owns ten Checker rows, five per code 36..40 and a mirror
                             // five rows further on; e.g. group 2, code 38 gives slot
                             // (2-1)*10+38-35 = 13, mirrored at 18.
-                            iSlot = (lScan - 1) * 10 + alConfidence[i] - 35;
-                            Checker[iSlot, 1] = alConfidence[i];
+                            iSlot = (lScan - 1) * 10 + alExpectedParas[i] - 35;
+                            Checker[iSlot, 1] = alExpectedParas[i];
                             // The mirror row is filled with the same code and span so the second
                             // pass of the loop below can work on its own copy of the range.
-                            Checker[iSlot + 5, 1] = alConfidence[i];
+                            Checker[iSlot + 5, 1] = alExpectedParas[i];
                             // A zero start means the slot is still unused, because index 0 never
                             // holds an occurrence; the first hit sets the start and every later
                             // hit moves the end.
@@ -1271,8 +1271,8 @@ internal sealed class ConsistencyChecker
                         }
                     }
                 }
-                // The first pass walks the span by word count and the second walks the mirror rows
-                // by start position; both use the same slot formula, offset by 5 on the second
+                // The first pass walks the span by row and the second walks the mirror rows by
+                // column; both use the same slot formula, offset by 5 on the second
                 // pass.
                 for (int CodeFix = 1; CodeFix <= 2; CodeFix++)
                 {
@@ -1291,11 +1291,11 @@ internal sealed class ConsistencyChecker
                         int ii = 0;
                         for (int i = Checker[iSlot, 3]; i <= Checker[iSlot, 4]; i++)
                         {
-                            if (alConfidence[i] == iCode)
+                            if (alExpectedParas[i] == iCode)
                             {
                                 if (CodeFix == 1)
                                 {
-                                    if (alExclusions[i] == ii + 1)
+                                    if (lRow[i] == ii + 1)
                                     {
                                         // The look-ahead needs 6 entries when a code 16 entry
                                         // exists anywhere in the input and 4 otherwise; the inner
@@ -1312,9 +1312,9 @@ internal sealed class ConsistencyChecker
                                         {
                                             for (int ai = 1; ai <= 6; ai++)
                                             {
-                                                if (lStartCap[i + ai] > lStartCap[i])
+                                                if (lColumn[i + ai] > lColumn[i])
                                                 {
-                                                    if (alConfidence[i + ai] == iCode)
+                                                    if (alExpectedParas[i + ai] == iCode)
                                                     {
                                                         ii = ii + 1;
                                                         Checker[iSlot + 5, 3] = i + 1;
@@ -1339,21 +1339,21 @@ internal sealed class ConsistencyChecker
                                             Checker[iSlot + 5, 3] = i + 1;
                                         }
                                     }
-                                    else if (alExclusions[i] != ii)
+                                    else if (lRow[i] != ii)
                                     {
                                         Checker[iSlot, 4] = i - 1;
                                         break;
                                     }
                                 }
-                                else if (lStartCap[i] != ii)
+                                else if (lColumn[i] != ii)
                                 {
-                                    if (lStartCap[i] == ii + 1)
+                                    if (lColumn[i] == ii + 1)
                                     {
                                         for (int ai = i + 1; ai <= Checker[iSlot, 4]; ai++)
                                         {
-                                            if (alExclusions[ai] > alExclusions[i])
+                                            if (lRow[ai] > lRow[i])
                                             {
-                                                if (alConfidence[ai] == iCode)
+                                                if (alExpectedParas[ai] == iCode)
                                                 {
                                                     if (ii == 0)
                                                     {
@@ -1375,11 +1375,11 @@ internal sealed class ConsistencyChecker
                                     }
                                     else
                                     {
-                                        // A start position that is neither the current one nor the
-                                        // next one ends the span, unless nothing has been counted
-                                        // yet and the word count is 1; in that case the start
-                                        // moves past this entry.
-                                        if (ii > 0 || alExclusions[i] > 1)
+                                        // A column that is neither the current one nor the next
+                                        // one ends the span, unless nothing has been counted yet
+                                        // and the row is 1; in that case the start moves past
+                                        // this entry.
+                                        if (ii > 0 || lRow[i] > 1)
                                         {
                                             Checker[iSlot, 4] = i - 1;
                                             break;
@@ -1416,9 +1416,9 @@ internal sealed class ConsistencyChecker
                                     }
                                     if (isok == false)
                                     {
-                                        if (lCapWords[i] == 2 || lCapWords[i] == 11)
+                                        if (lPuncCode[i] == 2 || lPuncCode[i] == 11)
                                         {
-                                            if (alConfidence[i] != 17)
+                                            if (alExpectedParas[i] != 17)
                                             {
                                                 if (lMethods4[i] == 1)
                                                 {
@@ -1496,9 +1496,9 @@ internal sealed class ConsistencyChecker
                         {
                             for (int i = Checker[iSlot, 3]; i <= Checker[iSlot, 4]; i++)
                             {
-                                if (alConfidence[i] == iCode)
+                                if (alExpectedParas[i] == iCode)
                                 {
-                                    strOperations[i, 0] = string.Copy(strCapRefTerm[i]);
+                                    strOperations[i, 0] = string.Copy(strParaTexts[i]);
                                     strOperations[i, 3] = ResourceLoader.ResolveString(1376179395);
                                     // The form with more occurrences wins, and a tie goes to the
                                     // form counted in column 6. Occurrences of the other form get
@@ -1543,16 +1543,16 @@ internal sealed class ConsistencyChecker
                     bool flgRing = false;
                     if (pflgAdjust[lScan])
                     {
-                        if (CheckAgonists[iElementOffset + alExclusions[i], 3] == i)
+                        if (CheckAgonists[iElementOffset + lRow[i], 3] == i)
                         {
                             flgRing = true;
-                            iSlot = iElementOffset + alExclusions[i];
+                            iSlot = iElementOffset + lRow[i];
                         }
                     }
-                    else if (CheckAgonists[iElementOffset + lStartCap[i], 3] == i)
+                    else if (CheckAgonists[iElementOffset + lColumn[i], 3] == i)
                     {
                         flgRing = true;
-                        iSlot = iElementOffset + lStartCap[i];
+                        iSlot = iElementOffset + lColumn[i];
                     }
                     if (flgRing)
                     {
@@ -1565,18 +1565,18 @@ internal sealed class ConsistencyChecker
                                     bool isok = false;
                                     if (pflgAdjust[lScan])
                                     {
-                                        if (alExclusions[j] == CheckAgonists[iSlot, 2])
+                                        if (lRow[j] == CheckAgonists[iSlot, 2])
                                         {
                                             isok = true;
                                         }
                                     }
-                                    else if (lStartCap[j] == CheckAgonists[iSlot, 2])
+                                    else if (lColumn[j] == CheckAgonists[iSlot, 2])
                                     {
                                         isok = true;
                                     }
                                     if (isok)
                                     {
-                                        strOperations[j, 0] = string.Copy(strCapRefTerm[j]);
+                                        strOperations[j, 0] = string.Copy(strParaTexts[j]);
                                         if (pflgAdjust[lScan])
                                         {
                                             strOperations[j, 3] = ResourceLoader.ResolveString(1376179415);
