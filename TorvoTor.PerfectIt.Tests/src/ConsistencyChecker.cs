@@ -46,8 +46,8 @@ internal sealed class ConsistencyChecker
         while (!ReferenceEquals(current, previous));
     }
 
-    const int fDORAGONIST = 1;
-    const int fDOANTAGONIST = 2;
+    const int INTABLE = 1;
+    const int TABLESTART = 2;
 
     /// <summary>
     /// Maps a check round (1 to 4) to the form codes it accepts; any other round accepts nothing.
@@ -83,8 +83,8 @@ internal sealed class ConsistencyChecker
         int lLoop;
         var lpsPunctuationSigns = new PunctuationSigns();
         var aPunctuationSymbols = lpsPunctuationSigns.PunctuationSymbols(false);
-        int[] alRefTermType = new int[alExpectedParas.Length];
-        // Index 0 is skipped, so alRefTermType[0] stays 0; codes 36 to 40 all become type 9 and 41
+        int[] alParaType = new int[alExpectedParas.Length];
+        // Index 0 is skipped, so alParaType[0] stays 0; codes 36 to 40 all become type 9 and 41
         // becomes 12.
         for (lLoop = 1; lLoop <= alExpectedParas.GetUpperBound(0); lLoop++)
         {
@@ -96,17 +96,17 @@ internal sealed class ConsistencyChecker
                 case 39:
                 case 40:
                     {
-                        alRefTermType[lLoop] = 9;
+                        alParaType[lLoop] = 9;
                         break;
                     }
                 case 41:
                     {
-                        alRefTermType[lLoop] = 12;
+                        alParaType[lLoop] = 12;
                         break;
                     }
                 default:
                     {
-                        alRefTermType[lLoop] = alExpectedParas[lLoop];
+                        alParaType[lLoop] = alExpectedParas[lLoop];
                         break;
                     }
             }
@@ -114,20 +114,20 @@ internal sealed class ConsistencyChecker
         // Cluster arrays are 1-based and sized to hold every cluster the input can form; the
         // caller's upper bound is lowered later to the number of clusters actually found.
         int lClusterBound = Math.Max(lTablesInDoc, alExpectedParas.Length);
-        string[] alCapRefTermClusters = new string[lClusterBound + 1];
-        bool[] fUCCluster = new bool[lClusterBound + 1];
-        bool[,] fOtherReferential = new bool[lClusterBound + 1, 3];
-        int[,] ContainsLowerCase = new int[lClusterBound + 1, 3];
-        int[,] ContainsUpperCase = new int[lClusterBound + 1, 3];
-        int CERTAIN = 1;
-        int PROBABLE = 2;
-        bool bIsReferential = false;
+        string[] strTableTexts = new string[lClusterBound + 1];
+        bool[] fTableHasNumber = new bool[lClusterBound + 1];
+        bool[,] fTitleCells = new bool[lClusterBound + 1, 3];
+        int[,] lTableParas = new int[lClusterBound + 1, 3];
+        int[,] lTableSize = new int[lClusterBound + 1, 3];
+        int ROWS = 1;
+        int COLUMNS = 2;
+        bool bBeyondBorder = false;
         // Set when any entry has code 16; it later widens the look-ahead from 4 to 6.
         for (lLoop = 0; lLoop < alExpectedParas.Length; lLoop++)
         {
             if (alExpectedParas[lLoop] == 16)
             {
-                bIsReferential = true;
+                bBeyondBorder = true;
                 break;
             }
         }
@@ -136,26 +136,26 @@ internal sealed class ConsistencyChecker
         {
             // The last two entries are left out of every scan so the lookahead at lScan + 1 and i
             // + 1 stays in range.
-            int lKeywordEnd = alExpectedParas.Length - 2;
-            int[] lMethods1 = new int[lKeywordEnd + 1];
-            int[] lMethods2 = new int[lKeywordEnd + 1];
-            int[] lMethods3 = new int[lKeywordEnd + 1];
-            int[] lMethods4 = new int[lKeywordEnd + 1];
-            bool[] bhasgraduation = new bool[lKeywordEnd + 1];
-            int lReferences = 0;
+            int lLastPara = alExpectedParas.Length - 2;
+            int[] lCellPlace = new int[lLastPara + 1];
+            int[] lParaSize = new int[lLastPara + 1];
+            int[] lTableOf = new int[lLastPara + 1];
+            int[] lContent = new int[lLastPara + 1];
+            bool[] fEndOfRow = new bool[lLastPara + 1];
+            int lTables = 0;
             if (_reportProgress != null)
             {
                 // Each stage resets the progress range and then sends one tick per item; listeners
                 // get only the lowerbound argument on a tick.
-                _reportProgress(0, lKeywordEnd, 20, 0);
+                _reportProgress(0, lLastPara, 20, 0);
             }
-            for (int lScan = 1; lScan <= lKeywordEnd; lScan++)
+            for (int lScan = 1; lScan <= lLastPara; lScan++)
             {
                 if (_reportProgress != null)
                 {
                     _reportProgress(1);
                 }
-                bool bHasGraduation = false;
+                bool bNewTable = false;
                 // A value of 1 opens or continues a cluster; any other positive value marks the
                 // entry with form 4 and as an end-of-row mark. Zero closes the running cluster.
                 if (alPlaceInTable[lScan] > 0)
@@ -168,26 +168,26 @@ internal sealed class ConsistencyChecker
                                 {
                                     string strStorageString = string.Copy(strParaTexts[lScan]);
                                     TextAdjuster lpText = new TextAdjuster(strStorageString);
-                                    lMethods2[lScan] = lpText.GetParaSize(0);
+                                    lParaSize[lScan] = lpText.GetParaSize(0);
                                 }
-                                lMethods1[lScan] = fDORAGONIST;
+                                lCellPlace[lScan] = INTABLE;
                                 if (lRow[lScan] <= 1 && lColumn[lScan] <= 1)
                                 {
                                     // A new cluster starts only when the previous entry was
                                     // outside any cluster and not an end-of-row mark, and this one
                                     // is at most at row 1 and column 1.
-                                    if (lMethods1[lScan - 1] == 0 && !bhasgraduation[lScan - 1])
+                                    if (lCellPlace[lScan - 1] == 0 && !fEndOfRow[lScan - 1])
                                     {
-                                        lMethods1[lScan] = fDOANTAGONIST;
-                                        bHasGraduation = true;
+                                        lCellPlace[lScan] = TABLESTART;
+                                        bNewTable = true;
                                     }
                                 }
-                                if (bHasGraduation)
+                                if (bNewTable)
                                 {
-                                    lReferences++;
+                                    lTables++;
                                     // Column 1 holds the first index of the cluster and column 2,
                                     // set when it closes, the last.
-                                    ContainsLowerCase[lReferences, 1] = lScan;
+                                    lTableParas[lTables, 1] = lScan;
                                 }
                                 else
                                 {
@@ -195,9 +195,9 @@ internal sealed class ConsistencyChecker
                                     {
                                         if (lColumn[lScan] > 1)
                                         {
-                                            if (alRefTermType[lScan] == 9)
+                                            if (alParaType[lScan] == 9)
                                             {
-                                                fOtherReferential[lReferences, CERTAIN] = true;
+                                                fTitleCells[lTables, ROWS] = true;
                                             }
                                         }
                                     }
@@ -205,60 +205,60 @@ internal sealed class ConsistencyChecker
                                     {
                                         if (lRow[lScan] > 1)
                                         {
-                                            if (alRefTermType[lScan] == 9)
+                                            if (alParaType[lScan] == 9)
                                             {
-                                                fOtherReferential[lReferences, PROBABLE] = true;
+                                                fTitleCells[lTables, COLUMNS] = true;
                                             }
                                         }
                                     }
                                     if (fNumeric[lScan])
                                     {
-                                        fUCCluster[lReferences] = true;
+                                        fTableHasNumber[lTables] = true;
                                     }
                                 }
-                                lMethods3[lScan] = lReferences;
-                                // Tracks the cluster's largest row (CERTAIN) and largest column
-                                // (PROBABLE); later stages size per-cluster slots
+                                lTableOf[lScan] = lTables;
+                                // Tracks the cluster's largest row (ROWS) and largest column
+                                // (COLUMNS); later stages size per-cluster slots
                                 // from these maxima.
-                                if (lRow[lScan] > ContainsUpperCase[lReferences, CERTAIN])
+                                if (lRow[lScan] > lTableSize[lTables, ROWS])
                                 {
-                                    ContainsUpperCase[lReferences, CERTAIN] = lRow[lScan];
+                                    lTableSize[lTables, ROWS] = lRow[lScan];
                                 }
-                                if (lColumn[lScan] > ContainsUpperCase[lReferences, PROBABLE])
+                                if (lColumn[lScan] > lTableSize[lTables, COLUMNS])
                                 {
-                                    ContainsUpperCase[lReferences, PROBABLE] = lColumn[lScan];
+                                    lTableSize[lTables, COLUMNS] = lColumn[lScan];
                                 }
                                 // Builds a delimited list of the cluster's terms; the delimiter
                                 // comes from the resource table.
-                                alCapRefTermClusters[lReferences] = alCapRefTermClusters[lReferences] + ResourceLoader.ResolveString(1376139890) + strParaTexts[lScan] + ResourceLoader.ResolveString(1376139890);
+                                strTableTexts[lTables] = strTableTexts[lTables] + ResourceLoader.ResolveString(1376139890) + strParaTexts[lScan] + ResourceLoader.ResolveString(1376139890);
                                 break;
                             }
                         default:
                             {
-                                lMethods1[lScan] = 4;
-                                bhasgraduation[lScan] = true;
+                                lCellPlace[lScan] = 4;
+                                fEndOfRow[lScan] = true;
                                 break;
                             }
                     }
                 }
                 else
                 {
-                    lMethods1[lScan] = 0;
+                    lCellPlace[lScan] = 0;
                     if (lScan > 1)
                     {
                         // Closing a cluster: the end is the previous entry, or the one before it
                         // when the previous entry has code 16; that end entry is marked form 3.
-                        if (lMethods1[lScan - 1] > 0)
+                        if (lCellPlace[lScan - 1] > 0)
                         {
                             if (alExpectedParas[lScan - 1] == 16)
                             {
-                                ContainsLowerCase[lReferences, 2] = lScan - 2;
-                                lMethods1[lScan - 2] = 3;
+                                lTableParas[lTables, 2] = lScan - 2;
+                                lCellPlace[lScan - 2] = 3;
                             }
                             else
                             {
-                                ContainsLowerCase[lReferences, 2] = lScan - 1;
-                                lMethods1[lScan - 1] = 3;
+                                lTableParas[lTables, 2] = lScan - 1;
+                                lCellPlace[lScan - 1] = 3;
                             }
                         }
                     }
@@ -266,26 +266,26 @@ internal sealed class ConsistencyChecker
             }
             // Only lowers the bound; clusters beyond the caller's limit were still indexed, and
             // their data is dropped here.
-            if (lReferences <= lTablesInDoc)
+            if (lTables <= lTablesInDoc)
             {
-                lTablesInDoc = lReferences;
+                lTablesInDoc = lTables;
             }
             if (_reportProgress != null)
             {
-                _reportProgress(0, lKeywordEnd, 20, 0);
+                _reportProgress(0, lLastPara, 20, 0);
             }
             string strStoreString = String.Empty;
-            for (int lScan = 1; lScan <= lKeywordEnd; lScan++)
+            for (int lScan = 1; lScan <= lLastPara; lScan++)
             {
                 if (_reportProgress != null)
                 {
                     _reportProgress(1);
                 }
                 int iReturn = 0;
-                if (lMethods1[lScan] > 0)
+                if (lCellPlace[lScan] > 0)
                 {
                     // Form 12 set by the run-breaking stage is never reclassified.
-                    if (lMethods4[lScan] != 12)
+                    if (lContent[lScan] != 12)
                     {
                         int hold = lWords[lScan];
                         string strStorageString = String.Empty;
@@ -367,7 +367,7 @@ internal sealed class ConsistencyChecker
                         }
                         else
                         {
-                            if (lMethods2[lScan] == 3)
+                            if (lParaSize[lScan] == 3)
                             {
                                 if (lPuncCode[lScan] == 11)
                                 {
@@ -410,24 +410,24 @@ internal sealed class ConsistencyChecker
                                 }
                             }
                         }
-                        lMethods4[lScan] = iReturn;
+                        lContent[lScan] = iReturn;
                     }
                 }
             }
             if (_reportProgress != null)
             {
-                _reportProgress(0, lKeywordEnd, 20, 0);
+                _reportProgress(0, lLastPara, 20, 0);
             }
             // Runs of entries in one cell (same column and row) are looked at from the end of
             // each run backward; a run with more than one word-type form, or with an unclassified
             // entry, is marked 12 throughout.
-            for (int lScan = 2; lScan <= lKeywordEnd - 2; lScan++)
+            for (int lScan = 2; lScan <= lLastPara - 2; lScan++)
             {
                 if (_reportProgress != null)
                 {
                     _reportProgress(1);
                 }
-                if (lMethods1[lScan] > 0)
+                if (lCellPlace[lScan] > 0)
                 {
                     if (lColumn[lScan] == lColumn[lScan - 1])
                     {
@@ -447,22 +447,22 @@ internal sealed class ConsistencyChecker
                                     }
                                     if (alExpectedParas[iIndex] != 17)
                                     {
-                                        if (lMethods4[iIndex] == 3 || lMethods4[iIndex] == 8 || lMethods4[iIndex] == 2 || lMethods4[iIndex] == 10 || lMethods4[iIndex] == 6)
+                                        if (lContent[iIndex] == 3 || lContent[iIndex] == 8 || lContent[iIndex] == 2 || lContent[iIndex] == 10 || lContent[iIndex] == 6)
                                         {
                                             iStarCap += 1;
                                             if (iStarCap > 1)
                                             {
-                                                lMethods4[iIndex] = 12;
+                                                lContent[iIndex] = 12;
                                             }
                                         }
-                                        else if (lMethods4[iIndex] == 0)
+                                        else if (lContent[iIndex] == 0)
                                         {
                                             for (int iCount = 1; iCount <= lScan; iCount++)
                                             {
                                                 int iIndexWay = lScan - iCount;
                                                 if (lColumn[iIndexWay] == alStarCap && lRow[iIndexWay] == numberofwords)
                                                 {
-                                                    lMethods4[iIndexWay] = 12;
+                                                    lContent[iIndexWay] = 12;
                                                 }
                                                 else
                                                 {
@@ -477,7 +477,7 @@ internal sealed class ConsistencyChecker
                                                 int iIndexWay = lScan - iCount;
                                                 if (lColumn[iIndexWay] == alStarCap && lRow[iIndexWay] == numberofwords)
                                                 {
-                                                    lMethods4[iIndexWay] = 12;
+                                                    lContent[iIndexWay] = 12;
                                                 }
                                                 else
                                                 {
@@ -496,7 +496,7 @@ internal sealed class ConsistencyChecker
                                             int iIndexWay = lScan - iCount;
                                             if (lColumn[iIndexWay] == alStarCap && lRow[iIndexWay] == numberofwords)
                                             {
-                                                lMethods4[iIndexWay] = 12;
+                                                lContent[iIndexWay] = 12;
                                             }
                                             else
                                             {
@@ -520,29 +520,29 @@ internal sealed class ConsistencyChecker
                 bool flgAdjust = false;
                 // Rebalancing applies only to clusters with more than 4 rows; the tally is
                 // rebuilt per cluster and indexed by column.
-                if (ContainsUpperCase[lScan, CERTAIN] > 4)
+                if (lTableSize[lScan, ROWS] > 4)
                 {
                     flgAdjust = true;
-                    alTally = new int[ContainsUpperCase[lScan, PROBABLE] + 1, 6];
-                    for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
+                    alTally = new int[lTableSize[lScan, COLUMNS] + 1, 6];
+                    for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                     {
-                        if (alRefTermType[i] == 9)
+                        if (alParaType[i] == 9)
                         {
                             alTally[lColumn[i], N] = alTally[lColumn[i], N] + 1;
                         }
-                        else if (lMethods4[i] == 3)
+                        else if (lContent[i] == 3)
                         {
                             alTally[lColumn[i], RR] = alTally[lColumn[i], RR] + 1;
                         }
-                        else if (lMethods4[i] == 8)
+                        else if (lContent[i] == 8)
                         {
                             alTally[lColumn[i], RR] = alTally[lColumn[i], RR] + 1;
                         }
-                        else if (lMethods4[i] == 6)
+                        else if (lContent[i] == 6)
                         {
                             alTally[lColumn[i], LL] = alTally[lColumn[i], LL] + 1;
                         }
-                        else if (lMethods4[i] == 10)
+                        else if (lContent[i] == 10)
                         {
                             alTally[lColumn[i], LL] = alTally[lColumn[i], LL] + 1;
                         }
@@ -550,10 +550,10 @@ internal sealed class ConsistencyChecker
                 }
                 if (flgAdjust)
                 {
-                    for (int iValue = 1; iValue <= ContainsUpperCase[lScan, PROBABLE]; iValue++)
+                    for (int iValue = 1; iValue <= lTableSize[lScan, COLUMNS]; iValue++)
                     {
                         int iReturn = 0;
-                        int iTotal = ContainsUpperCase[lScan, CERTAIN] - alTally[iValue, N];
+                        int iTotal = lTableSize[lScan, ROWS] - alTally[iValue, N];
                         if (iTotal != alTally[iValue, RR] && iTotal != alTally[iValue, LL])
                         {
                             if (iTotal != 0)
@@ -574,35 +574,35 @@ internal sealed class ConsistencyChecker
                         }
                         if (iReturn != 0)
                         {
-                            for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
+                            for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                             {
                                 if (iValue == lColumn[i])
                                 {
-                                    if (alRefTermType[i] != 9)
+                                    if (alParaType[i] != 9)
                                     {
                                         flgAdjust = false;
-                                        if (lMethods4[i] == 3)
+                                        if (lContent[i] == 3)
                                         {
                                             if (iReturn == RR)
                                             {
                                                 flgAdjust = true;
                                             }
                                         }
-                                        else if (lMethods4[i] == 8)
+                                        else if (lContent[i] == 8)
                                         {
                                             if (iReturn == RR)
                                             {
                                                 flgAdjust = true;
                                             }
                                         }
-                                        else if (lMethods4[i] == 6)
+                                        else if (lContent[i] == 6)
                                         {
                                             if (iReturn == LL)
                                             {
                                                 flgAdjust = true;
                                             }
                                         }
-                                        else if (lMethods4[i] == 10)
+                                        else if (lContent[i] == 10)
                                         {
                                             if (iReturn == LL)
                                             {
@@ -615,15 +615,15 @@ internal sealed class ConsistencyChecker
                                             int nw = lRow[iw];
                                             // The flip is skipped when another entry with the same
                                             // row already uses the same form.
-                                            for (int j = ContainsLowerCase[lScan, 1]; j <= ContainsLowerCase[lScan, 2]; j++)
+                                            for (int j = lTableParas[lScan, 1]; j <= lTableParas[lScan, 2]; j++)
                                             {
                                                 if (nw == lRow[j])
                                                 {
                                                     if (j != iw)
                                                     {
-                                                        if (alRefTermType[j] != 9)
+                                                        if (alParaType[j] != 9)
                                                         {
-                                                            if (lMethods4[j] == lMethods4[iw])
+                                                            if (lContent[j] == lContent[iw])
                                                             {
                                                                 flgAdjust = false;
                                                                 break;
@@ -634,21 +634,21 @@ internal sealed class ConsistencyChecker
                                             }
                                             if (flgAdjust)
                                             {
-                                                if (lMethods4[i] == 3)
+                                                if (lContent[i] == 3)
                                                 {
-                                                    lMethods4[i] = 6;
+                                                    lContent[i] = 6;
                                                 }
-                                                else if (lMethods4[i] == 8)
+                                                else if (lContent[i] == 8)
                                                 {
-                                                    lMethods4[i] = 10;
+                                                    lContent[i] = 10;
                                                 }
-                                                else if (lMethods4[i] == 6)
+                                                else if (lContent[i] == 6)
                                                 {
-                                                    lMethods4[i] = 3;
+                                                    lContent[i] = 3;
                                                 }
-                                                else if (lMethods4[i] == 10)
+                                                else if (lContent[i] == 10)
                                                 {
-                                                    lMethods4[i] = 8;
+                                                    lContent[i] = 8;
                                                 }
                                             }
                                         }
@@ -674,24 +674,24 @@ internal sealed class ConsistencyChecker
                 // Chooses the axis per cluster: pflgAdjust true groups occurrences by row, false
                 // by column. Single-row and single-column clusters decide it first, then the
                 // title-cell flags, then the four check rounds.
-                if (ContainsUpperCase[lScan, CERTAIN] == 1)
+                if (lTableSize[lScan, ROWS] == 1)
                 {
                     flgAdjust = true;
                     pflgAdjust[lScan] = true;
                 }
-                else if (ContainsUpperCase[lScan, PROBABLE] == 1)
+                else if (lTableSize[lScan, COLUMNS] == 1)
                 {
                     flgAdjust = true;
                     pflgAdjust[lScan] = false;
                 }
                 if (flgAdjust == false)
                 {
-                    if (fOtherReferential[lScan, PROBABLE])
+                    if (fTitleCells[lScan, COLUMNS])
                     {
-                        if (!fOtherReferential[lScan, CERTAIN])
+                        if (!fTitleCells[lScan, ROWS])
                         {
                             flgAdjust = true;
-                            if (ContainsUpperCase[lScan, PROBABLE] > 2)
+                            if (lTableSize[lScan, COLUMNS] > 2)
                             {
                                 pflgAdjust[lScan] = true;
                             }
@@ -701,10 +701,10 @@ internal sealed class ConsistencyChecker
                             }
                         }
                     }
-                    else if (fOtherReferential[lScan, CERTAIN])
+                    else if (fTitleCells[lScan, ROWS])
                     {
                         flgAdjust = true;
-                        if (ContainsUpperCase[lScan, CERTAIN] > 2)
+                        if (lTableSize[lScan, ROWS] > 2)
                         {
                             pflgAdjust[lScan] = false;
                         }
@@ -723,7 +723,7 @@ internal sealed class ConsistencyChecker
                         bool flgCheck = false;
                         if (flgFirstCheck == 1)
                         {
-                            if (fUCCluster[lScan])
+                            if (fTableHasNumber[lScan])
                             {
                                 flgCheck = true;
                             }
@@ -736,16 +736,16 @@ internal sealed class ConsistencyChecker
                         {
                             bool flgDoReverse = false;
                             bool flgDo = false;
-                            for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
+                            for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                             {
-                                flgCheck = MatchesCheck(flgFirstCheck, lMethods4[i]);
+                                flgCheck = MatchesCheck(flgFirstCheck, lContent[i]);
                                 if (flgCheck)
                                 {
                                     if (lRow[i] == 2)
                                     {
                                         if (lColumn[i] > 1)
                                         {
-                                            for (int j = ContainsLowerCase[lScan, 1]; j <= ContainsLowerCase[lScan, 2]; j++)
+                                            for (int j = lTableParas[lScan, 1]; j <= lTableParas[lScan, 2]; j++)
                                             {
                                                 if (lColumn[j] == lColumn[i])
                                                 {
@@ -753,7 +753,7 @@ internal sealed class ConsistencyChecker
                                                     {
                                                         if (j != i)
                                                         {
-                                                            if (MatchesCheck(flgFirstCheck, lMethods4[j]))
+                                                            if (MatchesCheck(flgFirstCheck, lContent[j]))
                                                             {
                                                                 flgDo = true;
                                                             }
@@ -772,7 +772,7 @@ internal sealed class ConsistencyChecker
                                     {
                                         if (lRow[i] > 1)
                                         {
-                                            for (int j = ContainsLowerCase[lScan, 1]; j <= ContainsLowerCase[lScan, 2]; j++)
+                                            for (int j = lTableParas[lScan, 1]; j <= lTableParas[lScan, 2]; j++)
                                             {
                                                 if (lRow[j] == lRow[i])
                                                 {
@@ -780,7 +780,7 @@ internal sealed class ConsistencyChecker
                                                     {
                                                         if (j != i)
                                                         {
-                                                            if (MatchesCheck(flgFirstCheck, lMethods4[j]))
+                                                            if (MatchesCheck(flgFirstCheck, lContent[j]))
                                                             {
                                                                 flgDoReverse = true;
                                                             }
@@ -824,21 +824,21 @@ internal sealed class ConsistencyChecker
             {
                 if (pflgAdjust[iScan])
                 {
-                    iTotalElements += ContainsUpperCase[iScan, CERTAIN];
+                    iTotalElements += lTableSize[iScan, ROWS];
                 }
                 else
                 {
-                    iTotalElements += ContainsUpperCase[iScan, PROBABLE];
+                    iTotalElements += lTableSize[iScan, COLUMNS];
                 }
             }
-            int[,] CheckAgonists = new int[iTotalElements + 1, 9];
+            int[,] alSlots = new int[iTotalElements + 1, 9];
             // Sized for ten rows per group, since the slot formula reaches (groups-1)*10+10 at
             // most; row 0 is never used.
-            int[,] Checker = new int[lTablesInDoc * 10 + 1, 8];
-            int[] alInsUnit = new int[lKeywordEnd + 1];
-            bool[] fBotchedInsert = new bool[lKeywordEnd + 1];
-            int[,] alOperations = new int[lKeywordEnd + 1, 4];
-            string[,] strOperations = new string[lKeywordEnd + 1, 4];
+            int[,] alTitleSpans = new int[lTablesInDoc * 10 + 1, 8];
+            int[] alInsUnit = new int[lLastPara + 1];
+            bool[] fKeepOut = new bool[lLastPara + 1];
+            int[,] alOperations = new int[lLastPara + 1, 4];
+            string[,] strOperations = new string[lLastPara + 1, 4];
             int iOCount = 1;
             int iINSM = 2;
             int iSlot = 0;
@@ -856,30 +856,30 @@ internal sealed class ConsistencyChecker
                 int iReturn = 0;
                 if (pflgAdjust[lScan])
                 {
-                    iReturn = ContainsUpperCase[lScan, CERTAIN];
+                    iReturn = lTableSize[lScan, ROWS];
                 }
                 else
                 {
-                    iReturn = ContainsUpperCase[lScan, PROBABLE];
+                    iReturn = lTableSize[lScan, COLUMNS];
                 }
                 for (int ab = iElementOffset + 1; ab <= iElementOffset + iReturn; ab++)
                 {
                     if (pflgAdjust[lScan])
                     {
-                        CheckAgonists[ab, 1] = CERTAIN;
+                        alSlots[ab, 1] = ROWS;
                     }
                     else
                     {
-                        CheckAgonists[ab, 1] = PROBABLE;
+                        alSlots[ab, 1] = COLUMNS;
                     }
                     // Column 2 holds the slot's position within the cluster (1-based), column 7
                     // the cluster.
-                    CheckAgonists[ab, 2] = ab - iElementOffset;
-                    CheckAgonists[ab, 7] = lScan;
+                    alSlots[ab, 2] = ab - iElementOffset;
+                    alSlots[ab, 7] = lScan;
                 }
                 for (int ab = iElementOffset + 1; ab <= iElementOffset + iReturn; ab++)
                 {
-                    for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
+                    for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                     {
                         bool flgRing = false;
                         if (pflgAdjust[lScan])
@@ -902,34 +902,34 @@ internal sealed class ConsistencyChecker
                                 // 16 separator.
                                 if (lColumn[i] >= lColumn[i - 1] + 1 || alExpectedParas[i - 1] == 16 || lColumn[i] == 1 && lColumn[i - 1] > 1)
                                 {
-                                    CheckAgonists[ab, 8] += 1;
+                                    alSlots[ab, 8] += 1;
                                 }
                             }
-                            else if (alRefTermType[i - 1] == 16)
+                            else if (alParaType[i - 1] == 16)
                             {
                                 if (lColumn[i] != lColumn[i - 2])
                                 {
-                                    CheckAgonists[ab, 8] += 1;
+                                    alSlots[ab, 8] += 1;
                                 }
                             }
                             else if (lColumn[i] != lColumn[i - 1])
                             {
-                                CheckAgonists[ab, 8] += 1;
+                                alSlots[ab, 8] += 1;
                             }
                         }
                     }
                 }
-                int LeftToRightApplyMin = CheckAgonists[iElementOffset + 1, 8];
+                int LeftToRightApplyMin = alSlots[iElementOffset + 1, 8];
                 int LeftToRightApplyMax = LeftToRightApplyMin;
                 for (int ab = iElementOffset + 1; ab <= iElementOffset + iReturn; ab++)
                 {
-                    if (CheckAgonists[ab, 8] < LeftToRightApplyMin)
+                    if (alSlots[ab, 8] < LeftToRightApplyMin)
                     {
-                        LeftToRightApplyMin = CheckAgonists[ab, 8];
+                        LeftToRightApplyMin = alSlots[ab, 8];
                     }
-                    if (CheckAgonists[ab, 8] > LeftToRightApplyMax)
+                    if (alSlots[ab, 8] > LeftToRightApplyMax)
                     {
-                        LeftToRightApplyMax = CheckAgonists[ab, 8];
+                        LeftToRightApplyMax = alSlots[ab, 8];
                     }
                 }
                 int alppi = 0;
@@ -938,11 +938,11 @@ internal sealed class ConsistencyChecker
                     // alppi is the minimum value on the other axis an occurrence must reach to
                     // start a slot; it rises above 1 only when the last slot has the fewest
                     // starts.
-                    if (CheckAgonists[iElementOffset + iReturn, 8] == LeftToRightApplyMin)
+                    if (alSlots[iElementOffset + iReturn, 8] == LeftToRightApplyMin)
                     {
                         alppi = LeftToRightApplyMax - LeftToRightApplyMin + 1;
                     }
-                    else if (CheckAgonists[iElementOffset + iReturn, 8] == LeftToRightApplyMax)
+                    else if (alSlots[iElementOffset + iReturn, 8] == LeftToRightApplyMax)
                     {
                         alppi = 1;
                     }
@@ -955,25 +955,25 @@ internal sealed class ConsistencyChecker
                 {
                     alppi = 1;
                 }
-                for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
+                for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                 {
-                    if (alRefTermType[i] == 12 || alRefTermType[i] == 17)
+                    if (alParaType[i] == 12 || alParaType[i] == 17)
                     {
                         // An entry of type 12 or 17 at column 1, directly before a code 16 entry
                         // in a cluster with more than one column, is flagged so the column axis
                         // keeps it out of change marking.
-                        if (alRefTermType[i + 1] == 16)
+                        if (alParaType[i + 1] == 16)
                         {
                             if (lColumn[i] == 1)
                             {
-                                if (ContainsUpperCase[lScan, PROBABLE] > 1)
+                                if (lTableSize[lScan, COLUMNS] > 1)
                                 {
-                                    fBotchedInsert[i] = true;
-                                    if (alRefTermType[i] == 17)
+                                    fKeepOut[i] = true;
+                                    if (alParaType[i] == 17)
                                     {
-                                        if (alRefTermType[i - 1] == 12)
+                                        if (alParaType[i - 1] == 12)
                                         {
-                                            fBotchedInsert[i - 1] = true;
+                                            fKeepOut[i - 1] = true;
                                         }
                                     }
                                 }
@@ -985,56 +985,56 @@ internal sealed class ConsistencyChecker
                     {
                         // Column 3 receives the first qualifying type-12 occurrence of the slot;
                         // column 4 the last one seen while column 3 was already set.
-                        if (CheckAgonists[iElementOffset + lRow[i], 3] == 0)
+                        if (alSlots[iElementOffset + lRow[i], 3] == 0)
                         {
                             flgRing = true;
                         }
                     }
-                    else if (CheckAgonists[iElementOffset + lColumn[i], 3] == 0)
+                    else if (alSlots[iElementOffset + lColumn[i], 3] == 0)
                     {
                         flgRing = true;
                     }
                     if (flgRing)
                     {
-                        if (alRefTermType[i] == 12)
+                        if (alParaType[i] == 12)
                         {
                             if (pflgAdjust[lScan])
                             {
                                 if (lColumn[i] >= alppi)
                                 {
-                                    CheckAgonists[iElementOffset + lRow[i], 3] = i;
+                                    alSlots[iElementOffset + lRow[i], 3] = i;
                                 }
                             }
                             else if (lRow[i] >= alppi)
                             {
-                                CheckAgonists[iElementOffset + lColumn[i], 3] = i;
+                                alSlots[iElementOffset + lColumn[i], 3] = i;
                             }
                         }
                     }
-                    else if (alRefTermType[i] == 12)
+                    else if (alParaType[i] == 12)
                     {
                         if (pflgAdjust[lScan])
                         {
-                            CheckAgonists[iElementOffset + lRow[i], 4] = i;
+                            alSlots[iElementOffset + lRow[i], 4] = i;
                         }
                         else
                         {
-                            CheckAgonists[iElementOffset + lColumn[i], 4] = i;
+                            alSlots[iElementOffset + lColumn[i], 4] = i;
                         }
                     }
                 }
-                for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
+                for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                 {
                     bool flgRing = false;
                     if (pflgAdjust[lScan])
                     {
-                        if (CheckAgonists[iElementOffset + lRow[i], 3] == i)
+                        if (alSlots[iElementOffset + lRow[i], 3] == i)
                         {
                             flgRing = true;
                             iSlot = iElementOffset + lRow[i];
                         }
                     }
-                    else if (CheckAgonists[iElementOffset + lColumn[i], 3] == i)
+                    else if (alSlots[iElementOffset + lColumn[i], 3] == i)
                     {
                         flgRing = true;
                         iSlot = iElementOffset + lColumn[i];
@@ -1046,24 +1046,24 @@ internal sealed class ConsistencyChecker
                         bool flgCheck2 = false;
                         bool UCHyph = false;
                         int iLoops = 0;
-                        for (int j = CheckAgonists[iSlot, 3]; j <= CheckAgonists[iSlot, 4]; j++)
+                        for (int j = alSlots[iSlot, 3]; j <= alSlots[iSlot, 4]; j++)
                         {
                             flgRing = false;
                             if (pflgAdjust[lScan])
                             {
-                                if (lRow[j] == CheckAgonists[iSlot, 2])
+                                if (lRow[j] == alSlots[iSlot, 2])
                                 {
                                     flgRing = true;
                                 }
                             }
-                            else if (lColumn[j] == CheckAgonists[iSlot, 2])
+                            else if (lColumn[j] == alSlots[iSlot, 2])
                             {
                                 flgRing = true;
                             }
                             if (flgRing)
                             {
                                 bool isok = false;
-                                if (lMethods4[j] == 1)
+                                if (lContent[j] == 1)
                                 {
                                     if (iLoops > 0)
                                     {
@@ -1075,15 +1075,15 @@ internal sealed class ConsistencyChecker
                                         UCHyph = true;
                                     }
                                 }
-                                else if (lMethods4[j] == 12)
+                                else if (lContent[j] == 12)
                                 {
                                     UnPunc = true;
                                 }
-                                else if (lMethods4[j] == 6)
+                                else if (lContent[j] == 6)
                                 {
                                     UnPunc = true;
                                 }
-                                else if (lMethods4[j] == 4)
+                                else if (lContent[j] == 4)
                                 {
                                     if (UCHyph)
                                     {
@@ -1106,21 +1106,21 @@ internal sealed class ConsistencyChecker
                                     if (lPuncCode[j] == 2 || lPuncCode[j] == 11)
                                     {
                                         flgRing = false;
-                                        if (lMethods4[j] == 4)
+                                        if (lContent[j] == 4)
                                         {
                                             strStoreString = strParaTexts[j];
                                         }
-                                        for (int k = ContainsLowerCase[lScan, 1]; k <= ContainsLowerCase[lScan, 2]; k++)
+                                        for (int k = lTableParas[lScan, 1]; k <= lTableParas[lScan, 2]; k++)
                                         {
                                             if (pflgAdjust[lScan])
                                             {
                                                 if (lColumn[k] == lColumn[j])
                                                 {
-                                                    if (alRefTermType[k] == alRefTermType[j])
+                                                    if (alParaType[k] == alParaType[j])
                                                     {
                                                         if (k != j)
                                                         {
-                                                            if (lMethods4[j] == 4)
+                                                            if (lContent[j] == 4)
                                                             {
                                                                 if (strStoreString == strParaTexts[k])
                                                                 {
@@ -1128,7 +1128,7 @@ internal sealed class ConsistencyChecker
                                                                     break;
                                                                 }
                                                             }
-                                                            if (lMethods4[k] == lMethods4[j])
+                                                            if (lContent[k] == lContent[j])
                                                             {
                                                                 flgRing = true;
                                                             }
@@ -1145,11 +1145,11 @@ internal sealed class ConsistencyChecker
                                             {
                                                 if (lRow[k] == lRow[j])
                                                 {
-                                                    if (alRefTermType[k] == alRefTermType[j])
+                                                    if (alParaType[k] == alParaType[j])
                                                     {
                                                         if (k != j)
                                                         {
-                                                            if (lMethods4[j] == 4)
+                                                            if (lContent[j] == 4)
                                                             {
                                                                 if (strStoreString == strParaTexts[k])
                                                                 {
@@ -1162,7 +1162,7 @@ internal sealed class ConsistencyChecker
                                                 }
                                             }
                                         }
-                                        if (fBotchedInsert[j])
+                                        if (fKeepOut[j])
                                         {
                                             if (!pflgAdjust[lScan])
                                             {
@@ -1173,28 +1173,28 @@ internal sealed class ConsistencyChecker
                                         {
                                             if (alExpectedParas[j] != 17)
                                             {
-                                                if (alRefTermType[j] == 12)
+                                                if (alParaType[j] == 12)
                                                 {
-                                                    if (lMethods4[j] != 1)
+                                                    if (lContent[j] != 1)
                                                     {
-                                                        if (lMethods4[j] == 9)
+                                                        if (lContent[j] == 9)
                                                         {
                                                             alInsUnit[j] = 13;
                                                         }
-                                                        else if (lMethods4[j] == 12)
+                                                        else if (lContent[j] == 12)
                                                         {
                                                             alInsUnit[j] = 13;
                                                         }
-                                                        else if (lMethods4[j] == 2 || lMethods4[j] == 3 || lMethods4[j] == 6)
+                                                        else if (lContent[j] == 2 || lContent[j] == 3 || lContent[j] == 6)
                                                         {
                                                             alInsUnit[j] = iOCount;
                                                             flgCheck1 = true;
-                                                            CheckAgonists[iSlot, 5] += 1;
+                                                            alSlots[iSlot, 5] += 1;
                                                         }
-                                                        else if (lMethods4[j] == 4 || lMethods4[j] == 8 || lMethods4[j] == 10)
+                                                        else if (lContent[j] == 4 || lContent[j] == 8 || lContent[j] == 10)
                                                         {
                                                             alInsUnit[j] = iINSM;
-                                                            CheckAgonists[iSlot, 6] += 1;
+                                                            alSlots[iSlot, 6] += 1;
                                                             flgCheck2 = true;
                                                         }
                                                     }
@@ -1219,8 +1219,8 @@ internal sealed class ConsistencyChecker
                                 {
                                     // A mixed slot is abandoned by zeroing its bounds, which also
                                     // keeps the output stage from treating it.
-                                    CheckAgonists[iSlot, 3] = 0;
-                                    CheckAgonists[iSlot, 4] = 0;
+                                    alSlots[iSlot, 3] = 0;
+                                    alSlots[iSlot, 4] = 0;
                                     break;
                                 }
                             }
@@ -1229,45 +1229,45 @@ internal sealed class ConsistencyChecker
                         // counted.
                         if (!flgCheck1)
                         {
-                            CheckAgonists[iSlot, 3] = 0;
-                            CheckAgonists[iSlot, 4] = 0;
+                            alSlots[iSlot, 3] = 0;
+                            alSlots[iSlot, 4] = 0;
                         }
                         else if (!flgCheck2)
                         {
-                            CheckAgonists[iSlot, 3] = 0;
-                            CheckAgonists[iSlot, 4] = 0;
+                            alSlots[iSlot, 3] = 0;
+                            alSlots[iSlot, 4] = 0;
                         }
                     }
                 }
-                for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
+                for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                 {
                     if (alExpectedParas[i] >= 36)
                     {
                         if (alExpectedParas[i] <= 40)
                         {
-                            // Each group owns ten Checker rows, five per code 36..40 and a mirror
+                            // Each group owns ten alTitleSpans rows, five per code 36..40 and a mirror
                             // five rows further on; e.g. group 2, code 38 gives slot
                             // (2-1)*10+38-35 = 13, mirrored at 18.
                             iSlot = (lScan - 1) * 10 + alExpectedParas[i] - 35;
-                            Checker[iSlot, 1] = alExpectedParas[i];
+                            alTitleSpans[iSlot, 1] = alExpectedParas[i];
                             // The mirror row is filled with the same code and span so the second
                             // pass of the loop below can work on its own copy of the range.
-                            Checker[iSlot + 5, 1] = alExpectedParas[i];
+                            alTitleSpans[iSlot + 5, 1] = alExpectedParas[i];
                             // A zero start means the slot is still unused, because index 0 never
                             // holds an occurrence; the first hit sets the start and every later
                             // hit moves the end.
-                            if (Checker[iSlot, 3] == 0)
+                            if (alTitleSpans[iSlot, 3] == 0)
                             {
-                                Checker[iSlot, 3] = i;
-                                Checker[iSlot + 5, 3] = i;
+                                alTitleSpans[iSlot, 3] = i;
+                                alTitleSpans[iSlot + 5, 3] = i;
                             }
                             else
                             {
-                                Checker[iSlot, 4] = i;
-                                Checker[iSlot + 5, 4] = i;
+                                alTitleSpans[iSlot, 4] = i;
+                                alTitleSpans[iSlot + 5, 4] = i;
                             }
-                            Checker[iSlot, 7] = lScan;
-                            Checker[iSlot + 5, 7] = lScan;
+                            alTitleSpans[iSlot, 7] = lScan;
+                            alTitleSpans[iSlot + 5, 7] = lScan;
                         }
                     }
                 }
@@ -1289,7 +1289,7 @@ internal sealed class ConsistencyChecker
                         bool flgCheck2 = false;
                         iSlot = (lScan - 1) * 10 + iCode - 35 + iExtraTasks;
                         int ii = 0;
-                        for (int i = Checker[iSlot, 3]; i <= Checker[iSlot, 4]; i++)
+                        for (int i = alTitleSpans[iSlot, 3]; i <= alTitleSpans[iSlot, 4]; i++)
                         {
                             if (alExpectedParas[i] == iCode)
                             {
@@ -1301,14 +1301,14 @@ internal sealed class ConsistencyChecker
                                         // exists anywhere in the input and 4 otherwise; the inner
                                         // loop still reads up to i + 6.
                                         int holdee = 6;
-                                        if (!bIsReferential)
+                                        if (!bBeyondBorder)
                                         {
                                             holdee = 4;
                                         }
                                         // When the span has too few entries left for the
                                         // look-ahead, the occurrence is counted directly and the
                                         // mirror start moves past it.
-                                        if (i + holdee <= Checker[iSlot, 4])
+                                        if (i + holdee <= alTitleSpans[iSlot, 4])
                                         {
                                             for (int ai = 1; ai <= 6; ai++)
                                             {
@@ -1317,18 +1317,18 @@ internal sealed class ConsistencyChecker
                                                     if (alExpectedParas[i + ai] == iCode)
                                                     {
                                                         ii = ii + 1;
-                                                        Checker[iSlot + 5, 3] = i + 1;
+                                                        alTitleSpans[iSlot + 5, 3] = i + 1;
                                                     }
                                                     else
                                                     {
-                                                        Checker[iSlot, 4] = i - 1;
+                                                        alTitleSpans[iSlot, 4] = i - 1;
                                                     }
                                                     break;
                                                 }
                                             }
                                             // An end of i - 1 means the look-ahead cut the span
                                             // just before this occurrence, so the scan stops.
-                                            if (Checker[iSlot, 4] == i - 1)
+                                            if (alTitleSpans[iSlot, 4] == i - 1)
                                             {
                                                 break;
                                             }
@@ -1336,12 +1336,12 @@ internal sealed class ConsistencyChecker
                                         else
                                         {
                                             ii = ii + 1;
-                                            Checker[iSlot + 5, 3] = i + 1;
+                                            alTitleSpans[iSlot + 5, 3] = i + 1;
                                         }
                                     }
                                     else if (lRow[i] != ii)
                                     {
-                                        Checker[iSlot, 4] = i - 1;
+                                        alTitleSpans[iSlot, 4] = i - 1;
                                         break;
                                     }
                                 }
@@ -1349,7 +1349,7 @@ internal sealed class ConsistencyChecker
                                 {
                                     if (lColumn[i] == ii + 1)
                                     {
-                                        for (int ai = i + 1; ai <= Checker[iSlot, 4]; ai++)
+                                        for (int ai = i + 1; ai <= alTitleSpans[iSlot, 4]; ai++)
                                         {
                                             if (lRow[ai] > lRow[i])
                                             {
@@ -1357,18 +1357,18 @@ internal sealed class ConsistencyChecker
                                                 {
                                                     if (ii == 0)
                                                     {
-                                                        Checker[iSlot, 3] = i;
+                                                        alTitleSpans[iSlot, 3] = i;
                                                     }
                                                     ii = ii + 1;
                                                 }
                                                 else
                                                 {
-                                                    Checker[iSlot, 4] = i - 1;
+                                                    alTitleSpans[iSlot, 4] = i - 1;
                                                 }
                                                 break;
                                             }
                                         }
-                                        if (Checker[iSlot, 4] == i - 1)
+                                        if (alTitleSpans[iSlot, 4] == i - 1)
                                         {
                                             break;
                                         }
@@ -1381,26 +1381,26 @@ internal sealed class ConsistencyChecker
                                         // this entry.
                                         if (ii > 0 || lRow[i] > 1)
                                         {
-                                            Checker[iSlot, 4] = i - 1;
+                                            alTitleSpans[iSlot, 4] = i - 1;
                                             break;
                                         }
-                                        Checker[iSlot, 3] = i + 1;
+                                        alTitleSpans[iSlot, 3] = i + 1;
                                     }
                                 }
                                 // Only entries at or after the possibly moved start are classified
                                 // into the two opposing forms.
-                                if (i >= Checker[iSlot, 3])
+                                if (i >= alTitleSpans[iSlot, 3])
                                 {
                                     bool isok = false;
-                                    if (lMethods4[i] == 12)
+                                    if (lContent[i] == 12)
                                     {
                                         UnPunc = true;
                                     }
-                                    else if (lMethods4[i] == 6)
+                                    else if (lContent[i] == 6)
                                     {
                                         UnPunc = true;
                                     }
-                                    else if (lMethods4[i] == 4)
+                                    else if (lContent[i] == 4)
                                     {
                                         iLoops += 1;
                                     }
@@ -1420,28 +1420,28 @@ internal sealed class ConsistencyChecker
                                         {
                                             if (alExpectedParas[i] != 17)
                                             {
-                                                if (lMethods4[i] == 1)
+                                                if (lContent[i] == 1)
                                                 {
                                                     alInsUnit[i] = 13;
                                                 }
-                                                else if (lMethods4[i] == 9)
+                                                else if (lContent[i] == 9)
                                                 {
                                                     alInsUnit[i] = 13;
                                                 }
-                                                else if (lMethods4[i] == 12)
+                                                else if (lContent[i] == 12)
                                                 {
                                                     alInsUnit[i] = 13;
                                                 }
-                                                else if (lMethods4[i] == 2 || lMethods4[i] == 3 || lMethods4[i] == 6)
+                                                else if (lContent[i] == 2 || lContent[i] == 3 || lContent[i] == 6)
                                                 {
                                                     alInsUnit[i] = iOCount;
                                                     flgCheck1 = true;
-                                                    Checker[iSlot, 5] += 1;
+                                                    alTitleSpans[iSlot, 5] += 1;
                                                 }
-                                                else if (lMethods4[i] == 4 || lMethods4[i] == 8 || lMethods4[i] == 10)
+                                                else if (lContent[i] == 4 || lContent[i] == 8 || lContent[i] == 10)
                                                 {
                                                     alInsUnit[i] = iINSM;
-                                                    Checker[iSlot, 6] += 1;
+                                                    alTitleSpans[iSlot, 6] += 1;
                                                     flgCheck2 = true;
                                                 }
                                             }
@@ -1457,8 +1457,8 @@ internal sealed class ConsistencyChecker
                                     }
                                     else
                                     {
-                                        Checker[iSlot, 3] = 0;
-                                        Checker[iSlot, 4] = 0;
+                                        alTitleSpans[iSlot, 3] = 0;
+                                        alTitleSpans[iSlot, 4] = 0;
                                         break;
                                     }
                                 }
@@ -1468,13 +1468,13 @@ internal sealed class ConsistencyChecker
                         // nothing to make consistent and its bounds are cleared.
                         if (!flgCheck1)
                         {
-                            Checker[iSlot, 3] = 0;
-                            Checker[iSlot, 4] = 0;
+                            alTitleSpans[iSlot, 3] = 0;
+                            alTitleSpans[iSlot, 4] = 0;
                         }
                         else if (!flgCheck2)
                         {
-                            Checker[iSlot, 3] = 0;
-                            Checker[iSlot, 4] = 0;
+                            alTitleSpans[iSlot, 3] = 0;
+                            alTitleSpans[iSlot, 4] = 0;
                         }
                     }
                 }
@@ -1492,9 +1492,9 @@ internal sealed class ConsistencyChecker
                         iSlot = (lScan - 1) * 10 + iCode + iExtraTasks - 35;
                         // A start of 0 marks a span that was cleared above, or a slot no
                         // occurrence reached.
-                        if (Checker[iSlot, 3] > 0)
+                        if (alTitleSpans[iSlot, 3] > 0)
                         {
-                            for (int i = Checker[iSlot, 3]; i <= Checker[iSlot, 4]; i++)
+                            for (int i = alTitleSpans[iSlot, 3]; i <= alTitleSpans[iSlot, 4]; i++)
                             {
                                 if (alExpectedParas[i] == iCode)
                                 {
@@ -1503,7 +1503,7 @@ internal sealed class ConsistencyChecker
                                     // The form with more occurrences wins, and a tie goes to the
                                     // form counted in column 6. Occurrences of the other form get
                                     // the replacement text and are marked as the ones to change.
-                                    if (Checker[iSlot, 6] >= Checker[iSlot, 5])
+                                    if (alTitleSpans[iSlot, 6] >= alTitleSpans[iSlot, 5])
                                     {
                                         alOperations[i, 2] = 11;
                                         if (alInsUnit[i] == iOCount)
@@ -1538,39 +1538,39 @@ internal sealed class ConsistencyChecker
                         }
                     }
                 }
-                for (int i = ContainsLowerCase[lScan, 1]; i <= ContainsLowerCase[lScan, 2]; i++)
+                for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                 {
                     bool flgRing = false;
                     if (pflgAdjust[lScan])
                     {
-                        if (CheckAgonists[iElementOffset + lRow[i], 3] == i)
+                        if (alSlots[iElementOffset + lRow[i], 3] == i)
                         {
                             flgRing = true;
                             iSlot = iElementOffset + lRow[i];
                         }
                     }
-                    else if (CheckAgonists[iElementOffset + lColumn[i], 3] == i)
+                    else if (alSlots[iElementOffset + lColumn[i], 3] == i)
                     {
                         flgRing = true;
                         iSlot = iElementOffset + lColumn[i];
                     }
                     if (flgRing)
                     {
-                        if (CheckAgonists[iSlot, 3] > 0)
+                        if (alSlots[iSlot, 3] > 0)
                         {
-                            for (int j = CheckAgonists[iSlot, 3]; j <= CheckAgonists[iSlot, 4]; j++)
+                            for (int j = alSlots[iSlot, 3]; j <= alSlots[iSlot, 4]; j++)
                             {
-                                if (alRefTermType[j] == 12)
+                                if (alParaType[j] == 12)
                                 {
                                     bool isok = false;
                                     if (pflgAdjust[lScan])
                                     {
-                                        if (lRow[j] == CheckAgonists[iSlot, 2])
+                                        if (lRow[j] == alSlots[iSlot, 2])
                                         {
                                             isok = true;
                                         }
                                     }
-                                    else if (lColumn[j] == CheckAgonists[iSlot, 2])
+                                    else if (lColumn[j] == alSlots[iSlot, 2])
                                     {
                                         isok = true;
                                     }
@@ -1588,7 +1588,7 @@ internal sealed class ConsistencyChecker
                                         // Same majority rule as the span output, with the tie
                                         // going to the column 6 form; the marker text depends on
                                         // which axis the cluster used.
-                                        if (CheckAgonists[iSlot, 6] >= CheckAgonists[iSlot, 5])
+                                        if (alSlots[iSlot, 6] >= alSlots[iSlot, 5])
                                         {
                                             alOperations[j, 2] = 11;
                                             if (alInsUnit[j] == iOCount)
@@ -1625,14 +1625,14 @@ internal sealed class ConsistencyChecker
                     }
                 }
                 // Advances past this cluster's block using the same axis maximum that sized it, so
-                // slot numbers match the CheckAgonists rows built at the start of the loop.
+                // slot numbers match the alSlots rows built at the start of the loop.
                 if (pflgAdjust[lScan])
                 {
-                    iElementOffset += ContainsUpperCase[lScan, CERTAIN];
+                    iElementOffset += lTableSize[lScan, ROWS];
                 }
                 else
                 {
-                    iElementOffset += ContainsUpperCase[lScan, PROBABLE];
+                    iElementOffset += lTableSize[lScan, COLUMNS];
                 }
             }
             // The ref arrays are replaced only when clusters were processed; they are new arrays,
