@@ -52,23 +52,23 @@ internal sealed class ConsistencyChecker
     /// <summary>
     /// Maps a check round (1 to 4) to the form codes it accepts; any other round accepts nothing.
     /// </summary>
-    private static bool MatchesCheck(int flgFirstCheck, int iTermType)
+    private static bool MatchesCheck(int iRound, int iContent)
     {
-        if (flgFirstCheck == 1)
+        if (iRound == 1)
         {
-            return iTermType == 1;
+            return iContent == 1;
         }
-        if (flgFirstCheck == 2)
+        if (iRound == 2)
         {
-            return iTermType == 4;
+            return iContent == 4;
         }
-        if (flgFirstCheck == 3)
+        if (iRound == 3)
         {
-            return iTermType == 3 || iTermType == 8 || iTermType == 2;
+            return iContent == 3 || iContent == 8 || iContent == 2;
         }
-        if (flgFirstCheck == 4)
+        if (iRound == 4)
         {
-            return iTermType == 12 || iTermType == 6 || iTermType == 10;
+            return iContent == 12 || iContent == 6 || iContent == 10;
         }
         return false;
     }
@@ -81,8 +81,6 @@ internal sealed class ConsistencyChecker
     public string Analyze(ref string[,] pstrOperations, ref int[,] plOperations, int[] alExpectedParas, string[] strParaTexts, int[] lWords, int[] lPuncCode, bool[] fNumeric, int[] lColumn, int[] lRow, int[] alPlaceInTable, string[] strFirstWords, int lTablesInDoc)
     {
         int lLoop;
-        var lpsPunctuationSigns = new PunctuationSigns();
-        var aPunctuationSymbols = lpsPunctuationSigns.PunctuationSymbols(false);
         int[] alParaType = new int[alExpectedParas.Length];
         // Index 0 is skipped, so alParaType[0] stays 0; codes 36 to 40 all become type 9 and 41
         // becomes 12.
@@ -166,8 +164,7 @@ internal sealed class ConsistencyChecker
                             {
                                 if (!(string.IsNullOrEmpty(strParaTexts[lScan])))
                                 {
-                                    string strStorageString = string.Copy(strParaTexts[lScan]);
-                                    TextAdjuster lpText = new TextAdjuster(strStorageString);
+                                    TextAdjuster lpText = new TextAdjuster(strParaTexts[lScan]);
                                     lParaSize[lScan] = lpText.GetParaSize(0);
                                 }
                                 lCellPlace[lScan] = INTABLE;
@@ -274,7 +271,7 @@ internal sealed class ConsistencyChecker
             {
                 _reportProgress(0, lLastPara, 20, 0);
             }
-            string strStoreString = String.Empty;
+            string strCompareText = String.Empty;
             for (int lScan = 1; lScan <= lLastPara; lScan++)
             {
                 if (_reportProgress != null)
@@ -288,12 +285,12 @@ internal sealed class ConsistencyChecker
                     if (lContent[lScan] != 12)
                     {
                         int hold = lWords[lScan];
-                        string strStorageString = String.Empty;
+                        string strCellText = String.Empty;
                         int si = 0;
                         if (!(string.IsNullOrEmpty(strParaTexts[lScan])))
                         {
-                            strStorageString = string.Copy(strParaTexts[lScan]);
-                            si = strStorageString.Length;
+                            strCellText = string.Copy(strParaTexts[lScan]);
+                            si = strCellText.Length;
                         }
                         bool bFlagNoMid = false;
                         // Short terms count as having no middle: 2 to 4 words under 14 characters
@@ -397,7 +394,7 @@ internal sealed class ConsistencyChecker
                                 {
                                     // Split() with no arguments splits on white space; the last
                                     // piece decides whether the term ends in a number.
-                                    string[] strWords = strStorageString.Split();
+                                    string[] strWords = strCellText.Split();
                                     lpText = new TextAdjuster(strWords[strWords.GetUpperBound(0)]);
                                     if (lpText.IsNumeric())
                                     {
@@ -435,13 +432,13 @@ internal sealed class ConsistencyChecker
                         {
                             if (lColumn[lScan] != lColumn[lScan + 1] || lRow[lScan] != lRow[lScan + 1])
                             {
-                                int iStarCap = 0;
-                                int numberofwords = lRow[lScan];
-                                int alStarCap = lColumn[lScan];
-                                for (int iWordsBack = 0; iWordsBack <= lScan; iWordsBack++)
+                                int iSentenceParas = 0;
+                                int iRow = lRow[lScan];
+                                int iColumn = lColumn[lScan];
+                                for (int iBack = 0; iBack <= lScan; iBack++)
                                 {
-                                    int iIndex = lScan - iWordsBack;
-                                    if (lColumn[iIndex] != alStarCap || lRow[iIndex] != numberofwords)
+                                    int iIndex = lScan - iBack;
+                                    if (lColumn[iIndex] != iColumn || lRow[iIndex] != iRow)
                                     {
                                         break;
                                     }
@@ -449,8 +446,8 @@ internal sealed class ConsistencyChecker
                                     {
                                         if (lContent[iIndex] == 3 || lContent[iIndex] == 8 || lContent[iIndex] == 2 || lContent[iIndex] == 10 || lContent[iIndex] == 6)
                                         {
-                                            iStarCap += 1;
-                                            if (iStarCap > 1)
+                                            iSentenceParas += 1;
+                                            if (iSentenceParas > 1)
                                             {
                                                 lContent[iIndex] = 12;
                                             }
@@ -460,7 +457,7 @@ internal sealed class ConsistencyChecker
                                             for (int iCount = 1; iCount <= lScan; iCount++)
                                             {
                                                 int iIndexWay = lScan - iCount;
-                                                if (lColumn[iIndexWay] == alStarCap && lRow[iIndexWay] == numberofwords)
+                                                if (lColumn[iIndexWay] == iColumn && lRow[iIndexWay] == iRow)
                                                 {
                                                     lContent[iIndexWay] = 12;
                                                 }
@@ -475,7 +472,7 @@ internal sealed class ConsistencyChecker
                                             for (int iCount = 0; iCount <= lScan; iCount++)
                                             {
                                                 int iIndexWay = lScan - iCount;
-                                                if (lColumn[iIndexWay] == alStarCap && lRow[iIndexWay] == numberofwords)
+                                                if (lColumn[iIndexWay] == iColumn && lRow[iIndexWay] == iRow)
                                                 {
                                                     lContent[iIndexWay] = 12;
                                                 }
@@ -489,12 +486,12 @@ internal sealed class ConsistencyChecker
                                     }
                                     // Caps the backward walk at 8 entries or 6 counted forms; past
                                     // that, the whole run is marked 12.
-                                    if (iWordsBack == 7 || iStarCap == 6)
+                                    if (iBack == 7 || iSentenceParas == 6)
                                     {
                                         for (int iCount = 0; iCount <= lScan; iCount++)
                                         {
                                             int iIndexWay = lScan - iCount;
-                                            if (lColumn[iIndexWay] == alStarCap && lRow[iIndexWay] == numberofwords)
+                                            if (lColumn[iIndexWay] == iColumn && lRow[iIndexWay] == iRow)
                                             {
                                                 lContent[iIndexWay] = 12;
                                             }
@@ -511,9 +508,9 @@ internal sealed class ConsistencyChecker
                     }
                 }
             }
-            int RR = 1;
-            int LL = 2;
-            int N = 3;
+            int ONESENTENCE = 1;
+            int SENTENCES = 2;
+            int TITLES = 3;
             int[,] alTally = new int[lTablesInDoc + 1, 6];
             for (int lScan = 1; lScan <= lTablesInDoc; lScan++)
             {
@@ -528,23 +525,23 @@ internal sealed class ConsistencyChecker
                     {
                         if (alParaType[i] == 9)
                         {
-                            alTally[lColumn[i], N] = alTally[lColumn[i], N] + 1;
+                            alTally[lColumn[i], TITLES] = alTally[lColumn[i], TITLES] + 1;
                         }
                         else if (lContent[i] == 3)
                         {
-                            alTally[lColumn[i], RR] = alTally[lColumn[i], RR] + 1;
+                            alTally[lColumn[i], ONESENTENCE] = alTally[lColumn[i], ONESENTENCE] + 1;
                         }
                         else if (lContent[i] == 8)
                         {
-                            alTally[lColumn[i], RR] = alTally[lColumn[i], RR] + 1;
+                            alTally[lColumn[i], ONESENTENCE] = alTally[lColumn[i], ONESENTENCE] + 1;
                         }
                         else if (lContent[i] == 6)
                         {
-                            alTally[lColumn[i], LL] = alTally[lColumn[i], LL] + 1;
+                            alTally[lColumn[i], SENTENCES] = alTally[lColumn[i], SENTENCES] + 1;
                         }
                         else if (lContent[i] == 10)
                         {
-                            alTally[lColumn[i], LL] = alTally[lColumn[i], LL] + 1;
+                            alTally[lColumn[i], SENTENCES] = alTally[lColumn[i], SENTENCES] + 1;
                         }
                     }
                 }
@@ -553,22 +550,22 @@ internal sealed class ConsistencyChecker
                     for (int iValue = 1; iValue <= lTableSize[lScan, COLUMNS]; iValue++)
                     {
                         int iReturn = 0;
-                        int iTotal = lTableSize[lScan, ROWS] - alTally[iValue, N];
-                        if (iTotal != alTally[iValue, RR] && iTotal != alTally[iValue, LL])
+                        int iTotal = lTableSize[lScan, ROWS] - alTally[iValue, TITLES];
+                        if (iTotal != alTally[iValue, ONESENTENCE] && iTotal != alTally[iValue, SENTENCES])
                         {
                             if (iTotal != 0)
                             {
                                 // If more than 80% of the non-type-9 entries in one column
                                 // use one form, a lone entry of the opposite form there is flipped
                                 // to match. For example, with 5 counted entries and 1 in column
-                                // LL: 4*100/5 = 80 does not pass, so nothing changes.
-                                if ((alTally[iValue, RR] * 100) / iTotal > 80)
+                                // SENTENCES: 4*100/5 = 80 does not pass, so nothing changes.
+                                if ((alTally[iValue, ONESENTENCE] * 100) / iTotal > 80)
                                 {
-                                    iReturn = LL;
+                                    iReturn = SENTENCES;
                                 }
-                                else if ((alTally[iValue, LL] * 100) / iTotal > 80)
+                                else if ((alTally[iValue, SENTENCES] * 100) / iTotal > 80)
                                 {
-                                    iReturn = RR;
+                                    iReturn = ONESENTENCE;
                                 }
                             }
                         }
@@ -583,47 +580,46 @@ internal sealed class ConsistencyChecker
                                         flgAdjust = false;
                                         if (lContent[i] == 3)
                                         {
-                                            if (iReturn == RR)
+                                            if (iReturn == ONESENTENCE)
                                             {
                                                 flgAdjust = true;
                                             }
                                         }
                                         else if (lContent[i] == 8)
                                         {
-                                            if (iReturn == RR)
+                                            if (iReturn == ONESENTENCE)
                                             {
                                                 flgAdjust = true;
                                             }
                                         }
                                         else if (lContent[i] == 6)
                                         {
-                                            if (iReturn == LL)
+                                            if (iReturn == SENTENCES)
                                             {
                                                 flgAdjust = true;
                                             }
                                         }
                                         else if (lContent[i] == 10)
                                         {
-                                            if (iReturn == LL)
+                                            if (iReturn == SENTENCES)
                                             {
                                                 flgAdjust = true;
                                             }
                                         }
                                         if (flgAdjust)
                                         {
-                                            int iw = i;
-                                            int nw = lRow[iw];
+                                            int iRow = lRow[i];
                                             // The flip is skipped when another entry with the same
                                             // row already uses the same form.
                                             for (int j = lTableParas[lScan, 1]; j <= lTableParas[lScan, 2]; j++)
                                             {
-                                                if (nw == lRow[j])
+                                                if (iRow == lRow[j])
                                                 {
-                                                    if (j != iw)
+                                                    if (j != i)
                                                     {
                                                         if (alParaType[j] != 9)
                                                         {
-                                                            if (lContent[j] == lContent[iw])
+                                                            if (lContent[j] == lContent[i])
                                                             {
                                                                 flgAdjust = false;
                                                                 break;
@@ -718,10 +714,10 @@ internal sealed class ConsistencyChecker
                 {
                     // Round 1 runs only for clusters with a numeric cell; rounds 2 to 4
                     // always run, and the first round that finds agreement decides the axis.
-                    for (int flgFirstCheck = 1; flgFirstCheck <= 4; flgFirstCheck++)
+                    for (int iRound = 1; iRound <= 4; iRound++)
                     {
                         bool flgCheck = false;
-                        if (flgFirstCheck == 1)
+                        if (iRound == 1)
                         {
                             if (fTableHasNumber[lScan])
                             {
@@ -738,7 +734,7 @@ internal sealed class ConsistencyChecker
                             bool flgDo = false;
                             for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                             {
-                                flgCheck = MatchesCheck(flgFirstCheck, lContent[i]);
+                                flgCheck = MatchesCheck(iRound, lContent[i]);
                                 if (flgCheck)
                                 {
                                     if (lRow[i] == 2)
@@ -753,7 +749,7 @@ internal sealed class ConsistencyChecker
                                                     {
                                                         if (j != i)
                                                         {
-                                                            if (MatchesCheck(flgFirstCheck, lContent[j]))
+                                                            if (MatchesCheck(iRound, lContent[j]))
                                                             {
                                                                 flgDo = true;
                                                             }
@@ -780,7 +776,7 @@ internal sealed class ConsistencyChecker
                                                     {
                                                         if (j != i)
                                                         {
-                                                            if (MatchesCheck(flgFirstCheck, lContent[j]))
+                                                            if (MatchesCheck(iRound, lContent[j]))
                                                             {
                                                                 flgDoReverse = true;
                                                             }
@@ -862,34 +858,34 @@ internal sealed class ConsistencyChecker
                 {
                     iReturn = lTableSize[lScan, COLUMNS];
                 }
-                for (int ab = iElementOffset + 1; ab <= iElementOffset + iReturn; ab++)
+                for (int iSlotNo = iElementOffset + 1; iSlotNo <= iElementOffset + iReturn; iSlotNo++)
                 {
                     if (pflgAdjust[lScan])
                     {
-                        alSlots[ab, 1] = ROWS;
+                        alSlots[iSlotNo, 1] = ROWS;
                     }
                     else
                     {
-                        alSlots[ab, 1] = COLUMNS;
+                        alSlots[iSlotNo, 1] = COLUMNS;
                     }
                     // Column 2 holds the slot's position within the cluster (1-based), column 7
                     // the cluster.
-                    alSlots[ab, 2] = ab - iElementOffset;
-                    alSlots[ab, 7] = lScan;
+                    alSlots[iSlotNo, 2] = iSlotNo - iElementOffset;
+                    alSlots[iSlotNo, 7] = lScan;
                 }
-                for (int ab = iElementOffset + 1; ab <= iElementOffset + iReturn; ab++)
+                for (int iSlotNo = iElementOffset + 1; iSlotNo <= iElementOffset + iReturn; iSlotNo++)
                 {
                     for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                     {
                         bool flgRing = false;
                         if (pflgAdjust[lScan])
                         {
-                            if (lRow[i] + iElementOffset == ab)
+                            if (lRow[i] + iElementOffset == iSlotNo)
                             {
                                 flgRing = true;
                             }
                         }
-                        else if (lColumn[i] + iElementOffset == ab)
+                        else if (lColumn[i] + iElementOffset == iSlotNo)
                         {
                             flgRing = true;
                         }
@@ -902,58 +898,58 @@ internal sealed class ConsistencyChecker
                                 // 16 separator.
                                 if (lColumn[i] >= lColumn[i - 1] + 1 || alExpectedParas[i - 1] == 16 || lColumn[i] == 1 && lColumn[i - 1] > 1)
                                 {
-                                    alSlots[ab, 8] += 1;
+                                    alSlots[iSlotNo, 8] += 1;
                                 }
                             }
                             else if (alParaType[i - 1] == 16)
                             {
                                 if (lColumn[i] != lColumn[i - 2])
                                 {
-                                    alSlots[ab, 8] += 1;
+                                    alSlots[iSlotNo, 8] += 1;
                                 }
                             }
                             else if (lColumn[i] != lColumn[i - 1])
                             {
-                                alSlots[ab, 8] += 1;
+                                alSlots[iSlotNo, 8] += 1;
                             }
                         }
                     }
                 }
-                int LeftToRightApplyMin = alSlots[iElementOffset + 1, 8];
-                int LeftToRightApplyMax = LeftToRightApplyMin;
-                for (int ab = iElementOffset + 1; ab <= iElementOffset + iReturn; ab++)
+                int iStartsMin = alSlots[iElementOffset + 1, 8];
+                int iStartsMax = iStartsMin;
+                for (int iSlotNo = iElementOffset + 1; iSlotNo <= iElementOffset + iReturn; iSlotNo++)
                 {
-                    if (alSlots[ab, 8] < LeftToRightApplyMin)
+                    if (alSlots[iSlotNo, 8] < iStartsMin)
                     {
-                        LeftToRightApplyMin = alSlots[ab, 8];
+                        iStartsMin = alSlots[iSlotNo, 8];
                     }
-                    if (alSlots[ab, 8] > LeftToRightApplyMax)
+                    if (alSlots[iSlotNo, 8] > iStartsMax)
                     {
-                        LeftToRightApplyMax = alSlots[ab, 8];
+                        iStartsMax = alSlots[iSlotNo, 8];
                     }
                 }
-                int alppi = 0;
-                if (LeftToRightApplyMin != LeftToRightApplyMax)
+                int iMinStart = 0;
+                if (iStartsMin != iStartsMax)
                 {
-                    // alppi is the minimum value on the other axis an occurrence must reach to
+                    // iMinStart is the minimum value on the other axis an occurrence must reach to
                     // start a slot; it rises above 1 only when the last slot has the fewest
                     // starts.
-                    if (alSlots[iElementOffset + iReturn, 8] == LeftToRightApplyMin)
+                    if (alSlots[iElementOffset + iReturn, 8] == iStartsMin)
                     {
-                        alppi = LeftToRightApplyMax - LeftToRightApplyMin + 1;
+                        iMinStart = iStartsMax - iStartsMin + 1;
                     }
-                    else if (alSlots[iElementOffset + iReturn, 8] == LeftToRightApplyMax)
+                    else if (alSlots[iElementOffset + iReturn, 8] == iStartsMax)
                     {
-                        alppi = 1;
+                        iMinStart = 1;
                     }
                     else
                     {
-                        alppi = 1;
+                        iMinStart = 1;
                     }
                 }
                 else
                 {
-                    alppi = 1;
+                    iMinStart = 1;
                 }
                 for (int i = lTableParas[lScan, 1]; i <= lTableParas[lScan, 2]; i++)
                 {
@@ -1000,12 +996,12 @@ internal sealed class ConsistencyChecker
                         {
                             if (pflgAdjust[lScan])
                             {
-                                if (lColumn[i] >= alppi)
+                                if (lColumn[i] >= iMinStart)
                                 {
                                     alSlots[iElementOffset + lRow[i], 3] = i;
                                 }
                             }
-                            else if (lRow[i] >= alppi)
+                            else if (lRow[i] >= iMinStart)
                             {
                                 alSlots[iElementOffset + lColumn[i], 3] = i;
                             }
@@ -1108,7 +1104,7 @@ internal sealed class ConsistencyChecker
                                         flgRing = false;
                                         if (lContent[j] == 4)
                                         {
-                                            strStoreString = strParaTexts[j];
+                                            strCompareText = strParaTexts[j];
                                         }
                                         for (int k = lTableParas[lScan, 1]; k <= lTableParas[lScan, 2]; k++)
                                         {
@@ -1122,7 +1118,7 @@ internal sealed class ConsistencyChecker
                                                         {
                                                             if (lContent[j] == 4)
                                                             {
-                                                                if (strStoreString == strParaTexts[k])
+                                                                if (strCompareText == strParaTexts[k])
                                                                 {
                                                                     flgRing = true;
                                                                     break;
@@ -1151,7 +1147,7 @@ internal sealed class ConsistencyChecker
                                                         {
                                                             if (lContent[j] == 4)
                                                             {
-                                                                if (strStoreString == strParaTexts[k])
+                                                                if (strCompareText == strParaTexts[k])
                                                                 {
                                                                     flgRing = true;
                                                                     break;
@@ -1640,7 +1636,6 @@ internal sealed class ConsistencyChecker
             plOperations = alOperations;
             pstrOperations = strOperations;
         }
-        string strHoldBoolean = string.Empty;
-        return strHoldBoolean;
+        return string.Empty;
     }
 }
