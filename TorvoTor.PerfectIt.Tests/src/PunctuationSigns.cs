@@ -19,30 +19,30 @@ namespace TorvoTor.PerfectIt.Tests
         /// </summary>
         public string[] PunctuationSymbols(bool blnSpaceBeforeAnd)
         {    
-            string[] arrPanDatSigns = new string[12];
-            arrPanDatSigns[0] = string.Empty;
-            arrPanDatSigns[1] = string.Empty;
-            arrPanDatSigns[2] = @"|";
-            arrPanDatSigns[3] = @"=";
-            arrPanDatSigns[4] = @"%";
-            arrPanDatSigns[5] = @"&";
-            arrPanDatSigns[6] = @"?";
-            arrPanDatSigns[7] = @"¿";
-            arrPanDatSigns[9] = @"#";
-            arrPanDatSigns[11] = string.Empty;
+            string[] arrPunctuationSigns = new string[12];
+            arrPunctuationSigns[0] = string.Empty;
+            arrPunctuationSigns[1] = string.Empty;
+            arrPunctuationSigns[2] = @"|";
+            arrPunctuationSigns[3] = @"=";
+            arrPunctuationSigns[4] = @"%";
+            arrPunctuationSigns[5] = @"&";
+            arrPunctuationSigns[6] = @"?";
+            arrPunctuationSigns[7] = @"¿";
+            arrPunctuationSigns[9] = @"#";
+            arrPunctuationSigns[11] = string.Empty;
 
             if (blnSpaceBeforeAnd == true)
             {
-                arrPanDatSigns[8] = @" :";
-                arrPanDatSigns[10] = @" !";
+                arrPunctuationSigns[8] = @" :";
+                arrPunctuationSigns[10] = @" !";
             } 
             else 
             {
-                arrPanDatSigns[8]  = @":";
-                arrPanDatSigns[10] = @"!";
+                arrPunctuationSigns[8]  = @":";
+                arrPunctuationSigns[10] = @"!";
             }
 
-            return arrPanDatSigns;
+            return arrPunctuationSigns;
         }
 
 
@@ -55,19 +55,19 @@ namespace TorvoTor.PerfectIt.Tests
         /// </summary>
         public string[] PresentPunctuationNames()
         {
-            string[] arrPanDatNames = new string[12];
-            arrPanDatNames[1] = "Pipe";
-            arrPanDatNames[2] = "Equals";
-            arrPanDatNames[3] = "Percentage";
-            arrPanDatNames[4] = "Ampersand";
-            arrPanDatNames[5] = "Question mark";
-            arrPanDatNames[6] = "Upside down question mark";
-            arrPanDatNames[7] = "Colon";
-            arrPanDatNames[8] = "Exclamation mark";
-            arrPanDatNames[9] = "Octothorpe";
-            arrPanDatNames[10] = "Upside down exclamation mark";
-            arrPanDatNames[11] = ResourceLoader.ResolveString(1376183339);
-            return arrPanDatNames;
+            string[] arrPunctuationNames = new string[12];
+            arrPunctuationNames[1] = "Pipe";
+            arrPunctuationNames[2] = "Equals";
+            arrPunctuationNames[3] = "Percentage";
+            arrPunctuationNames[4] = "Ampersand";
+            arrPunctuationNames[5] = "Question mark";
+            arrPunctuationNames[6] = "Upside down question mark";
+            arrPunctuationNames[7] = "Colon";
+            arrPunctuationNames[8] = "Exclamation mark";
+            arrPunctuationNames[9] = "Octothorpe";
+            arrPunctuationNames[10] = "Upside down exclamation mark";
+            arrPunctuationNames[11] = ResourceLoader.ResolveString(1376183339);
+            return arrPunctuationNames;
         }
 
 
