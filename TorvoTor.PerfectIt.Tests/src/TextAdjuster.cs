@@ -2124,34 +2124,34 @@ namespace TorvoTor.PerfectIt.Tests
         {
             int iCodeValueForReturn = 0;
             bool blnBreak = false;
-            int IUpperNever = strStartText.Length;
-            if (IUpperNever > 0)
+            int iLength = strStartText.Length;
+            if (iLength > 0)
             {
-                for (int iCounter = IUpperNever - 1; iCounter >= 0; iCounter--)
+                for (int iCounter = iLength - 1; iCounter >= 0; iCounter--)
                 {
-                    int iUpperNil = System.Convert.ToInt32(System.Convert.ToChar(strStartText.Substring((iCounter), 1)));
+                    int iCharCode = System.Convert.ToInt32(System.Convert.ToChar(strStartText.Substring((iCounter), 1)));
                     // Codes up to 32 and the non-breaking space are skipped as blank. '!' is code
                     // 33, so it is kept here and reaches the '!' case below.
-                    if ((iUpperNil > 32) && (iUpperNil != 160))
+                    if ((iCharCode > 32) && (iCharCode != 160))
                     {
-                        if ((iUpperNil >= 65 && iUpperNil <= 90) || (iUpperNil >= 97 && iUpperNil <= 122) || (iUpperNil >= 48 && iUpperNil <= 57))
+                        if ((iCharCode >= 65 && iCharCode <= 90) || (iCharCode >= 97 && iCharCode <= 122) || (iCharCode >= 48 && iCharCode <= 57))
                         {
-                            if (iUpperNil == 100 || iUpperNil == 114)
+                            if (iCharCode == 100 || iCharCode == 114)
                             {
-                                string strOSL = strStartText.Trim();
+                                string strLastSix = strStartText.Trim();
 
-                                if (strOSL.Length >= 6)
+                                if (strLastSix.Length >= 6)
                                 {
-                                    strOSL = strOSL.Substring((strOSL.Length - 6), 6);
+                                    strLastSix = strLastSix.Substring((strLastSix.Length - 6), 6);
                                 }
 
-                                if (strOSL.IndexOf(ResourceLoader.ResolveString(1376134519)) > -1)
+                                if (strLastSix.IndexOf(ResourceLoader.ResolveString(1376134519)) > -1)
                                 {
                                     iCodeValueForReturn = 8;
                                 }
                                 else
                                 {
-                                    if (strOSL.IndexOf(ResourceLoader.ResolveString(1376184065)) > -1)
+                                    if (strLastSix.IndexOf(ResourceLoader.ResolveString(1376184065)) > -1)
                                     {
                                         iCodeValueForReturn = 10;
                                     }
@@ -2171,7 +2171,7 @@ namespace TorvoTor.PerfectIt.Tests
                             blnBreak = true;
                             break;
                         }
-                        switch (iUpperNil)
+                        switch (iCharCode)
                         {
                             case '!':
                                 iCodeValueForReturn = 4;
