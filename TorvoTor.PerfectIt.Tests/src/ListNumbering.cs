@@ -54,47 +54,47 @@ namespace TorvoTor.PerfectIt.Tests
             while((object)temp != (object)tempOld);
         }
         /// <summary>
-        /// Results come back only through RedValue and AdjValue; the return value is always an
-        /// empty string. AdjValue[p,0] holds the list group number of paragraph p, or 0 if p is in
-        /// no list. RedValue[p,0] holds the paragraph text for every paragraph placed in a list.
-        /// Column 1 of InterimLowestStartIndex must hold a paragraph index between 1 and
-        /// RedStartEndLength.Length - 2.
+        /// Results come back only through ResultText and ResultCounts; the return value is always an
+        /// empty string. ResultCounts[p,0] holds the list group number of paragraph p, or 0 if p is in
+        /// no list. ResultText[p,0] holds the paragraph text for every paragraph placed in a list.
+        /// Column 1 of RowLinks must hold a paragraph index between 1 and
+        /// ExpectedParaTypes.Length - 2.
         /// </summary>
-        public string ComputeNumbering(ref string[,] RedValue, ref int[,] AdjValue, int[] RedStartEndLength, string[] ParaText, int[,] InterimLowestStartIndex)
+        public string ComputeNumbering(ref string[,] ResultText, ref int[,] ResultCounts, int[] ExpectedParaTypes, string[] ParaText, int[,] RowLinks)
         {
             // Text wrapped in U+301D/U+301E quotes or in apostrophes counts as the
             // source-significant part of a marker. The apostrophe form can also match ordinary
             // quoted text.
             string SourceSignificantListMarker = "(\x301D.+\x301E|'.+')";
             string SplitFlag = "|";
-            // The highest paragraph index. For example, a RedStartEndLength of 12 entries gives
+            // The highest paragraph index. For example, an ExpectedParaTypes of 12 entries gives
             // paragraphs 1 to 10.
-            int RedIndexI = RedStartEndLength.Length - 2; 
+            int LastPara = ExpectedParaTypes.Length - 2; 
             // One row per candidate start. Column 1 holds the source-significant prefix plus a
             // space and column 2 the isolated marker. Column 3 holds the number of character runs,
             // and columns 4 to 13 hold the runs themselves.
-            string[,] RedInterimValue = new string[InterimLowestStartIndex.GetUpperBound(0)+1, 14];
-            bool[] ExconductStatus = new bool[RedIndexI+1];
-            int[] ExconductStatusIndex = new int[RedIndexI+1];
-            bool[] HasFormattingMarks = new bool[RedIndexI+1]; 
-            string[] ParaStartWord = new string[RedIndexI + 1];
+            string[,] RedInterimValue = new string[RowLinks.GetUpperBound(0)+1, 14];
+            bool[] IsLinkedPara = new bool[LastPara+1];
+            int[] LinkRowOfPara = new int[LastPara+1];
+            bool[] HasFormattingMarks = new bool[LastPara+1]; 
+            string[] ParaStartWord = new string[LastPara + 1];
             // Tokens are compared with a '|' on each side, so a word only matches a whole entry
             // and never part of one.
             string FormattingMarks = "|•|‰|©|®|+| ";
             // Rows are reordered by column 1, so later passes walk the candidates in that order.
-            SortArray.Sort<int>(InterimLowestStartIndex, 0, "1");
+            SortArray.Sort<int>(RowLinks, 0, "1");
             //Find if this start has already been tested
-            for(int v = 1; v <= InterimLowestStartIndex.GetUpperBound(0); v++)
+            for(int v = 1; v <= RowLinks.GetUpperBound(0); v++)
             {
                 // Maps each paragraph back to its row in the sorted table. If two rows name the
                 // same paragraph, the later row wins.
-                ExconductStatus[InterimLowestStartIndex[v,1]] = true;
-                ExconductStatusIndex[InterimLowestStartIndex[v, 1]] = v; 
+                IsLinkedPara[RowLinks[v,1]] = true;
+                LinkRowOfPara[RowLinks[v, 1]] = v; 
             }
             //Notify worker progress
             if (onChangedEvent != null)
-                onChangedEvent(0, RedIndexI, 50, 0);
-            for (int RedI = 1; RedI <= RedIndexI; RedI++)
+                onChangedEvent(0, LastPara, 50, 0);
+            for (int RedI = 1; RedI <= LastPara; RedI++)
             {
                 //Notify worker progress
                 if (onChangedEvent != null)
@@ -117,7 +117,7 @@ namespace TorvoTor.PerfectIt.Tests
                     }
                 }
                 //If ParaStartWord[RedI] matches any of FormattingMarks then set HasFormattingMarks[RedI] true
-                if (RedStartEndLength[RedI] > 100)
+                if (ExpectedParaTypes[RedI] > 100)
                 {
                     if (string.IsNullOrEmpty(ParaStartWord[RedI]) == false)
                     {
@@ -129,10 +129,10 @@ namespace TorvoTor.PerfectIt.Tests
                 }
 
                 // The regex parsing below runs only for paragraphs listed in
-                // InterimLowestStartIndex.
-                if(ExconductStatus[RedI] == true) //Has been identified as being the lowest start so we need to check
+                // RowLinks.
+                if(IsLinkedPara[RedI] == true) //Has been identified as being the lowest start so we need to check
                 {
-                    int LowestIndex = ExconductStatusIndex[RedI]; 
+                    int LinkRow = LinkRowOfPara[RedI]; 
                     //If ParaStartWord[RedI] matches any of FormattingMarks then set HasFormattingMarks[RedI] true
                     if (FormattingMarks.IndexOf("|" + ParaStartWord[RedI] + "|") > -1)
                     {
@@ -140,7 +140,7 @@ namespace TorvoTor.PerfectIt.Tests
                     }
                     // A paragraph index of 0 would point at the unused slot, so such rows are
                     // skipped.
-                    if (InterimLowestStartIndex[LowestIndex, 1] > 0)
+                    if (RowLinks[LinkRow, 1] > 0)
                     {
                         TA = new TextAdjuster(ParaText[RedI]);
                         string PText = TA.CleanUpParaText();
@@ -148,8 +148,8 @@ namespace TorvoTor.PerfectIt.Tests
                         // Matching ignores case, so the letter class [a-z] also accepts capitals.
                         // Each branch must be followed by 1 to 4 whitespace characters before the
                         // marker counts.
-                        Regex RgxUrl = new Regex(@"^(" + SourceSignificantListMarker + @"\s*|[IVXLCM]+\s*|\d+\.*\s*|[a-z]+)(" + SourceSignificantListMarker + @"[IVXLCM]+)*(" + SourceSignificantListMarker + @"\d+\.*){0,1}([a-z])*\s{1,4}", RegexOptions.IgnoreCase); 
-                        MatchCollection mc = RgxUrl.Matches(PText);
+                        Regex RgxListMarker = new Regex(@"^(" + SourceSignificantListMarker + @"\s*|[IVXLCM]+\s*|\d+\.*\s*|[a-z]+)(" + SourceSignificantListMarker + @"[IVXLCM]+)*(" + SourceSignificantListMarker + @"\d+\.*){0,1}([a-z])*\s{1,4}", RegexOptions.IgnoreCase); 
+                        MatchCollection mc = RgxListMarker.Matches(PText);
 
                         foreach (Match m in mc)
                         {
@@ -164,10 +164,10 @@ namespace TorvoTor.PerfectIt.Tests
                                     // The trailing space is part of the stored value. The same
                                     // value, space included, is compared across rows when they are
                                     // grouped below.
-                                    RedInterimValue[LowestIndex, 1] = m.Groups[1].ToString()+ " "; //May or may not be source significant - note that "'" could be mistaken for a distinguishing marker
+                                    RedInterimValue[LinkRow, 1] = m.Groups[1].ToString()+ " "; //May or may not be source significant - note that "'" could be mistaken for a distinguishing marker
                                     IsolatedMarker = string.Copy(m.Value.ToString());
                                     IsolatedMarker = IsolatedMarker.Trim();
-                                    int SourceSLen = RedInterimValue[LowestIndex, 1].Length-1;
+                                    int SourceSLen = RedInterimValue[LinkRow, 1].Length-1;
                                     // Removes the captured prefix from the start of the match. For
                                     // example, a trimmed match "'x'3|" with the group "'x'" gives
                                     // SourceSLen 3 and leaves "3|".
@@ -192,10 +192,10 @@ namespace TorvoTor.PerfectIt.Tests
                                 // earlier branch, so the last non-empty group decides the marker.
                                 if (string.IsNullOrEmpty(m.Groups[4].ToString()) == false)//Match a roman numeral and convert it to numeric
                                 {
-                                    RedInterimValue[LowestIndex, 1] = m.Groups[4].ToString() + " ";
+                                    RedInterimValue[LinkRow, 1] = m.Groups[4].ToString() + " ";
                                     IsolatedMarker = string.Copy(m.Value.ToString());
                                     IsolatedMarker = IsolatedMarker.Trim();
-                                    int SourceSLen = RedInterimValue[LowestIndex, 1].Length-1;
+                                    int SourceSLen = RedInterimValue[LinkRow, 1].Length-1;
                                     IsolatedMarker = IsolatedMarker.Substring(SourceSLen + 1, IsolatedMarker.Length - (SourceSLen + 1)).Trim();
                                     int LastCharacterOfMarker = IsolatedMarker.Length;
                                     if (IsolatedMarker.IndexOf(SplitFlag) == (LastCharacterOfMarker - 1))
@@ -217,10 +217,10 @@ namespace TorvoTor.PerfectIt.Tests
                                 if (string.IsNullOrEmpty(m.Groups[6].ToString()) == false)//Match either a non-roman letter or a numeric
                                 {
                                     //If it is using '.' then we cannot differentiate if it is a letter or a numeral..... so we must guess... and we can only have one guess or it is too messy
-                                    RedInterimValue[LowestIndex, 1] = m.Groups[6].ToString() + " ";
+                                    RedInterimValue[LinkRow, 1] = m.Groups[6].ToString() + " ";
                                     IsolatedMarker = string.Copy(m.Value.ToString());
                                     IsolatedMarker = IsolatedMarker.Trim();
-                                    int SourceSLen = RedInterimValue[LowestIndex, 1].Length-1;
+                                    int SourceSLen = RedInterimValue[LinkRow, 1].Length-1;
                                     IsolatedMarker = IsolatedMarker.Substring(SourceSLen + 1, IsolatedMarker.Length-(SourceSLen+1)).Trim();
                                     int LastCharacterOfMarker = IsolatedMarker.Length;
                                     if(IsolatedMarker.IndexOf(SplitFlag) == (LastCharacterOfMarker-1))
@@ -244,7 +244,7 @@ namespace TorvoTor.PerfectIt.Tests
                                     // act as separators when the marker is split into runs below.
                                     IsolatedMarker = IsolatedMarker.Replace("|", "(");
                                 }
-                                RedInterimValue[LowestIndex, 2] = IsolatedMarker;
+                                RedInterimValue[LinkRow, 2] = IsolatedMarker;
                             }
 
                         }
@@ -270,8 +270,8 @@ namespace TorvoTor.PerfectIt.Tests
                     // NullReferenceException.
                     for(int j = 0; j <=(RedInterimValue[IndexI,2].Length -1);j++)
                     {
-                        string StampIt = RedInterimValue[IndexI, 2].Substring(j,1);
-                        TextAdjuster TA = new TextAdjuster(StampIt);
+                        string OneCharacter = RedInterimValue[IndexI, 2].Substring(j,1);
+                        TextAdjuster TA = new TextAdjuster(OneCharacter);
                         if(TA.IsCharacterNumeric(0) == true)
                         {
                             ThisClass = 1;
@@ -304,11 +304,11 @@ namespace TorvoTor.PerfectIt.Tests
                                 SClassCounter = SClassCounter + 1; //This is now a new class/group
                                 // At most ten runs fit in columns 4 to 13. An eleventh run throws
                                 // IndexOutOfRangeException.
-                                RedInterimValue[IndexI, 3 + SClassCounter] = string.Copy(StampIt);
+                                RedInterimValue[IndexI, 3 + SClassCounter] = string.Copy(OneCharacter);
                             }
                             else
                             {
-                                RedInterimValue[IndexI, 3 + SClassCounter] = RedInterimValue[IndexI, 3 + SClassCounter] + StampIt; //But its the same as the lastclass or type
+                                RedInterimValue[IndexI, 3 + SClassCounter] = RedInterimValue[IndexI, 3 + SClassCounter] + OneCharacter; //But its the same as the lastclass or type
                             }
                         }
                         LastClass = ThisClass; 
@@ -342,20 +342,20 @@ namespace TorvoTor.PerfectIt.Tests
             }
             //We now know it had some sort of sourcesignificant marker we now need to identify the rest
 
-            string[,] RedInterimValue2 = new string[InterimLowestStartIndex.GetUpperBound(0)+1, 11];
+            string[,] ListRows = new string[RowLinks.GetUpperBound(0)+1, 11];
             // Indexed by paragraph, not by row. It records which paragraphs have already been
-            // placed in a list, and InterimFlagTesterLocation records the row that placed them.
-            bool[] InterimFlagTester = new bool[RedIndexI + 1];
-            int[] InterimFlagTesterLocation = new int[RedIndexI + 1];
-            int[,] DamValue = new int[RedIndexI + 1, 3];
-            string[,] DamValued = new string[RedIndexI + 1, 3];
+            // placed in a list, and ParaListRow records the row that placed them.
+            bool[] IsParaInList = new bool[LastPara + 1];
+            int[] ParaListRow = new int[LastPara + 1];
+            int[,] GroupNumbers = new int[LastPara + 1, 3];
+            string[,] GroupTexts = new string[LastPara + 1, 3];
             // Counts the list groups found. Each new pair of matching rows increments it, and the
             // value is stored as that group's number.
-            int BroadOrgStyle = 0;
+            int GroupCount = 0;
             // The row last added to the current list through the fallback branch. The
             // formatting-mark scan for later rows starts from its paragraph; it begins as row 0,
             // the unused slot.
-            int FlagCellProxy = 0;
+            int LastAddedRow = 0;
             //We now resample everything to establish if they are all the same or all different... there are assumed to have a SourceSignificant list marker
             if (onChangedEvent != null)
                 onChangedEvent(0, RedInterimValue.GetUpperBound(0), 50, 0);
@@ -367,26 +367,26 @@ namespace TorvoTor.PerfectIt.Tests
                 //If there is a red value then see if it matches with any other
                 if (string.IsNullOrEmpty(RedInterimValue[RedI, 1]) == false)
                 {
-                    // Column 0 of RedInterimValue2 is never written, so this test is always true.
-                    if (string.IsNullOrEmpty(RedInterimValue2[RedI, 0]) == true)
+                    // Column 0 of ListRows is never written, so this test is always true.
+                    if (string.IsNullOrEmpty(ListRows[RedI, 0]) == true)
                     {
-                        bool DoNotMatchKeepSearching = false;
-                        string RedTemp = string.Copy(RedInterimValue[RedI, 1]);
+                        bool PrefixFound = false;
+                        string Prefix = string.Copy(RedInterimValue[RedI, 1]);
                         // Walks back from the nearest earlier row. Only the first row with the
                         // same prefix, compared without case, is considered;
-                        // DoNotMatchKeepSearching stops the walk after it whether or not the runs
+                        // PrefixFound stops the walk after it whether or not the runs
                         // match.
                         for (int j = 1; j < RedI; j++)
                         {
-                            if (DoNotMatchKeepSearching == true)
+                            if (PrefixFound == true)
                             {
                                 break;
                             }
                             if (string.IsNullOrEmpty(RedInterimValue[RedI - j, 1]) == false)
                             {
-                                if (RedTemp.ToUpper() == RedInterimValue[RedI - j, 1].ToUpper())
+                                if (Prefix.ToUpper() == RedInterimValue[RedI - j, 1].ToUpper())
                                 {
-                                    DoNotMatchKeepSearching = true;
+                                    PrefixFound = true;
                                     int LastClass = 0;
                                     // Compares run by run up to the larger of the two run counts;
                                     // a missing run reads as null.
@@ -444,9 +444,9 @@ namespace TorvoTor.PerfectIt.Tests
                                             // paragraph from the earlier row to this one, whose
                                             // first run is "(", makes this a bulleted break rather
                                             // than a continuation.
-                                            if (InterimFlagTester[InterimLowestStartIndex[RedI, 1]] == false)
+                                            if (IsParaInList[RowLinks[RedI, 1]] == false)
                                             {
-                                                for (int k = InterimLowestStartIndex[RedI - j, 1]; k <= InterimLowestStartIndex[RedI, 1]; k++)
+                                                for (int k = RowLinks[RedI - j, 1]; k <= RowLinks[RedI, 1]; k++)
                                                 {
                                                     if (HasFormattingMarks[k] == true)
                                                     {
@@ -462,22 +462,22 @@ namespace TorvoTor.PerfectIt.Tests
                                         if (MatchFound == true)
                                         {
                                             // Opens a new list group that holds both rows. Columns
-                                            // 1, 9 and 10 of RedInterimValue2 record the row tag,
+                                            // 1, 9 and 10 of ListRows record the row tag,
                                             // the shared prefix and the group number.
-                                            if (InterimFlagTester[InterimLowestStartIndex[RedI, 1]] == false)
+                                            if (IsParaInList[RowLinks[RedI, 1]] == false)
                                             {
-                                                BroadOrgStyle = BroadOrgStyle + 1;
-                                                RedInterimValue2[RedI - j, 10] = Convert.ToString(BroadOrgStyle);
-                                                InterimFlagTester[InterimLowestStartIndex[RedI - j, 1]] = true;
-                                                InterimFlagTesterLocation[InterimLowestStartIndex[RedI - j, 1]] = (RedI - j);
-                                                RedInterimValue2[RedI - j, 1] = "Adj_" + Convert.ToString(RedI - j);
-                                                RedInterimValue2[RedI - j, 9] = string.Copy(RedTemp);
-                                                InterimFlagTester[InterimLowestStartIndex[RedI, 1]] = true;
-                                                InterimFlagTesterLocation[InterimLowestStartIndex[RedI, 1]] = RedI;
-                                                RedInterimValue2[RedI, 1] = "Adj_" + Convert.ToString(RedI);
-                                                RedInterimValue2[RedI, 9] = string.Copy(RedTemp);
-                                                DamValue[InterimLowestStartIndex[RedI, 1], 0] = BroadOrgStyle;
-                                                DamValue[InterimLowestStartIndex[RedI - j, 1], 0] = BroadOrgStyle;
+                                                GroupCount = GroupCount + 1;
+                                                ListRows[RedI - j, 10] = Convert.ToString(GroupCount);
+                                                IsParaInList[RowLinks[RedI - j, 1]] = true;
+                                                ParaListRow[RowLinks[RedI - j, 1]] = (RedI - j);
+                                                ListRows[RedI - j, 1] = "Adj_" + Convert.ToString(RedI - j);
+                                                ListRows[RedI - j, 9] = string.Copy(Prefix);
+                                                IsParaInList[RowLinks[RedI, 1]] = true;
+                                                ParaListRow[RowLinks[RedI, 1]] = RedI;
+                                                ListRows[RedI, 1] = "Adj_" + Convert.ToString(RedI);
+                                                ListRows[RedI, 9] = string.Copy(Prefix);
+                                                GroupNumbers[RowLinks[RedI, 1], 0] = GroupCount;
+                                                GroupNumbers[RowLinks[RedI - j, 1], 0] = GroupCount;
                                                 bool ExitF = false;
                                                 //Here We have to walk from RedI  forwards to see if it matches other groups... if it does we have to mark them up
                                                 for (int k = RedI + 1; k <= RedInterimValue.GetUpperBound(0); k++)
@@ -488,7 +488,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                     }
                                                     if (string.IsNullOrEmpty(RedInterimValue[k, 1]) == false)
                                                     {
-                                                        if (RedTemp.ToUpper() == RedInterimValue[k, 1].ToUpper())
+                                                        if (Prefix.ToUpper() == RedInterimValue[k, 1].ToUpper())
                                                         {
                                                             if (Convert.ToInt32(RedInterimValue[RedI - j, 3]) < Convert.ToInt32(RedInterimValue[k, 3]))
                                                             {
@@ -531,7 +531,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                 if (MatchFound == false)
                                                                 {
                                                                     //A formatting mark since the last matched row ends the list
-                                                                    for (int jj = InterimLowestStartIndex[FlagCellProxy, 1]; jj <= InterimLowestStartIndex[k, 1]; jj++)
+                                                                    for (int jj = RowLinks[LastAddedRow, 1]; jj <= RowLinks[k, 1]; jj++)
                                                                     {
                                                                         if (HasFormattingMarks[jj] == true)
                                                                         {
@@ -548,12 +548,12 @@ namespace TorvoTor.PerfectIt.Tests
                                                                 {
                                                                     if (HasZeroMatch == false)
                                                                     {
-                                                                        InterimFlagTester[InterimLowestStartIndex[k, 1]] = true;
-                                                                        InterimFlagTesterLocation[InterimLowestStartIndex[k, 1]] = k;
-                                                                        RedInterimValue2[k, 1] = "Adj_" + Convert.ToString(k);
-                                                                        RedInterimValue2[k, 9] = string.Copy(RedTemp);
-                                                                        RedInterimValue2[k, 10] = Convert.ToString(BroadOrgStyle);
-                                                                        DamValue[InterimLowestStartIndex[k, 1], 0] = BroadOrgStyle;
+                                                                        IsParaInList[RowLinks[k, 1]] = true;
+                                                                        ParaListRow[RowLinks[k, 1]] = k;
+                                                                        ListRows[k, 1] = "Adj_" + Convert.ToString(k);
+                                                                        ListRows[k, 9] = string.Copy(Prefix);
+                                                                        ListRows[k, 10] = Convert.ToString(GroupCount);
+                                                                        GroupNumbers[RowLinks[k, 1], 0] = GroupCount;
                                                                         // Looks further ahead for a row with the same prefix
                                                                         // that also follows on from row k. When one is found
                                                                         // the forward scan stops, so row k is the last row
@@ -562,7 +562,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                         {
                                                                             if (string.IsNullOrEmpty(RedInterimValue[jj, 1]) == false)
                                                                             {
-                                                                                if (RedTemp.ToUpper() == RedInterimValue[jj, 1].ToUpper())
+                                                                                if (Prefix.ToUpper() == RedInterimValue[jj, 1].ToUpper())
                                                                                 {
                                                                                     if (Convert.ToInt32(RedInterimValue[RedI - j, 3]) < Convert.ToInt32(RedInterimValue[jj, 3]))
                                                                                     {
@@ -673,16 +673,16 @@ namespace TorvoTor.PerfectIt.Tests
                                                                 {
                                                                     // The runs differ or the last position was reached,
                                                                     // so row k is added to the group anyway and becomes
-                                                                    // the new FlagCellProxy.
+                                                                    // the new LastAddedRow.
                                                                     if (DoNotMatch == true || (Convert.ToInt32(RedInterimValue[RedI - j, 3 + n]) == Convert.ToInt32(RedInterimValue[k, 3 + n]) && (n == LastClass) == false) == false)
                                                                     {
-                                                                        FlagCellProxy = k;
-                                                                        InterimFlagTester[InterimLowestStartIndex[k, 1]] = true;
-                                                                        InterimFlagTesterLocation[InterimLowestStartIndex[k, 1]] = k;
-                                                                        RedInterimValue2[k, 1] = "Adj_" + Convert.ToString(k);
-                                                                        RedInterimValue2[k, 9] = string.Copy(RedTemp);
-                                                                        RedInterimValue2[k, 10] = Convert.ToString(BroadOrgStyle);
-                                                                        DamValue[InterimLowestStartIndex[k, 1], 0] = BroadOrgStyle;
+                                                                        LastAddedRow = k;
+                                                                        IsParaInList[RowLinks[k, 1]] = true;
+                                                                        ParaListRow[RowLinks[k, 1]] = k;
+                                                                        ListRows[k, 1] = "Adj_" + Convert.ToString(k);
+                                                                        ListRows[k, 9] = string.Copy(Prefix);
+                                                                        ListRows[k, 10] = Convert.ToString(GroupCount);
+                                                                        GroupNumbers[RowLinks[k, 1], 0] = GroupCount;
                                                                         break;
                                                                     }
                                                                 }
@@ -704,23 +704,23 @@ namespace TorvoTor.PerfectIt.Tests
                 }
             }
             //Keep the paragraph text of every row that was matched into a list
-            for (int RedI = 1; RedI <= RedIndexI; RedI++)
+            for (int RedI = 1; RedI <= LastPara; RedI++)
             {
-                if (InterimFlagTester[RedI] == true)
+                if (IsParaInList[RedI] == true)
                 {
-                    DamValued[RedI, 0] = string.Copy(ParaText[RedI]);
+                    GroupTexts[RedI, 0] = string.Copy(ParaText[RedI]);
                 }
                 else
                 {
-                    DamValue[RedI,0] = 0;
+                    GroupNumbers[RedI,0] = 0;
                 }
             }
 
             
             // The new arrays replace the caller's arrays, so any data the caller passed in through
-            // RedValue and AdjValue is discarded.
-            RedValue = DamValued;
-            AdjValue = DamValue;
+            // ResultText and ResultCounts is discarded.
+            ResultText = GroupTexts;
+            ResultCounts = GroupNumbers;
 
             return string.Empty;
         }
