@@ -17,86 +17,86 @@ namespace TorvoTor.PerfectIt.Tests
 		{
 			// Takes a one-dimensional array of strings, and orders them by simple bubble sort
 			int count = arrDiffImport.Length + 1;
-			bool[] arrItemCompleted = new bool[count];
+			bool[] arrItemHasText = new bool[count];
 			for (int i = 0; i <= (count - 2); i ++)
 			{
 				if (!string.IsNullOrEmpty(arrDiffImport[i]))
 				{
-					arrItemCompleted[i] = true;
+					arrItemHasText[i] = true;
 				}
 			}
 
 			// Shrinks count to the last non-empty index plus two, so trailing empty slots are
 			// skipped; for example, if the last filled index is 3, count becomes 5 and the loops
 			// run to index 3.
-			for (int strCountA = (count - 1); strCountA >= 1; strCountA += -1)
+			for (int intCountA = (count - 1); intCountA >= 1; intCountA += -1)
 			{
-				if (arrItemCompleted[strCountA])
+				if (arrItemHasText[intCountA])
 				{
-					count = strCountA + 2;
+					count = intCountA + 2;
 					break;
 				}
 			}
 
 			string strDummy = string.Empty;
-			int int1 = 0;
+			int intCompare = 0;
 			string strSort1 = string.Empty;
 			string strSort2 = string.Empty;
 
-			for (int strCountA = 0; strCountA <= count - 3; strCountA ++)
+			for (int intCountA = 0; intCountA <= count - 3; intCountA ++)
 			{
 				// if an already sorted (string is empty), then put the highest string in that alphabetical space
 				// if a non-empty string, and the highest remaining string is already sorted, then it will still come later -- so can stop this iteration
 				// else (a non-empty string and the highest remaining string is unsorted) then do an alphabetical comparison of the last (highest) two items
-				for (int strCountB = strCountA + 1; strCountB <= count - 2; strCountB ++)
+				for (int intCountB = intCountA + 1; intCountB <= count - 2; intCountB ++)
 				{
-					strSort1 = arrDiffImport[strCountB];
-					strSort2 = arrDiffImport[strCountA];
+					strSort1 = arrDiffImport[intCountB];
+					strSort2 = arrDiffImport[intCountA];
 					// Test the possibilities
-					if (!arrItemCompleted[strCountB]) // if already sorted, then do nothing
+					if (!arrItemHasText[intCountB]) // if already sorted, then do nothing
 					{
-						if (!arrItemCompleted[strCountA])
+						if (!arrItemHasText[intCountA])
 						{
-							int1 = 0;
+							intCompare = 0;
 						}
 						else
 						{
-							int1 = - 1;
+							intCompare = - 1;
 						}
 					}
 					else
 					{
-						if (!arrItemCompleted[strCountA])
+						if (!arrItemHasText[intCountA])
 						{
-							int1 = 1;
+							intCompare = 1;
 						}
 						else
 						{
 							strSort1 = strSort1.ToUpper();
 							strSort2 = strSort2.ToUpper();
-							int1 = strSort1.CompareTo(strSort2);
+							intCompare = strSort1.CompareTo(strSort2);
 						}
 					}
 
-					// A positive int1 means the later item belongs earlier.
-					if (int1 > 0) // then need to change these strings around
+					// A positive intCompare means the later item belongs earlier.
+					if (intCompare > 0) // then need to change these strings around
 					{
-						if (arrItemCompleted[strCountA])
+						if (arrItemHasText[intCountA])
 						{
-							strDummy = string.Copy(arrDiffImport[strCountA]);
-							arrDiffImport[strCountA] = string.Copy(arrDiffImport[strCountB]);
-							arrDiffImport[strCountB] = string.Copy(strDummy);
+							strDummy = string.Copy(arrDiffImport[intCountA]);
+							arrDiffImport[intCountA] = string.Copy(arrDiffImport[intCountB]);
+							arrDiffImport[intCountB] = string.Copy(strDummy);
 						}
 						else
 						{
-							arrDiffImport[strCountA] = string.Copy(arrDiffImport[strCountB]);
-							arrDiffImport[strCountB] = string.Empty;
-							arrItemCompleted[strCountA] = true;
-							arrItemCompleted[strCountB] = false;
+							arrDiffImport[intCountA] = string.Copy(arrDiffImport[intCountB]);
+							arrDiffImport[intCountB] = string.Empty;
+							arrItemHasText[intCountA] = true;
+							arrItemHasText[intCountB] = false;
 						}
 					} // if need to switch them around
-				} // For strCountB
-			} // For strCountA
+				} // For intCountB
+			} // For intCountA
 
 			return arrDiffImport;
 		}
@@ -112,15 +112,15 @@ namespace TorvoTor.PerfectIt.Tests
 			// Rows are filled from index 0 for each letter and never cleared, so stale entries
 			// past intItemsThisLetter from an earlier letter stay in the array and also pass
 			// through the sort.
-			string[] arrRecapher = new string[arrDiffImport.Length];
+			string[] arrLetterItems = new string[arrDiffImport.Length];
 			bool[] arrItemWasChecked = new bool[arrDiffImport.Length];
 			int iUsefulItems = arrDiffImport.Length;
-			bool[] arrItemCompleted = new bool[iUsefulItems];
+			bool[] arrItemHasText = new bool[iUsefulItems];
 			for (int iItemCounter = 0; iItemCounter < iUsefulItems; iItemCounter++)
 			{
 				if (!string.IsNullOrEmpty(arrDiffImport[iItemCounter]))
 				{
-					arrItemCompleted[iItemCounter] = true;
+					arrItemHasText[iItemCounter] = true;
 				}
 			}
 
@@ -128,7 +128,7 @@ namespace TorvoTor.PerfectIt.Tests
 			// least one item is always scanned.
 			for (int iItemCounter = iUsefulItems - 1; iItemCounter > 0; iItemCounter += -1)
 			{
-				if (arrItemCompleted[iItemCounter])
+				if (arrItemHasText[iItemCounter])
 				{
 					iUsefulItems = iItemCounter + 1;
 					break;
@@ -142,17 +142,17 @@ namespace TorvoTor.PerfectIt.Tests
 				// pull out all (test) items beginning with this letter
 				for (int iItemCounter = 0; iItemCounter < iUsefulItems; iItemCounter++)
 				{
-					if (arrItemCompleted[iItemCounter])
+					if (arrItemHasText[iItemCounter])
 					{
 						// Only the first character is upper-cased and matched, so items are
 						// grouped case-insensitively by A to Z.
-						string intInItemIsThis = arrDiffImport[iItemCounter].Substring(0, 1);
-						intInItemIsThis = intInItemIsThis.ToUpper();
-						char intInItemIsThisChar = Convert.ToChar(intInItemIsThis.Substring(0, 1));
-						if (chrCurrentLetter == intInItemIsThisChar)
+						string strFirstLetter = arrDiffImport[iItemCounter].Substring(0, 1);
+						strFirstLetter = strFirstLetter.ToUpper();
+						char chrFirstLetter = Convert.ToChar(strFirstLetter.Substring(0, 1));
+						if (chrCurrentLetter == chrFirstLetter)
 						{
-							// Put all of these items into arrRecapher
-							arrRecapher[intItemsThisLetter] = string.Copy(arrDiffImport[iItemCounter]);
+							// Put all of these items into arrLetterItems
+							arrLetterItems[intItemsThisLetter] = string.Copy(arrDiffImport[iItemCounter]);
 							arrItemWasChecked[iItemCounter] = true;
 							intItemsThisLetter ++;
 						}
@@ -161,47 +161,47 @@ namespace TorvoTor.PerfectIt.Tests
 				// Then sort that array, and pull-out the standard capitalization, then the alternates
 				if (intItemsThisLetter > 0)
 				{
-					ArrayAdjuster pSortThisLetter = new ArrayAdjuster(arrRecapher);
-					arrRecapher = pSortThisLetter.SortItRevOneD();
+					ArrayAdjuster pSortThisLetter = new ArrayAdjuster(arrLetterItems);
+					arrLetterItems = pSortThisLetter.SortItRevOneD();
 					if (intItemsThisLetter > 1)
 					{
 						// reorder lowercase alternate stuff to the top
 						for (int intCount = 0; intCount <= intItemsThisLetter - 2; intCount ++)
 						{
-							if (!(string.IsNullOrEmpty(arrRecapher[intCount])))
+							if (!(string.IsNullOrEmpty(arrLetterItems[intCount])))
 							{
-								string strSearchFor = string.Copy(arrRecapher[intCount]);
+								string strSearchFor = string.Copy(arrLetterItems[intCount]);
 								for (int inSearchFrom = intCount + 1; inSearchFrom <= intItemsThisLetter - 1; inSearchFrom ++)
 								{
-									if (!(string.IsNullOrEmpty(arrRecapher[inSearchFrom])))
+									if (!(string.IsNullOrEmpty(arrLetterItems[inSearchFrom])))
 									{
-										if (arrRecapher[inSearchFrom].IndexOf(strSearchFor) > - 1)
+										if (arrLetterItems[inSearchFrom].IndexOf(strSearchFor) > - 1)
 										{
-											if (arrRecapher[inSearchFrom] != arrRecapher[intCount])
+											if (arrLetterItems[inSearchFrom] != arrLetterItems[intCount])
 											{
-												arrRecapher[intCount] = string.Copy(arrRecapher[inSearchFrom]);
-												arrRecapher[inSearchFrom] = string.Copy(strSearchFor);
+												arrLetterItems[intCount] = string.Copy(arrLetterItems[inSearchFrom]);
+												arrLetterItems[inSearchFrom] = string.Copy(strSearchFor);
 												break;
 											}
 										}
 									}
 								}
-							} // if arrRecapher is not null string
+							} // if arrLetterItems is not null string
 						}
 					}
 
 					// The first character is dropped from every variant because the letter heading
 					// already stands for it; for example, "Bat" under "B" prints "B: at".
-					strToReturn += chrCurrentLetter + ": " + arrRecapher[0].Substring(1, arrRecapher[0].Length - 1);
+					strToReturn += chrCurrentLetter + ": " + arrLetterItems[0].Substring(1, arrLetterItems[0].Length - 1);
 					if (intItemsThisLetter > 1)
 					{
 						for (int intCount = 1; intCount <= intItemsThisLetter - 1; intCount ++)
 						{
 							// Only adjacent duplicates are skipped, which relies on the sort
 							// having put equal strings next to each other.
-							if (arrRecapher[intCount] != arrRecapher[intCount - 1])
+							if (arrLetterItems[intCount] != arrLetterItems[intCount - 1])
 							{
-								strToReturn += " / " + arrRecapher[intCount].Substring(1, arrRecapher[intCount].Length - 1);
+								strToReturn += " / " + arrLetterItems[intCount].Substring(1, arrLetterItems[intCount].Length - 1);
 							}
 						} // For intCount = 1 To ...
 					} // if intItemsThisLetter > 1
