@@ -43,12 +43,12 @@ namespace TorvoTor.PerfectIt.Tests
             string[,] functionReturnValue = new string[0,0];
             int iBaseTotal;
             int iSubTotal;
-            int iShortToCheck;
+            int iNewRow;
             
             iBaseTotal = _multiArray.GetLength(0);
             iSubTotal = _multiArray.GetLength(1);
             
-            iShortToCheck = 0; 
+            iNewRow = 0; 
             functionReturnValue = new string[iNewTotal, iSubTotal]; 
             for (int iBaseCounter = 0; iBaseCounter < iBaseTotal; iBaseCounter++)
             {
@@ -59,13 +59,13 @@ namespace TorvoTor.PerfectIt.Tests
                         // Empty strings are not copied, so they come back as null in the result.
                         if (!String.IsNullOrEmpty(_multiArray[iBaseCounter, iSubCounter]))
                         {
-                            functionReturnValue[iShortToCheck, iSubCounter] =
+                            functionReturnValue[iNewRow, iSubCounter] =
                                 string.Copy(_multiArray[iBaseCounter, iSubCounter]);
                         }
 
                     }
 
-                    iShortToCheck += 1;
+                    iNewRow += 1;
                 }
 
             }
@@ -85,14 +85,14 @@ namespace TorvoTor.PerfectIt.Tests
             int iBaseTotal;
             int iSubTotal;
             int iSubTotalInt;
-            int iShortToCheck;
+            int iNewRow;
             int iSubCounterMaximum;
-            int[,] arrIntAsString = new int[0,0];
+            int[,] arrIntReduced = new int[0,0];
             
             iBaseTotal = _multiArray.GetLength(0);
             iSubTotal = _multiArray.GetLength(1);
             iSubTotalInt = arrInt.GetLength(1);
-            iShortToCheck = 0;
+            iNewRow = 0;
             iSubCounterMaximum = iSubTotal; 
             
             // Loops to the wider of the two column counts, and the guards below keep each array
@@ -101,7 +101,7 @@ namespace TorvoTor.PerfectIt.Tests
                 iSubCounterMaximum = iSubTotalInt;
             
             functionReturnValue = new string[iNewTotal, iSubTotal];
-            arrIntAsString = new int[iNewTotal, iSubTotalInt];
+            arrIntReduced = new int[iNewTotal, iSubTotalInt];
             
             for (int iBaseCounter = 0; iBaseCounter < iBaseTotal; iBaseCounter++)
             {
@@ -113,19 +113,19 @@ namespace TorvoTor.PerfectIt.Tests
                         {
                             if (!String.IsNullOrEmpty(_multiArray[iBaseCounter, iSubCounter]))
                             {
-                                functionReturnValue[iShortToCheck, iSubCounter] = string.Copy(_multiArray[iBaseCounter, iSubCounter]);
+                                functionReturnValue[iNewRow, iSubCounter] = string.Copy(_multiArray[iBaseCounter, iSubCounter]);
                             }
                         }
 
                         if (iSubCounter < iSubTotalInt)
                         {
-                            arrIntAsString[iShortToCheck, iSubCounter] = arrInt[iBaseCounter, iSubCounter];
+                            arrIntReduced[iNewRow, iSubCounter] = arrInt[iBaseCounter, iSubCounter];
                         }
                     }
-                    iShortToCheck += 1;
+                    iNewRow += 1;
                 }
             }
-            arrInt = arrIntAsString;
+            arrInt = arrIntReduced;
             return functionReturnValue;
         }
 
@@ -137,20 +137,20 @@ namespace TorvoTor.PerfectIt.Tests
         public string[,] GrowMultiDStringArray(int iNumberToGrowBy, int iColToCheck)
         {
             string[,] functionReturnValue = new string[0,0];
-            int iMulDeclarationStartValue;
-            int iDeclarationEndValue;
+            int iRows;
+            int iColumns;
             int iSubCounter;
             
-            iMulDeclarationStartValue = _multiArray.GetLength(0);
-            iDeclarationEndValue = _multiArray.GetLength(1);
+            iRows = _multiArray.GetLength(0);
+            iColumns = _multiArray.GetLength(1);
 
-            functionReturnValue = new string[iMulDeclarationStartValue + iNumberToGrowBy, iDeclarationEndValue];
+            functionReturnValue = new string[iRows + iNumberToGrowBy, iColumns];
             
-            for (int iCounter = 0; iCounter < iMulDeclarationStartValue; iCounter++)
+            for (int iCounter = 0; iCounter < iRows; iCounter++)
             {
                 if (!String.IsNullOrEmpty(_multiArray[iCounter, iColToCheck]))
                 {
-                    for (iSubCounter = 0; iSubCounter < iDeclarationEndValue; iSubCounter++)
+                    for (iSubCounter = 0; iSubCounter < iColumns; iSubCounter++)
                     {
                         // Tests only for null here, so empty strings are copied, unlike in the
                         // reduce methods.
@@ -202,9 +202,9 @@ namespace TorvoTor.PerfectIt.Tests
             int iUbound;
             int iCounter;
             int iShortCounter;
-            int iInputRows;
-            int iIntOutputRows;
-            bool[] blnCommenceSortIndex;
+            int iIntColumns;
+            int iStringColumns;
+            bool[] blnRowHasText;
 
             string strContentOfOne;
             string strContentOfTwo;
@@ -212,22 +212,22 @@ namespace TorvoTor.PerfectIt.Tests
             int iTempInt;
 
             // variables for the comparison
-            int iInnerStringLen;
+            int iMaxColumns;
             int iInnerCounter;
             int iStringCompareResult;
-            bool blnDummyStringBool;
-            bool blnDummyIntBool;
+            bool blnStringSwapped;
+            bool blnStringMoved;
 
             iUbound = arrMultiStrings.GetLength(0);
             // Records which rows hold text in column 0; the sort updates these flags as rows move
             // so that later comparisons see the current state.
-            blnCommenceSortIndex = new bool[iUbound];
+            blnRowHasText = new bool[iUbound];
 
             for (iCounter = 0; iCounter < iUbound; iCounter++) //check for something other than nothing
             {
                 if (!String.IsNullOrEmpty(arrMultiStrings[iCounter, 0])) //if text present
                 {
-                    blnCommenceSortIndex[iCounter] = true;
+                    blnRowHasText[iCounter] = true;
                 }
             }
 
@@ -235,7 +235,7 @@ namespace TorvoTor.PerfectIt.Tests
             // when no row has text, or only row 0 does, the full length stays as the bound.
             for (iCounter = iUbound - 1; iCounter > 0; iCounter--)
             {
-                if (blnCommenceSortIndex[iCounter])
+                if (blnRowHasText[iCounter])
                 {
                     iUbound = iCounter + 1;
                     break;
@@ -244,19 +244,19 @@ namespace TorvoTor.PerfectIt.Tests
 
             strTempString = string.Empty;
             iTempInt = 0;
-            iIntOutputRows = arrMultiStrings.GetLength(1);
-            iInputRows = arrMultiIntegers.GetLength(1);
+            iStringColumns = arrMultiStrings.GetLength(1);
+            iIntColumns = arrMultiIntegers.GetLength(1);
             iStringCompareResult = 0;
 
             // The inner loops run over the wider of the two column counts, and each array is
             // guarded by its own count.
-            if (iInputRows > iIntOutputRows)
+            if (iIntColumns > iStringColumns)
             {
-                iInnerStringLen = iInputRows;
+                iMaxColumns = iIntColumns;
             }
             else
             {
-                iInnerStringLen = iIntOutputRows;
+                iMaxColumns = iStringColumns;
             }
 
             strContentOfOne = string.Empty;
@@ -268,33 +268,33 @@ namespace TorvoTor.PerfectIt.Tests
                 {
                     // for each item in the array beyond the iCounter index
                     iStringCompareResult = 0;
-                    if (blnCommenceSortIndex[iShortCounter])
+                    if (blnRowHasText[iShortCounter])
                     {
-                        if (!blnCommenceSortIndex[iCounter])
+                        if (!blnRowHasText[iCounter])
                         {
                             // Move the later row up into the empty row
-                            blnDummyIntBool = false;
+                            blnStringMoved = false;
                             // Integers follow only from the first column where a string moved
                             // onwards; columns before that keep their integers.
-                            for (iInnerCounter = 0; iInnerCounter < iInnerStringLen; iInnerCounter++)
+                            for (iInnerCounter = 0; iInnerCounter < iMaxColumns; iInnerCounter++)
                             {
-                                if (iInnerCounter < iIntOutputRows)
+                                if (iInnerCounter < iStringColumns)
                                 {
                                     if (!String.IsNullOrEmpty(arrMultiStrings[iShortCounter, iInnerCounter]))
                                     {
-                                        blnDummyIntBool = true;
+                                        blnStringMoved = true;
                                         arrMultiStrings[iCounter, iInnerCounter] =
                                             string.Copy(arrMultiStrings[iShortCounter, iInnerCounter]);
                                         arrMultiStrings[iShortCounter, iInnerCounter] = string.Empty;
                                         if (iInnerCounter == 0)
                                         {
-                                            blnCommenceSortIndex[iShortCounter] = false;
-                                            blnCommenceSortIndex[iCounter] = true;
+                                            blnRowHasText[iShortCounter] = false;
+                                            blnRowHasText[iCounter] = true;
                                         }
                                     }
                                 }
 
-                                if (iInnerCounter < iInputRows && blnDummyIntBool)
+                                if (iInnerCounter < iIntColumns && blnStringMoved)
                                 {
                                     arrMultiIntegers[iCounter, iInnerCounter] =
                                         arrMultiIntegers[iShortCounter, iInnerCounter];
@@ -316,16 +316,16 @@ namespace TorvoTor.PerfectIt.Tests
                             if (iStringCompareResult > 0)
                             {
                                 // Swap the content around
-                                blnDummyStringBool = false;
-                                for (iInnerCounter = 0; iInnerCounter < iInnerStringLen; iInnerCounter++)
+                                blnStringSwapped = false;
+                                for (iInnerCounter = 0; iInnerCounter < iMaxColumns; iInnerCounter++)
                                 {
-                                    if (iInnerCounter < iIntOutputRows)
+                                    if (iInnerCounter < iStringColumns)
                                     {
                                         if (!String.IsNullOrEmpty(arrMultiStrings[iCounter, iInnerCounter]))
                                         {
                                             if (!String.IsNullOrEmpty(arrMultiStrings[iShortCounter, iInnerCounter]))
                                             {
-                                                blnDummyStringBool = true;
+                                                blnStringSwapped = true;
                                                 strTempString = string.Copy(arrMultiStrings[iCounter, iInnerCounter]);
                                                 arrMultiStrings[iCounter, iInnerCounter] =
                                                     string.Copy(arrMultiStrings[iShortCounter, iInnerCounter]);
@@ -333,8 +333,8 @@ namespace TorvoTor.PerfectIt.Tests
                                                     string.Copy(strTempString);
                                                 if (iInnerCounter == 0)
                                                 {
-                                                    blnCommenceSortIndex[iShortCounter] = true;
-                                                    blnCommenceSortIndex[iCounter] = true;
+                                                    blnRowHasText[iShortCounter] = true;
+                                                    blnRowHasText[iCounter] = true;
                                                 }
                                             }
                                             else if (!String.IsNullOrEmpty(arrMultiStrings[iShortCounter, 0]))
@@ -344,8 +344,8 @@ namespace TorvoTor.PerfectIt.Tests
                                                 arrMultiStrings[iCounter, iInnerCounter] = string.Empty;
                                                 if (iInnerCounter == 0)
                                                 {
-                                                    blnCommenceSortIndex[iShortCounter] = true;
-                                                    blnCommenceSortIndex[iCounter] = false;
+                                                    blnRowHasText[iShortCounter] = true;
+                                                    blnRowHasText[iCounter] = false;
                                                 }
                                             }
                                         }
@@ -358,8 +358,8 @@ namespace TorvoTor.PerfectIt.Tests
                                                 arrMultiStrings[iShortCounter, iInnerCounter] = string.Empty;
                                                 if (iInnerCounter == 0)
                                                 {
-                                                    blnCommenceSortIndex[iCounter] = true;
-                                                    blnCommenceSortIndex[iShortCounter] = false;
+                                                    blnRowHasText[iCounter] = true;
+                                                    blnRowHasText[iShortCounter] = false;
                                                 }
                                             }
                                         }
@@ -368,7 +368,7 @@ namespace TorvoTor.PerfectIt.Tests
                                     // Integers are swapped only from the first column where both
                                     // rows had a string onwards; columns before that keep their
                                     // original integers.
-                                    if (iInnerCounter < iInputRows && blnDummyStringBool)
+                                    if (iInnerCounter < iIntColumns && blnStringSwapped)
                                     {
                                         // This keeps the connections to the number fields up to date
                                         iTempInt = arrMultiIntegers[iCounter, iInnerCounter];
