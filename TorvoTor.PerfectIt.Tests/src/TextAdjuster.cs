@@ -2796,9 +2796,9 @@ namespace TorvoTor.PerfectIt.Tests
                 //Let's clean the text first of any punctuation that has snuck in - e.g., Position:
                 if (strStartText.Length > 2)
                 {
-                    bool blnNotForeign = myTestText.IsCharacterForeignLetter();
+                    bool blnForeign = myTestText.IsCharacterForeignLetter();
 
-                    if (blnNotForeign == true)
+                    if (blnForeign == true)
                     {
                         strToTestDash = strStartText;
                     }
@@ -2919,29 +2919,29 @@ namespace TorvoTor.PerfectIt.Tests
                         strToTestDash = strToTestDash.Replace(ResourceLoader.ResolveString(1376139445), string.Empty);
                         strToTestDash = strToTestDash.Replace(ResourceLoader.ResolveString(1376137081), string.Empty);
                         strToTestDash = strToTestDash.Replace(Convert.ToString(Convert.ToChar(8217)), string.Empty);
-                        bool isValidChina = false;
-                        string strCTStTrim = string.Copy(strToTestDash);
+                        bool blnPartsKnown = false;
+                        string strWordToSplit = string.Copy(strToTestDash);
 
                         try
                         {
-                            NetSpell.SpellChecker.Spelling spell30 = new NetSpell.SpellChecker.Spelling();
-                            spell30.Dictionary = oDict;
+                            NetSpell.SpellChecker.Spelling spellChecker = new NetSpell.SpellChecker.Spelling();
+                            spellChecker.Dictionary = oDict;
 
                             // Compound words are split on spaces, slashes, dots, colons and
                             // hyphens, and each part is checked.
                             char[] delimiterChars = new char[] { ' ', '\n', '\t', '\r', Convert.ToChar(160), '/', '.', ':', '-' };
-                            string[] strCheckConcInChina = strCTStTrim.Split(delimiterChars);
-                            for (int iCounterChi = 0; iCounterChi < strCheckConcInChina.Length; iCounterChi++)
+                            string[] arrParts = strWordToSplit.Split(delimiterChars);
+                            for (int iPart = 0; iPart < arrParts.Length; iPart++)
                             {
-                                string strToCheck = strCheckConcInChina[iCounterChi];
+                                string strToCheck = arrParts[iPart];
                                 if ((strToCheck.Length > 0))
                                 {
                                     // In the first pass, a part that is not in the dictionary and
                                     // not a number ends the pass with false, leading to the name
                                     // checks below.
-                                    if (spell30.TestWord(strToCheck))
+                                    if (spellChecker.TestWord(strToCheck))
                                     {
-                                        isValidChina = true;
+                                        blnPartsKnown = true;
                                     }
                                     else
                                     {
@@ -2952,9 +2952,9 @@ namespace TorvoTor.PerfectIt.Tests
                                             if (strToCheck.Substring((iLenTest - 1), 1) == ResourceLoader.ResolveString(1376139938))
                                             {
                                                 string strToCheckLTest = strToCheck.Substring(0, (iLenTest - 1));
-                                                if (spell30.TestWord(strToCheckLTest))
+                                                if (spellChecker.TestWord(strToCheckLTest))
                                                 {
-                                                    isValidChina = true;
+                                                    blnPartsKnown = true;
                                                 }
 
                                             }
@@ -2963,49 +2963,49 @@ namespace TorvoTor.PerfectIt.Tests
                                                 if (strToCheck.Substring((iLenTest - 1), 1) == ResourceLoader.ResolveString(1376198577))
                                                 {
                                                     string strToCheckLTest = strToCheck.Substring(0, (iLenTest - 1));
-                                                    if (spell30.TestWord(strToCheckLTest))
+                                                    if (spellChecker.TestWord(strToCheckLTest))
                                                     {
-                                                        isValidChina = true;
+                                                        blnPartsKnown = true;
                                                     }
 
                                                 }
                                             }
 
-                                            if (isValidChina == false)
+                                            if (blnPartsKnown == false)
                                             {
                                                 if (iLenTest > 3)
                                                 {
                                                     if (strToCheck.Substring((iLenTest - 3), 3) == ResourceLoader.ResolveString(1376171097))
                                                     {
                                                         string strToCheckLTest = strToCheck.Substring(0, (iLenTest - 3)) + ResourceLoader.ResolveString(1376171439);
-                                                        if (spell30.TestWord(strToCheckLTest))
+                                                        if (spellChecker.TestWord(strToCheckLTest))
                                                         {
-                                                            isValidChina = true;
+                                                            blnPartsKnown = true;
                                                         }
                                                     }
                                                     if (strToCheck.Substring((iLenTest - 3), 3) == ResourceLoader.ResolveString(1376171447))
                                                     {
                                                         string strToCheckLTest = strToCheck.Substring(0, (iLenTest - 3));
-                                                        if (spell30.TestWord(strToCheckLTest))
+                                                        if (spellChecker.TestWord(strToCheckLTest))
                                                         {
-                                                            isValidChina = true;
+                                                            blnPartsKnown = true;
                                                         }
                                                     }
                                                 }
                                             }
                                         }
 
-                                        if (isValidChina == false)
+                                        if (blnPartsKnown == false)
                                         {
                                             TextAdjuster checkNum = new TextAdjuster(strToCheck);
 
                                             if (checkNum.IsNumeric() == true)
                                             {
-                                                isValidChina = true;
+                                                blnPartsKnown = true;
                                             }
                                             else
                                             {
-                                                isValidChina = false;
+                                                blnPartsKnown = false;
                                                 break;
                                             }
                                         }
@@ -3016,24 +3016,24 @@ namespace TorvoTor.PerfectIt.Tests
                             // Second pass, on lower-cased parts: the word counts as ordinary when
                             // all its parts are dictionary words in lower case, unless a part's
                             // original form is on the upper-case list.
-                            if (isValidChina == true)
+                            if (blnPartsKnown == true)
                             {
-                                isValidChina = false;
+                                blnPartsKnown = false;
 
-                                string[] strCheckConcCheck = strCTStTrim.Split(delimiterChars);
-                                for (int iCounterConcortis = 0; iCounterConcortis < strCheckConcCheck.Length; iCounterConcortis++)
+                                string[] arrPartsAgain = strWordToSplit.Split(delimiterChars);
+                                for (int iPartAgain = 0; iPartAgain < arrPartsAgain.Length; iPartAgain++)
                                 {
-                                    string strCheckIfTest = strCheckConcCheck[iCounterConcortis];
+                                    string strCheckIfTest = arrPartsAgain[iPartAgain];
 
                                     if ((strCheckIfTest.Length > 0))
                                     {
                                         string strToCheckTest = strCheckIfTest.ToLower();
-                                        if (spell30.TestWord(strToCheckTest))
+                                        if (spellChecker.TestWord(strToCheckTest))
                                         {
-                                            isValidChina = true;
+                                            blnPartsKnown = true;
                                             if (upperVersion.IndexOf(ResourceLoader.ResolveString(1376140962) + strCheckIfTest + ResourceLoader.ResolveString(1376140962)) > -1)
                                             {
-                                                isValidChina = false;
+                                                blnPartsKnown = false;
                                                 break;
                                             }
                                         }
@@ -3046,48 +3046,48 @@ namespace TorvoTor.PerfectIt.Tests
                                                 if (strToCheckTest.Substring((iLenCheckTest - 1), 1) == ResourceLoader.ResolveString(1376139938))
                                                 {
                                                     string strToCheckLTest = strToCheckTest.Substring(0, (iLenCheckTest - 1));
-                                                    if (spell30.TestWord(strToCheckLTest))
+                                                    if (spellChecker.TestWord(strToCheckLTest))
                                                     {
-                                                        isValidChina = true;
+                                                        blnPartsKnown = true;
                                                     }
 
                                                 }
 
-                                                if (isValidChina == false)
+                                                if (blnPartsKnown == false)
                                                 {
                                                     if (iLenCheckTest > 3)
                                                     {
                                                         if (strCheckIfTest.Substring((iLenCheckTest - 3), 3) == ResourceLoader.ResolveString(1376171097))
                                                         {
                                                             string strToCheckLTest = strCheckIfTest.Substring(0, (iLenCheckTest - 3)) + ResourceLoader.ResolveString(1376171439);
-                                                            if (spell30.TestWord(strToCheckLTest))
+                                                            if (spellChecker.TestWord(strToCheckLTest))
                                                             {
-                                                                isValidChina = true;
+                                                                blnPartsKnown = true;
                                                             }
                                                         }
                                                         if (strCheckIfTest.Substring((iLenCheckTest - 3), 3) == ResourceLoader.ResolveString(1376171447))
                                                         {
                                                             string strToCheckLTest = strCheckIfTest.Substring(0, (iLenCheckTest - 3));
-                                                            if (spell30.TestWord(strToCheckLTest))
+                                                            if (spellChecker.TestWord(strToCheckLTest))
                                                             {
-                                                                isValidChina = true;
+                                                                blnPartsKnown = true;
                                                             }
                                                         }
                                                     }
                                                 }
                                             }
 
-                                            if (isValidChina == false)
+                                            if (blnPartsKnown == false)
                                             {
                                                 TextAdjuster checkNum = new TextAdjuster(strCheckIfTest);
 
                                                 if (checkNum.IsNumeric() == true)
                                                 {
-                                                    isValidChina = true;
+                                                    blnPartsKnown = true;
                                                 }
                                                 else
                                                 {
-                                                    isValidChina = false;
+                                                    blnPartsKnown = false;
                                                     break;
                                                 }
                                             }
@@ -3095,7 +3095,7 @@ namespace TorvoTor.PerfectIt.Tests
                                     }
                                 }
 
-                                if (isValidChina == false)
+                                if (blnPartsKnown == false)
                                 {
                                     string strJustLowered = strToTestDash.ToLower();
                                     if (ResourceLoader.ResolveString(1376198585).IndexOf(ResourceLoader.ResolveString(1376140962) + strJustLowered + ResourceLoader.ResolveString(1376140962)) == -1)
@@ -3184,7 +3184,7 @@ namespace TorvoTor.PerfectIt.Tests
                             }
 
                             oDict.Dispose();
-                            spell30.Dispose();
+                            spellChecker.Dispose();
                         }
                         catch
                         {
