@@ -851,7 +851,7 @@ namespace TorvoTor.PerfectIt.Tests
         /// </summary>
         public bool CheckTitleIsReallyATable(string strWordsThatMeanFigure)
         {
-            bool blnGoththeLot = false;
+            bool blnNotListed = false;
 
             if (!string.IsNullOrEmpty(strStartText))
             {
@@ -859,19 +859,19 @@ namespace TorvoTor.PerfectIt.Tests
 
                 if (strWordsThatMeanFigure.IndexOf(ResourceLoader.ResolveString(1376140962) + strUp + ResourceLoader.ResolveString(1376140962)) == -1)
                 {
-                    blnGoththeLot = true;
+                    blnNotListed = true;
                 }
                 else
                 {
-                    blnGoththeLot = false;
+                    blnNotListed = false;
                 }
             }
             else
             {
-                blnGoththeLot = true;
+                blnNotListed = true;
             }
 
-            return blnGoththeLot;
+            return blnNotListed;
         }
 
         public int RomanToArabic()
@@ -1051,10 +1051,10 @@ namespace TorvoTor.PerfectIt.Tests
         public bool ThereAreWildcards()
         {
             bool blnToReturn = false;
-            string strULRT = ResourceLoader.ResolveString(1376198871);
-            Regex sULRT = new Regex(strULRT);
-            MatchCollection mcULRT = sULRT.Matches(strStartText);
-            if (mcULRT.Count > 0)
+            string strPattern = ResourceLoader.ResolveString(1376198871);
+            Regex rgxPattern = new Regex(strPattern);
+            MatchCollection mcPattern = rgxPattern.Matches(strStartText);
+            if (mcPattern.Count > 0)
             {
                 blnToReturn = true;
             }
@@ -1065,10 +1065,10 @@ namespace TorvoTor.PerfectIt.Tests
         public bool CheckNoRegex()
         {
             bool blnToReturn = false;
-            string strULRT = ResourceLoader.ResolveString(1376198718);
-            Regex sULRT = new Regex(strULRT);
-            MatchCollection mcULRT = sULRT.Matches(strStartText);
-            if (mcULRT.Count > 0)
+            string strPattern = ResourceLoader.ResolveString(1376198718);
+            Regex rgxPattern = new Regex(strPattern);
+            MatchCollection mcPattern = rgxPattern.Matches(strStartText);
+            if (mcPattern.Count > 0)
             {
                 blnToReturn = true;
             }
@@ -1082,10 +1082,10 @@ namespace TorvoTor.PerfectIt.Tests
         /// </summary>
         public bool CheckNoURL()
         {
-            int iTotalLength = 0;
+            int iCharCode = 0;
             bool blnToReturn = false; //short to say YES there are no URLs
-            string strRobin2 = string.Empty;
-            char cBanana = 'A';
+            string strEndChar = string.Empty;
+            char cEndChar = 'A';
             if (strStartText.Length > 0)
             {
                 blnToReturn = true;
@@ -1096,15 +1096,15 @@ namespace TorvoTor.PerfectIt.Tests
                 {
                     if (iCounterPlace == 1)
                     {
-                        strRobin2 = strStartText.Substring(0, 1);
+                        strEndChar = strStartText.Substring(0, 1);
                     }
                     else
                     {
-                        strRobin2 = strStartText.Substring((strStartText.Length - 1), 1);
+                        strEndChar = strStartText.Substring((strStartText.Length - 1), 1);
                     }
-                    cBanana = Convert.ToChar(strRobin2);
-                    iTotalLength = cBanana;
-                    switch (iTotalLength)
+                    cEndChar = Convert.ToChar(strEndChar);
+                    iCharCode = cEndChar;
+                    switch (iCharCode)
                     {
                         case 47: //Slash at the start and at the end
                             if (iCounterPlace == 1)
@@ -2261,7 +2261,7 @@ namespace TorvoTor.PerfectIt.Tests
             if (!string.IsNullOrEmpty(strStartText))
             {
 
-                int iLength = Convert.ToInt32(Convert.ToChar(strStartText.Substring(0, 1)));
+                int iFirstCharCode = Convert.ToInt32(Convert.ToChar(strStartText.Substring(0, 1)));
 
                 TextAdjuster oCharacter = new TextAdjuster(strStartText);
 
@@ -2271,7 +2271,7 @@ namespace TorvoTor.PerfectIt.Tests
                 }
                 else
                 {
-                    if (iLength == 8226 || iLength == 9632) //Bullets
+                    if (iFirstCharCode == 8226 || iFirstCharCode == 9632) //Bullets
                     {
                         if (strStartText.Length < 3)
                         {
@@ -2303,8 +2303,8 @@ namespace TorvoTor.PerfectIt.Tests
                                 {
                                     if (strStartText.IndexOf(ResourceLoader.ResolveString(1376140629)) > -1)
                                     {
-                                        TextAdjuster textBoat = new TextAdjuster(strStartText.Substring(strStartText.IndexOf(ResourceLoader.ResolveString(1376140629)) + 1, strStartText.Length - strStartText.IndexOf(ResourceLoader.ResolveString(1376140629)) - 1));
-                                        retVal = textBoat.IsNumeric();
+                                        TextAdjuster textAfterSeparator = new TextAdjuster(strStartText.Substring(strStartText.IndexOf(ResourceLoader.ResolveString(1376140629)) + 1, strStartText.Length - strStartText.IndexOf(ResourceLoader.ResolveString(1376140629)) - 1));
+                                        retVal = textAfterSeparator.IsNumeric();
                                     }
                                     else
                                     {
