@@ -950,9 +950,7 @@ namespace TorvoTor.PerfectIt.Tests
 
             strStartText = strStartText.ToUpper();
 
-            string strReturn = strStartText;
-
-            return strReturn;
+            return strStartText;
         }
 
         /// <summary>
@@ -1012,9 +1010,7 @@ namespace TorvoTor.PerfectIt.Tests
             }
 
 
-            string strReturn = strStartText;
-
-            return strReturn;
+            return strStartText;
         }
 
         /// <summary>
@@ -1040,9 +1036,7 @@ namespace TorvoTor.PerfectIt.Tests
                 strStartText = strStartText.Replace(ResourceLoader.ResolveString(1376199622), string.Empty);
             }
 
-            string strToReturn = strStartText;
-
-            return strToReturn;
+            return strStartText;
         }
 
         /// <summary>
@@ -1852,8 +1846,7 @@ namespace TorvoTor.PerfectIt.Tests
                 }
             }
 
-            string strAnswer = @strPotentialText;
-            return strAnswer;
+            return strPotentialText;
         }
 
         /// <summary>
@@ -1912,9 +1905,7 @@ namespace TorvoTor.PerfectIt.Tests
                 strStartText = strStartText.Replace(Convert.ToString(Convert.ToChar(2)), string.Empty);
             }
 
-            string strToReturn = strStartText;
-
-            return strToReturn;
+            return strStartText;
         }
 
         /// <summary>
@@ -2040,8 +2031,7 @@ namespace TorvoTor.PerfectIt.Tests
 
             }
 
-            string strReturn = strRange;
-            return strReturn;
+            return strRange;
         }
 
         /// <summary>
