@@ -1331,39 +1331,39 @@ namespace TorvoTor.PerfectIt.Tests
                 InputSentenceText = strTemp;
             }
 
-            for (int tPlaceholder = 0; tPlaceholder < 2; tPlaceholder++)
+            for (int iPass = 0; iPass < 2; iPass++)
             {
 
                 //Strip control marks.
-                string strHTMLType = string.Empty;
-                if (tPlaceholder == 0)
+                string strToStrip = string.Empty;
+                if (iPass == 0)
                 {
-                    strHTMLType = string.Copy(InputSentenceText);
+                    strToStrip = string.Copy(InputSentenceText);
                 }
                 else
                 {
-                    strHTMLType = string.Copy(CentralWord);
+                    strToStrip = string.Copy(CentralWord);
                 }
 
                 // Word field, cell and paragraph marks are removed from both the sentence and the
                 // central word before comparing, so the two match as plain text.
-                strHTMLType = strHTMLType.Replace(Convert.ToString((char)14), string.Empty);
-                strHTMLType = strHTMLType.Replace(Convert.ToString((char)11), string.Empty);
-                strHTMLType = strHTMLType.Replace(Convert.ToString((char)12), string.Empty);
-                strHTMLType = strHTMLType.Replace(Convert.ToString((char)13), string.Empty);
-                strHTMLType = strHTMLType.Replace(Convert.ToString((char)7), string.Empty);
-                strHTMLType = strHTMLType.Replace(Convert.ToString((char)2), string.Empty);
-                strHTMLType = strHTMLType.Replace(Convert.ToString((char)160), ResourceLoader.ResolveString(1376139296));
+                strToStrip = strToStrip.Replace(Convert.ToString((char)14), string.Empty);
+                strToStrip = strToStrip.Replace(Convert.ToString((char)11), string.Empty);
+                strToStrip = strToStrip.Replace(Convert.ToString((char)12), string.Empty);
+                strToStrip = strToStrip.Replace(Convert.ToString((char)13), string.Empty);
+                strToStrip = strToStrip.Replace(Convert.ToString((char)7), string.Empty);
+                strToStrip = strToStrip.Replace(Convert.ToString((char)2), string.Empty);
+                strToStrip = strToStrip.Replace(Convert.ToString((char)160), ResourceLoader.ResolveString(1376139296));
 
-                strHTMLType = strHTMLType.Trim();
+                strToStrip = strToStrip.Trim();
 
-                if (tPlaceholder == 0)
+                if (iPass == 0)
                 {
-                    InputSentenceText = string.Copy(strHTMLType);
+                    InputSentenceText = string.Copy(strToStrip);
                 }
                 else
                 {
-                    CentralWord = string.Copy(strHTMLType);
+                    CentralWord = string.Copy(strToStrip);
                 }
             }
 
@@ -1690,15 +1690,15 @@ namespace TorvoTor.PerfectIt.Tests
                     {
                         //The text passed in is not in the built text. Let's try and find it in the paragraph.
                         int perWordPos = InputSentenceText.IndexOf(CentralWord);
-                        int iFinalSpace = InputSentenceText.IndexOf(strTextAround, (perWordPos + 1));
-                        if (iFinalSpace > 0)
+                        int iAroundPos = InputSentenceText.IndexOf(strTextAround, (perWordPos + 1));
+                        if (iAroundPos > 0)
                         {
-                            int iFinalSpaceBegin = InputSentenceText.IndexOf(ResourceLoader.ResolveString(1376139296), (iFinalSpace + strTextAround.Length));
+                            int iSpaceAfter = InputSentenceText.IndexOf(ResourceLoader.ResolveString(1376139296), (iAroundPos + strTextAround.Length));
 
-                            int iTestFinalSpace = InputSentenceText.LastIndexOf(ResourceLoader.ResolveString(1376139296), iFinalSpace);
-                            if ((iFinalSpaceBegin > 0) && (iTestFinalSpace > 0))
+                            int iSpaceBefore = InputSentenceText.LastIndexOf(ResourceLoader.ResolveString(1376139296), iAroundPos);
+                            if ((iSpaceAfter > 0) && (iSpaceBefore > 0))
                             {
-                                strFoundText = InputSentenceText.Substring(iTestFinalSpace, (iFinalSpaceBegin - iTestFinalSpace)).Trim();
+                                strFoundText = InputSentenceText.Substring(iSpaceBefore, (iSpaceAfter - iSpaceBefore)).Trim();
                             }
                         }
                     }
@@ -1920,7 +1920,7 @@ namespace TorvoTor.PerfectIt.Tests
             bool blnIsCharWorthy = false;
 
             string strVariable = strStartText;
-            bool blnNoBeginningAtAll = false;
+            bool blnRunStarted = false;
             for (int iCounter = 0; iCounter < strVariable.Length; iCounter++)
             {
                 blnIsCharWorthy = false;
@@ -1945,21 +1945,21 @@ namespace TorvoTor.PerfectIt.Tests
                         }
                         else
                         {
-                            int iVariableCheck = Convert.ToInt32(Convert.ToChar(strVariable.Substring(iCounter, 1)));
-                            if (iVariableCheck == 247)
+                            int iCharCode = Convert.ToInt32(Convert.ToChar(strVariable.Substring(iCounter, 1)));
+                            if (iCharCode == 247)
                             {
                                 blnIsCharWorthy = false;
                             }
                             else
                             {
-                                if (iVariableCheck == 152)
+                                if (iCharCode == 152)
                                 {
                                     blnIsCharWorthy = false;
                                 }
                                 else
                                 {
-                                    if (((iVariableCheck >= 128) && (iVariableCheck <= 154)) || ((iVariableCheck >= 160) && (iVariableCheck <= 165))
-                                        || ((iVariableCheck >= 192) && (iVariableCheck <= 255)))
+                                    if (((iCharCode >= 128) && (iCharCode <= 154)) || ((iCharCode >= 160) && (iCharCode <= 165))
+                                        || ((iCharCode >= 192) && (iCharCode <= 255)))
                                     {
                                         blnIsCharWorthy = true;
                                     }
@@ -1967,9 +1967,9 @@ namespace TorvoTor.PerfectIt.Tests
                                     {
                                         // An opening bracket may start the run but ends it once
                                         // the run has begun.
-                                        if (iVariableCheck == 40) //bracket
+                                        if (iCharCode == 40) //bracket
                                         {
-                                            if (blnNoBeginningAtAll == false)
+                                            if (blnRunStarted == false)
                                             {
                                                 blnIsCharWorthy = true;
                                             }
@@ -1980,21 +1980,21 @@ namespace TorvoTor.PerfectIt.Tests
                                         }
                                         else
                                         {
-                                            if (iVariableCheck == 8217) //apostrophe
+                                            if (iCharCode == 8217) //apostrophe
                                             {
                                                 blnIsCharWorthy = true;
                                             }
                                             else
                                             {
-                                                if (iVariableCheck == 39) //apostrophe
+                                                if (iCharCode == 39) //apostrophe
                                                 {
                                                     blnIsCharWorthy = true;
                                                 }
                                                 else
                                                 {
-                                                    if (blnNoBeginningAtAll == false)
+                                                    if (blnRunStarted == false)
                                                     {
-                                                        if (iVariableCheck > 32)
+                                                        if (iCharCode > 32)
                                                         {
                                                             strRange = strVariable.Substring(iCounter, 1);
                                                             break;
@@ -2009,15 +2009,15 @@ namespace TorvoTor.PerfectIt.Tests
                         }
                     }
                 }
-                if (blnNoBeginningAtAll == false)
+                if (blnRunStarted == false)
                 {
                     if (blnIsCharWorthy == true)
                     {
-                        blnNoBeginningAtAll = true;
+                        blnRunStarted = true;
                     }
                 }
 
-                if (blnNoBeginningAtAll == true)
+                if (blnRunStarted == true)
                 {
                     if (blnIsCharWorthy == true)
                     {
@@ -2363,24 +2363,24 @@ namespace TorvoTor.PerfectIt.Tests
         /// </summary>
         public int GetParaSize(int lngWordsInPara = 0)
         {
-            int iWordsInLocalSentMainly = 0;
-            int iSuggestedDefault = 0;
+            int iSentences = 0;
+            int iWordCount = 0;
             string[] arrMainWord;
             if (lngWordsInPara > 0)
             {
-                iSuggestedDefault = lngWordsInPara;
+                iWordCount = lngWordsInPara;
             }
             else
             {
                 arrMainWord = new string[1];
                 arrMainWord = strStartText.Split();
-                iSuggestedDefault = arrMainWord.GetLength(0);
+                iWordCount = arrMainWord.GetLength(0);
             }
             int iCounterChar = strStartText.Length;
             string strPreCut = string.Copy(strStartText);
             bool blnIsCapital = false;
             int iPlaceCounter = 0;
-            if (iSuggestedDefault < 100)
+            if (iWordCount < 100)
             {
                 int iPlaceEX = 0;
                 int iPlaceGrave = 0;
@@ -2446,7 +2446,7 @@ namespace TorvoTor.PerfectIt.Tests
                         {
                             if (iPlace > 10)
                             {
-                                iWordsInLocalSentMainly++;
+                                iSentences++;
                             }
 
                             break;
@@ -2492,14 +2492,14 @@ namespace TorvoTor.PerfectIt.Tests
                             if (blnIsCapital == true)
                             {
                                 iPlaceCounter = 0;
-                                iWordsInLocalSentMainly++;
+                                iSentences++;
                             }
                             else
                             {
                                 iPlaceCounter = iPlaceCounter + iPlace;
                             }
 
-                            if (iWordsInLocalSentMainly > 2)
+                            if (iSentences > 2)
                             {
                                 break;
                             }
@@ -2547,8 +2547,8 @@ namespace TorvoTor.PerfectIt.Tests
                                 {
                                     if ((iPlaceCounter + iPlace) > 10)
                                     {
-                                        iWordsInLocalSentMainly++;
-                                        if (iWordsInLocalSentMainly > 1)
+                                        iSentences++;
+                                        if (iSentences > 1)
                                         {
                                             break;
                                         }
@@ -2560,11 +2560,11 @@ namespace TorvoTor.PerfectIt.Tests
                     }
                     else
                     {
-                        if (iWordsInLocalSentMainly != 0)
+                        if (iSentences != 0)
                         {
                             if ((strPreCut.Length > 10))
                             {
-                                iWordsInLocalSentMainly++;
+                                iSentences++;
                             }
                         }
                         break;
@@ -2573,17 +2573,17 @@ namespace TorvoTor.PerfectIt.Tests
             }
             else
             {
-                iWordsInLocalSentMainly = 3;
+                iSentences = 3;
             }
 
             int nReturn = 0;
 
-            if (iWordsInLocalSentMainly >= 2)
+            if (iSentences >= 2)
             {
                 nReturn = 1;
             }
 
-            if (iSuggestedDefault >= 40)
+            if (iWordCount >= 40)
             {
                 nReturn = nReturn + 2;
             }
