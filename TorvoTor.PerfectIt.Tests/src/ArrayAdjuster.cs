@@ -135,7 +135,7 @@ namespace TorvoTor.PerfectIt.Tests
 				}
 			}
 
-			for (int intOuter = (int)'A'; intOuter <= (int)'Z'; intOuter++)
+			for (int intOuter = 'A'; intOuter <= 'Z'; intOuter++)
 			{
 				chrCurrentLetter = (char)intOuter;
 				int intItemsThisLetter = 0;
