@@ -12,60 +12,59 @@ namespace TorvoTor.PerfectIt.Tests
 
 		/// <summary>
 		/// When the range end passes the current graphics boundary, the paragraph is marked FIGURE
-		/// and lngPresentLevel moves past every boundary that the end also reaches. The method
+		/// and lngGraphicsIndex moves past every boundary that the end also reaches. The method
 		/// returns true whenever a paragraph was marked.
 		/// </summary>
-		public bool addToGraphicsArray(int[] arrGraphicsRanges, int[] arrParaFigures, int lngEndOfRange, ref int lngPresentLevel, int lngParaLevel)
+		public bool addToGraphicsArray(int[] arrGraphicsRanges, int[] arrParaFigures, int lngEndOfRange, ref int lngGraphicsIndex, int lngParaIndex)
 		{
 			const int FIGURE = 30;
-			int LngLocalParaLevel = lngParaLevel;
 			bool fnAddToGraphicsArray = false;
-			int lngLocalMinus3 = 0;
-			if (lngEndOfRange <= arrGraphicsRanges[lngPresentLevel])
+			int lngSkipCount = 0;
+			if (lngEndOfRange <= arrGraphicsRanges[lngGraphicsIndex])
 			{
 			}
 			else
 			{
-				arrParaFigures[LngLocalParaLevel] = FIGURE;
-				lngPresentLevel = lngPresentLevel + 1;
+				arrParaFigures[lngParaIndex] = FIGURE;
+				lngGraphicsIndex = lngGraphicsIndex + 1;
 				fnAddToGraphicsArray = true;
 				// Up to 41 further boundaries are skipped. For example, with boundaries {5, 10,
 				// 12, 20}, level 0 and end 12, the level becomes 1, the loop skips 10 and 12 and
 				// stops at 20, and the final level is 1 + 2 = 3.
 				for (int lngLocalUP = 0; lngLocalUP <= 40; lngLocalUP++)
 				{
-					// Reaching the end of arrGraphicsRanges stops the skip, so lngPresentLevel can
+					// Reaching the end of arrGraphicsRanges stops the skip, so lngGraphicsIndex can
 					// end equal to the array length.
-					if (lngPresentLevel + lngLocalUP >= arrGraphicsRanges.GetLength(0))
+					if (lngGraphicsIndex + lngLocalUP >= arrGraphicsRanges.GetLength(0))
 					{
-						lngLocalMinus3 = lngLocalUP;
+						lngSkipCount = lngLocalUP;
 						break;
 					}
-					else if (lngEndOfRange >= arrGraphicsRanges[lngPresentLevel + lngLocalUP])
+					else if (lngEndOfRange >= arrGraphicsRanges[lngGraphicsIndex + lngLocalUP])
 					{
-						lngLocalMinus3 = lngLocalUP;
+						lngSkipCount = lngLocalUP;
 					}
 					else
 					{
-						lngLocalMinus3 = lngLocalUP;
+						lngSkipCount = lngLocalUP;
 						break;
 					}
 				}
-				lngPresentLevel = lngPresentLevel + lngLocalMinus3;
+				lngGraphicsIndex = lngGraphicsIndex + lngSkipCount;
 				return fnAddToGraphicsArray;
 			}
 			// An end exactly on the boundary marks the following paragraph instead, and only if
 			// that index fits inside arrParaFigures.
-			if (lngEndOfRange == arrGraphicsRanges[lngPresentLevel])
+			if (lngEndOfRange == arrGraphicsRanges[lngGraphicsIndex])
 			{
-				if (LngLocalParaLevel + 1 < arrParaFigures.GetLength(0))
+				if (lngParaIndex + 1 < arrParaFigures.GetLength(0))
 				{
-					arrParaFigures[LngLocalParaLevel + 1] = FIGURE;
-					lngPresentLevel = lngPresentLevel + 1;
+					arrParaFigures[lngParaIndex + 1] = FIGURE;
+					lngGraphicsIndex = lngGraphicsIndex + 1;
 					fnAddToGraphicsArray = true;
-					// lngLocalMinus3 is always 0 on this path, so only the earlier increment
+					// lngSkipCount is always 0 on this path, so only the earlier increment
 					// changes the level.
-					lngPresentLevel = lngPresentLevel + lngLocalMinus3;
+					lngGraphicsIndex = lngGraphicsIndex + lngSkipCount;
 				}
 			}
 			return fnAddToGraphicsArray;
@@ -77,7 +76,7 @@ namespace TorvoTor.PerfectIt.Tests
 		/// </summary>
 		public int fnClassifyListType(string strListString)
 		{
-			const char LIST_SYMBOL_3 = (char) 160;
+			const char NON_BREAKING_SPACE = (char) 160;
 
 			string strLocalListLabel = string.Copy(strListString);
 
@@ -86,12 +85,11 @@ namespace TorvoTor.PerfectIt.Tests
 			strLocalListLabel = strLocalListLabel.Replace(ResourceLoader.ResolveString(1376140629), string.Empty);
 			// Character 160 is the non-breaking space, which is removed together with the other
 			// label strings before the label is trimmed.
-			strLocalListLabel = strLocalListLabel.Replace(Convert.ToString(LIST_SYMBOL_3), string.Empty);
+			strLocalListLabel = strLocalListLabel.Replace(Convert.ToString(NON_BREAKING_SPACE), string.Empty);
 
 			strLocalListLabel = strLocalListLabel.Trim();
 
 			int intAsciiCode = 1;
-			int fnClassifyListType;
 			if (!string.IsNullOrEmpty(strLocalListLabel))
 			{
 				intAsciiCode = Convert.ToInt32(Convert.ToChar(strLocalListLabel.Substring(0, 1)));
@@ -110,8 +108,7 @@ namespace TorvoTor.PerfectIt.Tests
 				}
 			}
 
-			fnClassifyListType = intAsciiCode;
-			return fnClassifyListType;
+			return intAsciiCode;
 		}
 
 		/// <summary>
@@ -180,7 +177,7 @@ namespace TorvoTor.PerfectIt.Tests
 				}
 				lngLocalEndPosition = bytCounterWordInParagraph1;
 			}
-			bool blnPunctuationIncluded = false;
+			bool blnFirstWordIsLabel = false;
 
 			// The second pass runs only when at least two more words follow the first word.
 			if (bytCounterWordInParagraph + 1 <= arrSplitandReduce.GetUpperBound(0) - 1)
@@ -188,7 +185,7 @@ namespace TorvoTor.PerfectIt.Tests
 				if (strWord.Length == 1)
 				{
 					// The 'first word' is one letter long and could be a number or a text symbol
-					blnPunctuationIncluded = true;
+					blnFirstWordIsLabel = true;
 				}
 				else if (!string.IsNullOrEmpty(strWord))
 				{
@@ -196,7 +193,7 @@ namespace TorvoTor.PerfectIt.Tests
 					if (objClassifyingNumberOrWord.IsNumeric())
 					{
 						// The first word in the sentence is a number or starts with a number and doesn't need further logic
-						blnPunctuationIncluded = true;
+						blnFirstWordIsLabel = true;
 					}
 					else
 					{
@@ -214,13 +211,13 @@ namespace TorvoTor.PerfectIt.Tests
 						objClassifyingNumberOrWord = new TextAdjuster(strWord);
 						if (objClassifyingNumberOrWord.LettersAllRoman(false))
 						{
-							blnPunctuationIncluded = true;
+							blnFirstWordIsLabel = true;
 						}
 					}
 				}
 			}
 
-			if (blnPunctuationIncluded)
+			if (blnFirstWordIsLabel)
 			{
 				// NOTE:  I'm only going to accept a single punctuation mark after the first word listed as an instance of a <termterm><punctuation>
 				//   description list and not :<space>; this is because, if the <term> term is preceded at all by any text, the punctuation mark will be a colon
@@ -268,18 +265,18 @@ namespace TorvoTor.PerfectIt.Tests
 					{
 						if (strListNumber.IndexOf(ResourceLoader.ResolveString(1376139445)) == -1)
 						{
-							int arrLetterCounter = 0;
+							int intSeparatorCount = 0;
 							int lngLocalLoop = 0;
 							while (lngLocalLoop < strListNumber.Length)
 							{
 								if (strListNumber.Substring(lngLocalLoop, 1) == ResourceLoader.ResolveString(1376140629))
 								{
-									arrLetterCounter++;
+									intSeparatorCount++;
 								}
 								lngLocalLoop++;
 							}
 
-							bytListLevel = 1 + arrLetterCounter;
+							bytListLevel = 1 + intSeparatorCount;
 						}
 					}
 				}
@@ -309,7 +306,7 @@ namespace TorvoTor.PerfectIt.Tests
 		public int GetFirstCharacterForFontTest(string fnOrigStringText, string[] fnArrSplitEachPara, ref bool blnCertainlyNotSplit, string fnStrExclusionList)
 		{
 			int fnGetFirstCharacterForFontTest = 0;
-			int lngActualEndOfFirstBoldWord = 0;
+			int lngFirstWordPosition = 0;
 			try
 			{
 				if (fnOrigStringText.Length > 15)
@@ -467,23 +464,23 @@ namespace TorvoTor.PerfectIt.Tests
 						}
 
 						// As it is, the test only relies on location of first paragraph.
-						lngActualEndOfFirstBoldWord = fnOrigStringText.IndexOf(strfirstword + ResourceLoader.ResolveString(1376139296)) + 1;
+						lngFirstWordPosition = fnOrigStringText.IndexOf(strfirstword + ResourceLoader.ResolveString(1376139296)) + 1;
 						// IndexOf returns -1 when the word is not found, so adding 1 gives 0. In
 						// that case the search is repeated without the trailing string.
-						if (lngActualEndOfFirstBoldWord == 0)
+						if (lngFirstWordPosition == 0)
 						{
-							lngActualEndOfFirstBoldWord = fnOrigStringText.IndexOf(strfirstword) + 1;
+							lngFirstWordPosition = fnOrigStringText.IndexOf(strfirstword) + 1;
 						}
 					}
 					else
 					{
 						// A single-element split gives position 2.
-						lngActualEndOfFirstBoldWord = 2;
+						lngFirstWordPosition = 2;
 					}
 
-					if (lngActualEndOfFirstBoldWord > 0)
+					if (lngFirstWordPosition > 0)
 					{
-						fnGetFirstCharacterForFontTest = lngActualEndOfFirstBoldWord;
+						fnGetFirstCharacterForFontTest = lngFirstWordPosition;
 					}
 					else
 					{
@@ -515,7 +512,6 @@ namespace TorvoTor.PerfectIt.Tests
 			//  Bold and Italics as referring to the first 3 bits and Bold + Italics + Underline as referring to the second 3 (i.e., 32-count).
 
 			int fnFormattingToByte = 0;
-			int lngFormattingToByte;
 			int intStringConvert = Convert.ToInt32(strInput);
 
 			// The nested range tests only split the search; each leaf switch matches exact flag
@@ -674,8 +670,7 @@ namespace TorvoTor.PerfectIt.Tests
 				}
 			}
 
-			lngFormattingToByte = fnFormattingToByte;
-			return lngFormattingToByte;
+			return fnFormattingToByte;
 		}
 
 		/// <summary>
@@ -686,12 +681,10 @@ namespace TorvoTor.PerfectIt.Tests
 		/// </summary>
 		public int CheckKeyWords(string strWordIn, string strUpperCaseFirstWord, int lngParaSize, string strTheParaText, ref int FnlngLocateAbbrevHeader, ref int FnlngLocateGlossary, ref int FnlngReferenceHeaderParagraphNumber, int FnLngParaNumber, int lngTopExpected)
 		{
-			int fnCheckKeyWords = 0;
-
 			const int FNCONSTNONE = 0;
 			const int FNCONSTGLOSSARY_OPEN = 25;
 			const int FNCONSTREFERENCE = 26;
-			const int FNCONSTIMPORTANT = 27;
+			const int FNCONSTABBREVIATION_LIST = 27;
 
 			int lngLocalTest = FNCONSTNONE;
 			string strNoteWordIn = strWordIn.ToUpper();
@@ -761,7 +754,7 @@ namespace TorvoTor.PerfectIt.Tests
 							{
 								if (strTheParaText.IndexOf(ResourceLoader.ResolveString(1376141852)) != -1)
 								{
-									lngLocalTest = lngLocalTest = FNCONSTREFERENCE;
+									lngLocalTest = FNCONSTREFERENCE;
 								}
 							}
 						}
@@ -790,7 +783,7 @@ namespace TorvoTor.PerfectIt.Tests
 				case More.WORDOPTION_ABBREVIATIONS.ABBRVLISTS:
 					if (lngParaSize < 30)
 					{
-						lngLocalTest = FNCONSTIMPORTANT;
+						lngLocalTest = FNCONSTABBREVIATION_LIST;
 					}
 					break;
 				default:
@@ -810,8 +803,7 @@ namespace TorvoTor.PerfectIt.Tests
 				FnlngLocateAbbrevHeader = FnLngParaNumber;
 			}
 
-			fnCheckKeyWords = lngLocalTest;
-			return fnCheckKeyWords;
+			return lngLocalTest;
 		}
 
 		// MAIN LOGIC
@@ -896,10 +888,10 @@ namespace TorvoTor.PerfectIt.Tests
 							arrLowerAndUpperTableBounds[(arrIntegerConditions[intLoopingCounter, 9]), 1] = intLoopingCounter;
 							if (arrIntegerConditions[intLoopingCounter, 10] > 0)
 							{
-								int intReiterationCounter = arrIntegerConditions[intLoopingCounter, 10];
+								int intShading = arrIntegerConditions[intLoopingCounter, 10];
 								// The scan looks back at most 6 paragraphs. It passes over
-								// captions, and over encapsulating rows that carry the same repeat
-								// count in column 10. It stops at the first paragraph outside a
+								// captions, and over encapsulating rows that carry the same shading
+								// in column 10. It stops at the first paragraph outside a
 								// table, or at paragraph 0.
 								for (int intCounterAlign = 1; intCounterAlign <= 6; intCounterAlign++)
 								{
@@ -911,7 +903,7 @@ namespace TorvoTor.PerfectIt.Tests
 											continue;
 										}
 										else if (arrExpectedType[intLoopingCounter - intCounterAlign] == ENCAPSULATING &&
-											arrByteConditions[(intLoopingCounter - intCounterAlign), 2] >= 1 && intReiterationCounter == arrIntegerConditions[(intLoopingCounter - intCounterAlign), 10])
+											arrByteConditions[(intLoopingCounter - intCounterAlign), 2] >= 1 && intShading == arrIntegerConditions[(intLoopingCounter - intCounterAlign), 10])
 										{
 											continue;
 										}
