@@ -7,8 +7,8 @@ namespace TorvoTor.PerfectIt.Tests
     {
         public void HeaderSort(ref int[] arrConfirmedType,ref int[] arrExpectedType,int intNumberofParagraphs, int[,] arrIntegerConditions, int[,] arrByteConditions, bool[] arrBooleanFormattedLikeParagraph, int[] intParagraphFontSize, int[] arrLngHighestColumnPerTable, bool[] arrBlnNumbersInTable, int[,] arrTableFormat, int intNumberOfParagraphFormats, string[,] arrStringConditions, ref int[,] arrIntegerHeaderDescriptions, int[] arrLngHighestRowPerTable,int[,] arrLowerAndUpperTableBounds, int[] intParagraphJustification,int[] bytNumberingCheck,int[] intParagraphHeadingLevel,ref int lngCountHeader,int[] intParagraphListLevel,ref int[] arrHeaderPerPara)
         {
-            double[] arrSolution = new double[intNumberofParagraphs + 1];
-            int intMaxSingleInflatingValue = Convert.ToInt32(intParagraphFontSize.Max());
+            double[] arrHeaderKeys = new double[intNumberofParagraphs + 1];
+            int intMaxFontSize = intParagraphFontSize.Max();
             double[] arrHeaders = new double[intNumberofParagraphs + 1];
             // Paragraphs are 1-based, and arrays sized intNumberofParagraphs + 1 leave index 0
             // unused. The loop stops one short of the last paragraph so that reading
@@ -462,43 +462,43 @@ namespace TorvoTor.PerfectIt.Tests
                             }
                             // Each of the following loops sets a description field only when the
                             // paragraph's value matches one of the document's paragraph formats.
-                            bool blnIsLevel = false;
+                            bool blnFormatMatch = false;
                             for (int intarray = 0; intarray <= intNumberOfParagraphFormats - 1; intarray++)
                             {
                                 if (arrByteConditions[intIncrementPara, 13] == intParagraphListLevel[intarray])
                                 {
-                                    blnIsLevel = true;
+                                    blnFormatMatch = true;
                                     break;
                                 }
                             }
-                            if (blnIsLevel == true)
+                            if (blnFormatMatch == true)
                             {
                                 arrIntegerHeaderDescriptions[intIncrementPara, 9] = arrByteConditions[intIncrementPara, 13];
                             }
-                            blnIsLevel = false;
+                            blnFormatMatch = false;
                             for (int intarray = 0; intarray <= intNumberOfParagraphFormats - 1; intarray++)
                             {
                                 if (arrByteConditions[intIncrementPara, 5] == bytNumberingCheck[intarray])
                                 {
-                                    blnIsLevel = true;
+                                    blnFormatMatch = true;
                                     break;
                                 }
                             }
-                            if (blnIsLevel == true)
+                            if (blnFormatMatch == true)
                             {
                                 arrIntegerHeaderDescriptions[intIncrementPara, 12] = 1;
                             }
-                            blnIsLevel = false;
+                            blnFormatMatch = false;
                             for (int intarray = 0; intarray <= intNumberOfParagraphFormats - 1; intarray++)
                             {
                                 if (arrByteConditions[intIncrementPara, 16] == intParagraphJustification[intarray])
                                 {
-                                    blnIsLevel = true;
+                                    blnFormatMatch = true;
 
                                     break;
                                 }
                             }
-                            if (blnIsLevel == true)
+                            if (blnFormatMatch == true)
                             {
 
                                 // A justification of 1 is stored as 1, and every other matching
@@ -512,7 +512,7 @@ namespace TorvoTor.PerfectIt.Tests
                                     arrIntegerHeaderDescriptions[intIncrementPara, 13] = 0;
                                 }
                             }
-                            blnIsLevel = false;
+                            blnFormatMatch = false;
                             if (arrByteConditions[intIncrementPara, 6] == 4)
                             {
                                 arrIntegerHeaderDescriptions[intIncrementPara, 15] = 1;
@@ -529,7 +529,7 @@ namespace TorvoTor.PerfectIt.Tests
                             // text. For example, with 0,0,1,1,0,0,0 and a key that is not zero,
                             // condition 11 of 12 and integer condition 3 of 2 are appended. That
                             // gives "0011000122", and removing zeros leaves 11122.
-                            string strconvert = Convert.ToString(arrIntegerHeaderDescriptions[intIncrementPara, 1]) +
+                            string strHeaderKey = Convert.ToString(arrIntegerHeaderDescriptions[intIncrementPara, 1]) +
                                                                  Convert.ToString(arrIntegerHeaderDescriptions[intIncrementPara, 5]) +
                                                                  Convert.ToString(arrIntegerHeaderDescriptions[intIncrementPara, 9]) +
                                                                  Convert.ToString(arrIntegerHeaderDescriptions[intIncrementPara, 12]) +
@@ -539,25 +539,25 @@ namespace TorvoTor.PerfectIt.Tests
                             // When every description field is zero, the font size is appended only
                             // if it exceeds the largest paragraph font size. A heading is then
                             // told apart by size alone.
-                            if (Convert.ToDouble(strconvert) != 0)
+                            if (Convert.ToDouble(strHeaderKey) != 0)
                             {
-                                strconvert = strconvert + Convert.ToString(arrByteConditions[intIncrementPara, 11]) + Convert.ToString(arrIntegerConditions[intIncrementPara, 3]);
+                                strHeaderKey = strHeaderKey + Convert.ToString(arrByteConditions[intIncrementPara, 11]) + Convert.ToString(arrIntegerConditions[intIncrementPara, 3]);
                             }
-                            else if (arrByteConditions[intIncrementPara, 11] > intMaxSingleInflatingValue)
+                            else if (arrByteConditions[intIncrementPara, 11] > intMaxFontSize)
                             {
-                                strconvert = strconvert + Convert.ToString(arrByteConditions[intIncrementPara, 11]);
+                                strHeaderKey = strHeaderKey + Convert.ToString(arrByteConditions[intIncrementPara, 11]);
                             }
                             // Zeros are removed before the conversion, so different layouts of the
                             // same non-zero digits give the same key.
-                            strconvert = strconvert.Replace("0", string.Empty);
-                            arrSolution[intIncrementPara] = strconvert.Length == 0 ? 0 : Convert.ToDouble(strconvert);
+                            strHeaderKey = strHeaderKey.Replace("0", string.Empty);
+                            arrHeaderKeys[intIncrementPara] = strHeaderKey.Length == 0 ? 0 : Convert.ToDouble(strHeaderKey);
                             bool blnHeaderNotFound = true;
                             // Paragraphs whose key is already in arrHeaders share that heading
                             // group. A new key gets the next number after lngCountHeader, so group
                             // numbers grow in order of first appearance.
                             for (int j = 0; j <= (intIncrementPara - 1); j++)
                             {
-                                if (arrSolution[intIncrementPara] == arrHeaders[j])
+                                if (arrHeaderKeys[intIncrementPara] == arrHeaders[j])
                                 {
                                     blnHeaderNotFound = false;
                                     arrHeaderPerPara[intIncrementPara] = j;
@@ -568,12 +568,12 @@ namespace TorvoTor.PerfectIt.Tests
                             {
                                 lngCountHeader = lngCountHeader + 1;
                                 arrHeaderPerPara[intIncrementPara] = lngCountHeader;
-                                arrHeaders[lngCountHeader] = arrSolution[intIncrementPara];
+                                arrHeaders[lngCountHeader] = arrHeaderKeys[intIncrementPara];
                             }
                             // Column 0 is set to 1 only when condition 1 is above 1, the paragraph
                             // is not confirmed as 10, and condition 4 is 1. Any other non-zero key
                             // gives 2, and a zero key gives 0.
-                            if (arrSolution[intIncrementPara] > 0)
+                            if (arrHeaderKeys[intIncrementPara] > 0)
                             {
                                 if (arrByteConditions[intIncrementPara, 1] > 1)
                                 {
