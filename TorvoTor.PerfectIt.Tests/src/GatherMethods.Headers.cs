@@ -47,7 +47,7 @@ namespace TorvoTor.PerfectIt.Tests
             int[] arrLongParFormatCount = new int[Size];
             
             int[] arrLongParType = new int[intNumberofParagraphs + 1];
-            int Curr = 0;
+            int intSlotsTaken = 0;
             int lngApp;
             string strParagraph;
             int lngHeaderNumber;
@@ -55,16 +55,14 @@ namespace TorvoTor.PerfectIt.Tests
             bool[] boolHeaderFormat;
             int intLoc;
             int intLoc2;
-            int intLoc3;
-            int intLoc4;
+            int intHighestType;
+            int intFormatIndex;
             TextAdjuster objStringAdjust;
-            bool bolCondition;
+            bool bolWrappedLabel;
             string strString;
 
-            int intLoc5;
-            int intMaxCount;
-
-            int intLoc8;
+            int intRunOffset;
+            int intMinFontSize;
             for (lngApp = 1; lngApp <= intNumberofParagraphs; lngApp++)
             {
                 if (arrExpectedType[lngApp] > 100)
@@ -98,12 +96,12 @@ namespace TorvoTor.PerfectIt.Tests
                 {
                     // A paragraph whose signature differs from its type's reference is moved to a
                     // separate slot. It reuses a slot that already holds the same signature, or
-                    // takes the first empty one. Curr counts the slots taken, and the loop bound
-                    // always allows one more slot than Curr.
+                    // takes the first empty one. intSlotsTaken counts the slots taken, and the loop bound
+                    // always allows one more slot than intSlotsTaken.
                     if (arrLongParType[lngApp] != arrLongParFormatCount[arrExpectedType[lngApp]])
                     {
                         lngHeaderNumber = 110 + lngCountHeader + 2;
-                        while (lngHeaderNumber <= 110 + lngCountHeader + 2 + Curr)
+                        while (lngHeaderNumber <= 110 + lngCountHeader + 2 + intSlotsTaken)
                         {
                             if (arrLongParFormatCount[lngHeaderNumber] == arrLongParType[lngApp])
                             {
@@ -115,7 +113,7 @@ namespace TorvoTor.PerfectIt.Tests
                             {
                                 arrExpectedType[lngApp] = lngHeaderNumber;
                                 arrLongParFormatCount[lngHeaderNumber] = arrLongParType[lngApp];
-                                Curr += 1;
+                                intSlotsTaken += 1;
                                 break;
                             }
                             lngHeaderNumber += 1;
@@ -126,9 +124,8 @@ namespace TorvoTor.PerfectIt.Tests
 
             boolHeaderFormat = new bool[intNumberofParagraphs + 1];
             lngHeaderNumber = 0;
-            // Despite its name, intMaxCount holds the smallest font size in the array. Min throws
-            // InvalidOperationException on an empty array.
-            intMaxCount = intParagraphFontSize.Min();
+            // Min throws InvalidOperationException on an empty array.
+            intMinFontSize = intParagraphFontSize.Min();
             for (lngApp = 1; lngApp <= intNumberofParagraphs; lngApp++)            
             {
                 if (arrIntegerHeaderDescriptions[lngApp, 0] == 1)
@@ -146,7 +143,7 @@ namespace TorvoTor.PerfectIt.Tests
                         else
                         {
                             arrExpectedType[lngApp] = 110 +
-                            lngCountHeader + Curr + 22 + arrHeaderPerPara[lngApp];
+                            lngCountHeader + intSlotsTaken + 22 + arrHeaderPerPara[lngApp];
                             boolHeaderFormat[lngApp] = true;
                             if (arrExpectedType[lngApp] > lngHeaderNumber)
                             {
@@ -170,7 +167,7 @@ namespace TorvoTor.PerfectIt.Tests
                             {
                                 if (arrIntegerHeaderDescriptions[lngApp, 20] == 1)
                                 {
-                                    if (arrByteConditions[lngApp, 11] >= intMaxCount)
+                                    if (arrByteConditions[lngApp, 11] >= intMinFontSize)
                                     {
                                         arrExpectedType[lngApp] = 110 +
                                         lngCountHeader + 1;
@@ -190,7 +187,7 @@ namespace TorvoTor.PerfectIt.Tests
                                 // different candidate types stay apart.
                                 arrExpectedType[lngApp] =
                                 110 + lngCountHeader
-                                + Curr
+                                + intSlotsTaken
                                 + 22
                                 + arrHeaderPerPara[lngApp]
                                 + lngCountHeader
@@ -415,25 +412,25 @@ namespace TorvoTor.PerfectIt.Tests
                         {
                             // Walks the known numbering formats in order. Stepping stops at the
                             // first format that equals the next paragraph's numbering value.
-                            for (intLoc4 = 0; intLoc4 < intNumberOfParagraphFormats; intLoc4++)
+                            for (intFormatIndex = 0; intFormatIndex < intNumberOfParagraphFormats; intFormatIndex++)
                             {
-                                if (bytNumberingCheck[intLoc4] == arrByteConditions[lngApp, 5])
+                                if (bytNumberingCheck[intFormatIndex] == arrByteConditions[lngApp, 5])
                                 {
                                     if (arrByteConditions[lngApp + 1, 5] > 0)
                                     {
                                         // Marks up to 25 following paragraphs that share the next
                                         // paragraph's numbering value as list items in both
                                         // arrays. A different numbering value ends the run.
-                                        for (intLoc5 = 1; intLoc5 <= 25; intLoc5 += 1)
+                                        for (intRunOffset = 1; intRunOffset <= 25; intRunOffset += 1)
                                         {
-                                            if (arrExpectedType[lngApp + intLoc5] == arrExpectedType[lngApp + 1] |
-                                                arrExpectedType[lngApp + intLoc5] == 14 |
-                                                arrExpectedType[lngApp + intLoc5] == 7)
+                                            if (arrExpectedType[lngApp + intRunOffset] == arrExpectedType[lngApp + 1] |
+                                                arrExpectedType[lngApp + intRunOffset] == 14 |
+                                                arrExpectedType[lngApp + intRunOffset] == 7)
                                             {
-                                                if (arrByteConditions[lngApp + intLoc5, 5] == arrByteConditions[lngApp + 1, 5])
+                                                if (arrByteConditions[lngApp + intRunOffset, 5] == arrByteConditions[lngApp + 1, 5])
                                                 {
-                                                    arrExpectedType[lngApp + intLoc5] = 7;
-                                                    arrConfirmedType[lngApp + intLoc5] = 7;
+                                                    arrExpectedType[lngApp + intRunOffset] = 7;
+                                                    arrConfirmedType[lngApp + intRunOffset] = 7;
                                                 }
                                                 else
                                                 {
@@ -444,7 +441,7 @@ namespace TorvoTor.PerfectIt.Tests
                                             {
                                                 if (arrExpectedType.GetUpperBound(0) >= 17)
                                                 {
-                                                    if (arrExpectedType[lngApp + intLoc5] != arrExpectedType[17])
+                                                    if (arrExpectedType[lngApp + intRunOffset] != arrExpectedType[17])
                                                     {
                                                         break;
                                                     }
@@ -457,7 +454,7 @@ namespace TorvoTor.PerfectIt.Tests
                                         break;
                                     }
                                 }
-                                if (bytNumberingCheck[intLoc4] == arrByteConditions[lngApp + 1, 5])
+                                if (bytNumberingCheck[intFormatIndex] == arrByteConditions[lngApp + 1, 5])
                                 {
                                     break;
                                 }
@@ -775,7 +772,7 @@ namespace TorvoTor.PerfectIt.Tests
                             }
                             else
                             {
-                                bolCondition = false;
+                                bolWrappedLabel = false;
                                 // Only first words under seven characters can qualify. The word
                                 // must start and end with the two resolved marker strings, and
                                 // what lies between them must be numeric or a single character. A
@@ -795,20 +792,20 @@ namespace TorvoTor.PerfectIt.Tests
                                               strString);
                                             if (objStringAdjust.IsNumeric())
                                             {
-                                                bolCondition = true;
+                                                bolWrappedLabel = true;
                                             }
                                             else
                                             {
                                                 if (strString.Length == 1)
                                                 {
-                                                    bolCondition = true;
+                                                    bolWrappedLabel = true;
                                                 }
                                             }
                                         }
                                     }
                                 }
 
-                                if (!bolCondition)
+                                if (!bolWrappedLabel)
                                 {
                                     arrLongParType[lngApp] =
                                     0;
@@ -851,9 +848,9 @@ namespace TorvoTor.PerfectIt.Tests
 
             intLoc = 0;
             // New format slots start just past the slots used by the first pass, at 110 +
-            // lngCountHeader + Curr + 2. intLoc counts the new slots for both headers and other
+            // lngCountHeader + intSlotsTaken + 2. intLoc counts the new slots for both headers and other
             // paragraphs, and the cap of 20 stops further slots from being taken.
-            intNumberOfParagraphFormats = 110 + lngCountHeader + Curr + 2;
+            intNumberOfParagraphFormats = 110 + lngCountHeader + intSlotsTaken + 2;
             lngHeaderNumber = lngHeaderNumber + 1;
             for (lngApp = 1;
                 lngApp <= intNumberofParagraphs; lngApp += 1)
@@ -951,7 +948,7 @@ namespace TorvoTor.PerfectIt.Tests
 
             // Finds the highest type between 100 and 999. The last array index is not included in
             // this scan.
-            intLoc3 = 0;
+            intHighestType = 0;
             for (intLoc2 = 0;
                 intLoc2 < arrExpectedType.GetUpperBound(0);
                 intLoc2 += 1)
@@ -960,9 +957,9 @@ namespace TorvoTor.PerfectIt.Tests
                 {
                     if (arrExpectedType[intLoc2] < 1000)
                     {
-                        if (arrExpectedType[intLoc2] > intLoc3)
+                        if (arrExpectedType[intLoc2] > intHighestType)
                         {
-                            intLoc3 = arrExpectedType[intLoc2];
+                            intHighestType = arrExpectedType[intLoc2];
                         }
                     }
                 }
@@ -980,11 +977,9 @@ namespace TorvoTor.PerfectIt.Tests
                     {
                         if (arrByteConditions[lngApp, 6] == 10 | arrByteConditions[lngApp, 6] == 6 |  arrByteConditions[lngApp, 6] == 7)
                         {
-                            intLoc8 =
-                            intNumberofParagraphs;
-                            if (arrByteConditions[intLoc8, 14] == 0 | arrByteConditions[intLoc8, 14] == 5 | arrByteConditions[intLoc8, 14] == 11)
+                            if (arrByteConditions[intNumberofParagraphs, 14] == 0 | arrByteConditions[intNumberofParagraphs, 14] == 5 | arrByteConditions[intNumberofParagraphs, 14] == 11)
                             {
-                                arrExpectedType[lngApp] = intLoc3 + 1;
+                                arrExpectedType[lngApp] = intHighestType + 1;
                             }
                         }
                     }
