@@ -32,7 +32,7 @@ namespace TorvoTor.PerfectIt.Tests
                             {
                                 if (arrFnByteConditions[i - 2, 1] == 0 && arrFnByteConditions[i - 1, 1] == 0 && arrFnByteConditions[i, 1] == 0)
                                 {
-                                    Boolean boolpara = false;
+                                    Boolean boolsweepall = false;
                                     // The type is saved before the three paragraphs are
                                     // overwritten, because the follow-up scan below compares
                                     // against the old value.
@@ -60,7 +60,7 @@ namespace TorvoTor.PerfectIt.Tests
                                             // 7 trigger the document-wide sweep from paragraph 3.
                                             if (j == 2)
                                             {
-                                                boolpara = true;
+                                                boolsweepall = true;
                                                 break;
                                             }
                                         }
@@ -70,7 +70,7 @@ namespace TorvoTor.PerfectIt.Tests
                                         }
                                     }
 
-                                    if (boolpara == true)
+                                    if (boolsweepall == true)
                                     {
                                         // This sweep starts at paragraph 3, so matching paragraphs
                                         // 1 and 2 keep their type.
@@ -102,7 +102,7 @@ namespace TorvoTor.PerfectIt.Tests
                     {
                         if (arrFnByteConditions[i, 20] == 1)
                         {
-                            Boolean hasspace = false;
+                            Boolean hasinnerdot = false;
                             // The dot must be neither the first nor the last character of the
                             // first word. For example, "1.2" qualifies, but ".5" and "1." do not.
                             // Only then can a 14 become TEXT (10).
@@ -110,10 +110,10 @@ namespace TorvoTor.PerfectIt.Tests
                             {
                                 if (arrFnStringSplitFirstWord[i].IndexOf(Convert.ToChar(".")) < arrFnStringSplitFirstWord[i].Length - 1)
                                 {
-                                    hasspace = true;
+                                    hasinnerdot = true;
                                 }
                             }
-                            if (hasspace == true)
+                            if (hasinnerdot == true)
                             {
                                 if (arrFnByteConditions[i, 1] > 0)
                                 {
@@ -589,34 +589,34 @@ namespace TorvoTor.PerfectIt.Tests
                                 {
                                     if (arrCountWordsPerPara[i] > 10)
                                     {
-                                        int inta = arrExpectedType[i];
+                                        int intOriginalType = arrExpectedType[i];
                                         // The comparison paragraph is the next one, or the one
                                         // after it when the next is an empty paragraph (17). Only
                                         // one empty paragraph is skipped.
-                                        int intb = 2;//other type not the same as the originating type if its not the first it is the second
+                                        int intCompareOffset = 2;//other type not the same as the originating type if its not the first it is the second
                                         if (arrExpectedType[i + 1] != 17)
                                         {
                                             //it is the first
-                                            intb = 1;
+                                            intCompareOffset = 1;
                                         }
 
-                                        if (arrExpectedType[i + intb] == 10)//If followed in the next para or 2 with TEXT
+                                        if (arrExpectedType[i + intCompareOffset] == 10)//If followed in the next para or 2 with TEXT
                                         {
                                             // The candidate becomes TEXT only if that following
                                             // TEXT paragraph has the same column 13 value.
-                                            if (arrByteConditions[i, 13] == arrByteConditions[i + intb, 13])
+                                            if (arrByteConditions[i, 13] == arrByteConditions[i + intCompareOffset, 13])
                                             {
                                                 arrExpectedType[i] = 10;
                                                 arrConfirmedType[i] = 10;
-                                                int intEnd = i + intb;
+                                                int intEnd = i + intCompareOffset;
 
                                                 // The forward walk starts at the TEXT paragraph
                                                 // itself, which is skipped by the type 10 check. It
                                                 // covers about 20 more paragraphs, reads up to index
-                                                // i + intb + 20, and stops at the first paragraph
+                                                // i + intCompareOffset + 20, and stops at the first paragraph
                                                 // that differs in column 5 or 13, type, full-stop,
                                                 // underline or bold.
-                                                for (int k = i + intb; k <= intEnd + 20; k++)
+                                                for (int k = i + intCompareOffset; k <= intEnd + 20; k++)
                                                 {
 
                                                     if (arrExpectedType[k] == 17)
@@ -640,9 +640,9 @@ namespace TorvoTor.PerfectIt.Tests
                                                                 }
 
                                                                 // Only paragraphs with the candidate's original type
-                                                                // (saved in inta before it was changed) are turned
+                                                                // (saved in intOriginalType before it was changed) are turned
                                                                 // into TEXT.
-                                                                if (arrExpectedType[k] == inta)
+                                                                if (arrExpectedType[k] == intOriginalType)
                                                                 {
                                                                     if (arrByteConditions[k, 10] == 0 || arrByteConditions[k, 10] == 32)
                                                                     {
@@ -703,7 +703,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                         {
                                                             if (arrByteConditions[i, 13] == arrByteConditions[i - intg, 13])
                                                             {
-                                                                if (arrExpectedType[i - intg] == inta)
+                                                                if (arrExpectedType[i - intg] == intOriginalType)
                                                                 {
                                                                     if (arrByteConditions[i - intg, 10] == 0 || arrByteConditions[i - intg, 10] == 32)
                                                                     {
@@ -802,8 +802,8 @@ namespace TorvoTor.PerfectIt.Tests
                                                 // saved first for the scan that follows.
                                                 if (arrExpectedType[i + intY] == arrExpectedType[i])
                                                 {
-                                                    int intInt10a = arrExpectedType[i];
-                                                    int intInt10b = arrExpectedType[i + intX];
+                                                    int intFirstType = arrExpectedType[i];
+                                                    int intSecondType = arrExpectedType[i + intX];
                                                     arrExpectedType[i] = 14;
                                                     arrExpectedType[i + intX] = 14;
                                                     arrConfirmedType[i] = 14;
@@ -819,7 +819,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                     // left alone but do not stop the scan.
                                                     for (int m = 1; m <= 20; m++)
                                                     {
-                                                        if (arrExpectedType[intk + m] == intInt10a || arrExpectedType[intk + m] == intInt10b)
+                                                        if (arrExpectedType[intk + m] == intFirstType || arrExpectedType[intk + m] == intSecondType)
                                                         {
                                                             if (arrByteConditions[intk + m, 6] == 2)
                                                             {
