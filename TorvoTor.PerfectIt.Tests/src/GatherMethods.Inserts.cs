@@ -30,7 +30,7 @@ namespace TorvoTor.PerfectIt.Tests
       // paragraphs as type 10. Index 0 of every array is never read.
       GatherMethods clsGather;
 
-      bool blnNonNumberFound = false;
+      bool blnBorderFits = false;
       string strCaptionLabelLocal = "Table";
       // This builds "TABLETABLETABLE", so a lookup of "TABLE" + word + "TABLE" matches only when
       // the upper-case word is "TABLE" or empty. Callers that lean on the empty case match every
@@ -44,7 +44,7 @@ namespace TorvoTor.PerfectIt.Tests
 
       while (lngBoxTableCounter <= lngTotalInserts) {
         if (!arrInsertsFound[lngBoxTableCounter, 1] && !arrInsertsFound[lngBoxTableCounter, 2]) {
-          int lngBoxOrTableNumber1 = arrBoxTableOrFigureNumber[lngBoxTableCounter];
+          int lngInsertKind = arrBoxTableOrFigureNumber[lngBoxTableCounter];
           int lngTopOfTable = arrTopAndBottomOfInserts[lngBoxTableCounter, 1];
 
           // The window runs from two paragraphs above the insert top to two below it, but starts
@@ -74,7 +74,7 @@ namespace TorvoTor.PerfectIt.Tests
               if (lngTablePara == lngTopOfTable + 1) {
                 // The single bar is a non-short-circuit OR. Both operands are plain comparisons,
                 // so the result is the same as with ||.
-                if ((lngBoxOrTableNumber1 == 3) | (lngBoxOrTableNumber1 == 1)) {
+                if ((lngInsertKind == 3) | (lngInsertKind == 1)) {
                   if (arrExpectedType[lngTopOfTable] == 17)
                     blnContinue = true;
                 } else {
@@ -86,7 +86,7 @@ namespace TorvoTor.PerfectIt.Tests
                 if (arrExpectedType[lngTopOfTable + 1] == 17) {
                   blnContinue = true;
 
-                  if ((lngBoxOrTableNumber1 == 3) | (lngBoxOrTableNumber1 == 1)) {
+                  if ((lngInsertKind == 3) | (lngInsertKind == 1)) {
                     if (arrExpectedType[lngTopOfTable] == 17)
                       blnContinue = true;
                     else
@@ -100,7 +100,7 @@ namespace TorvoTor.PerfectIt.Tests
                 //no tables before figures
                 if (arrByteConditions[lngTablePara, 5] == 0) {
 
-                  if (lngBoxOrTableNumber1 == 1) {
+                  if (lngInsertKind == 1) {
                     if (arrByteConditions[lngTablePara, 2] != 0)
                       blnCheckNextCondition = false;
                     if (arrLngInABorder[lngTablePara] != 0)
@@ -116,15 +116,15 @@ namespace TorvoTor.PerfectIt.Tests
                   if (arrExpectedType[lngTablePara] != 16) {
                     if (arrLngInABorder[lngTablePara] != arrLngInABorder[lngTopOfTable]) {
                       if (arrLngInABorder[lngTablePara] == 0) {
-                        blnNonNumberFound = true;
+                        blnBorderFits = true;
                       } else {
-                        blnNonNumberFound = false;
+                        blnBorderFits = false;
                       }
                     } else {
-                      blnNonNumberFound = true;
+                      blnBorderFits = true;
                     }
 
-                    if (blnNonNumberFound) {
+                    if (blnBorderFits) {
 
                       if (!string.IsNullOrEmpty(arrStringFromRangeFirstWord[lngTablePara])) {
 
