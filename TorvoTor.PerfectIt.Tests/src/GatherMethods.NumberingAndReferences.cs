@@ -8,8 +8,8 @@ namespace TorvoTor.PerfectIt.Tests {
 			int intStartingAlphaValue = 0;
 			int intLengthAlphaRow = 0;
 			bool blnIgnoreFalseAlpha = false;
-			int intFixedAlphaCompare = 0;
-			bool blnSetVerticalPunctLevel = false;
+			int intLastNumber = 0;
+			bool blnRunInTable = false;
 			for (int intCounterParaGen = 1; intCounterParaGen <= intFnNumberOfParagraphs; intCounterParaGen++) {
 				if (arrFnExpectedType[intCounterParaGen] == 17 | arrFnExpectedType[intCounterParaGen] > 110 | arrFnExpectedType[intCounterParaGen] == 10 | arrFnExpectedType[intCounterParaGen] == 14 | arrFnExpectedType[intCounterParaGen] == 23) {
 					if (arrFnByteConditions[intCounterParaGen, 20] == 1) {
@@ -57,13 +57,13 @@ namespace TorvoTor.PerfectIt.Tests {
 									// FormatException, and the run is reset in the catch. The
 									// continuation branch treats a non-numeric word met
 									// mid-run as a gap, which closes the run.
-									intFixedAlphaCompare = Convert.ToInt32(arrFnStringFromRangeFirstWord[intCounterParaGen]);
+									intLastNumber = Convert.ToInt32(arrFnStringFromRangeFirstWord[intCounterParaGen]);
 									blnAlphaRunning = true;
 									intStartingAlphaValue++;
 									if ((arrByteConditions[intCounterParaGen, 2] > 0)) {
-										blnSetVerticalPunctLevel = true;
+										blnRunInTable = true;
 									} else {
-										blnSetVerticalPunctLevel = false;
+										blnRunInTable = false;
 									}
 									intLengthAlphaRow = 1;
 									blnIgnoreFalseAlpha = false;
@@ -80,10 +80,10 @@ namespace TorvoTor.PerfectIt.Tests {
 								// The numbers must rise by exactly one. A gap or a repeat closes
 								// the run and tests whether it is long enough to mark.
 								int intNextAlphaValue;
-								if ((int.TryParse(arrFnStringFromRangeFirstWord[intCounterParaGen], out intNextAlphaValue) && intNextAlphaValue == (intFixedAlphaCompare + 1))) {
+								if ((int.TryParse(arrFnStringFromRangeFirstWord[intCounterParaGen], out intNextAlphaValue) && intNextAlphaValue == (intLastNumber + 1))) {
 									intLengthAlphaRow++;
 									blnIgnoreFalseAlpha = true;
-									intFixedAlphaCompare = Convert.ToInt32(arrFnStringFromRangeFirstWord[intCounterParaGen]);
+									intLastNumber = Convert.ToInt32(arrFnStringFromRangeFirstWord[intCounterParaGen]);
 								} else {
 									if ((intLengthAlphaRow > 2)) {
 										if ((blnIgnoreFalseAlpha)) {
@@ -104,10 +104,10 @@ namespace TorvoTor.PerfectIt.Tests {
 							}
 						}
 					} else {
-						// A type 17 paragraph stays inside a run only while its vertical
-						// punctuation setting (slot 2) matches the one recorded when the run
+						// A type 17 paragraph stays inside a run only while its in-table
+						// flag (slot 2) matches the one recorded when the run
 						// started. Otherwise it closes the run.
-						if ((arrFnExpectedType[intCounterParaGen] == 17 & (arrByteConditions[intCounterParaGen, 2] > 0 & blnSetVerticalPunctLevel | arrByteConditions[intCounterParaGen, 2] == 0 & !blnSetVerticalPunctLevel))) {
+						if ((arrFnExpectedType[intCounterParaGen] == 17 & (arrByteConditions[intCounterParaGen, 2] > 0 & blnRunInTable | arrByteConditions[intCounterParaGen, 2] == 0 & !blnRunInTable))) {
 							intLengthAlphaRow++;
 						} else {
 							if ((blnAlphaRunning)) {
@@ -148,7 +148,7 @@ namespace TorvoTor.PerfectIt.Tests {
 			int intCounterAlphaRun = 0;
 			int intAlphaRunValue = 0;
 			blnAlphaRunning = false;
-			// The second pass reuses the row length, ignore flag and vertical punctuation flag
+			// The second pass reuses the row length, ignore flag and in-table flag
 			// left over from the numeric pass. Only the running flag is reset before this pass
 			// starts.
 			for (int intCounterParaGen = 1; intCounterParaGen <= intFnNumberOfParagraphs; intCounterParaGen++) {
@@ -167,21 +167,21 @@ namespace TorvoTor.PerfectIt.Tests {
 						}
 					}
 					if ((blnItsAP)) {
-						bool blnLowerOrUpper = false;
+						bool blnRunMarker = false;
 						int intRangeFrom = Convert.ToInt32(Convert.ToChar(strDot.Substring(0, 1)));
 						var workString = new TextAdjuster(strDot.Substring(0, 1));
 						if (workString.IsCharacterUppercase(0)) {
-							blnLowerOrUpper = true;
+							blnRunMarker = true;
 						} else if (workString.IsCharacterLowercase(0)) {
-							blnLowerOrUpper = true;
+							blnRunMarker = true;
 						}
 						else if ((intRangeFrom == 21 || intRangeFrom == 45 || intRangeFrom == 8226 || intRangeFrom == 9632 || intRangeFrom == 61623)) {
 							//bullets and dashes also count as the start of a run
-							blnLowerOrUpper = true;
+							blnRunMarker = true;
 						} else {
-							blnLowerOrUpper = false;
+							blnRunMarker = false;
 						}
-						if ((blnLowerOrUpper)) {
+						if ((blnRunMarker)) {
 							if ((blnAlphaRunning)) {
 								// In this branch the running value is pinned to one below the
 								// bullet or dash code, so the next check at 177 always succeeds
@@ -225,7 +225,7 @@ namespace TorvoTor.PerfectIt.Tests {
 								blnAlphaRunning = true;
 								intCounterAlphaRun++;
 								if ((arrByteConditions[intCounterParaGen, 2] > 0)) {
-									blnSetVerticalPunctLevel = true;
+									blnRunInTable = true;
 								}
 								intAlphaRunValue = intRangeFrom;
 								intLengthAlphaRow = 1;
@@ -317,7 +317,7 @@ namespace TorvoTor.PerfectIt.Tests {
 							blnAlphaRunning = true;
 							intCounterRomanCount++;
 							if ((arrByteConditions[intCounterParaGen, 2] > 0)) {
-								blnSetVerticalPunctLevel = true;
+								blnRunInTable = true;
 							}
 							intRomanRunValue = intRomanArabTemp;
 							blnIgnoreFalseAlpha = false;
@@ -455,31 +455,31 @@ namespace TorvoTor.PerfectIt.Tests {
 			}
 		}
         public void ReferenceCheck(ref int[] arrFnExpectedType, ref int[] arrFnConfirmedType, int intFnNumberOfParagraphs, int[,] arrFnByteConditions, int[] arrfnIntSignsOfReference) {
-            int intFixedContentControlValue = 0;
+            int intGroupType = 0;
             int intRewindPoint = 0;
             for (int intCounterParaGen = 1; intCounterParaGen <= intFnNumberOfParagraphs; intCounterParaGen++)
             {
-                bool blnInsidePara = false;
+                bool blnCandidate = false;
                 int intOffset;
                 //start a test to find any cross ref value
                 if (arrFnExpectedType[intCounterParaGen] > 110)
                 {
-                    blnInsidePara = true;
+                    blnCandidate = true;
                 }
                 else if (arrFnExpectedType[intCounterParaGen] == 14)
                 {
-                    blnInsidePara = true;
+                    blnCandidate = true;
                 }
                 else if (arrFnExpectedType[intCounterParaGen] == 4)
                 {
-                    blnInsidePara = true;
+                    blnCandidate = true;
                 }
                 else if (arrFnExpectedType[intCounterParaGen] == 6)
                 {
-                    blnInsidePara = true;
+                    blnCandidate = true;
                 }
                 intOffset = 0;
-                if (blnInsidePara)
+                if (blnCandidate)
                 {
                     // A paragraph pairs with its predecessor when both share the same type, or
                     // when the predecessor is already a type 24 reference. A single type 17
@@ -513,7 +513,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                     // Type 14 is never saved as the group type. The later sweep
                                     // always tests 14 on its own, so only the other paragraph
                                     // types are recorded here.
-                                    intFixedContentControlValue = intCheck;
+                                    intGroupType = intCheck;
                                 }
                                 if (intRewindPoint == 0)
                                 {
@@ -526,11 +526,11 @@ namespace TorvoTor.PerfectIt.Tests {
                                 arrFnExpectedType[intCounterParaGen - intOffset] = 24;
                                 arrFnConfirmedType[intCounterParaGen] = 24;
                                 arrFnConfirmedType[intCounterParaGen - intOffset] = 24;
-                                int intCycleInfo;
+                                int intLookAhead;
                                 //look ahead at most 20 paragraphs, but never past the paragraphs remaining
                                 if (intCounterParaGen + 20 < arrFnExpectedType.GetUpperBound(0))
                                 {
-                                    intCycleInfo = 20;
+                                    intLookAhead = 20;
                                 }
                                 else
                                 {
@@ -538,23 +538,23 @@ namespace TorvoTor.PerfectIt.Tests {
                                     // slots left before the array's upper bound. For example, an
                                     // upper bound of 50 at paragraph 40 gives a look-ahead of 10,
                                     // so index + forward offset never passes 50.
-                                    intCycleInfo = arrFnExpectedType.GetUpperBound(0) - intCounterParaGen;
+                                    intLookAhead = arrFnExpectedType.GetUpperBound(0) - intCounterParaGen;
                                 }
-                                for (int intCounterForc = 1; intCounterForc <= intCycleInfo; intCounterForc++)
+                                for (int intForward = 1; intForward <= intLookAhead; intForward++)
                                 {
                                     // Only paragraphs of the same type that also show signs of
                                     // reference join the group. Type 17 paragraphs are stepped
                                     // over without ending the scan. Any other type ends the
                                     // look-ahead.
-                                    if (arrFnExpectedType[intCounterParaGen + intCounterForc] == intCheck)
+                                    if (arrFnExpectedType[intCounterParaGen + intForward] == intCheck)
                                     {
-                                        if (arrfnIntSignsOfReference[intCounterParaGen + intCounterForc] > 0)
+                                        if (arrfnIntSignsOfReference[intCounterParaGen + intForward] > 0)
                                         {
-                                            arrFnConfirmedType[intCounterParaGen + intCounterForc] = 24;
-                                            arrFnExpectedType[intCounterParaGen + intCounterForc] = 24;
+                                            arrFnConfirmedType[intCounterParaGen + intForward] = 24;
+                                            arrFnExpectedType[intCounterParaGen + intForward] = 24;
                                         }
                                     }
-                                    else if (arrFnExpectedType[intCounterParaGen + intCounterForc] == 17)
+                                    else if (arrFnExpectedType[intCounterParaGen + intForward] == 17)
                                     {
                                         //we can have a blank in the list, and we don't kill the group length
                                     }
@@ -577,7 +577,7 @@ namespace TorvoTor.PerfectIt.Tests {
                 // not need a matching neighbour.
                 for (int intCounterParaGen = intRewindPoint; intCounterParaGen <= intFnNumberOfParagraphs; intCounterParaGen++)
                 {
-                    if (arrFnExpectedType[intCounterParaGen] == 14 || arrFnExpectedType[intCounterParaGen] == intFixedContentControlValue || arrFnExpectedType[intCounterParaGen] == 4 || arrFnExpectedType[intCounterParaGen] == 6)
+                    if (arrFnExpectedType[intCounterParaGen] == 14 || arrFnExpectedType[intCounterParaGen] == intGroupType || arrFnExpectedType[intCounterParaGen] == 4 || arrFnExpectedType[intCounterParaGen] == 6)
                     {
                         if (arrfnIntSignsOfReference[intCounterParaGen] > 0)
                         {
