@@ -378,7 +378,7 @@ namespace TorvoTor.PerfectIt.Tests
                     {
                         int lngCount = 0;
                         int lngConditionToCheckValue = 0;
-                        bool blnJump = false;
+                        bool blnAlreadyCounted = false;
                         if (fnByteConditions[lngRow, intConditionToCheck] > 0)
                         {
                             if (fnByteConditions[lngRow, intConditionToCheck] < blnTested.Length)
@@ -389,11 +389,11 @@ namespace TorvoTor.PerfectIt.Tests
                                 }
                                 else
                                 {
-                                    blnJump = true;
+                                    blnAlreadyCounted = true;
                                 }
                             }
                         }
-                        if (!blnJump)
+                        if (!blnAlreadyCounted)
                         {
                             for (int lngInnerLoop = lngCloserToBeginning; lngInnerLoop <= lngCloserToEnd; lngInnerLoop++)
                             {
@@ -465,17 +465,17 @@ namespace TorvoTor.PerfectIt.Tests
         {
             // The group count leaves out the last element of ArrExpected.
             int lngParaTotalCounter = ArrExpected.Length - 2;
-            int lngParaConsecTotalCount = 0;
+            int lngHighestType = 0;
             int[,] arrParaConsecTotalCount = new int[lngParaTotalCounter + 1, 9];
             for (int chklngParaTotalCount = 1; chklngParaTotalCount <= lngParaTotalCounter; chklngParaTotalCount++)
             {// find the highest paragraph type in use
-                if (lngParaConsecTotalCount < ArrExpected[chklngParaTotalCount])
+                if (lngHighestType < ArrExpected[chklngParaTotalCount])
                 {
-                    lngParaConsecTotalCount = ArrExpected[chklngParaTotalCount];
+                    lngHighestType = ArrExpected[chklngParaTotalCount];
                 }
             }
             //Create a local version of this array as we are going to mangle the data in it to help group the matches, but it being reference will preclude this
-            int[] CountPreviousOccurance = new int[lngParaConsecTotalCount + 1];
+            int[] CountPreviousOccurance = new int[lngHighestType + 1];
             int[] ExpectedCD = new int[ArrExpected.Length];
             for (int tempExpCount = 0; tempExpCount < ArrExpected.Length; tempExpCount++)
             {
@@ -723,9 +723,9 @@ namespace TorvoTor.PerfectIt.Tests
         {
             bool blnfnReturn = false;
             // The pattern is compiled again on every call.
-            System.Text.RegularExpressions.Regex objSWEdictIsXRef = new Regex(RegexTestPatterns.References);
-            MatchCollection objSWEXrefMC = objSWEdictIsXRef.Matches(strTextToCheck);
-            if (objSWEXrefMC.Count > 0)
+            System.Text.RegularExpressions.Regex objReferenceRegex = new Regex(RegexTestPatterns.References);
+            MatchCollection objReferenceMatches = objReferenceRegex.Matches(strTextToCheck);
+            if (objReferenceMatches.Count > 0)
             {
                 // Text shorter than 320 characters needs one match to count as a reference. Longer
                 // text needs four or more matches, so that passing mentions in long paragraphs are
@@ -737,7 +737,7 @@ namespace TorvoTor.PerfectIt.Tests
                 }
                 else
                 {
-                    if (objSWEXrefMC.Count > 3)
+                    if (objReferenceMatches.Count > 3)
                     {
                         blnfnReturn = true;
                         //in reference (see case) so next check XrefTally
