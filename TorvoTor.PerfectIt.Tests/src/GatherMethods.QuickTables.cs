@@ -19,15 +19,15 @@ namespace TorvoTor.PerfectIt.Tests {
             )
         {
             int intTable;
-            int intCol;
+            int intPara;
             int intRow;
 
             GatherMethods gather;
-            int intMostFrequent;
-            int intMostCol;
-            int intMostCell;
-            int intExpectedTable;
-            int intMostFirstCell;
+            int intMostColour;
+            int intMostFontSize;
+            int intMostFormatting;
+            int intMostShading;
+            int intMostAlignment;
             int intParaLoop;
 
             if ( intNumberOfTablesInDoc > 0 ) {
@@ -35,17 +35,17 @@ namespace TorvoTor.PerfectIt.Tests {
                 // Loop through the doc to get all the max's first
                 // *************************************************
                 intTable = 0;
-                for ( intCol = 1; intCol <= intNumberofParagraphs; intCol++ ) {
-                    if ( arrIntegerConditions[ intCol, 9 ] > 0 ) {
-                        intTable = arrIntegerConditions[ intCol, 9 ];
+                for ( intPara = 1; intPara <= intNumberofParagraphs; intPara++ ) {
+                    if ( arrIntegerConditions[ intPara, 9 ] > 0 ) {
+                        intTable = arrIntegerConditions[ intPara, 9 ];
                         // Per table, column 21 keeps the largest integer-column-1 value seen and
                         // column 22 the largest integer-column-2 value. The maxima build on
                         // whatever the caller already put there.
-                        if ( arrIntegerConditions[ intCol, 1 ] > arrTableFormat[ intTable, 21 ] ) {
-                            arrTableFormat[ intTable, 21 ] = arrIntegerConditions[ intCol, 1 ];
+                        if ( arrIntegerConditions[ intPara, 1 ] > arrTableFormat[ intTable, 21 ] ) {
+                            arrTableFormat[ intTable, 21 ] = arrIntegerConditions[ intPara, 1 ];
                         }
-                        if ( arrIntegerConditions[ intCol, 2 ] > arrTableFormat[ intTable, 22 ] ) {
-                            arrTableFormat[ intTable, 22 ] = arrIntegerConditions[ intCol, 2 ];
+                        if ( arrIntegerConditions[ intPara, 2 ] > arrTableFormat[ intTable, 22 ] ) {
+                            arrTableFormat[ intTable, 22 ] = arrIntegerConditions[ intPara, 2 ];
                         }
                     }
                 }
@@ -80,16 +80,16 @@ namespace TorvoTor.PerfectIt.Tests {
                 // paragraphs. Results are stored in table columns 3, 4, 13, 19 and 20.
                 for ( intTable = 1; intTable <= intNumberOfTablesInDoc; intTable++ ) {
                     gather = new GatherMethods();
-                    intMostCol = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrByteConditions, 11, 12, arrIntegerConditions, intTable );
-                    intMostCell = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrByteConditions, 10, 12, arrIntegerConditions, intTable );
-                    intMostFirstCell = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrByteConditions, 16, 12, arrIntegerConditions, intTable );
-                    intMostFrequent = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrIntegerConditions, 12, 12, arrIntegerConditions, intTable );
-                    intExpectedTable = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrIntegerConditions, 10, 12, arrIntegerConditions, intTable );
-                    arrTableFormat[ intTable, 3 ] = intMostCell;
-                    arrTableFormat[ intTable, 4 ] = intMostCol;
-                    arrTableFormat[ intTable, 13 ] = intMostFirstCell;
-                    arrTableFormat[ intTable, 19 ] = intMostFrequent;
-                    arrTableFormat[ intTable, 20 ] = intExpectedTable;
+                    intMostFontSize = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrByteConditions, 11, 12, arrIntegerConditions, intTable );
+                    intMostFormatting = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrByteConditions, 10, 12, arrIntegerConditions, intTable );
+                    intMostAlignment = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrByteConditions, 16, 12, arrIntegerConditions, intTable );
+                    intMostColour = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrIntegerConditions, 12, 12, arrIntegerConditions, intTable );
+                    intMostShading = gather.fnDetermineMostFrequentIntegerFast( intNumberofParagraphs, arrExpectedType, arrIntegerConditions, 10, 12, arrIntegerConditions, intTable );
+                    arrTableFormat[ intTable, 3 ] = intMostFormatting;
+                    arrTableFormat[ intTable, 4 ] = intMostFontSize;
+                    arrTableFormat[ intTable, 13 ] = intMostAlignment;
+                    arrTableFormat[ intTable, 19 ] = intMostColour;
+                    arrTableFormat[ intTable, 20 ] = intMostShading;
                 }
             }
             // This runs even when the document has no tables. Every paragraph gets its first-word
@@ -146,8 +146,8 @@ namespace TorvoTor.PerfectIt.Tests {
             // Sized one past the paragraph count because paragraphs are numbered from 1. Each slot
             // holds the kind of insert that starts at that paragraph: 3 is a bordered box, 2 is a
             // floating table and 1 is a frame. Zero means no insert starts there.
-            int[] arrNumofSeeInserts = new int[ intNumberofParagraphs + 1 ];
-            int lngTypeOfInsert = 0;
+            int[] arrInsertKindAtPara = new int[ intNumberofParagraphs + 1 ];
+            int lngInsertNumber = 0;
             int lngPara;
 
             // *********************************************
@@ -163,23 +163,23 @@ namespace TorvoTor.PerfectIt.Tests {
                     // written to the insert most recently opened.
                     if ( arrLngInABorder[ lngPara ] > 0 ) {
                         if ( arrLngInABorder[ lngPara - 1 ] == 0 ) {
-                            lngTypeOfInsert = lngTypeOfInsert + 1;
-                            arrNumofSeeInserts[ lngPara ] = 3;
-                            arrBoxTableOrFigureNumber[ lngTypeOfInsert ] = 3;
-                            arrTopAndBottomOfInserts[ lngTypeOfInsert, 1 ] = lngPara;
+                            lngInsertNumber = lngInsertNumber + 1;
+                            arrInsertKindAtPara[ lngPara ] = 3;
+                            arrBoxTableOrFigureNumber[ lngInsertNumber ] = 3;
+                            arrTopAndBottomOfInserts[ lngInsertNumber, 1 ] = lngPara;
                         }
                         if ( arrLngInABorder[ lngPara + 1 ] == 0 ) {
-                            arrTopAndBottomOfInserts[ lngTypeOfInsert, 2 ] = lngPara;
+                            arrTopAndBottomOfInserts[ lngInsertNumber, 2 ] = lngPara;
                         }
                     }
                     else {
                         // Check for floating tables with a framePR set
                         if ( arrFigurePoints[ lngPara ] == 30 ) {
-                            lngTypeOfInsert = lngTypeOfInsert + 1;
-                            arrNumofSeeInserts[ lngPara ] = 2;
-                            arrBoxTableOrFigureNumber[ lngTypeOfInsert ] = 2;
-                            arrTopAndBottomOfInserts[ lngTypeOfInsert, 1 ] = lngPara;
-                            arrTopAndBottomOfInserts[ lngTypeOfInsert, 2 ] = lngPara;
+                            lngInsertNumber = lngInsertNumber + 1;
+                            arrInsertKindAtPara[ lngPara ] = 2;
+                            arrBoxTableOrFigureNumber[ lngInsertNumber ] = 2;
+                            arrTopAndBottomOfInserts[ lngInsertNumber, 1 ] = lngPara;
+                            arrTopAndBottomOfInserts[ lngInsertNumber, 2 ] = lngPara;
                         }
                     }
                 }
@@ -189,14 +189,14 @@ namespace TorvoTor.PerfectIt.Tests {
                     // open until a later paragraph with code 3 closes it.
                     if ( arrByteConditions[ lngPara, 2 ] == 2 ) {
                         // FRAME Insert
-                        lngTypeOfInsert = lngTypeOfInsert + 1;
-                        arrNumofSeeInserts[ lngPara ] = 1;
-                        arrBoxTableOrFigureNumber[ lngTypeOfInsert ] = 1;
-                        arrTopAndBottomOfInserts[ lngTypeOfInsert, 1 ] = lngPara;
+                        lngInsertNumber = lngInsertNumber + 1;
+                        arrInsertKindAtPara[ lngPara ] = 1;
+                        arrBoxTableOrFigureNumber[ lngInsertNumber ] = 1;
+                        arrTopAndBottomOfInserts[ lngInsertNumber, 1 ] = lngPara;
                         if ( arrByteConditions[ lngPara + 1, 2 ] == 0 ) {
                             if ( arrByteConditions[ lngPara + 2, 2 ] == 0 ) {
                                 // Check to see if the following two paras are normal text
-                                arrTopAndBottomOfInserts[ lngTypeOfInsert, 2 ] = lngPara;
+                                arrTopAndBottomOfInserts[ lngInsertNumber, 2 ] = lngPara;
                             }
                         }
                     }
@@ -204,30 +204,30 @@ namespace TorvoTor.PerfectIt.Tests {
                         if ( arrByteConditions[ lngPara, 2 ] == 3 ) {
                             // Closes whichever insert was opened last. Nothing checks that it is a
                             // frame.
-                            arrTopAndBottomOfInserts[ lngTypeOfInsert, 2 ] = lngPara;
+                            arrTopAndBottomOfInserts[ lngInsertNumber, 2 ] = lngPara;
                         }
                     }
                 }
             }
 
             // Tells the caller how many inserts were found, before the counter is reused below.
-            lngTotalInserts = lngTypeOfInsert;
+            lngTotalInserts = lngInsertNumber;
             bool blnContinue;
 
             // ****************************************************
             // Checking Execution beginning here 
             // ****************************************************
-            int intReturnStatement = 0;
-            if ( lngTypeOfInsert > 0 ) {
-                int intNumberofSees = 0;
+            int intTypeThreshold = 0;
+            if ( lngInsertNumber > 0 ) {
+                int intInsertsNearHeading = 0;
                 int intDocWithSee = 0;
                 // Counts the inserts whose previous non-blank paragraph already has an expected
                 // type above 100.
                 for ( lngPara = 2; lngPara <= intNumberofParagraphs - 2; lngPara++ ) {
-                    if ( arrNumofSeeInserts[ lngPara ] > 0 ) {
+                    if ( arrInsertKindAtPara[ lngPara ] > 0 ) {
                         intDocWithSee = arrPreviousNonBlanks[ lngPara, 1 ];
                         if ( arrExpectedType[ intDocWithSee ] > 100 ) {
-                            intNumberofSees = intNumberofSees + 1;
+                            intInsertsNearHeading = intInsertsNearHeading + 1;
                         }
                     }
                 }
@@ -235,23 +235,23 @@ namespace TorvoTor.PerfectIt.Tests {
                 // later type test is 200, and otherwise it is 100. For example, 3 of 4 gives 0.75
                 // and a threshold of 200, while 2 of 4 gives exactly 0.5 and a threshold of 100,
                 // because the test is strictly greater.
-                if ( System.Convert.ToDouble( intNumberofSees ) / System.Convert.ToDouble( lngTypeOfInsert ) > 0.5 ) {
-                    intReturnStatement = 200;
+                if ( System.Convert.ToDouble( intInsertsNearHeading ) / System.Convert.ToDouble( lngInsertNumber ) > 0.5 ) {
+                    intTypeThreshold = 200;
                 }
                 else {
-                    intReturnStatement = 100;
+                    intTypeThreshold = 100;
                 }
                 // The counter is reset and counted again in the same paragraph order as the first
                 // pass. Each insert therefore gets the same number here as it got when its top and
                 // bottom were recorded.
-                lngTypeOfInsert = 0;
+                lngInsertNumber = 0;
                 int intNumberOfLinesToCheck;
                 int intLoop;
                 int intLoopStop;
-                int intNumberOfSee = 0;
-                int intBlnOffset;
+                int intInsertKind = 0;
+                int intStartOffset;
                 int intParaLoop;
-                string strFirstNonBlankWord;
+                string strLastWordUpper;
                 string strTemp3;
                 string strTemp;
                 string strWord1;
@@ -259,15 +259,15 @@ namespace TorvoTor.PerfectIt.Tests {
                 bool blnOK2;
                 bool blnOKIfZero;
                 for ( lngPara = 2; lngPara <= intNumberofParagraphs - 2; lngPara++ ) {
-                    if ( arrNumofSeeInserts[ lngPara ] > 0 ) {
-                        intNumberOfSee = arrNumofSeeInserts[ lngPara ];
-                        lngTypeOfInsert = lngTypeOfInsert + 1;
+                    if ( arrInsertKindAtPara[ lngPara ] > 0 ) {
+                        intInsertKind = arrInsertKindAtPara[ lngPara ];
+                        lngInsertNumber = lngInsertNumber + 1;
                         // The offsets run from -1 to 1, and each one is checked at lngPara minus
                         // the offset. So -1 is the paragraph after the insert start, 0 is the
                         // start itself and 1 is the paragraph before it.
                         intNumberOfLinesToCheck = 1;
-                        intBlnOffset = -1;
-                        for ( intLoop = intBlnOffset; intLoop <= intNumberOfLinesToCheck; intLoop++ ) {
+                        intStartOffset = -1;
+                        for ( intLoop = intStartOffset; intLoop <= intNumberOfLinesToCheck; intLoop++ ) {
                             blnCheckNextCondition = true;
                             // The paragraph after the start is looked at only when both the start
                             // and the paragraph before it are footnotes.
@@ -296,11 +296,11 @@ namespace TorvoTor.PerfectIt.Tests {
                                             // Number section labels do not have an initial ^p. They don't count as paras
                                             if ( arrByteConditions[ lngPara - intLoop, 1 ] != 3 ) {
                                                 // Check if SEE is in a Number Table Range
-                                                strFirstNonBlankWord = arrStringSplitLastWord[ lngPara - intLoop ].ToUpper();
+                                                strLastWordUpper = arrStringSplitLastWord[ lngPara - intLoop ].ToUpper();
                                                 // A last word containing this resource string leaves
                                                 // the loop without a label, through the matching
                                                 // else.
-                                                if ( strFirstNonBlankWord.IndexOf( ResourceLoader.ResolveString( 1376172886 ) ) == -1 ) {
+                                                if ( strLastWordUpper.IndexOf( ResourceLoader.ResolveString( 1376172886 ) ) == -1 ) {
                                                     // intDocWithSee still holds the value left from the
                                                     // first pass or from the previous insert, because it
                                                     // is refreshed only further in.
@@ -312,7 +312,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                                             // search stops without a mark. That leaves the
                                                             // neighbour to be judged by the search above the
                                                             // insert.
-                                                            if ( intNumberOfSee != 2 ) {
+                                                            if ( intInsertKind != 2 ) {
                                                                 intDocWithSee = arrPreviousNonBlanks[ lngPara, 1 ];
                                                                 if ( ResourceLoader.ResolveString( 1376172890 ).IndexOf( ResourceLoader.ResolveString( 1376139890 ) + arrStringFromRangeFirstWord[ lngPara - intLoop ] + ResourceLoader.ResolveString( 1376139890 ) ) == -1 ) {
                                                                     // ***************************************************
@@ -348,7 +348,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                                         // that flag gates the fallback below.
                                                         arrExpectedType[ lngPara - intLoop ] = 8;
                                                         arrConfirmedType[ lngPara - intLoop ] = 8;
-                                                        arrInsertsFound[ lngTypeOfInsert, 1 ] = true;
+                                                        arrInsertsFound[ lngInsertNumber, 1 ] = true;
                                                         break;
                                                     }
                                                 }
@@ -369,7 +369,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                         // first word is not listed ends the search, unless it is a
                                         // footnote. Footnote lines are skipped so the label can
                                         // sit beyond them.
-                                        if ( intNumberOfSee == 2 ) {
+                                        if ( intInsertKind == 2 ) {
                                             if ( intLoop != 0 ) { // checks for interleaved identifiers;doesn't have to be on first line
                                                 if ( arrExpectedType[ lngPara - intLoop ] != 17 ) { // Checks for footnote numbers
                                                     break;
@@ -383,7 +383,7 @@ namespace TorvoTor.PerfectIt.Tests {
                         // Fallback search: walk up through the previous non-blank paragraphs, at
                         // most two steps. The second step happens only when the first marked a
                         // label and asked to continue.
-                        if ( arrInsertsFound[ lngTypeOfInsert, 1 ] == false ) {
+                        if ( arrInsertsFound[ lngInsertNumber, 1 ] == false ) {
                             // *******************************************************
                             // Check immediately below an insert
                             // *******************************************************
@@ -419,7 +419,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                     }
                                     else {
                                         intDocWithSee = arrPreviousNonBlanks[ intParaLoop, 1 ];
-                                        if ( intNumberOfSee != 2 ) {
+                                        if ( intInsertKind != 2 ) {
                                             // On the first step, a previous non-blank paragraph
                                             // more than five paragraphs up is too far, except for
                                             // floating tables. For example, with lngPara 20, a
@@ -481,7 +481,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                         }
                                     }
                                     // blnOK1 = could be SEE type; blnOK2 = section labels of a listed insert type; blnOKIfZero = "fake style titles"
-                                    if ( intNumberOfSee != 1 ) { // Don't check if it is a FRAME Insert type
+                                    if ( intInsertKind != 1 ) { // Don't check if it is a FRAME Insert type
                                         if ( blnOK1 == false && blnOK2 == false && blnOKIfZero == false ) {
                                             // Check if the next line would have been TypeSee if the SEE was in the right place
                                             if ( arrExpectedType[ lngPara ] != 17 ) { // Checks for footnote numbers
@@ -533,7 +533,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                         // also lie outside any frame and any border.
                                         if ( arrByteConditions[ intDocWithSee, 5 ] == 0 ) {
                                             // Not a numbered section
-                                            if ( intNumberOfSee == 1 ) {
+                                            if ( intInsertKind == 1 ) {
                                                 if ( arrByteConditions[ intDocWithSee, 2 ] != 0 ) {
                                                     blnCheckNextCondition = false;
                                                 }
@@ -568,15 +568,15 @@ namespace TorvoTor.PerfectIt.Tests {
                                                     if ( !string.IsNullOrEmpty(strTemp3) ) {
                                                         // Can't check for the last word as this will not be a number in a previous list
                                                         // If so then it would have been picked up above with decimal points
-                                                        strFirstNonBlankWord = arrStringSplitLastWord[ intDocWithSee ].ToUpper();
-                                                        if ( strFirstNonBlankWord.IndexOf( ResourceLoader.ResolveString( 1376172886 ) ) == -1 ) {
+                                                        strLastWordUpper = arrStringSplitLastWord[ intDocWithSee ].ToUpper();
+                                                        if ( strLastWordUpper.IndexOf( ResourceLoader.ResolveString( 1376172886 ) ) == -1 ) {
                                                             blnCheckNextCondition = false;
                                                             // Types below the threshold set from the ratio above
                                                             // pass straight through. Higher types need a listed
                                                             // first word, or a short title-like line of under 12
                                                             // words that follows a paragraph starting with a
                                                             // listed word.
-                                                            if ( arrExpectedType[ intDocWithSee ] < intReturnStatement ) {
+                                                            if ( arrExpectedType[ intDocWithSee ] < intTypeThreshold ) {
                                                                 blnCheckNextCondition = true;
                                                             }
                                                             else {
@@ -641,7 +641,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                                                                         if ( intLoop == 1 ) {
                                                                                             arrExpectedType[ intDocWithSee ] = 8;
                                                                                             arrConfirmedType[ intDocWithSee ] = 8;
-                                                                                            arrInsertsFound[ lngTypeOfInsert, 1 ] = true;
+                                                                                            arrInsertsFound[ lngInsertNumber, 1 ] = true;
                                                                                             if ( blnOK2 == false ) {
                                                                                                 // Look one paragraph further up
                                                                                                 blnContinue = true;
@@ -655,7 +655,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                                                                             if ( blnOK2 == true ) {
                                                                                                 arrExpectedType[ intDocWithSee ] = 8;
                                                                                                 arrConfirmedType[ intDocWithSee ] = 8;
-                                                                                                arrInsertsFound[ lngTypeOfInsert, 1 ] = true;
+                                                                                                arrInsertsFound[ lngInsertNumber, 1 ] = true;
                                                                                             }
                                                                                         }
                                                                                     }
@@ -678,8 +678,8 @@ namespace TorvoTor.PerfectIt.Tests {
                     // ************************
                     // Check above after being below
                     // ************************
-                    if ( arrTopAndBottomOfInserts[ lngTypeOfInsert, 2 ] == lngPara ) {
-                        if ( arrInsertsFound[ lngTypeOfInsert, 2 ] == false ) {
+                    if ( arrTopAndBottomOfInserts[ lngInsertNumber, 2 ] == lngPara ) {
+                        if ( arrInsertsFound[ lngInsertNumber, 2 ] == false ) {
                             for ( intLoop = 1; intLoop <= 2; intLoop++ ) {
                                 blnCheckNextCondition = true;
                                 if ( intLoop == 2 ) {
@@ -693,7 +693,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                     }
                                 }
                                 if ( blnCheckNextCondition == true ) {
-                                    if ( intNumberOfSee == 1 ) {
+                                    if ( intInsertKind == 1 ) {
                                         // For frames, a paragraph below with a value above 1 in
                                         // integer column 2 is not taken.
                                         if ( arrIntegerConditions[ lngPara + intLoop, 2 ] > 1 ) {
@@ -703,7 +703,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                 }
                                 // Stops a short insert from offering its own top paragraph, or
                                 // anything above it, as the paragraph below.
-                                if ( lngPara + intLoop <= arrTopAndBottomOfInserts[ lngTypeOfInsert, 1 ] ) {
+                                if ( lngPara + intLoop <= arrTopAndBottomOfInserts[ lngInsertNumber, 1 ] ) {
                                     blnCheckNextCondition = false;
                                 }
                                 // ensures we don't include the other end of the Frame, incase of a tightly packed insert
@@ -719,11 +719,11 @@ namespace TorvoTor.PerfectIt.Tests {
                                                     if ( arrByteConditions[ lngPara + intLoop, 5 ] == 0 ) { // Not a numbered section
                                                         if ( arrByteConditions[ lngPara + intLoop, 1 ] != 3 ) {
                                                             // Check if SEE is in a Number Table Range
-                                                            strFirstNonBlankWord = arrStringSplitLastWord[ lngPara + intLoop ].ToUpper();
+                                                            strLastWordUpper = arrStringSplitLastWord[ lngPara + intLoop ].ToUpper();
                                                             if ( arrStringSplitLastWord[ lngPara + intLoop ].IndexOf( ResourceLoader.ResolveString( 1376172211 ) ) == -1 ) {
                                                                 arrExpectedType[ lngPara + intLoop ] = 8;
                                                                 arrConfirmedType[ lngPara + intLoop ] = 8;
-                                                                arrInsertsFound[ lngTypeOfInsert, 2 ] = true;
+                                                                arrInsertsFound[ lngInsertNumber, 2 ] = true;
                                                             }
                                                         }
                                                     }
@@ -736,7 +736,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                         else {
                                             // For floating tables, a non-listed line that is not a
                                             // footnote ends the search.
-                                            if ( intNumberOfSee == 2 ) {
+                                            if ( intInsertKind == 2 ) {
                                                 if ( arrExpectedType[ lngPara + intLoop ] != 17 ) {
                                                     break;
                                                 }
@@ -745,28 +745,28 @@ namespace TorvoTor.PerfectIt.Tests {
                                     }
                                 }
                             }
-                            if ( arrInsertsFound[ lngTypeOfInsert, 2 ] == false ) {
+                            if ( arrInsertsFound[ lngInsertNumber, 2 ] == false ) {
                                 //*******************************************************
                                 // Check immediately above an insert
                                 //*******************************************************
-                                int arrInsertLineAbove;
+                                int intBelowStart;
                                 int intNumberOfBlanks;
                                 int lngInsertLinesBelow;
-                                arrInsertLineAbove = 0;
+                                intBelowStart = 0;
                                 lngInsertLinesBelow = 0;
-                                if ( intNumberOfSee == 1 ) {
-                                    arrInsertLineAbove = 0;
+                                if ( intInsertKind == 1 ) {
+                                    intBelowStart = 0;
                                 }
                                 else {
-                                    arrInsertLineAbove = 0;
+                                    intBelowStart = 0;
                                 }
-                                intNumberOfBlanks = arrInsertLineAbove;
+                                intNumberOfBlanks = intBelowStart;
                                 // The scan may run to the end of the document, so inserts stacked
                                 // one under another are stepped over.
                                 intLoopStop = intNumberofParagraphs - lngPara;
                                 // need all paras for that increasingly rare occasion
                                 // that three frames are one atop the other
-                                for ( intLoop = arrInsertLineAbove; intLoop <= intLoopStop; intLoop++ ) {
+                                for ( intLoop = intBelowStart; intLoop <= intLoopStop; intLoop++ ) {
                                     // Reaching the last paragraph makes it the candidate.
                                     if ( lngPara + intLoop < intNumberofParagraphs ) {
                                         // Meeting another bordered paragraph, or the start of
@@ -833,7 +833,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                 // A candidate more than four paragraphs below is accepted only for
                                 // floating tables.
                                 if ( lngInsertLinesBelow > lngPara + 4 ) {
-                                    if ( intNumberOfSee != 2 ) {
+                                    if ( intInsertKind != 2 ) {
                                         blnCheckNextCondition = false;
                                     }
                                 }
@@ -878,7 +878,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                 // of under 11 words directly below the insert.
                                 if ( blnOK2 == true ||
                                     ( blnOKIfZero == true && blnOK1 == true ) ||
-                                    ( blnOKIfZero == true && intNumberOfBlanks == 1 && arrCountWordsPerPara[ lngInsertLinesBelow ] < 11 && intNumberOfSee != 1 )
+                                    ( blnOKIfZero == true && intNumberOfBlanks == 1 && arrCountWordsPerPara[ lngInsertLinesBelow ] < 11 && intInsertKind != 1 )
                                     ) {
                                     if ( arrByteConditions[ lngInsertLinesBelow, 5 ] == 0 ) { // Not a numbered section
                                         // A listed first word overrides the byte-13 and type-109
@@ -926,7 +926,7 @@ namespace TorvoTor.PerfectIt.Tests {
                                                                             if ( arrByteConditions[ lngInsertLinesBelow, 1 ] != 3 || blnOK2 == true ) {
                                                                                 arrExpectedType[ lngInsertLinesBelow ] = 8;
                                                                                 arrConfirmedType[ lngInsertLinesBelow ] = 8;
-                                                                                arrInsertsFound[ lngTypeOfInsert, 2 ] = true;
+                                                                                arrInsertsFound[ lngInsertNumber, 2 ] = true;
                                                                             }
                                                                         }
                                                                     }
