@@ -209,42 +209,42 @@ namespace TorvoTor.PerfectIt.Tests
                                         intFirstLetter[intCounter] = Convert.ToInt32(Convert.ToChar(strBits[intCounter].Substring(0, 1)));
                                         if (strBits[intCounter].Length > 1) intSecondLetter[intCounter] = Convert.ToInt32(Convert.ToChar(strBits[intCounter].Substring(1, 1)));
                                         //drop the first character if it's a tab, speech marks or brackets
-                                        bool blnIntFirstLetter = false;
+                                        bool blnSkipLeadingMark = false;
                                         switch (intFirstLetter[intCounter])
                                         {
                                             case 9:
                                                 {
-                                                    blnIntFirstLetter = true;
+                                                    blnSkipLeadingMark = true;
                                                     break;
                                                 }
 
                                             case 8220:  //left double quotation Unicode 8220
                                                 {
-                                                    blnIntFirstLetter = true;
+                                                    blnSkipLeadingMark = true;
                                                     break;
                                                 }
 
                                             case 8216:  //left single quotation Unicode 8216
                                                 {
-                                                    blnIntFirstLetter = true;
+                                                    blnSkipLeadingMark = true;
                                                     break;
                                                 }
 
                                             case 34: // "
                                                 {
-                                                    blnIntFirstLetter = true;
+                                                    blnSkipLeadingMark = true;
                                                     break;
                                                 }
 
                                             case 39:    //'
                                                 {
-                                                    blnIntFirstLetter = true;
+                                                    blnSkipLeadingMark = true;
                                                     break;
                                                 }
 
                                             case 40:    //(
                                                 {
-                                                    blnIntFirstLetter = true;
+                                                    blnSkipLeadingMark = true;
                                                     break;
                                                 }
                                         }
@@ -252,7 +252,7 @@ namespace TorvoTor.PerfectIt.Tests
                                         // letter codes move one character to the right. For
                                         // example, "(the" is tested as 't','h'. A lone mark
                                         // records 0 for both codes, so it counts as an empty word.
-                                        if (blnIntFirstLetter)
+                                        if (blnSkipLeadingMark)
                                         {
                                             if (strBits[intCounter].Length > 1)
                                             {
@@ -548,7 +548,7 @@ namespace TorvoTor.PerfectIt.Tests
                                     {
                                         strTruncation = "";
                                         //check that it's not a number
-                                        bool blnNumber = true;
+                                        bool blnNoDigitStart = true;
                                         // Outside sentence case, any word after the first that
                                         // starts with a digit gives code 1. When no word after the
                                         // first starts with a digit, the result is 5.
@@ -556,11 +556,11 @@ namespace TorvoTor.PerfectIt.Tests
                                         {
                                             if (intFirstLetter[intCounter] >= 48 & intFirstLetter[intCounter] <= 57)
                                             {
-                                                blnNumber = false;
+                                                blnNoDigitStart = false;
                                                 break;
                                             }
                                         }
-                                        if (blnNumber)
+                                        if (blnNoDigitStart)
                                         {
                                             intArrfmt = 5;
                                             ArrWhetherFormattedLikeParagraph[intParagraphNumber] = false;
@@ -647,8 +647,8 @@ namespace TorvoTor.PerfectIt.Tests
                                                         if (intSecondLetter[intCounter] > 90)
                                                         {
                                                             bool blnStopTest = false;
-                                                            bool blnNumbersOnly = false;
-                                                            // blnNumbersOnly is set when every word between word
+                                                            bool blnFollowsFirstWord = false;
+                                                            // blnFollowsFirstWord is set when every word between word
                                                             // 0 and this one is empty, so that this word
                                                             // effectively follows only the first word. The first
                                                             // word's form then decides whether the capital can
@@ -656,7 +656,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                             if (intCounter == 1)
                                                             {
                                                                 //there are only two things to concentrate on, i.e. the first two words
-                                                                blnNumbersOnly = true;
+                                                                blnFollowsFirstWord = true;
                                                             }
                                                             else
                                                             {
@@ -665,29 +665,29 @@ namespace TorvoTor.PerfectIt.Tests
                                                                 {
                                                                     if (intFirstLetter[intCounter - intSearch] != 0)
                                                                     {
-                                                                        blnNumbersOnly = false;
+                                                                        blnFollowsFirstWord = false;
                                                                         break;
                                                                     }
                                                                     if (intCounter - 1 == intSearch)
                                                                     {
-                                                                        blnNumbersOnly = true;
+                                                                        blnFollowsFirstWord = true;
                                                                         break;
                                                                     }
                                                                     intSearch++;
                                                                 }
                                                             }
 
-                                                            if (blnNumbersOnly)
+                                                            if (blnFollowsFirstWord)
                                                             {
                                                                 // If word 0 has no letter code, such as a lone quote
                                                                 // mark, the capital on the next word is explained.
                                                                 if (intFirstLetter[0] > 0)
                                                                 {
                                                                     string
-                                                                        strIsLastDigitACharacter =
+                                                                        strFirstCharacter =
                                                                             strBits[0].Substring(0, 1);
                                                                     cel = new TextAdjuster(
-                                                                        strIsLastDigitACharacter);
+                                                                        strFirstCharacter);
                                                                     // A first word such as a section number ("2.1"), a
                                                                     // bullet of fewer than 3 characters, a word ending
                                                                     // in an apostrophe or closing quote, a closing quote
@@ -727,7 +727,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                                     {
                                                                                         //it potentially ends with a speech mark
                                                                                         string
-                                                                                            strIsLastDigitAcharacter =
+                                                                                            strAfterQuote =
                                                                                                 strBits[0].Substring(
                                                                                                     strBits[0].IndexOf(
                                                                                                         "”") + 1,
@@ -735,7 +735,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                                                     (strBits[0].IndexOf(
                                                                                                          "”") + 1));
                                                                                         cel = new TextAdjuster(
-                                                                                            strIsLastDigitAcharacter);
+                                                                                            strAfterQuote);
                                                                                         if (cel.IsNumeric())
                                                                                         {
                                                                                             blnStopTest = true;
@@ -744,17 +744,17 @@ namespace TorvoTor.PerfectIt.Tests
                                                                                     else
                                                                                     {
                                                                                         string
-                                                                                            strIsLastDigitAcharacter =
+                                                                                            strWithoutTabs =
                                                                                                 strBits[0].Replace(
                                                                                                     Convert.ToString(
                                                                                                         '\u0009'),
                                                                                                     string.Empty);
-                                                                                        strIsLastDigitAcharacter =
-                                                                                            strIsLastDigitAcharacter.
+                                                                                        strWithoutTabs =
+                                                                                            strWithoutTabs.
                                                                                                 Trim();
                                                                                         if (
                                                                                             string.IsNullOrEmpty(
-                                                                                                strIsLastDigitAcharacter)
+                                                                                                strWithoutTabs)
                                                                                             )
                                                                                         {
                                                                                             //it ends with a tab
@@ -774,11 +774,11 @@ namespace TorvoTor.PerfectIt.Tests
                                                             if (blnStopTest == false)
                                                             {
                                                                 string
-                                                                    strIsLastDigitAcharacter =
+                                                                    strFirstCharacter =
                                                                         strBits[intCounter].Substring(0, 1);
                                                                 // A word that begins with a tab counts as a new
                                                                 // start, so its capital is explained.
-                                                                if (Convert.ToInt32(Convert.ToChar(strIsLastDigitAcharacter)) ==
+                                                                if (Convert.ToInt32(Convert.ToChar(strFirstCharacter)) ==
                                                                     9)	// tab character
                                                                 {
                                                                     blnStopTest = true;
@@ -815,7 +815,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                                         0)
                                                                                     {
                                                                                         string
-                                                                                            strIsLastDigitAcharacterOfTextInDoc =
+                                                                                            strLastCharacter =
                                                                                                 strBits[intCounter - 2]
                                                                                                     .Substring(
                                                                                                         strBits[
@@ -823,7 +823,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                                                             2].Length -
                                                                                                         1, 1);
                                                                                         cel = new TextAdjuster(
-                                                                                            strIsLastDigitAcharacterOfTextInDoc);
+                                                                                            strLastCharacter);
                                                                                         if (cel.IsCharacterNumeric(0))
                                                                                         {
                                                                                             blnStopTest = true;
@@ -879,7 +879,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                                                 intCounter - 3] > 0)
                                                                                             {
                                                                                                 string
-                                                                                                    strIsLastDigitAcharacterOfTextInDoc =
+                                                                                                    strLastCharacter =
                                                                                                         strBits[
                                                                                                             intCounter - 3]
                                                                                                             .Substring(
@@ -890,7 +890,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                                                                 1, 1);
                                                                                                 cel =
                                                                                                     new TextAdjuster(
-                                                                                                        strIsLastDigitAcharacterOfTextInDoc);
+                                                                                                        strLastCharacter);
                                                                                                 if (
                                                                                                     cel.
                                                                                                         IsCharacterNumeric(
@@ -1036,7 +1036,7 @@ namespace TorvoTor.PerfectIt.Tests
                                         {
                                             bool blnUpperInIt = false;
                                             bool blnIsName = false;
-                                            int intTimesFound = 0;
+                                            int intNamePos = 0;
                                             int intStopAt = 0;
                                             if (strBits.Length > 1)
                                             {
@@ -1049,10 +1049,10 @@ namespace TorvoTor.PerfectIt.Tests
                                                         if (strBits[intCounter].ToUpper() != strBits[intCounter])
                                                         {
                                                             bool blnStopTest = false;
-                                                            bool blnNumbersOnly = false;
+                                                            bool blnFollowsFirstWord = false;
                                                             if (intCounter == 1)
                                                             {
-                                                                blnNumbersOnly = true;
+                                                                blnFollowsFirstWord = true;
                                                             }
                                                             else
                                                             {
@@ -1061,24 +1061,24 @@ namespace TorvoTor.PerfectIt.Tests
                                                                 {
                                                                     if (intFirstLetter[intCounter - intSearch] != 0)
                                                                     {
-                                                                        blnNumbersOnly = false;
+                                                                        blnFollowsFirstWord = false;
                                                                         break;
                                                                     }
                                                                     if (intCounter - 1 == intSearch)
                                                                     {
-                                                                        blnNumbersOnly = true;
+                                                                        blnFollowsFirstWord = true;
                                                                         break;
                                                                     }
                                                                     intSearch++;
                                                                 }
                                                             }
 
-                                                            if (blnNumbersOnly)
+                                                            if (blnFollowsFirstWord)
                                                             {
                                                                 if (intFirstLetter[0] > 0)
                                                                 {
-                                                                    string strIsLastDigitACharacter = strBits[0].Substring(0, 1);
-                                                                    cel = new TextAdjuster(strIsLastDigitACharacter);
+                                                                    string strFirstCharacter = strBits[0].Substring(0, 1);
+                                                                    cel = new TextAdjuster(strFirstCharacter);
                                                                     if (cel.IsCharacterNumeric(0))
                                                                     {
                                                                         blnStopTest = true;
@@ -1111,12 +1111,12 @@ namespace TorvoTor.PerfectIt.Tests
                                                                                     if (strBits[0].IndexOf("”") > -1)
                                                                                     {
                                                                                         //it potentially ends with a speech mark
-                                                                                        string strIsLastDigitAcharacter =
+                                                                                        string strAfterQuote =
                                                                                             strBits[0].Substring(
                                                                                                 strBits[0].IndexOf("”") + 1,
                                                                                                 strBits[0].Length -
                                                                                                 (strBits[0].IndexOf("”") + 1));
-                                                                                        cel = new TextAdjuster(strIsLastDigitAcharacter);
+                                                                                        cel = new TextAdjuster(strAfterQuote);
                                                                                         if (cel.IsNumeric())
                                                                                         {
                                                                                             blnStopTest = true;
@@ -1164,10 +1164,10 @@ namespace TorvoTor.PerfectIt.Tests
                                                                             {
                                                                                 if (intFirstLetter[intCounter - 2] > 0)
                                                                                 {
-                                                                                    string strIsLastDigitAcharacterOfTextInDoc =
+                                                                                    string strLastCharacter =
                                                                                         strBits[intCounter - 2].Substring(
                                                                                             strBits[intCounter - 2].Length - 1, 1);
-                                                                                    cel = new TextAdjuster(strIsLastDigitAcharacterOfTextInDoc);
+                                                                                    cel = new TextAdjuster(strLastCharacter);
                                                                                     if (cel.IsCharacterNumeric(0))
                                                                                     {
                                                                                         blnStopTest = true;
@@ -1220,12 +1220,12 @@ namespace TorvoTor.PerfectIt.Tests
                                                                                     {
                                                                                         if (intFirstLetter[intCounter - 3] > 0)
                                                                                         {
-                                                                                            string strstrTextInDoc =
+                                                                                            string strLastCharacter =
                                                                                                 strBits[intCounter - 3]
                                                                                                     .Substring(
                                                                                                         strBits[intCounter - 3]
                                                                                                             .Length - 1, 1);
-                                                                                            cel = new TextAdjuster(strstrTextInDoc);
+                                                                                            cel = new TextAdjuster(strLastCharacter);
                                                                                             if (cel.IsCharacterNumeric(0))
                                                                                             {
                                                                                                 blnStopTest = true;
@@ -1273,9 +1273,9 @@ namespace TorvoTor.PerfectIt.Tests
                                                                 }
                                                                 if (!blnIsName)
                                                                 {
-                                                                    intTimesFound = 0;
+                                                                    intNamePos = 0;
                                                                     intStopAt = 0;
-                                                                    for (int intThreeTimes = 1; intThreeTimes <= 10; intThreeTimes++)
+                                                                    for (int intTry = 1; intTry <= 10; intTry++)
                                                                     {
                                                                         // Searches the names list for this word up to ten
                                                                         // times, each search starting one place past the
@@ -1285,15 +1285,15 @@ namespace TorvoTor.PerfectIt.Tests
                                                                         // IndexOf result of 0 only falls on the leading
                                                                         // separator added at the top of the method, so "> 0"
                                                                         // means a real hit inside the list.
-                                                                        intTimesFound = strNamesInDoc2.IndexOf(strBits[intCounter],
+                                                                        intNamePos = strNamesInDoc2.IndexOf(strBits[intCounter],
                                                                                                               intStopAt + 1);
-                                                                        if (intTimesFound > 0)
+                                                                        if (intNamePos > 0)
                                                                         {
                                                                             // Widens the hit to the whole listed name that holds
                                                                             // it, from the separator before it to the separator
                                                                             // after it. For a list read as "<Ann Lee<Bob Roy<"
                                                                             // and a hit on "Roy", this picks out "Bob Roy".
-                                                                            intStopAt = strNamesInDoc2.IndexOf("<​​", intTimesFound);
+                                                                            intStopAt = strNamesInDoc2.IndexOf("<​​", intNamePos);
                                                                             // The search for the opening separator starts at
                                                                             // intStopAt - 1 so that the closing separator of the
                                                                             // same name is not found again.
@@ -1464,7 +1464,7 @@ namespace TorvoTor.PerfectIt.Tests
                 }
 
                 bool blnProcess = false;
-                bool blnNumber2 = false;
+                bool blnWordNotListed = false;
                 // A code-1 heading in which no word is numeric and some lower-case word is not on
                 // the word list becomes code 2.
                 if (intArrfmt == 1)
@@ -1472,21 +1472,21 @@ namespace TorvoTor.PerfectIt.Tests
                     if (strBits.Length > 1)
                     {
                         //check again whether it might be a phrase that doesn't have any numbers within it
-                        bool blnNumber3 = false;
+                        bool blnNoNumericWord = false;
                         for (int intCounter = 0; intCounter <= strBits.Length - 1; intCounter++)
                         {
                             cel = new TextAdjuster(strBits[intCounter]);
                             if (cel.IsNumeric() == false)
                             {
-                                blnNumber3 = true;
+                                blnNoNumericWord = true;
                             }
                             else
                             {
-                                blnNumber3 = false;
+                                blnNoNumericWord = false;
                                 break;
                             }
                         }
-                        if (blnNumber3)
+                        if (blnNoNumericWord)
                         {
                             for (int intCounter = 0; intCounter <= strBits.Length - 1; intCounter++)
                             {
@@ -1510,16 +1510,16 @@ namespace TorvoTor.PerfectIt.Tests
                             {
                                 for (int intCounter = 0; intCounter <= strBits.Length - 1; intCounter++)
                                 {
-                                    // blnNumber2 is set as soon as any word, in whatever case, is
+                                    // blnWordNotListed is set as soon as any word, in whatever case, is
                                     // missing from the word list.
                                     if (strTruncation.IndexOf(strBits[intCounter]) == -1)
                                     {
-                                        blnNumber2 = true;
+                                        blnWordNotListed = true;
                                         break;
                                     }
-                                    blnNumber2 = false;
+                                    blnWordNotListed = false;
                                 }
-                                if (blnNumber2) intArrfmt = 2;
+                                if (blnWordNotListed) intArrfmt = 2;
                             }
                         }
                     }
