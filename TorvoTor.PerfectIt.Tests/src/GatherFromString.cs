@@ -133,11 +133,9 @@ namespace TorvoTor.PerfectIt.Tests
             int intParaStartRefs = 0;
 
             arrParasToRemoveForRefs = new bool[arrExpectedPara.GetUpperBound(0) + 1];
-            string tempDoc = String.Empty;
 
             if (!String.IsNullOrEmpty(docText))
             {
-                tempDoc = String.Copy(docText);
                 // The last paragraph marked 26 wins. A 26 at index 0 cannot be told apart from
                 // none.
                 for (int a = 0; a <= arrDocumentParas.GetUpperBound(0); a++)
@@ -149,7 +147,7 @@ namespace TorvoTor.PerfectIt.Tests
                 }
                 if (intParaStartRefs == 0)
                 {
-                    int intParaResult = 0;
+                    int intCandidateStart = 0;
                     // Fallback that runs only when no 26 is found. A 24 counts only past paragraph
                     // 60, and only if paragraphs 1 to 20 all carry one of the accepted marks. The
                     // loop stops once a start is set.
@@ -157,7 +155,7 @@ namespace TorvoTor.PerfectIt.Tests
                     {
                         if (arrExpectedPara[a] == 24)
                         {
-                            intParaResult = a;
+                            intCandidateStart = a;
 
                             if (a > 60)
                             {
@@ -174,7 +172,7 @@ namespace TorvoTor.PerfectIt.Tests
                                         }
                                         if (b == 20)
                                         {
-                                            intParaStartRefs = intParaResult;
+                                            intParaStartRefs = intCandidateStart;
                                             break;
                                         }
                                     }
@@ -182,7 +180,7 @@ namespace TorvoTor.PerfectIt.Tests
                                     {
                                         // With fewer than 21 paragraphs the check runs out of
                                         // range and the start is accepted.
-                                        intParaStartRefs = intParaResult;
+                                        intParaStartRefs = intCandidateStart;
                                     }
                                 }
                             }
