@@ -25,8 +25,7 @@ namespace TorvoTor.PerfectIt.Tests
 				}
 			}
 			// Recompose to FormC so any remaining combinations come back as single characters.
-			string strRes = (sb.ToString().Normalize(NormalizationForm.FormC));
-			return strRes;
+			return sb.ToString().Normalize(NormalizationForm.FormC);
 		}
 	}
 }
