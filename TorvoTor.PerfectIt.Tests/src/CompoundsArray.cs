@@ -16,7 +16,7 @@ namespace TorvoTor.PerfectIt.Tests
 		/// <returns>An array of strings to check whether or not they are compounds.</returns>
 		public string[] arrCompoundsChecked()
 		{
-			string[] fnOutArr = new string[]
+			return new string[]
 				{
 					null,
 					"Adam",
@@ -34,8 +34,7 @@ namespace TorvoTor.PerfectIt.Tests
 					"bungalow",
 					"buttercup",
 					"butterfly",
-				}; // var fnOutArr
-			return fnOutArr;
+				};
 		}
 	}
 }
