@@ -22,9 +22,9 @@ namespace TorvoTor.PerfectIt.Tests
 		private string strToCheck = string.Empty;
 
 		/// <summary>
-		/// Whether this function is checking contractions (1) or prohibited str (2)
+		/// The number of the check being run (3, 6, 7 or 8)
 		/// </summary>
-		private int iFun = 0;
+		private int intCheckNumber = 0;
 
 		#endregion
 
@@ -35,10 +35,10 @@ namespace TorvoTor.PerfectIt.Tests
 		/// <summary>
 		/// Initializes a new instance of the ContractionsAndReplacements class.
 		/// </summary>
-		public ContractionsAndReplacements(string strToSearch, int ChooseFunction)
+		public ContractionsAndReplacements(string strToSearch, int intTestNumber)
 		{
 			strToCheck = strToSearch;
-			iFun = ChooseFunction;
+			intCheckNumber = intTestNumber;
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace TorvoTor.PerfectIt.Tests
 						continue;
 					}
 					int intGroup = (strFind.ToLower() == strFind) ? 0 : 1;
-					string strPattern = @"(?<![\w'’-])" + Regex.Escape(strFind) + ((iFun == 6) ? @"\w*" : string.Empty) + @"(?![\w'’-])";
+					string strPattern = @"(?<![\w'’-])" + Regex.Escape(strFind) + ((intCheckNumber == 6) ? @"\w*" : string.Empty) + @"(?![\w'’-])";
 					int intFound = 0;
 					foreach (Match mFind in Regex.Matches(strToCheck, strPattern, (intGroup == 1) ? RegexOptions.None : RegexOptions.IgnoreCase))
 					{
