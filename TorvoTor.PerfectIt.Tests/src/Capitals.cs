@@ -242,9 +242,9 @@ namespace TorvoTor.PerfectIt.Tests
 			{
 				if ((iPointWhereStart - intThisPoint) >= 0)
 				{
-					string intCheckCharacter = strToCheck.Substring(iPointWhereStart - intThisPoint, 1);
-					intCheckCharacter = intCheckCharacter.ToUpper();
-					TextAdjuster xCheckCharacter = new TextAdjuster(intCheckCharacter);
+					string strCheckCharacter = strToCheck.Substring(iPointWhereStart - intThisPoint, 1);
+					strCheckCharacter = strCheckCharacter.ToUpper();
+					TextAdjuster xCheckCharacter = new TextAdjuster(strCheckCharacter);
 
 					if (xCheckCharacter.IsCharacterLowercase())
 					{
@@ -258,7 +258,7 @@ namespace TorvoTor.PerfectIt.Tests
 					{
 						break;
 					}
-					int iThisCharNumeral = System.Convert.ToInt32(System.Convert.ToChar(intCheckCharacter));
+					int iThisCharNumeral = System.Convert.ToInt32(System.Convert.ToChar(strCheckCharacter));
 					// A control character such as a line or paragraph break counts as a sentence
 					// break.
 					if (iThisCharNumeral < 32)
@@ -283,9 +283,9 @@ namespace TorvoTor.PerfectIt.Tests
 								// break.
 								if (iPointWhereStart > 3 && iPointWhereStart - intThisPoint - 1 >= 0)
 								{
-									intCheckCharacter = strToCheck.Substring(iPointWhereStart - intThisPoint - 1, 1);
-									intCheckCharacter = intCheckCharacter.ToUpper();
-									xCheckCharacter = new TextAdjuster(intCheckCharacter);
+									strCheckCharacter = strToCheck.Substring(iPointWhereStart - intThisPoint - 1, 1);
+									strCheckCharacter = strCheckCharacter.ToUpper();
+									xCheckCharacter = new TextAdjuster(strCheckCharacter);
 									if (xCheckCharacter.IsCharacterNumeric())
 									{
 										return false;
@@ -301,7 +301,7 @@ namespace TorvoTor.PerfectIt.Tests
 												if (xCheckCharacter.IsCharacterLowercase() | xCheckCharacter.IsCharacterUppercase())
 												{
 
-													strNext += intCheckCharacter;
+													strNext += strCheckCharacter;
 
 													xCheckCharacter = new TextAdjuster(strNext);
 													if (xCheckCharacter.LettersAllRoman())
