@@ -66,7 +66,7 @@ internal sealed class CaseCorrector
     
     // This method works out the prevailing case of each heading level (or of each group of headings) and records 
     // which headings have to change to match it.
-    public string CorrectHeadingCase(ref string[,] sHeadingCaseCommands, ref int[,] nInfoArray, int[] nRowHead, int nUpperBound, string[] strOriginalHeading, string strWordListXMLFile, string strLowerCaseStopWords, string[] strHeadingStyleInfo, int[,] nHeadingExceptions, bool[] bIgnoreHeading)
+    public string CorrectHeadingCase(ref string[,] sHeadingCaseCommands, ref int[,] nInfoArray, int[] nRowHead, int nLowestCode, string[] strOriginalHeading, string strAcronyms, string strPhrasesInCaps, string[] strHeadingStyleInfo, int[,] nHeadingExceptions, bool[] bIgnoreHeading)
     {
         string strReturnMessage = "";
         // Only rows 1 to Length - 2 are processed in the main passes. Index 0 and the final
@@ -79,14 +79,14 @@ internal sealed class CaseCorrector
         // The default threshold of 100 means levels are compared directly. Any other value
         // switches every later step to group slots, which are stored in column 1 of
         // nHeadingExceptions.
-        if (nUpperBound != 100)
+        if (nLowestCode != 100)
             bUseGroups = true;
 
         // Run through the array of actual rows and get the max row.
         int nMaxRow = 0; 
         for (int nActualRowLoop = 0; nActualRowLoop <= nRowHead.GetUpperBound(0); nActualRowLoop++)
         {
-            // Only codes from 100 to 999 can raise nMaxRow. Rows whose code is below nUpperBound
+            // Only codes from 100 to 999 can raise nMaxRow. Rows whose code is below nLowestCode
             // or above nMaxRow get no case information and stay 0 in nSimpleHeadtmp.
             if ((nRowHead[nActualRowLoop] >= 100 ) && (nRowHead[nActualRowLoop] <= 999))
             {
@@ -100,63 +100,63 @@ internal sealed class CaseCorrector
         bool[] bIgnoreHeadingLocal = new bool[nLastIndex + 1];
 
         // Run through the test values and get the max value. 
-        int nSimpleCasePass = 0;
+        int nMaxCode = 0;
         for (int nRowLoop = 0; nRowLoop <= nRowHead.GetUpperBound(0); nRowLoop++)
         {
-            if (nRowHead[nRowLoop] > nSimpleCasePass)
-                nSimpleCasePass = nRowHead[nRowLoop];  
+            if (nRowHead[nRowLoop] > nMaxCode)
+                nMaxCode = nRowHead[nRowLoop];  
         }  
         
         int nActualNumberRows = 0; 
-        if (nMaxRow > nSimpleCasePass)
+        if (nMaxRow > nMaxCode)
         {
             nActualNumberRows = nMaxRow;
         }
         else
         {
-            nActualNumberRows = nSimpleCasePass;
+            nActualNumberRows = nMaxCode;
         }
 
         // Set up an array to determine if a row is being processed.
         int[] nIsSimpleCase = new int[nActualNumberRows + 1];
         // The array is sized by the largest code, because every code in nRowHead is used as an
         // index into it. A negative code would throw here.
-        bool[] bTempRows = new bool[nSimpleCasePass + 1];
+        bool[] bCodeUsed = new bool[nMaxCode + 1];
         for (int ni = 0; ni <= nRowHead.GetUpperBound(0); ni++)
         {
-            bTempRows[nRowHead[ni]] = true; 
+            bCodeUsed[nRowHead[ni]] = true; 
         }
         
         // Starting at 110, look for a run of 20 values that aren't there.  Anything from that value on is ignored.
-        int n1stNotFoundValue = nSimpleCasePass + 1; 
+        int n1stNotFoundValue = nMaxCode + 1; 
         // This counts consecutive codes from 110 upward that no row uses. For example, if codes
         // 110 to 115 occur and 116 to 135 do not, the count reaches 20 at 135. That makes
         // n1stNotFoundValue 135, so every row with a code of 135 or more is ignored. When the
         // largest code is 110 or less, the value stays at the maximum + 1, so nothing is cut.
-        int n1stConsecNotSet = 0; 
+        int nMissingRun = 0; 
         
-        if (nSimpleCasePass > 110)
+        if (nMaxCode > 110)
         {
-            for (int na = 110; na <= nSimpleCasePass; na++)
+            for (int na = 110; na <= nMaxCode; na++)
             {
-               if (bTempRows[na] == true)
+               if (bCodeUsed[na] == true)
                 {
                     // A present code only resets the run. The test at 20 here can only succeed if
                     // the run had already reached 20, which the missing-code branch catches first.
-                    if (n1stConsecNotSet >= 20)
+                    if (nMissingRun >= 20)
                     {
                         n1stNotFoundValue = na;
                         break;   
                     }
                     else
                     {
-                        n1stConsecNotSet = 0; 
+                        nMissingRun = 0; 
                     }
                 }
                 else
                 {
-                    n1stConsecNotSet = n1stConsecNotSet + 1;
-                    if (n1stConsecNotSet >= 20)
+                    nMissingRun = nMissingRun + 1;
+                    if (nMissingRun >= 20)
                     {
                         n1stNotFoundValue = na;
                         break;
@@ -184,16 +184,16 @@ internal sealed class CaseCorrector
         // The dictionary is loaded once here and passed down to both the per-heading analysis and
         // CorrectWord, so that the file is not read again for each heading.
         WordDictionary fastSimpleDictionary = new WordDictionary(); 
-        string s_appMapPath = "";
+        string strDictionaryPath = "";
 
         // Initialize the dictionary that is used to recognise names. 
         fastSimpleDictionary = new NetSpell.SpellChecker.Dictionary.WordDictionary();
 
         // Get the path to the dictionary file.
-        s_appMapPath = Path.GetDirectoryName(Uri.UnescapeDataString(new UriBuilder(Assembly.GetExecutingAssembly().CodeBase).Path)) + ResourceLoader.ResolveString(1376139287);
-        s_appMapPath = s_appMapPath + ResourceLoader.ResolveString(1376134096);
+        strDictionaryPath = Path.GetDirectoryName(Uri.UnescapeDataString(new UriBuilder(Assembly.GetExecutingAssembly().CodeBase).Path)) + ResourceLoader.ResolveString(1376139287);
+        strDictionaryPath = strDictionaryPath + ResourceLoader.ResolveString(1376134096);
 
-        fastSimpleDictionary.DictionaryFile = s_appMapPath;
+        fastSimpleDictionary.DictionaryFile = strDictionaryPath;
         fastSimpleDictionary.Initialize();    
 
 
@@ -214,7 +214,7 @@ internal sealed class CaseCorrector
             // nSimpleHeadtmp, indexed by row. Later passes treat 2, 6 and 7 as real styles, 5 as a
             // case that never forces a change, and 9 and 10 as cases that follow the prevailing
             // style.
-            if ((nRowHead[nContinue] >= nUpperBound) && (nRowHead[nContinue] <= nMaxRow))
+            if ((nRowHead[nContinue] >= nLowestCode) && (nRowHead[nContinue] <= nMaxRow))
             {
                 int nHeadingNumber = 0; 
                 GatherMethods gm = new GatherMethods(); 
@@ -225,7 +225,7 @@ internal sealed class CaseCorrector
                 // passes.
                 if (!string.IsNullOrEmpty(strTestString))
                 {
-                    nSimpleHeadtmp[nContinue] = gm.SimpleHeadingCaseInfo(nRowHead, nContinue, strTestString, ref nHeadingNumber, ref bIgnoreWord, strLowerCaseStopWords, ref bIgnoreHeadingLocal2, fastSimpleDictionary, strEvaluationCharacters);
+                    nSimpleHeadtmp[nContinue] = gm.SimpleHeadingCaseInfo(nRowHead, nContinue, strTestString, ref nHeadingNumber, ref bIgnoreWord, strPhrasesInCaps, ref bIgnoreHeadingLocal2, fastSimpleDictionary, strEvaluationCharacters);
                     if (!string.IsNullOrEmpty(strHeadingStyleInfo[nContinue]))
                     {
                         string strCheckIfArti = strHeadingStyleInfo[nContinue].ToUpper(); 
@@ -510,7 +510,7 @@ internal sealed class CaseCorrector
         {
             for (int nRow = 0; nRow <= nLastIndex; nRow++)
             {
-                if ((nRowHead[nRow] >= nUpperBound) && (nRowHead[nRow] <= nMaxRow))
+                if ((nRowHead[nRow] >= nLowestCode) && (nRowHead[nRow] <= nMaxRow))
                     nCaseCounts[nRowHead[nRow], nSimpleHeadtmp[nRow]]++;
             }
         }
@@ -523,7 +523,7 @@ internal sealed class CaseCorrector
             // second choice.
             for (int nCode = 1; nCode <= nCaseCounts.GetUpperBound(0); nCode++)
             {
-                if (nCode >= nUpperBound)
+                if (nCode >= nLowestCode)
                 {
                     int nBestCount = 0;
                     int nBestCase = 0;
@@ -626,7 +626,7 @@ internal sealed class CaseCorrector
             {
                 reportProgress(1);
             }
-            if ((nHead >= nUpperBound) && (nIsSimpleCase[nHead] > 0) && (nHead <= nMaxRow))
+            if ((nHead >= nLowestCode) && (nIsSimpleCase[nHead] > 0) && (nHead <= nMaxRow))
             {
                 int nChoice = nSimpleHeadtmp[nRow];
                 bool bCheck = false;
@@ -771,7 +771,7 @@ internal sealed class CaseCorrector
             int nHead = nRowHead[nRow];
             // Ignored headings are excluded only here, so they still count toward the prevailing
             // case and toward the decision that a level or group needs changing.
-            if ((nHead >= nUpperBound) && (nIsSimpleCase[nHead] > 0) && (nHead <= nMaxRow) && (bIgnoreHeadingLocal[nRow] == false) && (bRowChanges[nHead] == true))
+            if ((nHead >= nLowestCode) && (nIsSimpleCase[nHead] > 0) && (nHead <= nMaxRow) && (bIgnoreHeadingLocal[nRow] == false) && (bRowChanges[nHead] == true))
             {
                 bool bProceed = true;
                 if (bUseGroups == true)
@@ -924,7 +924,7 @@ internal sealed class CaseCorrector
                         if (nForced != 0)
                             bChanged = true;
                         else if (nChoice != nTargetCase)
-                            CorrectWord(nTargetCase, strOriginalHeading[nRow], strWordListXMLFile, strLowerCaseStopWords, ref bChanged, fastSimpleDictionary);
+                            CorrectWord(nTargetCase, strOriginalHeading[nRow], strAcronyms, strPhrasesInCaps, ref bChanged, fastSimpleDictionary);
                         else
                             bChanged = true;
 
@@ -1000,12 +1000,12 @@ internal sealed class CaseCorrector
 
     // Changes the case of the words of a heading.  Case 1 (or 7) capitalises all but the minor words, case 2 lowercases 
     // all but the first word and names, and case 3 (or 6) capitalises every word.  bChanged tells whether the heading was altered.
-    public string CorrectWord(int nCase, string strWord, string strKeepWords, string strStopWords, ref bool bChanged, WordDictionary wordDictionary)
+    public string CorrectWord(int nCase, string strWord, string strKeepWords, string strPhrasesInCaps, ref bool bChanged, WordDictionary wordDictionary)
     {
         string strLowerWords = ResourceLoader.ResolveString(1376173915);
         string strMinorWords = ResourceLoader.ResolveString(1376172498);
         string strFixedWords = ResourceLoader.ResolveString(1376141791);
-        string strPhrases = ResourceLoader.ResolveString(1376141587) + strStopWords;
+        string strPhrases = ResourceLoader.ResolveString(1376141587) + strPhrasesInCaps;
         string strOriginal;
         bool bStartOfSentence, bAfterPunctuation, bBracketFirst, bNotAllUpper;
         string strResult;
