@@ -108,7 +108,7 @@ namespace TorvoTor.PerfectIt.Tests
         /// <summary>
         /// Returns the largest count in the given column
         /// </summary>
-        private int iMainCountResult(int iDirection)
+        private int iLargestCount(int iDirection)
         {
             // Starts at 0, so a column that holds only zero or negative counts gives 0.
             int maxCount = 0;
@@ -119,8 +119,7 @@ namespace TorvoTor.PerfectIt.Tests
                     maxCount = arrCountResults[i, iDirection];
                 }
             }
-            int result = maxCount;
-            return result;
+            return maxCount;
         }
 
         /// <summary>
@@ -329,11 +328,11 @@ namespace TorvoTor.PerfectIt.Tests
                 {
                     // A range whose text repeats an earlier range in the same row reuses that
                     // earlier result instead of being computed again.
-                    bool doLocalLeakFix = true;
+                    bool blnBuildFix = true;
 
                     if (string.IsNullOrEmpty(arrTextFromRanges[i, j]))
                     {
-                        doLocalLeakFix = false;
+                        blnBuildFix = false;
                     }
                     else
                     {
@@ -346,13 +345,13 @@ namespace TorvoTor.PerfectIt.Tests
                                 {
                                     // copy the value
                                     arrFixArray[i, j] = arrFixArray[i, k];
-                                    doLocalLeakFix = false;
+                                    blnBuildFix = false;
                                 }
                             }
                         }
                     }
 
-                    if (doLocalLeakFix)
+                    if (blnBuildFix)
                     {
                         string strOldString = arrTextFromRanges[i, j].Trim();
                         string strOldStringUpper = strOldString.ToUpper();
@@ -360,7 +359,7 @@ namespace TorvoTor.PerfectIt.Tests
 
                         try
                         {
-                            int counta = 0; int countb = 0;
+                            int intGroup = 0; int intClassicRow = 0;
                             switch (FunctionChooser)
                             {
                                 case 20:
@@ -370,16 +369,16 @@ namespace TorvoTor.PerfectIt.Tests
                                 case 24:
                                 case 25:
                                 case 26:
-                                    // For tests 20–26, countb becomes the row in
+                                    // For tests 20–26, intClassicRow becomes the row in
                                     // arrCountResultsClassic used for column j. It is the j-th row
-                                    // of group counta that qualifies for this direction. For
-                                    // example, if j is 1 and rows 3 and 5 qualify, countb is 5. If
-                                    // too few rows qualify, countb is left as a count, not a row
+                                    // of group intGroup that qualifies for this direction. For
+                                    // example, if j is 1 and rows 3 and 5 qualify, intClassicRow is 5. If
+                                    // too few rows qualify, intClassicRow is left as a count, not a row
                                     // found by the search.
-                                    counta = arrCountResults[i, 2];
+                                    intGroup = arrCountResults[i, 2];
                                     for (int k = 0; k <= arrCountResultsClassic.GetUpperBound(0); k++)
                                     {
-                                        if (arrCountResultsClassic[k, 0] == counta)
+                                        if (arrCountResultsClassic[k, 0] == intGroup)
                                         {
                                             bool qualifiedMatch = false;
                                             switch (FunctionChooser)
@@ -412,14 +411,14 @@ namespace TorvoTor.PerfectIt.Tests
                                             }
                                             if (qualifiedMatch)
                                             {
-                                                if (countb == j)
+                                                if (intClassicRow == j)
                                                 {
-                                                    countb = k;
+                                                    intClassicRow = k;
                                                     break;
                                                 }
                                                 else
                                                 {
-                                                    countb += 1;
+                                                    intClassicRow += 1;
                                                 }
                                             }
                                         }
@@ -920,19 +919,19 @@ namespace TorvoTor.PerfectIt.Tests
                                 case 26:
                                     // This maps the stored variant index to the CorrectWord mode:
                                     // 7→1, 2→2, 6→3, and every other index to 0.
-                                    int[] variants = new int[11];
-                                    variants[7] = 1;
-                                    variants[2] = 2;
-                                    variants[6] = 3;
-                                    CaseCorrector oDoc = new CaseCorrector(strDocumentText);
-                                    bool plural = false;
+                                    int[] arrCaseModes = new int[11];
+                                    arrCaseModes[7] = 1;
+                                    arrCaseModes[2] = 2;
+                                    arrCaseModes[6] = 3;
+                                    CaseCorrector oCaseCorrector = new CaseCorrector(strDocumentText);
+                                    bool blnChanged = false;
                                     if (iMain == 0)
                                     {
-                                        strNewWord = oDoc.CorrectWord(variants[arrCountResultsClassic[countb, 2]], strOldString, strAcrosInDoc, strCappedPhrasesInDoc, ref plural, oSpell);
+                                        strNewWord = oCaseCorrector.CorrectWord(arrCaseModes[arrCountResultsClassic[intClassicRow, 2]], strOldString, strAcrosInDoc, strCappedPhrasesInDoc, ref blnChanged, oSpell);
                                     }
                                     else
                                     {
-                                        strNewWord = oDoc.CorrectWord(variants[arrCountResultsClassic[countb, 3]], strOldString, strAcrosInDoc, strCappedPhrasesInDoc, ref plural, oSpell);
+                                        strNewWord = oCaseCorrector.CorrectWord(arrCaseModes[arrCountResultsClassic[intClassicRow, 3]], strOldString, strAcrosInDoc, strCappedPhrasesInDoc, ref blnChanged, oSpell);
                                     }
                                     break;
                                 case 21:
@@ -941,11 +940,11 @@ namespace TorvoTor.PerfectIt.Tests
                                     string[] arrPunctuationVariants = oPun.PunctuationSymbols(true);
                                     if (iMain == 0)
                                     {
-                                        strNewWord = arrPunctuationVariants[arrCountResultsClassic[countb, 2]];
+                                        strNewWord = arrPunctuationVariants[arrCountResultsClassic[intClassicRow, 2]];
                                     }
                                     else
                                     {
-                                        strNewWord = arrPunctuationVariants[arrCountResultsClassic[countb, 3]];
+                                        strNewWord = arrPunctuationVariants[arrCountResultsClassic[intClassicRow, 3]];
                                     }
                                     break;
                                 case 23: //lower/upper words
@@ -1066,8 +1065,7 @@ namespace TorvoTor.PerfectIt.Tests
 
             // Every occurrence of the original prefix in currentvalue is replaced, not only the
             // first.
-            initialvalue = currentvalue.Replace(currentvalue.Substring(0, finalvalue.Length), finalvalue);
-            return initialvalue;
+            return currentvalue.Replace(currentvalue.Substring(0, finalvalue.Length), finalvalue);
         }
 
         /// <summary>
@@ -1079,7 +1077,7 @@ namespace TorvoTor.PerfectIt.Tests
         public string[,] arrCommentQueryText(string[,] arrFixArray, Test oTest)
         {
             string[,] arrLocalCommentText = new string[arrFixArray.GetUpperBound(0) + 1, arrFixArray.GetUpperBound(1) + 1];
-            bool blnNotEqual = false;
+            bool blnAnyCounts = false;
             // If every row has zero in both count columns, no query text is built and an array of
             // nulls is returned.
             if (oTest.arrResultsCount != null)
@@ -1088,31 +1086,31 @@ namespace TorvoTor.PerfectIt.Tests
                 {
                     if ((oTest.arrResultsCount[i, 0] | oTest.arrResultsCount[i, 1]) != 0)
                     {
-                        blnNotEqual = true;
+                        blnAnyCounts = true;
                         break;
                     }
                 }
             }
 
-            if (blnNotEqual)
+            if (blnAnyCounts)
             {
                 string strVariant1 = string.Empty;
 
-                // strLeaks lists the groups already described. Each number is wrapped in the
+                // strGroupsDescribed lists the groups already described. Each number is wrapped in the
                 // delimiter on both sides, so group 1 does not match group 11.
-                string strLeaks = ResourceLoader.ResolveString(1376140962);
+                string strGroupsDescribed = ResourceLoader.ResolveString(1376140962);
 
                 for (int i = 0; i < oTest.arrResultsCount.GetLength(0); i++)
                 {
                     try
                     {
-                        int blnOne = 0;
+                        int intOptionColumn = 0;
 
                         // Tests 14 and 18 read the option button from column 1 instead of column
                         // 0.
                         if (oTest.TestNumber == 14 | oTest.TestNumber == 18)
                         {
-                            blnOne = 1;
+                            intOptionColumn = 1;
                         }
 
                         string strVar2 = string.Empty;
@@ -1121,7 +1119,7 @@ namespace TorvoTor.PerfectIt.Tests
                         string strVar5 = string.Empty;
                         int counta = 0;
                         int countb = 0;
-                        int falsecount = 0;
+                        int intColumn = 0;
                         string strOne = string.Empty;
                         string strTwo = string.Empty;
 
@@ -1270,7 +1268,7 @@ namespace TorvoTor.PerfectIt.Tests
 
                                     if (oTest.oFix != null)
                                     {
-                                        straResultsOne = oTest.oFix.arrMainOptionButton[i, blnOne];
+                                        straResultsOne = oTest.oFix.arrMainOptionButton[i, intOptionColumn];
                                         straResultsTwo = oTest.oFix.arrReverseOptionButton[i, 0];
                                     }
                                     else
@@ -1402,8 +1400,8 @@ namespace TorvoTor.PerfectIt.Tests
                                                     strVar5 = ResourceLoader.ResolveString(1376139938);
                                                     strOne = ResourceLoader.ResolveString(1376147579);
                                                 }
-                                                arrLocalCommentText[i, falsecount] = ResourceLoader.ResolveString(1376145669) + strVar4 + ResourceLoader.ResolveString(1376145693) + strVar2 + ResourceLoader.ResolveString(1376145788) + oTest.arrResultsCount[i, 1] + ResourceLoader.ResolveString(1376145737) + strVar5 + ResourceLoader.ResolveString(1376145754) + strOne + ResourceLoader.ResolveString(1376147244) + strVar3 + ResourceLoader.ResolveString(1376146823);
-                                                falsecount += 1;
+                                                arrLocalCommentText[i, intColumn] = ResourceLoader.ResolveString(1376145669) + strVar4 + ResourceLoader.ResolveString(1376145693) + strVar2 + ResourceLoader.ResolveString(1376145788) + oTest.arrResultsCount[i, 1] + ResourceLoader.ResolveString(1376145737) + strVar5 + ResourceLoader.ResolveString(1376145754) + strOne + ResourceLoader.ResolveString(1376147244) + strVar3 + ResourceLoader.ResolveString(1376146823);
+                                                intColumn += 1;
                                             }
                                         }
                                     }
@@ -1434,10 +1432,10 @@ namespace TorvoTor.PerfectIt.Tests
                                             countb = arrCountResultsClassic[j, 0];
                                             // Groups that are already described are skipped, so
                                             // each group is worded once.
-                                            if (strLeaks.IndexOf(ResourceLoader.ResolveString(1376140962) + System.Convert.ToString(countb) + ResourceLoader.ResolveString(1376140962)) == -1)
+                                            if (strGroupsDescribed.IndexOf(ResourceLoader.ResolveString(1376140962) + System.Convert.ToString(countb) + ResourceLoader.ResolveString(1376140962)) == -1)
                                             {
                                                 countb = arrCountResultsClassic[j, 0];
-                                                counta = falsecount;
+                                                counta = intColumn;
                                                 for (int k = j; k <= arrCountResultsClassic.GetUpperBound(0); k++)
                                                 {
                                                     if (arrCountResultsClassic[k, 0] == countb)
@@ -1451,7 +1449,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                 strTemp2 = (arrnamecaps[System.Convert.ToInt32(arrCountResultsClassic[k, 2])].ToLower());
                                                                 if (oTest.arrResultsCount[i, 1] > 0 & oTest.arrResultsCount[i, 4] == 0)
                                                                 {
-                                                                    arrLocalCommentText[i, falsecount] = ResourceLoader.ResolveString(1376145080) + strTemp1 + ResourceLoader.ResolveString(1376145048) + strTemp2 + ResourceLoader.ResolveString(1376140629);
+                                                                    arrLocalCommentText[i, intColumn] = ResourceLoader.ResolveString(1376145080) + strTemp1 + ResourceLoader.ResolveString(1376145048) + strTemp2 + ResourceLoader.ResolveString(1376140629);
                                                                 }
                                                             }
                                                             else
@@ -1464,7 +1462,7 @@ namespace TorvoTor.PerfectIt.Tests
 
                                                                     if (oTest.arrResultsCount[i, 1] > 0 & oTest.arrResultsCount[i, 4] == 0)
                                                                     {
-                                                                        arrLocalCommentText[i, falsecount] = ResourceLoader.ResolveString(1376145089) + strTemp2 + ResourceLoader.ResolveString(1376144929) + strVar2 + ResourceLoader.ResolveString(1376140629);
+                                                                        arrLocalCommentText[i, intColumn] = ResourceLoader.ResolveString(1376145089) + strTemp2 + ResourceLoader.ResolveString(1376144929) + strVar2 + ResourceLoader.ResolveString(1376140629);
                                                                     }
                                                                 }
                                                                 else
@@ -1474,12 +1472,12 @@ namespace TorvoTor.PerfectIt.Tests
                                                                     int iGroupRow = arrErrorGroupingsMain[countb, 0];
                                                                     strTemp2 = (arrpunvar[System.Convert.ToInt32(arrCountResultsClassic[k, 1])].ToLower());
                                                                     strVar2 = (arrpunvar[System.Convert.ToInt32(arrCountResultsClassic[k, 2])].ToLower());
-                                                                    arrLocalCommentText[iGroupRow, falsecount] = ResourceLoader.ResolveString(1376144918) + strTemp2 + ResourceLoader.ResolveString(1376145005) + strVar2 + ResourceLoader.ResolveString(1376140629);
+                                                                    arrLocalCommentText[iGroupRow, intColumn] = ResourceLoader.ResolveString(1376144918) + strTemp2 + ResourceLoader.ResolveString(1376145005) + strVar2 + ResourceLoader.ResolveString(1376140629);
 
                                                                 }
                                                             }
-                                                            strLeaks += ResourceLoader.ResolveString(1376140962) + System.Convert.ToString(countb) + ResourceLoader.ResolveString(1376140962);
-                                                            falsecount++;
+                                                            strGroupsDescribed += ResourceLoader.ResolveString(1376140962) + System.Convert.ToString(countb) + ResourceLoader.ResolveString(1376140962);
+                                                            intColumn++;
                                                         }
                                                     }
                                                     else
@@ -1499,7 +1497,7 @@ namespace TorvoTor.PerfectIt.Tests
 
                                                 // Only the first group that produced text is
                                                 // described for this row.
-                                                if (counta != falsecount)
+                                                if (counta != intColumn)
                                                 {
 
                                                     break;
@@ -1532,8 +1530,8 @@ namespace TorvoTor.PerfectIt.Tests
                                     {
                                         if (arrCountResultsClassic[j, 0] != 0)
                                         {
-                                            arrLocalCommentText[i, falsecount] = ResourceLoader.ResolveString(1376144511);
-                                            falsecount += 1;
+                                            arrLocalCommentText[i, intColumn] = ResourceLoader.ResolveString(1376144511);
+                                            intColumn += 1;
                                         }
                                     }
                                     break;
@@ -1567,7 +1565,7 @@ namespace TorvoTor.PerfectIt.Tests
         public string[,] BuildOptionButtonArray(string[,] FixArray, int iMain = 0)
         {
             string[,] arrLocalOptionButton = new string[arrTextFromRanges.GetUpperBound(0) + 1, arrTextFromRanges.GetUpperBound(1) + 1];
-            bool blnNotEqual = false;
+            bool blnCopiedFromFix = false;
 
             MultiArrayAdjuster oMulArrAdj = new MultiArrayAdjuster(FixArray);
             // For these tests the option labels are copies of the fix array, and the per-cell loop
@@ -1581,7 +1579,7 @@ namespace TorvoTor.PerfectIt.Tests
                 case 10:
                 case 11:
                 case 19:
-                    blnNotEqual = true;
+                    blnCopiedFromFix = true;
                     arrLocalOptionButton = oMulArrAdj.Copy2DStringArray();
                     break;
                 case 3:
@@ -1589,7 +1587,7 @@ namespace TorvoTor.PerfectIt.Tests
                 case 8:
                     if (iMain == 0)
                     {
-                        blnNotEqual = true;
+                        blnCopiedFromFix = true;
                         arrLocalOptionButton = oMulArrAdj.Copy2DStringArray();
                     }
                     break;
@@ -1598,13 +1596,13 @@ namespace TorvoTor.PerfectIt.Tests
                     break;
             }
 
-            if (!blnNotEqual)
+            if (!blnCopiedFromFix)
             {
                 for (int i = 0; i <= arrTextFromRanges.GetUpperBound(0); i++)
                 {
                     for (int j = 0; j <= arrTextFromRanges.GetUpperBound(1); j++)
                     {
-                        bool blnLeakFix = true;
+                        bool blnBuildLabel = true;
                         if (string.IsNullOrEmpty(arrTextFromRanges[i, j]))
                         {
                             switch (FunctionChooser)
@@ -1615,19 +1613,19 @@ namespace TorvoTor.PerfectIt.Tests
                                     //Do nothing
                                     break;
                                 case 5:
-                                    blnLeakFix = false;
+                                    blnBuildLabel = false;
                                     // Empty ranges are still labelled for test 5 when column 5 of
                                     // the count is positive.
                                     if (i <= arrCountResults.GetUpperBound(0))
                                     {
                                         if (arrCountResults[i, 5] > 0)
                                         {
-                                            blnLeakFix = true;
+                                            blnBuildLabel = true;
                                         }
                                     }
                                     break;
                                 case 9:
-                                    blnLeakFix = false;
+                                    blnBuildLabel = false;
                                     if (i <= arrCountResults.GetUpperBound(0))
                                     {
                                         if (arrCountResults[i, 3] == 2)
@@ -1636,14 +1634,14 @@ namespace TorvoTor.PerfectIt.Tests
                                             {
                                                 if (!string.IsNullOrEmpty(FixArray[i, j]))
                                                 {
-                                                    blnLeakFix = true;
+                                                    blnBuildLabel = true;
                                                 }
                                             }
                                         }
                                     }
                                     break;
                                 default:
-                                    blnLeakFix = false;
+                                    blnBuildLabel = false;
                                     break;
                             }
 
@@ -1668,7 +1666,7 @@ namespace TorvoTor.PerfectIt.Tests
                                             {
                                                 // copy the existing string
                                                 arrLocalOptionButton[i, j] = arrLocalOptionButton[i, k];
-                                                blnLeakFix = false;
+                                                blnBuildLabel = false;
                                             }
                                         }
                                         break;
@@ -1678,10 +1676,10 @@ namespace TorvoTor.PerfectIt.Tests
 
 
 
-                        if (blnLeakFix)
+                        if (blnBuildLabel)
                         {
-                            int counta = 0;
-                            int countb = 0;
+                            int intGroup = 0;
+                            int intClassicRow = 0;
 
                             switch (FunctionChooser)
                             {
@@ -1696,10 +1694,10 @@ namespace TorvoTor.PerfectIt.Tests
                                         // This is the same classic-row selection as in
                                         // BuildFixArray, and it must stay the same so that labels
                                         // line up with the fixes.
-                                        counta = arrCountResults[i, 2];
+                                        intGroup = arrCountResults[i, 2];
                                         for (int k = 0; k <= arrCountResultsClassic.GetUpperBound(0); k++)
                                         {
-                                            if (arrCountResultsClassic[k, 0] == counta)
+                                            if (arrCountResultsClassic[k, 0] == intGroup)
                                             {
                                                 bool qualifiedMatch = false;
                                                 switch (FunctionChooser)
@@ -1729,14 +1727,14 @@ namespace TorvoTor.PerfectIt.Tests
                                                 }
                                                 if (qualifiedMatch)
                                                 {
-                                                    if (countb == j)
+                                                    if (intClassicRow == j)
                                                     {
-                                                        countb = k;
+                                                        intClassicRow = k;
                                                         break;
                                                     }
                                                     else
                                                     {
-                                                        countb = countb + 1;
+                                                        intClassicRow = intClassicRow + 1;
                                                     }
                                                 }
                                             }
@@ -1934,11 +1932,11 @@ namespace TorvoTor.PerfectIt.Tests
 
                                         if (iMain == 0)
                                         {
-                                            strOne = arrcomwords[arrCountResultsClassic[countb, 2]];
+                                            strOne = arrcomwords[arrCountResultsClassic[intClassicRow, 2]];
                                         }
                                         else
                                         {
-                                            strOne = (arrcomwords[arrCountResultsClassic[countb, 3]]);
+                                            strOne = (arrcomwords[arrCountResultsClassic[intClassicRow, 3]]);
                                         }
                                         break;
                                     case 21:
@@ -1947,11 +1945,11 @@ namespace TorvoTor.PerfectIt.Tests
                                         string[] arrpunvar = oPun.PresentPunctuationNames();
                                         if (iMain == 0)
                                         {
-                                            strOne = arrpunvar[arrCountResultsClassic[countb, 2]];
+                                            strOne = arrpunvar[arrCountResultsClassic[intClassicRow, 2]];
                                         }
                                         else
                                         {
-                                            strOne = arrpunvar[arrCountResultsClassic[countb, 3]];
+                                            strOne = arrpunvar[arrCountResultsClassic[intClassicRow, 3]];
                                         }
                                         break;
                                     case 23:
@@ -1960,11 +1958,11 @@ namespace TorvoTor.PerfectIt.Tests
                                         string[] arrnamecaps = misc.arrNameCaps();
                                         if (iMain == 0)
                                         {
-                                            strOne = arrnamecaps[arrCountResultsClassic[countb, 2]];
+                                            strOne = arrnamecaps[arrCountResultsClassic[intClassicRow, 2]];
                                         }
                                         else
                                         {
-                                            string str = arrnamecaps[arrCountResultsClassic[countb, 1]];
+                                            string str = arrnamecaps[arrCountResultsClassic[intClassicRow, 1]];
                                             // The reverse label offers whichever of entries 3 and
                                             // 4 the stored variant is not.
                                             if (str == arrnamecaps[3])
@@ -1982,11 +1980,11 @@ namespace TorvoTor.PerfectIt.Tests
                                         string[] arrnamespunc = oPunWord.PresentPunctuationNames();
                                         if (iMain == 0)
                                         {
-                                            strOne = arrnamespunc[arrCountResultsClassic[countb, 2]];
+                                            strOne = arrnamespunc[arrCountResultsClassic[intClassicRow, 2]];
                                         }
                                         else
                                         {
-                                            string str = arrnamespunc[arrCountResultsClassic[countb, 1]];
+                                            string str = arrnamespunc[arrCountResultsClassic[intClassicRow, 1]];
                                             // The reverse label offers whichever of entries 11 and
                                             // 2 the stored variant is not.
                                             if (str == arrnamespunc[11])
@@ -2102,10 +2100,9 @@ namespace TorvoTor.PerfectIt.Tests
         public string[,] BuildMainUndoArray()
         {
             // The contents stay null. The width is the largest main count.
-            int localiMain = iMainCountResult(0);
+            int localiMain = iLargestCount(0);
             string[,] arrLocalUndoArray = new string[arrStringResults.GetUpperBound(0) + 1, localiMain];
-            string[,] tempptr = arrLocalUndoArray;
-            return tempptr;
+            return arrLocalUndoArray;
         }
 
         /// <summary>
@@ -2115,10 +2112,9 @@ namespace TorvoTor.PerfectIt.Tests
         public string[,] BuildReverseUndoArray()
         {
             // The contents stay null. The width is the largest reverse count.
-            int localiReverse = iMainCountResult(1);
+            int localiReverse = iLargestCount(1);
             string[,] arrLocalUndoArray = new string[arrStringResults.GetUpperBound(0) + 1, localiReverse];
-            string[,] tempptr = arrLocalUndoArray;
-            return tempptr;
+            return arrLocalUndoArray;
         }
 
         /// <summary>
