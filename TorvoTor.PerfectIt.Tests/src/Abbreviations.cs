@@ -130,13 +130,13 @@ namespace TorvoTor.PerfectIt.Tests
             string strSlimFit = ResourceLoader.ResolveString(1376140317);
             string strEnd = ResourceLoader.ResolveString(1376140375);
             string strTemp = string.Empty;
-            string strAcroArray = string.Empty;
-            string strMatch = string.Empty;
+            string strAcroNoStops = string.Empty;
+            string strLastChar = string.Empty;
             string strFoundExcluded = string.Empty;
-            string strDocTextForRegex = string.Empty;
+            string strMatchValue = string.Empty;
 
-            bool blnSizeIsRigth = false;
-            bool blnChecking = false;
+            bool blnIsolated = false;
+            bool blnSkip = false;
 
             int intCharCode = 0;
             int k = 0;
@@ -183,10 +183,10 @@ namespace TorvoTor.PerfectIt.Tests
                 }
                 if (!string.IsNullOrEmpty((mFullAcro.Groups[0]).ToString()))
                 {
-                    strMatch = (mFullAcro.Groups[0]).ToString();
+                    strLastChar = (mFullAcro.Groups[0]).ToString();
                     // Only the last character of the whole match is kept. It is tested against '$'
                     // below.
-                    strMatch = strMatch.Substring(strMatch.Length - 1, 1);
+                    strLastChar = strLastChar.Substring(strLastChar.Length - 1, 1);
                 }
                 // A candidate written with internal full stops regains its final stop when the
                 // match shows one directly after it.
@@ -220,51 +220,51 @@ namespace TorvoTor.PerfectIt.Tests
                 if (strFoundExcluded.IndexOf(ResourceLoader.ResolveString(1376140962) + strTemp + ResourceLoader.ResolveString(1376140962)) == -1)
                 {
                     //! Further check 
-                    blnChecking = LettersAllRoman(strTemp, false);
+                    blnSkip = LettersAllRoman(strTemp, false);
 
                     // A match whose last character is '$' is dropped the same way.
-                    if (blnChecking == false)
+                    if (blnSkip == false)
                     {
-                        if (!string.IsNullOrEmpty(strMatch))
+                        if (!string.IsNullOrEmpty(strLastChar))
                         {
-                            if (System.Convert.ToChar(strMatch) == '$')
+                            if (System.Convert.ToChar(strLastChar) == '$')
                             {
-                                blnChecking = true;
+                                blnSkip = true;
                             }
                         }
                     }
 
-                    if (blnChecking == false)
+                    if (blnSkip == false)
                     {
-                        blnSizeIsRigth = false;
-                        strDocTextForRegex = mFullAcro.Value.ToString();
-                        strAcroArray = RemoveFullStops(strTemp);
+                        blnIsolated = false;
+                        strMatchValue = mFullAcro.Value.ToString();
+                        strAcroNoStops = RemoveFullStops(strTemp);
                         // The size checks decide whether the match really isolates the candidate.
-                        // Only candidates that pass (blnSizeIsRigth) go into a list.
-                        if (strDocTextForRegex.IndexOf(ResourceLoader.ResolveString(1376139927) + strTemp) > -1)
+                        // Only candidates that pass (blnIsolated) go into a list.
+                        if (strMatchValue.IndexOf(ResourceLoader.ResolveString(1376139927) + strTemp) > -1)
                         {
-                            if (strDocTextForRegex.IndexOf(ResourceLoader.ResolveString(1376139927) + strTemp + ResourceLoader.ResolveString(1376139932)) > -1)
+                            if (strMatchValue.IndexOf(ResourceLoader.ResolveString(1376139927) + strTemp + ResourceLoader.ResolveString(1376139932)) > -1)
                             {
-                                blnSizeIsRigth = true;
+                                blnIsolated = true;
                             }
-                            else if (strDocTextForRegex.IndexOf(ResourceLoader.ResolveString(1376139927) + strTemp + ResourceLoader.ResolveString(1376140004)) > -1)
+                            else if (strMatchValue.IndexOf(ResourceLoader.ResolveString(1376139927) + strTemp + ResourceLoader.ResolveString(1376140004)) > -1)
                             {
-                                blnSizeIsRigth = true;
+                                blnIsolated = true;
                             }
-                            else if (strDocTextForRegex.IndexOf(ResourceLoader.ResolveString(1376139927) + strTemp + ResourceLoader.ResolveString(1376140629)) > -1)
+                            else if (strMatchValue.IndexOf(ResourceLoader.ResolveString(1376139927) + strTemp + ResourceLoader.ResolveString(1376140629)) > -1)
                             {
-                                blnSizeIsRigth = true;
+                                blnIsolated = true;
 
                             }
-                            else if (strDocTextForRegex.Length > (strAcroArray.Length - 1))
+                            else if (strMatchValue.Length > (strAcroNoStops.Length - 1))
                             {
-                                blnSizeIsRigth = true;
+                                blnIsolated = true;
                             }
                         }
-                        else if (strDocTextForRegex.IndexOf(ResourceLoader.ResolveString(1376140012) + strTemp) > -1)
+                        else if (strMatchValue.IndexOf(ResourceLoader.ResolveString(1376140012) + strTemp) > -1)
                         {
-                            if (strDocTextForRegex.Substring(0, 2) == ResourceLoader.ResolveString(1376140021)
-                            | strDocTextForRegex.Substring(0, 2) == ResourceLoader.ResolveString(1376140026))
+                            if (strMatchValue.Substring(0, 2) == ResourceLoader.ResolveString(1376140021)
+                            | strMatchValue.Substring(0, 2) == ResourceLoader.ResolveString(1376140026))
                             {
                                 if (strTemp.IndexOf(ResourceLoader.ResolveString(1376140629)) > -1)
                                 {
@@ -275,12 +275,12 @@ namespace TorvoTor.PerfectIt.Tests
                                     {
                                         for (int j = 1; j <= 2; j++)
                                         {
-                                            intCharCode = System.Convert.ToChar(strDocTextForRegex.Substring(strDocTextForRegex.Length - j, 1));
+                                            intCharCode = System.Convert.ToChar(strMatchValue.Substring(strMatchValue.Length - j, 1));
                                             if (intCharCode <= 90)
                                             {
                                                 if (intCharCode >= 65)
                                                 {
-                                                    blnSizeIsRigth = true;
+                                                    blnIsolated = true;
                                                 }
                                                 else if (intCharCode == 32)
                                                 {
@@ -292,15 +292,15 @@ namespace TorvoTor.PerfectIt.Tests
                                 }
                             }
                         }
-                        else if (strDocTextForRegex.IndexOf(strTemp + ResourceLoader.ResolveString(1376139971)) > -1)
+                        else if (strMatchValue.IndexOf(strTemp + ResourceLoader.ResolveString(1376139971)) > -1)
                         {
-                            blnSizeIsRigth = true;
+                            blnIsolated = true;
                         }
-                        if (blnSizeIsRigth == true)
+                        if (blnIsolated == true)
                         {
                             // Excluded acronyms are compared uppercased and without full stops.
                             // Each hit increases k, which later sizes the variant arrays.
-                            if (strExcludedThisTime.IndexOf(ResourceLoader.ResolveString(1376140962) + strAcroArray.ToUpper() + ResourceLoader.ResolveString(1376140962)) > -1)
+                            if (strExcludedThisTime.IndexOf(ResourceLoader.ResolveString(1376140962) + strAcroNoStops.ToUpper() + ResourceLoader.ResolveString(1376140962)) > -1)
                             {
                                 if (k == 0)
                                 {
@@ -350,16 +350,16 @@ namespace TorvoTor.PerfectIt.Tests
                     }
                 }
             }
-            string[] strArray1 = new string[1];
-            string[] strArray4 = new string[1];
-            string strTextMal = string.Empty;
+            string[] strExcludedEntries = new string[1];
+            string[] strSpellingList = new string[1];
+            string strSpellings = string.Empty;
             string strRegexMatch2 = string.Empty;
-            string strAcronymMethod = string.Empty;
+            string strSpacedLetters = string.Empty;
             string strListOfWordsMightBeAcros = string.Empty;
             // These are sized k + 1 while the variant arrays below have k rows, so index k is
             // valid only here.
-            bool[] blnArray2 = new bool[k + 1];
-            int[] intArray3 = new int[k + 1];
+            bool[] blnBespokeRow = new bool[k + 1];
+            int[] intBespokeRow = new int[k + 1];
 
             //! These two arrays store the acronym variants (string) and their counts (int)
             string[,] arrStrAcroDef = new string[(k), 3];
@@ -374,7 +374,7 @@ namespace TorvoTor.PerfectIt.Tests
                 // Drops the leading and trailing separator before splitting, so no empty item
                 // comes first. Split(';') assumes the entries are separated by semicolons.
                 strFoundExcluded = strFoundExcluded.Substring(1, strFoundExcluded.Length - 2);
-                strArray1 = strFoundExcluded.Split(';');
+                strExcludedEntries = strFoundExcluded.Split(';');
 
                 for (int j = 0; j < k; j++)
                 {
@@ -385,7 +385,7 @@ namespace TorvoTor.PerfectIt.Tests
                     {
                         if (q == 0)
                         {
-                            strTemp = RemoveFullStops(strArray1[j]);
+                            strTemp = RemoveFullStops(strExcludedEntries[j]);
                             strTemp = strTemp.ToUpper();
                         }
                         else if (q == 1)
@@ -397,7 +397,7 @@ namespace TorvoTor.PerfectIt.Tests
                         else if (q == 2)
                         {
                             strTemp = strTemp.ToUpper();
-                            strAcronymMethod = string.Empty;
+                            strSpacedLetters = string.Empty;
                             for (int o = 0; o < strTemp.Length; o++)
                             {
                                 if (o < (strTemp.Length - 1))
@@ -405,18 +405,18 @@ namespace TorvoTor.PerfectIt.Tests
                                     // Every letter but the last is followed by the resource
                                     // separator. For example, three letters A, B, C give A?B?C,
                                     // where ? stands for that separator.
-                                    strAcronymMethod = strAcronymMethod + strTemp.Substring(o, 1) + ResourceLoader.ResolveString(1376139984);
+                                    strSpacedLetters = strSpacedLetters + strTemp.Substring(o, 1) + ResourceLoader.ResolveString(1376139984);
                                 }
                                 else
                                 {
-                                    strAcronymMethod = strAcronymMethod + strTemp.Substring(o, 1);
+                                    strSpacedLetters = strSpacedLetters + strTemp.Substring(o, 1);
                                 }
                             }
-                            strTemp = string.Copy(strAcronymMethod);
+                            strTemp = string.Copy(strSpacedLetters);
                         }
                         else if (q == 3)
                         {
-                            strTemp = string.Copy(strArray1[j]);
+                            strTemp = string.Copy(strExcludedEntries[j]);
                             TextAdjuster oText = new TextAdjuster(strTemp);
                             // Escaping keeps characters such as full stops from acting as regex
                             // metacharacters in the combined pattern.
@@ -424,12 +424,12 @@ namespace TorvoTor.PerfectIt.Tests
                         }
                         // Duplicates are skipped, so several exclusions with the same letters add
                         // one alternative only.
-                        if (strTextMal.IndexOf(ResourceLoader.ResolveString(1376140962) + strTemp + ResourceLoader.ResolveString(1376140962)) == -1)
+                        if (strSpellings.IndexOf(ResourceLoader.ResolveString(1376140962) + strTemp + ResourceLoader.ResolveString(1376140962)) == -1)
                         {
                             if (q != 1)
                             {
-                                if (String.IsNullOrEmpty(strTextMal)) strTextMal = ResourceLoader.ResolveString(1376140962);
-                                strTextMal = strTextMal + strTemp + ResourceLoader.ResolveString(1376140962);
+                                if (String.IsNullOrEmpty(strSpellings)) strSpellings = ResourceLoader.ResolveString(1376140962);
+                                strSpellings = strSpellings + strTemp + ResourceLoader.ResolveString(1376140962);
                             }
                             else
                             {
@@ -443,16 +443,16 @@ namespace TorvoTor.PerfectIt.Tests
                         }
                     }
                 }
-                if (!string.IsNullOrEmpty(strTextMal))
+                if (!string.IsNullOrEmpty(strSpellings))
                 {
                     if (!string.IsNullOrEmpty(strListOfWordsMightBeAcros))
                     {
-                        strArray4 = strListOfWordsMightBeAcros.Split(';');
-                        ArrayAdjuster oWordsArray = new ArrayAdjuster(strArray4);
+                        strSpellingList = strListOfWordsMightBeAcros.Split(';');
+                        ArrayAdjuster oWordsArray = new ArrayAdjuster(strSpellingList);
                         // The list is sorted before fnBigPattern builds the alternation. In .NET
                         // the first alternative that matches wins, so this order decides which of
                         // two overlapping spellings is captured.
-                        strArray4 = oWordsArray.SortItRevOneD();
+                        strSpellingList = oWordsArray.SortItRevOneD();
                         strRegexMatch2 = ResourceLoader.ResolveString(1376139993) + oWordsArray.fnBigPattern();
                         // The last character that fnBigPattern produces is replaced by the closing
                         // part of the pattern.
@@ -462,20 +462,20 @@ namespace TorvoTor.PerfectIt.Tests
                         foreach (Match mWord in mcWords)
                         {
                             strTemp = mWord.Groups[1].ToString();
-                            if (strTextMal.IndexOf(ResourceLoader.ResolveString(1376140962) + strTemp + ResourceLoader.ResolveString(1376140962)) == -1)
+                            if (strSpellings.IndexOf(ResourceLoader.ResolveString(1376140962) + strTemp + ResourceLoader.ResolveString(1376140962)) == -1)
                             {
                                 // Only capitalised forms that really occur in the text are
                                 // promoted into the main search list.
-                                strTextMal = strTextMal + strTemp + ResourceLoader.ResolveString(1376140962);
+                                strSpellings = strSpellings + strTemp + ResourceLoader.ResolveString(1376140962);
                             }
                         }
                     }
                     // Removes the leading separator. The trailing separator leaves an empty last
                     // item after Split.
-                    strTextMal = strTextMal.Substring(1, strTextMal.Length - 1);
-                    strArray4 = strTextMal.Split(';');
-                    ArrayAdjuster oMultiArray = new ArrayAdjuster(strArray4);
-                    strArray4 = oMultiArray.SortItRevOneD();
+                    strSpellings = strSpellings.Substring(1, strSpellings.Length - 1);
+                    strSpellingList = strSpellings.Split(';');
+                    ArrayAdjuster oMultiArray = new ArrayAdjuster(strSpellingList);
+                    strSpellingList = oMultiArray.SortItRevOneD();
                     strRegexMatch2 = ResourceLoader.ResolveString(1376139799) + oMultiArray.fnBigPattern();
                     strRegexMatch2 = strRegexMatch2.Substring(0, strRegexMatch2.Length - 1) + ResourceLoader.ResolveString(1376139805);
 
@@ -584,19 +584,19 @@ namespace TorvoTor.PerfectIt.Tests
                                         {
                                             if (arrStrAcroDef[j, q] == oStyle.arrFindReplace[m, 0])
                                             {
-                                                blnArray2[j] = true;
-                                                intArray3[j] = m;
+                                                blnBespokeRow[j] = true;
+                                                intBespokeRow[j] = m;
                                                 blnMatchFound = true;
                                                 arrIntAcroDef[j, 2] = 1;
-                                                if (!string.IsNullOrEmpty(oStyle.arrFindReplace[intArray3[j], 2]))
+                                                if (!string.IsNullOrEmpty(oStyle.arrFindReplace[intBespokeRow[j], 2]))
                                                 {
-                                                    arrStrAcroDef[j, 2] = string.Copy(oStyle.arrFindReplace[intArray3[j], 2]);
+                                                    arrStrAcroDef[j, 2] = string.Copy(oStyle.arrFindReplace[intBespokeRow[j], 2]);
                                                 }
                                                 if (q == 0)
                                                 {
                                                     // A column 0 match takes the bespoke replacement as
                                                     // its second spelling.
-                                                    arrStrAcroDef[j, 1] = string.Copy(oStyle.arrFindReplace[intArray3[j], 1]);
+                                                    arrStrAcroDef[j, 1] = string.Copy(oStyle.arrFindReplace[intBespokeRow[j], 1]);
                                                 }
                                                 else
                                                 {
