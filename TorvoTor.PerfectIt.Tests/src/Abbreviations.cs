@@ -806,14 +806,14 @@ namespace TorvoTor.PerfectIt.Tests
                 int numOfInstances = mcFullAcro.Count;
 
                 //! Store the returned results in arrays
-                int[] match = new int[numOfInstances];
-                // Parallel arrays indexed by match number. match holds the form (1, 2 or 3, or 0
-                // for rejected), result the row in strArray2, minString the matched text, and
+                int[] intForm = new int[numOfInstances];
+                // Parallel arrays indexed by match number. intForm holds the form (1, 2 or 3, or 0
+                // for rejected), intRow the row in strArray2, strMatchText the matched text, and
                 // strNewAcro2 the acronym as a regex piece.
                 string[] strNewAcro = new string[numOfInstances];
                 string[] strNewAcro2 = new string[numOfInstances];
-                int[] result = new int[numOfInstances];
-                string[] minString = new string[numOfInstances];
+                int[] intRow = new int[numOfInstances];
+                string[] strMatchText = new string[numOfInstances];
 
                 int x = 0;
                 if (OnProgressUpdated != null)
@@ -830,7 +830,7 @@ namespace TorvoTor.PerfectIt.Tests
                     if (!string.IsNullOrEmpty(mFullAcro.Value.ToString()))
                     {
                         //! Store the value
-                        minString[x] = mFullAcro.Value.ToString();
+                        strMatchText[x] = mFullAcro.Value.ToString();
                         string strFoundAcro = string.Empty;
                         // First form, with the acronym in group 3.
                         if (!string.IsNullOrEmpty(mFullAcro.Groups[3].ToString()))
@@ -843,35 +843,35 @@ namespace TorvoTor.PerfectIt.Tests
                             {
                                 if (strNewAcro[x] == strArray2[j])
                                 {
-                                    result[x] = j;
+                                    intRow[x] = j;
                                     break;
                                 }
                             }
-                            if (strNewAcro[x] == strArray2[result[x]])
+                            if (strNewAcro[x] == strArray2[intRow[x]])
                             {
-                                int intTop = System.Convert.ToInt32(System.Convert.ToChar(minString[x].Substring(0, 1)));
-                                int intBottom = System.Convert.ToInt32(System.Convert.ToChar(minString[x].Substring(1, 1)));
+                                int intFirstCode = System.Convert.ToInt32(System.Convert.ToChar(strMatchText[x].Substring(0, 1)));
+                                int intSecondCode = System.Convert.ToInt32(System.Convert.ToChar(strMatchText[x].Substring(1, 1)));
 
                                 // Code 13 is a carriage return. A match that starts at a paragraph
                                 // break is handled as form 2 instead.
-                                if (!(intBottom == 13) & !(intTop == 13))
+                                if (!(intSecondCode == 13) & !(intFirstCode == 13))
                                 {
                                     strFoundAcro = mFullAcro.Groups[2].ToString();
 
-                                    int intTopItAFormat = System.Convert.ToInt32(System.Convert.ToChar(minString[x].Substring(minString[x].Length - 1, 1)));
+                                    int intLastCode = System.Convert.ToInt32(System.Convert.ToChar(strMatchText[x].Substring(strMatchText[x].Length - 1, 1)));
                                     // Code 32 is a space and code 41 is ')'. Spaces on both sides,
                                     // without a closing bracket at the end, make this form 2.
                                     // Otherwise it is form 1 with brackets.
-                                    if ((intBottom == 32) & (intTop == 32) & !(intTopItAFormat == 41))
+                                    if ((intSecondCode == 32) & (intFirstCode == 32) & !(intLastCode == 41))
                                     {
-                                        match[x] = 2;
+                                        intForm[x] = 2;
                                         strNewAcro2[x] = strFoundAcro + ResourceLoader.ResolveString(1376139482);
                                     }
                                     else
                                     {
-                                        match[x] = 1;
+                                        intForm[x] = 1;
                                         // This variable stores the starting bracket if required
-                                        string blnBracketteda = string.Empty;
+                                        string strOpenBracket = string.Empty;
 
                                         // Rebuilds any opening punctuation before the acronym as
                                         // an escaped regex piece, so the definition search can
@@ -884,10 +884,10 @@ namespace TorvoTor.PerfectIt.Tests
                                             {
                                                 if (strRegexMatchPunct.Substring(0, 1) == ResourceLoader.ResolveString(1376139437))
                                                 {
-                                                    blnBracketteda = string.Copy(strRegexMatchPunct);
-                                                    blnBracketteda = blnBracketteda.Replace(ResourceLoader.ResolveString(1376139437), ResourceLoader.ResolveString(1376139304));
-                                                    blnBracketteda = blnBracketteda.Replace(ResourceLoader.ResolveString(1376139313), ResourceLoader.ResolveString(1376139321));
-                                                    blnBracketteda = blnBracketteda.Replace(ResourceLoader.ResolveString(1376139890), ResourceLoader.ResolveString(1376139278));
+                                                    strOpenBracket = string.Copy(strRegexMatchPunct);
+                                                    strOpenBracket = strOpenBracket.Replace(ResourceLoader.ResolveString(1376139437), ResourceLoader.ResolveString(1376139304));
+                                                    strOpenBracket = strOpenBracket.Replace(ResourceLoader.ResolveString(1376139313), ResourceLoader.ResolveString(1376139321));
+                                                    strOpenBracket = strOpenBracket.Replace(ResourceLoader.ResolveString(1376139890), ResourceLoader.ResolveString(1376139278));
                                                 }
                                                 else
                                                 {
@@ -897,40 +897,40 @@ namespace TorvoTor.PerfectIt.Tests
                                                         {
                                                             strRegexMatchPunct = mFullAcro.Groups[1].ToString();
                                                             strRegexMatchPunct = strRegexMatchPunct.Substring(1, strRegexMatchPunct.Length - 1);
-                                                            blnBracketteda = ResourceLoader.ResolveString(1376139287) + strRegexMatchPunct.Trim();
+                                                            strOpenBracket = ResourceLoader.ResolveString(1376139287) + strRegexMatchPunct.Trim();
                                                         }
                                                     }
                                                     else if (strRegexMatchPunct.Substring(0, 1) == ResourceLoader.ResolveString(1376139313))
                                                     {
-                                                        blnBracketteda = ResourceLoader.ResolveString(1376139287) + strRegexMatchPunct;
+                                                        strOpenBracket = ResourceLoader.ResolveString(1376139287) + strRegexMatchPunct;
                                                     }
                                                 }
 
                                             }
                                         }
                                         // This variable stores the finishing bracket if required
-                                        string blnBracketedb = string.Empty;
+                                        string strCloseBracket = string.Empty;
 
                                         // Group intNumberOfAccepted + 4 holds the closing
                                         // punctuation of the first form.
                                         if (mFullAcro.Groups[intNumberOfAccepted + 4].ToString() != ResourceLoader.ResolveString(1376139296))
                                         {
-                                            blnBracketedb = ResourceLoader.ResolveString(1376139287) + mFullAcro.Groups[intNumberOfAccepted + 4];
+                                            strCloseBracket = ResourceLoader.ResolveString(1376139287) + mFullAcro.Groups[intNumberOfAccepted + 4];
                                         }
 
-                                        if (minString[x].IndexOf(ResourceLoader.ResolveString(1376139295) + strFoundAcro) == -1)
+                                        if (strMatchText[x].IndexOf(ResourceLoader.ResolveString(1376139295) + strFoundAcro) == -1)
                                         {
-                                            strNewAcro2[x] = blnBracketteda + strFoundAcro + blnBracketedb;
+                                            strNewAcro2[x] = strOpenBracket + strFoundAcro + strCloseBracket;
                                         }
                                         else
                                         {
-                                            strNewAcro2[x] = blnBracketteda + ResourceLoader.ResolveString(1376139296) + strFoundAcro + blnBracketedb;
+                                            strNewAcro2[x] = strOpenBracket + ResourceLoader.ResolveString(1376139296) + strFoundAcro + strCloseBracket;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    match[x] = 2;
+                                    intForm[x] = 2;
                                     strFoundAcro = mFullAcro.Groups[2].ToString();
                                     strNewAcro2[x] = strFoundAcro + ResourceLoader.ResolveString(1376139482);
                                 }
@@ -947,27 +947,27 @@ namespace TorvoTor.PerfectIt.Tests
                                 {
                                     if (strNewAcro[x] == strArray2[i])
                                     {
-                                        result[x] = i;
+                                        intRow[x] = i;
                                         break;
                                     }
                                 }
-                                if (strNewAcro[x] == strArray2[result[x]])
+                                if (strNewAcro[x] == strArray2[intRow[x]])
                                 {
-                                    match[x] = 2;
+                                    intForm[x] = 2;
                                     strFoundAcro = mFullAcro.Groups[5 + intNumberOfAccepted].ToString();
-                                    if (minString[x].IndexOf(ResourceLoader.ResolveString(1376139313)) == -1)
+                                    if (strMatchText[x].IndexOf(ResourceLoader.ResolveString(1376139313)) == -1)
                                     {
                                         strNewAcro2[x] = strFoundAcro + ResourceLoader.ResolveString(1376139304);
                                     }
-                                    else if (minString[x].IndexOf(ResourceLoader.ResolveString(1376139437)) == -1)
+                                    else if (strMatchText[x].IndexOf(ResourceLoader.ResolveString(1376139437)) == -1)
                                     {
                                         strNewAcro2[x] = strFoundAcro + ResourceLoader.ResolveString(1376139321);
                                     }
                                     else
                                     {
                                         // A second-form match that contains both bracket
-                                        // characters is dropped (match 0).
-                                        match[x] = 0;
+                                        // characters is dropped (form 0).
+                                        intForm[x] = 0;
                                     }
                                 }
                             }
@@ -983,13 +983,13 @@ namespace TorvoTor.PerfectIt.Tests
                                     {
                                         if (strNewAcro[x] == strArray2[i])
                                         {
-                                            result[x] = i;
+                                            intRow[x] = i;
                                             break;
                                         }
                                     }
-                                    if (strNewAcro[x] == strArray2[result[x]])
+                                    if (strNewAcro[x] == strArray2[intRow[x]])
                                     {
-                                        match[x] = 3;
+                                        intForm[x] = 3;
                                         strFoundAcro = mFullAcro.Groups[7 + 2 * intNumberOfAccepted].ToString();
                                         strNewAcro2[x] = strFoundAcro + ResourceLoader.ResolveString(1376139296);
                                     }
@@ -1036,18 +1036,18 @@ namespace TorvoTor.PerfectIt.Tests
 
                     for (int j = 0; j < numOfInstances; j++)
                     {
-                        if (result[j] != i)
+                        if (intRow[j] != i)
                         {
                             continue;
                         }
-                        int intRankToSearch = match[j];
+                        int intRankToSearch = intForm[j];
                         string strFindReplace = string.Empty;
                         string strAcroDef = string.Empty;
                         try
                         {
                             strFindReplace = string.Copy(strNewAcro2[j]);
                             strFindReplace = strFindReplace.Replace(ResourceLoader.ResolveString(1376140629), ResourceLoader.ResolveString(1376139984));
-                            strAcroDef = string.Copy(minString[j]);
+                            strAcroDef = string.Copy(strMatchText[j]);
                         }
                         catch (Exception) { }
 
