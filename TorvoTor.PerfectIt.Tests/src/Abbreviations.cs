@@ -2639,8 +2639,8 @@ namespace TorvoTor.PerfectIt.Tests
             }
             string strTempExcludeLUOn = string.Empty;
             string strAcronymsUnexpanded = string.Empty;
-            string strTempExcludeLUAfter = ResourceLoader.ResolveString(1376140970);
-            strExcluded = strExcluded + strTempExcludeLUAfter;
+            string strBaseExcluded = ResourceLoader.ResolveString(1376140970);
+            strExcluded = strExcluded + strBaseExcluded;
 
             // Splits the acronyms into those on the exclusion list that have no definition, and
             // all the others.
@@ -2829,24 +2829,24 @@ namespace TorvoTor.PerfectIt.Tests
             }
             // Remembers up to four separator positions found in a run. Indexes 1-4 are used, and
             // the run ends with break before index 5 would be written.
-            int[] intArrBDeleteLookUps = new int[5];
-            int intLastChapterA = 0; int intLastChapterB = 0; int intLastChapterC = 0;
-            string strSentence1 = string.Empty;
+            int[] intRunPositions = new int[5];
+            int intGlossaryStart = 0; int intSecondGlossaryStart = 0; int intRunStart = 0;
+            string strRunInitial = string.Empty;
             // The last paragraph with expected type 25 is the default start for the glossary
             // range.
             for (int i = 0; i <= arrExpectationPara.GetUpperBound(0); i++)
             {
                 if (arrExpectationPara[i] == 25)
                 {
-                    intLastChapterA = i;
+                    intGlossaryStart = i;
                 }
             }
 
-            int intMainProc = 0;
+            int intRunLength = 0;
 
             // Looks for five consecutive paragraphs whose first word is a known acronym, taken to
-            // be an abbreviations list. Its first paragraph becomes intLastChapterA or
-            // intLastChapterB.
+            // be an abbreviations list. Its first paragraph becomes intGlossaryStart or
+            // intSecondGlossaryStart.
             for (int i = 0; i <= arrStringsFirstWord.GetUpperBound(0); i++)
             {
                 if (!string.IsNullOrEmpty(arrStringsFirstWord[i]))
@@ -2876,11 +2876,11 @@ namespace TorvoTor.PerfectIt.Tests
                             }
                         }
                     }
-                    bool hitmatch = false;
+                    bool blnKnownAcro = false;
                     int intChecking = strTempExcludeLUOn.IndexOf(ResourceLoader.ResolveString(1376140962) + strFirstWordTrimmed + ResourceLoader.ResolveString(1376140962));
                     if (intChecking > -1)
                     {
-                        hitmatch = true;
+                        blnKnownAcro = true;
                     }
                     else
                     {
@@ -2891,92 +2891,92 @@ namespace TorvoTor.PerfectIt.Tests
                             intChecking = strTempExcludeLUOn.IndexOf(ResourceLoader.ResolveString(1376140962) + arrStringsFirstWord[i].Substring(0, strFirstWordTrimmed.Length - 1));
                             if (intChecking > -1)
                             {
-                                hitmatch = true;
+                                blnKnownAcro = true;
                             }
                         }
                     }
-                    if (hitmatch == true)
+                    if (blnKnownAcro == true)
                     {
-                        if (intMainProc == 0)
+                        if (intRunLength == 0)
                         {
-                            intLastChapterC = i;
+                            intRunStart = i;
                         }
-                        bool blnJ = false;
-                        if (intMainProc != 0)
+                        bool blnRepeated = false;
+                        if (intRunLength != 0)
                         {
 
-                            for (int j = 1; j <= intMainProc; j++)
+                            for (int j = 1; j <= intRunLength; j++)
                             {
                                 // A run whose acronym position repeats is broken, so one acronym
                                 // listed twice is not taken as a glossary.
-                                if (intArrBDeleteLookUps[j] == intChecking)
+                                if (intRunPositions[j] == intChecking)
                                 {
-                                    blnJ = true;
+                                    blnRepeated = true;
                                     break;
                                 }
                             }
                         }
-                        if (blnJ == false)
+                        if (blnRepeated == false)
                         {
-                            intMainProc++;
-                            strSentence1 = strFirstWordTrimmed.Substring(0, 1);
-                            if (intMainProc > 4)
+                            intRunLength++;
+                            strRunInitial = strFirstWordTrimmed.Substring(0, 1);
+                            if (intRunLength > 4)
                             {
-                                if (intLastChapterA == 0)
+                                if (intGlossaryStart == 0)
                                 {
-                                    intLastChapterA = intLastChapterC;
+                                    intGlossaryStart = intRunStart;
                                 }
-                                else if (i > (intLastChapterA + 400))
+                                else if (i > (intGlossaryStart + 400))
                                 {
-                                    intLastChapterB = intLastChapterC;
+                                    intSecondGlossaryStart = intRunStart;
                                 }
-                                else if (intLastChapterA > i)
+                                else if (intGlossaryStart > i)
                                 {
-                                    if (i > (intLastChapterA - 200))
+                                    if (i > (intGlossaryStart - 200))
                                     {
-                                        intLastChapterA = intLastChapterC;
+                                        intGlossaryStart = intRunStart;
                                     }
                                     else
                                     {
-                                        intLastChapterB = intLastChapterC;
+                                        intSecondGlossaryStart = intRunStart;
                                     }
                                 }
                                 break;
                             }
-                            intArrBDeleteLookUps[intMainProc] = intChecking;
+                            intRunPositions[intRunLength] = intChecking;
                         }
                         else
                         {
-                            intMainProc = 0;
+                            intRunLength = 0;
                         }
                     }
                     else
                     {
                         // A non-acronym first word with a new initial ends the run, except that
                         // short uppercase words are allowed once the run has two entries.
-                        if (strSentence1 != strFirstWordTrimmed.Substring(0, 1))
+                        if (strRunInitial != strFirstWordTrimmed.Substring(0, 1))
                         {
-                            if (intMainProc > 1)
+                            if (intRunLength > 1)
                             {
                                 if (strFirstWordTrimmed == strFirstWordTrimmed.ToUpper())
                                 {
                                     if (arrStringsFirstWord[i].Length < 6)
                                     {
-                                        strSentence1 = strFirstWordTrimmed.Substring(0, 1);
+                                        strRunInitial = strFirstWordTrimmed.Substring(0, 1);
                                     }
                                     else
                                     {
-                                        intMainProc = 0;
+                                        intRunLength = 0;
                                     }
                                 }
                                 else
                                 {
-                                    intMainProc = 0;
+                                    intRunLength = 0;
                                 }
                             }
                             else
                             {
-                                intMainProc = 0;
+                                intRunLength = 0;
                             }
                         }
                     }
@@ -2989,33 +2989,33 @@ namespace TorvoTor.PerfectIt.Tests
             int[,] arrAcroDoubleCheckInt = new int[arrAcronymMatches.Length, 3];
 
             strTempExcludeLUOn = strTempExcludeLUOn.ToUpper();
-            if (intLastChapterA > 0)
+            if (intGlossaryStart > 0)
             {
                 for (int i = 0; i <= arrStringsFirstWord.GetUpperBound(0); i++)
                 {
-                    bool blnHitCircuit = false;
+                    bool blnInGlossary = false;
 
                     // Paragraphs within 300 after the start of either glossary count as being in
                     // it. Types 10 and 17 are skipped.
-                    if (i > intLastChapterA)
+                    if (i > intGlossaryStart)
                     {
-                        if (i < intLastChapterA + 300)
+                        if (i < intGlossaryStart + 300)
                         {
-                            blnHitCircuit = true;
+                            blnInGlossary = true;
                         }
                     }
 
-                    if ((blnHitCircuit == false) & (intLastChapterB > 0))
+                    if ((blnInGlossary == false) & (intSecondGlossaryStart > 0))
                     {
-                        if (i > intLastChapterB)
+                        if (i > intSecondGlossaryStart)
                         {
-                            if (i < intLastChapterB + 300)
+                            if (i < intSecondGlossaryStart + 300)
                             {
-                                blnHitCircuit = true;
+                                blnInGlossary = true;
                             }
                         }
                     }
-                    if (blnHitCircuit == true)
+                    if (blnInGlossary == true)
                     {
                         if (i <= arrExpectationPara.GetUpperBound(0))
                         {
@@ -3051,7 +3051,7 @@ namespace TorvoTor.PerfectIt.Tests
                                             if (strTempExcludeLUOn.IndexOf(ResourceLoader.ResolveString(1376140962) + strFirstWord) > -1)
                                             {
                                                 bool blnFound = false;
-                                                int intSelectM = 0;
+                                                int intMatchRow = 0;
                                                 for (int j = 0; j <= arrAcronymMatches.GetUpperBound(0); j++)
                                                 {
                                                     if (!string.IsNullOrEmpty(arrAcronymMatches[j, 1]))
@@ -3062,7 +3062,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                         if (arrAcronymMatches[j, 1] == arrStringsFirstWord[i])
                                                         {
                                                             blnFound = true;
-                                                            intSelectM = j;
+                                                            intMatchRow = j;
                                                             break;
                                                         }
                                                     }
@@ -3078,7 +3078,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                 if (arrAcronymMatches[j, 1].Length < arrStringsFirstWord[i].Length + 2)
                                                                 {
                                                                     blnFound = true;
-                                                                    intSelectM = j;
+                                                                    intMatchRow = j;
                                                                     break;
                                                                 }
                                                             }
@@ -3089,7 +3089,7 @@ namespace TorvoTor.PerfectIt.Tests
                                                                     if (arrStringsFirstWord[i].Length < arrAcronymMatches[j, 1].Length + 2)
                                                                     {
                                                                         blnFound = true;
-                                                                        intSelectM = j;
+                                                                        intMatchRow = j;
                                                                         break;
                                                                     }
                                                                 }
@@ -3103,13 +3103,13 @@ namespace TorvoTor.PerfectIt.Tests
                                                     // array marks acronyms found in a glossary.
                                                     if (FunctionChooser == 34)
                                                     {
-                                                        arrAcroDoubleCheckInt[intSelectM, 2] = 1;
+                                                        arrAcroDoubleCheckInt[intMatchRow, 2] = 1;
                                                     }
-                                                    if (string.IsNullOrEmpty(arrAcronymMatches[intSelectM, 2]))
+                                                    if (string.IsNullOrEmpty(arrAcronymMatches[intMatchRow, 2]))
                                                     {
                                                         // A glossary entry counts as a definition, so the
                                                         // acronym is no longer reported as undefined.
-                                                        arrAcronymMatches[intSelectM, 2] = ResourceLoader.ResolveString(1376135744);
+                                                        arrAcronymMatches[intMatchRow, 2] = ResourceLoader.ResolveString(1376135744);
                                                     }
                                                 }
                                             }
@@ -3145,28 +3145,28 @@ namespace TorvoTor.PerfectIt.Tests
                     if (blnFound == true)
                     {
                         string strCont = string.Copy(dt);
-                        int intChapterB = 0;
+                        int intAfterHit = 0;
                         bool blnExitDo = false;
                         while (blnExitDo == false)
                         {
-                            // strCont is cut after each hit, so intChecking and intChapterB are
+                            // strCont is cut after each hit, so intChecking and intAfterHit are
                             // positions in the shortened string.
-                            strCont = strCont.Substring(intChapterB, strCont.Length - intChapterB);
+                            strCont = strCont.Substring(intAfterHit, strCont.Length - intAfterHit);
                             int intChecking = strCont.IndexOf(arrAcronymMatches[i, 1]);
                             if (intChecking > -1)
                             {
-                                intChapterB = intChecking + arrAcronymMatches[i, 1].Length;
+                                intAfterHit = intChecking + arrAcronymMatches[i, 1].Length;
 
-                                bool blnChecking1 = false;
-                                bool blnChecking2 = false;
+                                bool blnNothingAfter = false;
+                                bool blnNothingBefore = false;
 
                                 // Could be in the middle of a number of letters
-                                blnChecking1 = CheckNoCharacterAfter(strCont, intChapterB, strAcronymsUnexpanded, arrAcronymMatches[i, 1]);
-                                if (blnChecking1 == true)
+                                blnNothingAfter = CheckNoCharacterAfter(strCont, intAfterHit, strAcronymsUnexpanded, arrAcronymMatches[i, 1]);
+                                if (blnNothingAfter == true)
                                 {
-                                    blnChecking2 = CheckNoCharacterBefore(strCont, intChecking);
+                                    blnNothingBefore = CheckNoCharacterBefore(strCont, intChecking);
                                 }
-                                if (blnChecking2 == true)
+                                if (blnNothingBefore == true)
                                 {
                                     string strSentence = ReturnSentence(strCont, intChecking, intChecking + arrAcronymMatches[i, 1].Length, false);
                                     string strSentenceUpper = strSentence.ToUpper();
@@ -3255,9 +3255,9 @@ namespace TorvoTor.PerfectIt.Tests
                                                     {
                                                         if (strSentenceUpper == arrAcronymMatches[i, 1] + Convert.ToString(Convert.ToChar(13)) + Convert.ToString(Convert.ToChar(7)))
                                                         {
-                                                            if ((intChapterB + strSentence.Length) < strCont.Length)
+                                                            if ((intAfterHit + strSentence.Length) < strCont.Length)
                                                             {
-                                                                string strSentenceRev = strCont.Substring(0, intChapterB + strSentence.Length);
+                                                                string strSentenceRev = strCont.Substring(0, intAfterHit + strSentence.Length);
                                                                 int intStartOfNewSentence = strSentenceRev.LastIndexOf(strSentence);
                                                                 int intEndOfNewSentence = intStartOfNewSentence + strSentence.Length + 1;
                                                                 strSentence = ReturnSentence(strCont, intEndOfNewSentence, intEndOfNewSentence + 1, false);
