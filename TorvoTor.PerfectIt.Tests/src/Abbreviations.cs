@@ -3362,33 +3362,33 @@ namespace TorvoTor.PerfectIt.Tests
         public string GenerateTableOfAbbrevs(int[,] arrCountResults, string[,] arrStringResults)
         {
             string strAcroResults = string.Empty;
-            int intC = 0; int intE = 0; int intD = 0;
+            int intGlossary = 0; int intDefined = 0; int intUndefined = 0;
             // Column 2 marks glossary entries, column 1 entries with a definition, and column 0
             // all listed entries. Each row is counted in the first category that applies.
             for (int i = 0; i <= arrCountResults.GetUpperBound(0); i++)
             {
                 if (arrCountResults[i, 2] > 0)
                 {
-                    intC++;
+                    intGlossary++;
                 }
                 else if (arrCountResults[i, 1] > 0)
                 {
-                    intE++;
+                    intDefined++;
                 }
                 else if (arrCountResults[i, 0] > 0)
                 {
-                    intD++;
+                    intUndefined++;
                 }
             }
 
-            if ((intE + intD + intC) > 0)
+            if ((intDefined + intUndefined + intGlossary) > 0)
             {
-                string[] strSortIt1 = new string[intC];
-                // Sized with intC, but only definitions without the glossary flag go here. Unused
+                string[] strGlossaryRows = new string[intGlossary];
+                // Sized with intGlossary, but only definitions without the glossary flag go here. Unused
                 // slots stay null and are skipped when the table is written.
-                string[] strSortIt2 = new string[intE + intC];
-                string[] strSortIt3 = new string[intD + intC];
-                intC = 0; intE = 0; intD = 0;
+                string[] strDefinedRows = new string[intDefined + intGlossary];
+                string[] strUndefinedRows = new string[intUndefined + intGlossary];
+                intGlossary = 0; intDefined = 0; intUndefined = 0;
                 for (int i = 0; i <= arrCountResults.GetUpperBound(0); i++)
                 {
                     if (arrCountResults[i, 0] > 0)
@@ -3408,55 +3408,55 @@ namespace TorvoTor.PerfectIt.Tests
 
                         if (arrCountResults[i, 2] > 0)
                         {
-                            strSortIt1[intC] = arrStringResults[i, 0] + ResourceLoader.ResolveString(1376135491) + arrStringResults[i, 1];
-                            intC++;
+                            strGlossaryRows[intGlossary] = arrStringResults[i, 0] + ResourceLoader.ResolveString(1376135491) + arrStringResults[i, 1];
+                            intGlossary++;
                         }
                         else if (arrCountResults[i, 1] > 0)
                         {
-                            strSortIt2[intE] = arrStringResults[i, 0] + ResourceLoader.ResolveString(1376135491) + arrStringResults[i, 1];
-                            intE++;
+                            strDefinedRows[intDefined] = arrStringResults[i, 0] + ResourceLoader.ResolveString(1376135491) + arrStringResults[i, 1];
+                            intDefined++;
                         }
                         else
                         {
-                            strSortIt3[intD] = string.Copy(arrStringResults[i, 0]);
-                            intD++;
+                            strUndefinedRows[intUndefined] = string.Copy(arrStringResults[i, 0]);
+                            intUndefined++;
                         }
                     }
                 }
                 // Array.Sort places null elements first. The write loops skip them.
-                Array.Sort(strSortIt2);
-                Array.Sort(strSortIt3);
+                Array.Sort(strDefinedRows);
+                Array.Sort(strUndefinedRows);
                 // Glossary entries are sorted and written only when there are more than three.
                 // Three or fewer are left out of the table.
-                if (intC > 3)
+                if (intGlossary > 3)
                 {
-                    Array.Sort(strSortIt1);
+                    Array.Sort(strGlossaryRows);
                 }
                 bool blnFlagStart = false;
                 strAcroResults = ResourceLoader.ResolveString(1376135496);
-                for (int i = 0; i <= strSortIt2.GetUpperBound(0); i++)
+                for (int i = 0; i <= strDefinedRows.GetUpperBound(0); i++)
                 {
-                    if (!String.IsNullOrEmpty(strSortIt2[i]))
+                    if (!String.IsNullOrEmpty(strDefinedRows[i]))
                     {
 
-                        strAcroResults = strAcroResults + strSortIt2[i] + ResourceLoader.ResolveString(1376134825);
+                        strAcroResults = strAcroResults + strDefinedRows[i] + ResourceLoader.ResolveString(1376134825);
                         blnFlagStart = true;
 
                     }
                 }
-                if (intC > 3)
+                if (intGlossary > 3)
                 {
                     blnFlagStart = true;
                     strAcroResults = strAcroResults + ResourceLoader.ResolveString(1376134846);
-                    for (int i = 0; i <= strSortIt1.GetUpperBound(0); i++)
+                    for (int i = 0; i <= strGlossaryRows.GetUpperBound(0); i++)
                     {
-                        if (!string.IsNullOrEmpty(strSortIt1[i]))
+                        if (!string.IsNullOrEmpty(strGlossaryRows[i]))
                         {
-                            strAcroResults = strAcroResults + strSortIt1[i] + ResourceLoader.ResolveString(1376134825);
+                            strAcroResults = strAcroResults + strGlossaryRows[i] + ResourceLoader.ResolveString(1376134825);
                         }
                     }
                 }
-                if (intD > 0)
+                if (intUndefined > 0)
                 {
                     // The heading for undefined acronyms depends on whether any defined section
                     // was written before it.
@@ -3468,11 +3468,11 @@ namespace TorvoTor.PerfectIt.Tests
                     {
                         strAcroResults = strAcroResults + ResourceLoader.ResolveString(1376134851);
                     }
-                    for (int i = 0; i <= strSortIt3.GetUpperBound(0); i++)
+                    for (int i = 0; i <= strUndefinedRows.GetUpperBound(0); i++)
                     {
-                        if (!string.IsNullOrEmpty(strSortIt3[i]))
+                        if (!string.IsNullOrEmpty(strUndefinedRows[i]))
                         {
-                            strAcroResults = strAcroResults + strSortIt3[i] + ResourceLoader.ResolveString(1376134825);
+                            strAcroResults = strAcroResults + strUndefinedRows[i] + ResourceLoader.ResolveString(1376134825);
                         }
                     }
                 }
