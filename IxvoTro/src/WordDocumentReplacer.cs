@@ -9,7 +9,7 @@ using Word = Microsoft.Office.Interop.Word;
 /// </summary>
 internal sealed class WordDocumentReplacer
 {
-  public delegate void ProgressCallback(int first = 0, int second = 0, int third = 0, int fourth = 0);
+  public delegate void ProgressCallback(int addValue = 0, int topValue = 0, int proportion = 0, int advance = 0);
 
   private WordDocumentReplacer.ProgressCallback progressCallback;
 
@@ -72,7 +72,6 @@ internal sealed class WordDocumentReplacer
   /// </summary>
   public bool TryFindText(Word.Document document, ref Word.Range range, string findText, bool option, bool matchWildcards)
   {
-    bool found = false;
     object missing1 = Type.Missing;
     object missing2 = Type.Missing;
     Word.Range searchRange = document.Range(ref missing1, ref missing2);
@@ -130,7 +129,7 @@ internal sealed class WordDocumentReplacer
     }
     else if (this.ExecuteFind(document, ref range, findText, option, matchWildcards, false))
       return true;
-    return found;
+    return false;
   }
 
   /// <summary>
@@ -259,7 +258,7 @@ internal sealed class WordDocumentReplacer
   /// letter, digit or foreign letter. openingPunctuation is set only when the preceding character
   /// is in the listed punctuation set. The range bounds are restored before return.
   /// </summary>
-  public bool CheckCapitalization(Word.Range range, ref bool openingPunctuation, bool checkEnd)
+  public bool TouchesWordCharacter(Word.Range range, ref bool openingPunctuation, bool checkEnd)
   {
     bool isWordCharacter = false;
     string originalText = range.Text;
@@ -348,7 +347,7 @@ internal sealed class WordDocumentReplacer
   /// beyond the original text. Returns true when it counts as punctuation. The end is always set
   /// back to where it started.
   /// </summary>
-  public bool TrimTrailingPunctuation(ref Word.Range range)
+  public bool IsFollowedByPunctuation(ref Word.Range range)
   {
     bool isPunctuation = false;
     string originalText = range.Text;
@@ -413,20 +412,20 @@ internal sealed class WordDocumentReplacer
 
   /// <summary>
   /// Records value in a 1-based list, indexes[1..count], index 0 unused, and returns true if it was
-  /// already present. A zero matters only when found at slot 1. For a new value the two flags and
-  /// the position are reset.
+  /// already present. A zero matters only when found at slot 1. For a new value started, continued
+  /// and paragraphIndex are reset.
   /// </summary>
-  public bool AddUniqueIndex(ref int[] indexes, ref int count, int value, ref bool firstFlag, ref bool secondFlag, ref int position)
+  public bool AddUniqueIndex(ref int[] indexes, ref int count, int value, ref bool started, ref bool continued, ref int paragraphIndex)
   {
     bool exists = false;
     // Grows before slot count+1 could fall outside the array. For example, length 10 and count 9
     // give a new length of 19.
     if (count >= indexes.GetUpperBound(0))
     {
-      int[] numArray = new int[indexes.Length + count];
+      int[] grown = new int[indexes.Length + count];
       for (int index = 0; index < indexes.Length; ++index)
-        numArray[index] = indexes[index];
-      indexes = numArray;
+        grown[index] = indexes[index];
+      indexes = grown;
     }
     if (count != 0)
     {
@@ -457,9 +456,9 @@ internal sealed class WordDocumentReplacer
     }
     if (!exists)
     {
-      firstFlag = false;
-      secondFlag = false;
-      position = 0;
+      started = false;
+      continued = false;
+      paragraphIndex = 0;
     }
     return exists;
   }
@@ -537,7 +536,7 @@ internal sealed class WordDocumentReplacer
             pattern = pattern.Replace(StringTable.aj(1446257206), StringTable.aj(1446270596));
             pattern = StringTable.aj(1446250290) + pattern;
           }
-          if (this.IsEmptyCellRange(ref range))
+          if (this.HasTextBesideCellMark(ref range))
           {
             if (range.Find.Execute((object) pattern, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing, (object) Type.Missing))
             {
@@ -589,9 +588,9 @@ internal sealed class WordDocumentReplacer
       }
       else
       {
-        object obj1 = (object) 0;
-        object obj2 = (object) range.Paragraphs.Item(1).Range.Start;
-        paragraph = document.Range(ref obj1, ref obj2).Paragraphs.Count;
+        object docStart = 0;
+        object paragraphStart = range.Paragraphs.Item(1).Range.Start;
+        paragraph = document.Range(ref docStart, ref paragraphStart).Paragraphs.Count;
       }
       bool advance = false;
       if (!started)
@@ -694,7 +693,7 @@ internal sealed class WordDocumentReplacer
   /// Returns false only when the text ends in character 7, the table end-of-cell mark, and nothing
   /// is left once it is dropped. The range end is pulled back by one when the mark is present.
   /// </summary>
-  public bool IsEmptyCellRange(ref Word.Range range)
+  public bool HasTextBesideCellMark(ref Word.Range range)
   {
     bool hasText = true;
     string text = range.Text;
@@ -861,7 +860,7 @@ internal sealed class WordDocumentReplacer
           Word.Range block = document.Range(ref blockStart, ref blockEnd);
           bool started = false;
           bool continued = false;
-          int position = 0;
+          int paragraphIndex = 0;
           int accepted = 0;
           while (true)
           {
@@ -873,17 +872,17 @@ internal sealed class WordDocumentReplacer
               block.SetRange(hit.End, document.Content.End);
               // A new position counts as progress: AddUniqueIndex then resets the retry state
               // NextSearchBlock keeps. A hit met again after a retry is not taken twice.
-              if (this.AddUniqueIndex(ref starts, ref startCount, hit.Start, ref started, ref continued, ref position))
+              if (this.AddUniqueIndex(ref starts, ref startCount, hit.Start, ref started, ref continued, ref paragraphIndex))
                 continue;
               if (sections != null && !sections.IsRangeAllowed(hit.Start, hit.End))
                 continue;
               // Word's Find knows no word edges, so a hit inside a longer word is none. Checks
               // that allow a possessive or plural ending look past the term with
-              // TrimTrailingPunctuation; check 6 takes in the rest of the word below.
+              // IsFollowedByPunctuation; check 6 takes in the rest of the word below.
               bool openingPunctuation = false;
-              bool inWord = this.CheckCapitalization(hit, ref openingPunctuation, !search.blnAllowApostropheOrS && this.documentKind != 6);
+              bool inWord = this.TouchesWordCharacter(hit, ref openingPunctuation, !search.blnAllowApostropheOrS && this.documentKind != 6);
               if (!inWord && search.blnAllowApostropheOrS)
-                inWord = !this.TrimTrailingPunctuation(ref hit);
+                inWord = !this.IsFollowedByPunctuation(ref hit);
               if (inWord)
                 continue;
               hits.Add(hit);
@@ -893,7 +892,7 @@ internal sealed class WordDocumentReplacer
             }
             // Word's Find can stop short (in tables, for one); while the check counted more of
             // this form than were found, the search goes on from the next block.
-            if (accepted >= countResults[row, direction] || expectedTypes == null || this.NextSearchBlock(document, ref started, ref continued, ref block, expectedTypes, position, pattern))
+            if (accepted >= countResults[row, direction] || expectedTypes == null || this.NextSearchBlock(document, ref started, ref continued, ref block, expectedTypes, paragraphIndex, pattern))
               break;
           }
         }
@@ -1030,13 +1029,13 @@ internal sealed class WordDocumentReplacer
     int paragraphs = Math.Min(classicCounts.GetUpperBound(0), this.activeDocument.Paragraphs.Count);
     int[] groups = new int[2];
     int groupCount = 0;
-    bool firstFlag = false;
-    bool secondFlag = false;
-    int position = 0;
+    bool started = false;
+    bool continued = false;
+    int paragraphIndex = 0;
     for (int paragraph = 1; paragraph <= paragraphs; ++paragraph)
     {
       if (classicCounts[paragraph, 0] != 0)
-        this.AddUniqueIndex(ref groups, ref groupCount, classicCounts[paragraph, 0], ref firstFlag, ref secondFlag, ref position);
+        this.AddUniqueIndex(ref groups, ref groupCount, classicCounts[paragraph, 0], ref started, ref continued, ref paragraphIndex);
     }
     List<Word.Range>[,] found = WordDocumentReplacer.NewLists(groupCount);
     countResults = new int[groupCount, Math.Max(3, classicCounts.GetLength(1))];
