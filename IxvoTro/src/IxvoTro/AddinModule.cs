@@ -99,7 +99,7 @@ namespace IxvoTro
         /// Set while F6 keyboard mode is on. It is shared by all panes, since only the current
         /// instance receives keys.
         /// </summary>
-        bool ctrlFPressed = false;
+        bool keyboardModeOn = false;
         #endregion
 
         public AddinModule()
@@ -500,7 +500,7 @@ namespace IxvoTro
                     IntPtr hwnd = GetActiveWindow(WordWindowClassName);
                     // Hiding must come first. GetTaskPaneForDoc only returns this document's pane,
                     // so the other panes are never touched after this point.
-                    HideAllTaskPanes(hwnd, Path.GetFileNameWithoutExtension(this.activeDoc.Name));
+                    HideOtherTaskPanes(hwnd, Path.GetFileNameWithoutExtension(this.activeDoc.Name));
 
                     ADXWordTaskPane taskPaneForDoc = GetTaskPaneForDoc(hwnd, Path.GetFileNameWithoutExtension(this.activeDoc.Name));
                     if (taskPaneForDoc != null)
@@ -529,8 +529,8 @@ namespace IxvoTro
         {
             for (int i = 0; i < this.adxWordTaskPanesManager.Items.Count; i++)
             {
-                ADXWordTaskPanesCollectionItem ptpci = this.adxWordTaskPanesManager.Items[i];
-                foreach (ADXWordTaskPane tp in ptpci.TaskPaneInstances)
+                ADXWordTaskPanesCollectionItem paneItem = this.adxWordTaskPanesManager.Items[i];
+                foreach (ADXWordTaskPane tp in paneItem.TaskPaneInstances)
                 {
                     ITaskPaneContent adxFormInterface = tp as ITaskPaneContent;
                     if (adxFormInterface == null)
@@ -553,12 +553,12 @@ namespace IxvoTro
         /// <param name="hwnd">Window handle</param>
         /// <param name="docName">Document Name</param>
         /// <returns>Always null.</returns>
-        private ADXWordTaskPane HideAllTaskPanes(IntPtr hwnd, string docName)
+        private ADXWordTaskPane HideOtherTaskPanes(IntPtr hwnd, string docName)
         {
             for (int i = 0; i < this.adxWordTaskPanesManager.Items.Count; i++)
             {
-                ADXWordTaskPanesCollectionItem ptpci = this.adxWordTaskPanesManager.Items[i];
-                foreach (ADXWordTaskPane tp in ptpci.TaskPaneInstances)
+                ADXWordTaskPanesCollectionItem paneItem = this.adxWordTaskPanesManager.Items[i];
+                foreach (ADXWordTaskPane tp in paneItem.TaskPaneInstances)
                 {
                     ITaskPaneContent adxFormInterface = tp as ITaskPaneContent;
                     if (adxFormInterface == null)
@@ -948,29 +948,29 @@ namespace IxvoTro
         /// </summary>
         private void DisableActiveTaskPane()
         {
-            bool isPerfectItControlsEnabled = false;
+            bool minimizeRest = false;
             if (this.WordApp.Windows.Count == 1)
             {
-                isPerfectItControlsEnabled = true;
+                minimizeRest = true;
             }
 
             for (int i = 0; i < this.adxWordTaskPanesManager.Items.Count; i++)
             {
-                ADXWordTaskPanesCollectionItem ptpci = this.adxWordTaskPanesManager.Items[i];
-                int ptpInstanceCount = ptpci.TaskPaneInstances.Count;
+                ADXWordTaskPanesCollectionItem paneItem = this.adxWordTaskPanesManager.Items[i];
+                int paneCount = paneItem.TaskPaneInstances.Count;
                 int instanceCount = 0;
-                foreach (ADXWordTaskPane tp in ptpci.TaskPaneInstances)
+                foreach (ADXWordTaskPane tp in paneItem.TaskPaneInstances)
                 {
                     instanceCount++;
-                    if (instanceCount != ptpInstanceCount)
+                    if (instanceCount != paneCount)
                     {
-                        if(!isPerfectItControlsEnabled)
+                        if(!minimizeRest)
                         {
                             if(tp.Visible)
                             {
                                 if(tp.RegionState != ADXRegionState.adxxrsMinimized)
                                 {
-                                    isPerfectItControlsEnabled = true;
+                                    minimizeRest = true;
                                 }
                             }                            
                         }
@@ -1000,15 +1000,15 @@ namespace IxvoTro
         }
 
         /// <summary>
-        /// Switches the current pane's keyboard mode to match ctrlFPressed. It does nothing when
+        /// Switches the current pane's keyboard mode to match keyboardModeOn. It does nothing when
         /// there is no current instance.
         /// </summary>
-        private void ToggleTaskPane()
+        private void ApplyKeyboardMode()
         {
             if (this.adxWordTaskPanesCollectionItem.CurrentTaskPaneInstance != null)
             {
                 PerfectItTaskPane taskPane = ((PerfectItTaskPane)this.adxWordTaskPanesCollectionItem.CurrentTaskPaneInstance);
-                if (ctrlFPressed)
+                if (keyboardModeOn)
                 {
                     taskPane.KeyboardOn();
                 }
@@ -1039,39 +1039,39 @@ namespace IxvoTro
                         // could be left on with nothing to receive the keys.
                         if (this.adxWordTaskPanesCollectionItem.CurrentTaskPaneInstance.Visible)
                         {
-                            if (ctrlFPressed)
+                            if (keyboardModeOn)
                             {
-                                ctrlFPressed = false;
+                                keyboardModeOn = false;
                             }
                             else
                             {
-                                ctrlFPressed = true;
+                                keyboardModeOn = true;
                             }
 
-                            // The flag is flipped before ToggleTaskPane, because that method reads
+                            // The flag is flipped before ApplyKeyboardMode, because that method reads
                             // it to choose between KeyboardOn and KeyboardOff.
-                            ToggleTaskPane();
+                            ApplyKeyboardMode();
                             e.Handled = true;
                         }
                     }    
                 }
             }
-            else if(ctrlFPressed)
+            else if(keyboardModeOn)
             {
                 // 27 is the virtual-key code for Escape. It always leaves keyboard mode without
                 // being passed to the pane.
                 if(e.VirtualKey == 27)
                 {
-                    ctrlFPressed = false;
-                    ToggleTaskPane();
+                    keyboardModeOn = false;
+                    ApplyKeyboardMode();
                 }
                 else
                 {
                     keyHandled = KeyDown(sender, e);
                     if(!keyHandled)
                     {
-                        ctrlFPressed = false;
-                        ToggleTaskPane();
+                        keyboardModeOn = false;
+                        ApplyKeyboardMode();
                     }
                 }
                 e.Handled = true;
@@ -1092,8 +1092,8 @@ namespace IxvoTro
                     ADXWordTaskPane taskPane = this.adxWordTaskPanesCollectionItem.CurrentTaskPaneInstance;
                     // A direct cast, so an exception is thrown if the current instance is not a
                     // PerfectItTaskPane.
-                    PerfectItTaskPane PITT = (PerfectItTaskPane)taskPane;
-                    keyHandled = PITT.KeyDownMessage(sender, e);
+                    PerfectItTaskPane perfectItPane = (PerfectItTaskPane)taskPane;
+                    keyHandled = perfectItPane.KeyDownMessage(sender, e);
                 }
             }
             return keyHandled;
