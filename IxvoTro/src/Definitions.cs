@@ -255,10 +255,10 @@ namespace TorvoTor.PerfectIt.Styles
 
 		/// <summary>
 		/// A file without the export marker that holds only rows (as written before the marker line)
-		/// can still be taken in: its rows are kept for UpgradeOldStyle. strFirstOut receives the
-		/// first row, strSecondOut the number of rows.
+		/// can still be taken in: its rows are kept for UpgradeOldStyle. strFirstRow receives the
+		/// first row, strRowCount the number of rows.
 		/// </summary>
-		public bool blnVerifyPerfectItOldFile(string content, ref string strSecondOut, ref string strFirstOut)
+		public bool blnVerifyPerfectItOldFile(string content, ref string strRowCount, ref string strFirstRow)
 		{
 			string[] arrLines = Lines(content);
 			if (arrLines.Length == 0 || !arrLines.All(IsRow))
@@ -267,8 +267,8 @@ namespace TorvoTor.PerfectIt.Styles
 			}
 
 			strOldRows = content;
-			strFirstOut = arrLines[0];
-			strSecondOut = arrLines.Length.ToString();
+			strFirstRow = arrLines[0];
+			strRowCount = arrLines.Length.ToString();
 			return true;
 		}
 

@@ -680,10 +680,10 @@ namespace IxvoTro
 								else
 								{
 									// maybe a file from an older version
-									string strFirstOut = String.Empty;
-									string strSecondOut = String.Empty;
+									string strFirstRow = String.Empty;
+									string strRowCount = String.Empty;
 
-									if (oStyles.blnVerifyPerfectItOldFile(fcontent, ref strSecondOut, ref strFirstOut))
+									if (oStyles.blnVerifyPerfectItOldFile(fcontent, ref strRowCount, ref strFirstRow))
 									{
 										oStyles.UpgradeOldStyle(strName, true, String.Empty);
 
