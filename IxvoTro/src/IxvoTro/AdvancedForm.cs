@@ -38,8 +38,8 @@ namespace IxvoTro
 		private System.ComponentModel.IContainer components = null;
 		public string strDefaultStyle;
 		private Preferences oPrefs;
-		private Boolean blnDefaultCurrentStyle;
-		private Boolean blnDefaultDefaultStyle;
+		private Boolean blnCurrentStyleListed;
+		private Boolean blnDefaultStyleListed;
 		public TorvoTor.PerfectIt.Styles.Definitions oStyles;
 		public bool readOnly;
 		public MemoryLogger logger;
@@ -58,10 +58,10 @@ namespace IxvoTro
 			strDefaultStyle = defaultStyle;
 
 			// This must run before the combo boxes are given text, because it sets
-			// blnDefaultCurrentStyle and blnDefaultDefaultStyle, which decide below whether the
+			// blnCurrentStyleListed and blnDefaultStyleListed, which decide below whether the
 			// stored names are kept or replaced by the default sheet.
 			PopulateStyleSheetComboBox();
-			if (this.blnDefaultCurrentStyle)
+			if (this.blnCurrentStyleListed)
 			{
 				// match current combo box to what is in oStyles.
 				this.currentStyleComboBox.Text = oStyles.CurrentStyle;
@@ -84,7 +84,7 @@ namespace IxvoTro
 			// would not select anything.
 			if (!(string.IsNullOrEmpty(strDefaultStyle)))
 			{
-				if (this.blnDefaultDefaultStyle)
+				if (this.blnDefaultStyleListed)
 				{
 					defaultStyleComboBox.Text = strDefaultStyle;
 				}
@@ -429,13 +429,13 @@ namespace IxvoTro
 							{
 								// These flags are only ever set to true here, never cleared, so
 								// after a later repopulate they still reflect any earlier match.
-								blnDefaultDefaultStyle = true;
+								blnDefaultStyleListed = true;
 							}
 
 							// do we need to set default selection ?
 							if (tempStyles[i] == oStyles.CurrentStyle)
 							{
-								blnDefaultCurrentStyle = true;
+								blnCurrentStyleListed = true;
 							}
 						}
 					}
@@ -563,13 +563,12 @@ namespace IxvoTro
 		/// Returns the DialogResult the Msgbox set, which the export handler reads as Yes, No or
 		/// Cancel.
 		/// </summary>
-		private DialogResult MessagePop(string tipo, string tit, Boolean ok)
+		private DialogResult MessagePop(string strMsg, string strTitle, Boolean blnYesNoCancel)
 		{
-			Msgbox msg = new Msgbox(tipo, tit, ok);
+			Msgbox msg = new Msgbox(strMsg, strTitle, blnYesNoCancel);
 			msg.StartPosition = FormStartPosition.CenterParent;
 			msg.ShowDialog();
-			DialogResult dg = msg.DialogResult;
-			return dg;
+			return msg.DialogResult;
 		}
 
 		private void importButton_Click(System.Object sender, System.EventArgs e)
