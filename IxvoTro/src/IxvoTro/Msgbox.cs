@@ -4,9 +4,9 @@ namespace IxvoTro
 	using System.Windows.Forms;
 
 	/// <summary>
-	/// A message with an OK button, or with Yes, No and Cancel when blnWarningOnly is true (the
+	/// A message with an OK button, or with Yes, No and Cancel when blnYesNoCancel is true (the
 	/// export question in AdvancedForm reads those three). The button pressed is the DialogResult;
-	/// strType, when given, is the window title.
+	/// strTitle, when given, is the window title.
 	/// </summary>
 	public class Msgbox : Form
 	{
@@ -20,22 +20,22 @@ namespace IxvoTro
 
 		private System.Windows.Forms.Button btnCancel;
 
-		public Msgbox(string strMsg, string strType, bool blnWarningOnly)
+		public Msgbox(string strMsg, string strTitle, bool blnYesNoCancel)
 		{
 			this.InitializeComponent();
 			this.lblMessage.Text = strMsg;
 
-			if (!string.IsNullOrEmpty(strType))
+			if (!string.IsNullOrEmpty(strTitle))
 			{
-				this.Text = strType;
+				this.Text = strTitle;
 			}
 
-			this.btnOK.Visible = !blnWarningOnly;
-			this.btnYes.Visible = blnWarningOnly;
-			this.btnNo.Visible = blnWarningOnly;
-			this.btnCancel.Visible = blnWarningOnly;
-			this.AcceptButton = blnWarningOnly ? this.btnYes : this.btnOK;
-			this.CancelButton = blnWarningOnly ? this.btnCancel : this.btnOK;
+			this.btnOK.Visible = !blnYesNoCancel;
+			this.btnYes.Visible = blnYesNoCancel;
+			this.btnNo.Visible = blnYesNoCancel;
+			this.btnCancel.Visible = blnYesNoCancel;
+			this.AcceptButton = blnYesNoCancel ? this.btnYes : this.btnOK;
+			this.CancelButton = blnYesNoCancel ? this.btnCancel : this.btnOK;
 		}
 
 		private void InitializeComponent()
