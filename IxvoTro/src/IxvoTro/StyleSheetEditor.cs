@@ -61,7 +61,7 @@ namespace IxvoTro
         /// <summary>
         /// Flag to indicate that a cell edit has begun
         /// </summary>
-        public bool blnLoaded = false;
+        public bool blnCellEditing = false;
 
         /// <summary>
         /// Group box for step definition
@@ -210,15 +210,14 @@ namespace IxvoTro
                     //create connection
                     string strAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                     string strFolderPath = Path.Combine(strAppData, ResourceStrings.aj(1446252349));
-                    string strAdd = Path.Combine(strFolderPath, ResourceStrings.aj(1446263229));
-                    string strDB = strAdd;
+                    string strDB = Path.Combine(strFolderPath, ResourceStrings.aj(1446263229));
                     var engine = new SqlCeEngine(ResourceStrings.aj(1446275214) + strDB);
                     // The database file is brought up to the 4.0 format before a connection is
                     // opened on it.
                     SqlCeUpgrade.EnsureVersion40(engine, strDB);
 
                     cn = new SqlCeConnection();
-                    cn.ConnectionString = ResourceStrings.aj(1446275214) + strAdd + ResourceStrings.aj(1446275297);
+                    cn.ConnectionString = ResourceStrings.aj(1446275214) + strDB + ResourceStrings.aj(1446275297);
                     cn.Open();
 
                     //get underlying data
@@ -336,27 +335,27 @@ namespace IxvoTro
             }
 
             dt = GetTable(strSQL);
-            bool blnHit = true;
+            bool blnStepsComplete = true;
 
             if (oTest.editMode == Test.EditorMode.TestView)
             {
                 // TestView needs at least one row for steps 4, 3 and 16 and four rows for step 5;
                 // the checks stop at the first step that is short.
-                blnHit = StepHasRows(4, 1);
+                blnStepsComplete = StepHasRows(4, 1);
 
-                if (blnHit)
+                if (blnStepsComplete)
                 {
-                    blnHit = StepHasRows(3, 1);
+                    blnStepsComplete = StepHasRows(3, 1);
                 }
 
-                if (blnHit)
+                if (blnStepsComplete)
                 {
-                    blnHit = StepHasRows(16, 1);
+                    blnStepsComplete = StepHasRows(16, 1);
                 }
 
-                if (blnHit)
+                if (blnStepsComplete)
                 {
-                    blnHit = StepHasRows(5, 4);
+                    blnStepsComplete = StepHasRows(5, 4);
                 }
             }
 
@@ -476,7 +475,7 @@ namespace IxvoTro
             // When a required step is short of rows, the missing rows are added through the
             // definitions object and the user is told; the grid keeps the table that was already
             // loaded.
-            if (blnHit == false)
+            if (blnStepsComplete == false)
             {
                 // fix for old versions of stylesheets that don't have the extra steps that are available in the current
                 // version of PerfectIt
@@ -872,7 +871,7 @@ namespace IxvoTro
         {
             try
             {
-                int intCell = -1;
+                int intCurrentRow = -1;
                 bool blnByText = false;
                 int intStep = 0;
 
@@ -900,12 +899,12 @@ namespace IxvoTro
                     // With no typed text the current grid row is removed instead.
                     if (!blnByText)
                     {
-                        intCell = GetCurrentCell();
+                        intCurrentRow = GetCurrentRow();
                     }
                 }
                 else
                 {
-                    intCell = GetCurrentCell();
+                    intCurrentRow = GetCurrentRow();
                 }
 
                 int intRow = 0;
@@ -919,7 +918,7 @@ namespace IxvoTro
                             // Deleted rows are skipped and not counted, so intRow counts live
                             // table rows; it matches the grid row index only while the grid shows
                             // the table rows in the same order.
-                            if ((!blnByText & intCell > -1) | (blnByText & dr[ResourceStrings.aj(1446273662)].ToString() == cbStep.Text))
+                            if ((!blnByText & intCurrentRow > -1) | (blnByText & dr[ResourceStrings.aj(1446273662)].ToString() == cbStep.Text))
                             {
                                 if (oTest.editMode == Test.EditorMode.TestList | oTest.editMode == Test.EditorMode.Filters)
                                 {
@@ -952,7 +951,7 @@ namespace IxvoTro
                                     }
                                     else
                                     {
-                                        if (intRow == intCell)
+                                        if (intRow == intCurrentRow)
                                         {
                                             dr.Delete();
                                             txtFind.Text = string.Empty;
@@ -1176,13 +1175,13 @@ namespace IxvoTro
                     {
                         if (!string.IsNullOrEmpty(cbOption.Text))
                         {
-                            int intCell = GetCurrentCell();
+                            int intCurrentRow = GetCurrentRow();
 
-                            if (intCell != -1)
+                            if (intCurrentRow != -1)
                             {
                                 // This assumes the current row's option cell is not null, or
                                 // ToString throws and the calling handler closes the form.
-                                string strOption = dgEntries.Rows[intCell].Cells[ResourceStrings.aj(1446276958)].Value.ToString();
+                                string strOption = dgEntries.Rows[intCurrentRow].Cells[ResourceStrings.aj(1446276958)].Value.ToString();
 
                                 if (strOption != cbOption.Text)
                                 {
@@ -1420,13 +1419,13 @@ namespace IxvoTro
                     //create connection
                     string strAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                     string strFolderPath = Path.Combine(strAppData, ResourceStrings.aj(1446252349));
-                    string strAdd = Path.Combine(strFolderPath, ResourceStrings.aj(1446263229));
+                    string strDB = Path.Combine(strFolderPath, ResourceStrings.aj(1446263229));
 
                     // The connection opened in the constructor was closed there, so a new one is
                     // opened against the same file; the adapter from GetTable is reused with new
                     // commands bound to it.
                     cn = new SqlCeConnection();
-                    cn.ConnectionString = ResourceStrings.aj(1446275214) + strAdd + ResourceStrings.aj(1446275297);
+                    cn.ConnectionString = ResourceStrings.aj(1446275214) + strDB + ResourceStrings.aj(1446275297);
                     cn.Open();
 
                     //update command
@@ -1651,14 +1650,14 @@ namespace IxvoTro
                     // filtering stops the combo box change handlers from re-filtering while the
                     // boxes are filled from the clicked row.
                     filtering = true;
-                    int intCell = GetCurrentCell();
+                    int intCurrentRow = GetCurrentRow();
                     // Any failure in the TestView branch is ignored and leaves filtering set to
                     // true, which then stops the change handlers until a later click succeeds.
-                    cbStep.Text = dgEntries.Rows[intCell].Cells[ResourceStrings.aj(1446275269)].Value.ToString();
+                    cbStep.Text = dgEntries.Rows[intCurrentRow].Cells[ResourceStrings.aj(1446275269)].Value.ToString();
                     LoadCategories();
-                    string strEntry = dgEntries.Rows[intCell].Cells[ResourceStrings.aj(1446276930)].Value.ToString();
+                    string strEntry = dgEntries.Rows[intCurrentRow].Cells[ResourceStrings.aj(1446276930)].Value.ToString();
                     cbEntry.Text = DisplayText(strEntry);
-                    cbOption.Text = dgEntries.Rows[intCell].Cells[ResourceStrings.aj(1446276958)].Value.ToString();
+                    cbOption.Text = dgEntries.Rows[intCurrentRow].Cells[ResourceStrings.aj(1446276958)].Value.ToString();
                     filtering = false;
                 }
                 catch (Exception)
@@ -1772,30 +1771,30 @@ namespace IxvoTro
         }
 
         /// <summary>
-        /// Find the selected cell
+        /// Find the selected row
         /// </summary>
-        /// <returns>The index of the cell</returns>
-        private int GetCurrentCell()
+        /// <returns>The index of the row</returns>
+        private int GetCurrentRow()
         {
             // The Y value of the current cell address is the row index, or -1 when there is no
             // current cell.
-            int intCell = dgEntries.CurrentCellAddress.Y;
+            int intCurrentRow = dgEntries.CurrentCellAddress.Y;
 
             //if not selected then use the last visible row
-            if (intCell == -1)
+            if (intCurrentRow == -1)
             {
                 // With no current cell the last visible row is used, or -1 when no row is visible.
                 foreach (DataGridViewRow dr in dgEntries.Rows)
                 {
                     if (dr.Visible)
                     {
-                        intCell = dr.Index;
+                        intCurrentRow = dr.Index;
                     }
                 }
             }
 
-            //return cell address
-            return intCell;
+            //return row index
+            return intCurrentRow;
         }
 
         /// <summary>
@@ -1824,12 +1823,12 @@ namespace IxvoTro
                 }
                 else
                 {
-                    int intCell = GetCurrentCell();
-                    if (intCell > -1)
+                    int intCurrentRow = GetCurrentRow();
+                    if (intCurrentRow > -1)
                     {
                         foreach (DataGridViewRow dr in dgEntries.Rows)
                         {
-                            if (dr.Index == intCell)
+                            if (dr.Index == intCurrentRow)
                             {
                                 if (dr.Cells[ResourceStrings.aj(1446275269)].Value != null)
                                 {
@@ -1852,7 +1851,7 @@ namespace IxvoTro
                     }
 
                     //use the text being edited in the grid
-                    if (blnLoaded)
+                    if (blnCellEditing)
                     {
                         if (oTest.editMode == Test.EditorMode.TestList)
                         {
@@ -2200,7 +2199,7 @@ namespace IxvoTro
         /// <param name="e">Event arguments</param>
         private void dgEntries_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
-            blnLoaded = true;
+            blnCellEditing = true;
         }
 
         /// <summary>
@@ -2210,7 +2209,7 @@ namespace IxvoTro
         /// <param name="e">Event arguments</param>
         private void dgEntries_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            if (blnLoaded)
+            if (blnCellEditing)
             {
                 // Only a cell whose edit has begun is checked; a failed check cancels validation
                 // and keeps the user in the cell.
@@ -2218,7 +2217,7 @@ namespace IxvoTro
                 {
                     e.Cancel = true;
                 }
-                blnLoaded = false;
+                blnCellEditing = false;
             }
         }
 
