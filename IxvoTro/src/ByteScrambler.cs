@@ -8,22 +8,22 @@ internal static class ByteScrambler
   {
     byte seed = key[1];
     int length = data.Length;
-    byte num1 = (byte) ((uint) length + 11U ^ (uint) seed + 7U);
-    uint num2 = (uint) ((int) key[0] | (int) key[2] << 8) + ((uint) num1 << 3);
-    ushort num3 = 0;
+    byte previous = (byte) ((uint) length + 11U ^ (uint) seed + 7U);
+    uint state = (uint) ((int) key[0] | (int) key[2] << 8) + ((uint) previous << 3);
+    ushort keyBits = 0;
     for (int index = 0; index < length; ++index)
     {
       if ((index & 1) == 0)
       {
-        num2 = num2 * 214013U + 2531011U;
-        num3 = (ushort) (num2 >> 16);
+        state = state * 214013U + 2531011U;
+        keyBits = (ushort) (state >> 16);
       }
-      byte num4 = (byte) num3;
-      num3 >>= 8;
+      byte keyByte = (byte) keyBits;
+      keyBits >>= 8;
       byte original = data[index];
-      data[index] = (byte) ((int) original ^ (int) seed ^ (int) num1 + 3 ^ (int) num4);
+      data[index] = (byte) ((int) original ^ (int) seed ^ (int) previous + 3 ^ (int) keyByte);
       // Chains on the input byte, so each output byte depends on the one before it.
-      num1 = original;
+      previous = original;
     }
     return data;
   }
