@@ -9,7 +9,7 @@ namespace IxvoTro
 {
     public static class SqlCeUpgrade
     {
-        public static void EnsureVersion40(SqlCeEngine engine, string strFile)
+        public static void EnsureCurrentFormat(SqlCeEngine engine, string strFile)
         {
             // A missing or empty file is left to the connection (an empty file is an empty database).
             if (!File.Exists(strFile) || new FileInfo(strFile).Length == 0)

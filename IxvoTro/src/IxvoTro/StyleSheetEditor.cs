@@ -212,9 +212,9 @@ namespace IxvoTro
                     string strFolderPath = Path.Combine(strAppData, ResourceStrings.aj(1446252349));
                     string strDB = Path.Combine(strFolderPath, ResourceStrings.aj(1446263229));
                     var engine = new SqlCeEngine(ResourceStrings.aj(1446275214) + strDB);
-                    // The database file is brought up to the 4.0 format before a connection is
-                    // opened on it.
-                    SqlCeUpgrade.EnsureVersion40(engine, strDB);
+                    // The database file is checked to be in the current format before a connection
+                    // is opened on it.
+                    SqlCeUpgrade.EnsureCurrentFormat(engine, strDB);
 
                     cn = new SqlCeConnection();
                     cn.ConnectionString = ResourceStrings.aj(1446275214) + strDB + ResourceStrings.aj(1446275297);
