@@ -532,13 +532,13 @@ namespace IxvoTro
                 ADXWordTaskPanesCollectionItem paneItem = this.adxWordTaskPanesManager.Items[i];
                 foreach (ADXWordTaskPane tp in paneItem.TaskPaneInstances)
                 {
-                    ITaskPaneContent adxFormInterface = tp as ITaskPaneContent;
-                    if (adxFormInterface == null)
+                    ITaskPaneContent paneContent = tp as ITaskPaneContent;
+                    if (paneContent == null)
                     {
                         continue;
                     }
 
-                    if ((docName == adxFormInterface.DocName()) && (tp.CurrentWordWindowHandle == hwnd))
+                    if ((docName == paneContent.DocName()) && (tp.CurrentWordWindowHandle == hwnd))
                     {
                         return tp;
                     }
@@ -560,16 +560,16 @@ namespace IxvoTro
                 ADXWordTaskPanesCollectionItem paneItem = this.adxWordTaskPanesManager.Items[i];
                 foreach (ADXWordTaskPane tp in paneItem.TaskPaneInstances)
                 {
-                    ITaskPaneContent adxFormInterface = tp as ITaskPaneContent;
-                    if (adxFormInterface == null)
+                    ITaskPaneContent paneContent = tp as ITaskPaneContent;
+                    if (paneContent == null)
                     {
                         continue;
                     }
 
-                    string adxFormInterfaceDocName = Path.GetFileNameWithoutExtension(adxFormInterface.DocName());
+                    string paneDocName = Path.GetFileNameWithoutExtension(paneContent.DocName());
                     // DocName is stripped of its extension here but not in GetTaskPaneForDoc.
                     // Callers pass a name that is already stripped.
-                    if (docName != adxFormInterfaceDocName && hwnd == tp.CurrentWordWindowHandle)
+                    if (docName != paneDocName && hwnd == tp.CurrentWordWindowHandle)
                     {
                         tp.Hide();
                     }
