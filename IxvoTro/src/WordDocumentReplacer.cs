@@ -40,7 +40,7 @@ internal sealed class WordDocumentReplacer
     do
     {
       previous = current;
-      combined = (WordDocumentReplacer.ProgressCallback) System.Delegate.Combine((System.Delegate) previous, (System.Delegate) callback);
+      combined = (WordDocumentReplacer.ProgressCallback) System.Delegate.Combine(previous, callback);
       current = System.Threading.Interlocked.CompareExchange<WordDocumentReplacer.ProgressCallback>(ref this.progressCallback, combined, previous);
       retry = (object) current != (object) previous;
     }
@@ -58,7 +58,7 @@ internal sealed class WordDocumentReplacer
     do
     {
       previous = current;
-      remaining = (WordDocumentReplacer.ProgressCallback) System.Delegate.Remove((System.Delegate) previous, (System.Delegate) callback);
+      remaining = (WordDocumentReplacer.ProgressCallback) System.Delegate.Remove(previous, callback);
       current = System.Threading.Interlocked.CompareExchange<WordDocumentReplacer.ProgressCallback>(ref this.progressCallback, remaining, previous);
       retry = (object) current != (object) previous;
     }
@@ -78,8 +78,8 @@ internal sealed class WordDocumentReplacer
     searchRange.SetRange(range.Start, range.Start);
     // Find text is capped at 255 characters; anything longer is cut, so the match covers only that
     // prefix.
-    if (findText.Length > (int) byte.MaxValue)
-      findText = findText.Substring(0, (int) byte.MaxValue);
+    if (findText.Length > byte.MaxValue)
+      findText = findText.Substring(0, byte.MaxValue);
     if (searchRange.Tables.Count > 0 && searchRange.End < searchRange.Tables.Item(1).Range.End)
     {
       try
@@ -183,8 +183,8 @@ internal sealed class WordDocumentReplacer
         if (matchWildcards)
         {
           object FindText = StringTable.aj(1446256492);
-          object MatchCase1 = (object) null;
-          object MatchWholeWord1 = (object) null;
+          object MatchCase1 = null;
+          object MatchWholeWord1 = null;
           object MatchWildcards1 = false;
           object MatchSoundsLike1 = Type.Missing;
           object MatchAllWordForms1 = Type.Missing;
@@ -697,10 +697,10 @@ internal sealed class WordDocumentReplacer
   {
     bool hasText = true;
     string text = range.Text;
-    if (!string.IsNullOrEmpty(text) && (int) Convert.ToChar(text.Substring(text.Length - 1, 1)) == 7)
+    if (!string.IsNullOrEmpty(text) && Convert.ToChar(text.Substring(text.Length - 1, 1)) == 7)
     {
       object Unit = Word.WdUnits.wdCharacter;
-      object Count = (object) -1;
+      object Count = -1;
       range.MoveEnd(ref Unit, ref Count);
       if (string.IsNullOrEmpty(range.Text))
         hasText = false;
