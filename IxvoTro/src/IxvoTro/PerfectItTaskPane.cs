@@ -180,9 +180,9 @@ namespace IxvoTro
         int FirstPassCounter;
         int SecondPassCounter;
         public bool blnMouseDown;
-        string lastMessage;
-        string reportPath;
-        string logPath;
+        string leftFormText;
+        string rightFormText;
+        string bespokeDescription;
         string documentText;
         string errorText;
         int activeTestNumber;

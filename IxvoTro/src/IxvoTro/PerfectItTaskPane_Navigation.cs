@@ -329,15 +329,15 @@ namespace IxvoTro {
                             break;
                     }
 
-                    // lastMessage and reportPath keep the unadorned left and right forms. The menu
+                    // leftFormText and rightFormText keep the unadorned left and right forms. The menu
                     // items and the style handlers read them later, so they are copied before the
                     // count suffixes and truncation below change the button texts.
                     if (!string.IsNullOrEmpty(strFirstText)) {
-                        this.lastMessage = string.Copy(strFirstText);
+                        this.leftFormText = string.Copy(strFirstText);
                     }
 
                     if (!string.IsNullOrEmpty(strSecondText)) {
-                        this.reportPath = string.Copy(strSecondText);
+                        this.rightFormText = string.Copy(strSecondText);
                     }
 
                     switch (this.FunctionChooser) {
@@ -444,52 +444,52 @@ namespace IxvoTro {
                                         // For check 5, column 4 with its marker removed is
                                         // appended to both forms. This code assumes column 4 is
                                         // not null here.
-                                        this.lastMessage = strBespoke[1].ToLower() 
+                                        this.leftFormText = strBespoke[1].ToLower() 
                                                 + this.arrStringResults[this.PointInFunctionOnScreen, 4].Replace(ResourceStrings.aj(1446265363), string.Empty);
-                                        this.reportPath = strBespoke[2].ToLower() 
+                                        this.rightFormText = strBespoke[2].ToLower() 
                                                 + this.arrStringResults[this.PointInFunctionOnScreen, 4].Replace(ResourceStrings.aj(1446265363), string.Empty);
                                         break;
                                     case 9:
-                                        this.lastMessage = this.arrStringResults[this.PointInFunctionOnScreen, 4].ToLower()
+                                        this.leftFormText = this.arrStringResults[this.PointInFunctionOnScreen, 4].ToLower()
                                                 + ResourceStrings.aj(1446256492)
                                                 + strBespoke[1].ToLower()
                                                 + ResourceStrings.aj(1446265774);
-                                        this.reportPath = this.arrStringResults[this.PointInFunctionOnScreen, 4].ToLower()
+                                        this.rightFormText = this.arrStringResults[this.PointInFunctionOnScreen, 4].ToLower()
                                                 + ResourceStrings.aj(1446265455)
                                                 + strBespoke[2].ToLower()
                                                 + ResourceStrings.aj(1446265774);
                                         break;
                                     case 23:
                                     case 24:
-                                        this.lastMessage = strBespoke[1].ToLower();
-                                        this.reportPath = strBespoke[2].ToLower();
+                                        this.leftFormText = strBespoke[1].ToLower();
+                                        this.rightFormText = strBespoke[2].ToLower();
                                         break;
                                     case 21:
                                     case 22:
-                                        this.lastMessage = strFirstText.ToLower();
-                                        this.reportPath = strSecondText.ToLower();
+                                        this.leftFormText = strFirstText.ToLower();
+                                        this.rightFormText = strSecondText.ToLower();
                                         break;
                                 }
 
-                                // logPath takes the last bespoke description found inside
-                                // lastMessage. For other checks it is cleared, and if nothing
+                                // bespokeDescription takes the last bespoke description found inside
+                                // leftFormText. For other checks it is cleared, and if nothing
                                 // matches it keeps its previous value.
                                 if ((this.FunctionChooser == 9) || (this.FunctionChooser == 5)) {
                                     for (int i = 0; i <= strBespokeDescriptions.GetUpperBound(0); i++) {
-                                        if (this.lastMessage.IndexOf(strBespokeDescriptions[i].ToLower()) > -1) {
-                                            this.logPath = strBespokeDescriptions[i];
+                                        if (this.leftFormText.IndexOf(strBespokeDescriptions[i].ToLower()) > -1) {
+                                            this.bespokeDescription = strBespokeDescriptions[i];
                                         }
                                     }
                                 }
                                 else {
-                                    this.logPath = string.Empty;
+                                    this.bespokeDescription = string.Empty;
                                 }
                             }
                             break;
                     }
 
                     // The button texts are cut to 45 characters, trimmed, and given a trailing
-                    // marker. lastMessage and reportPath keep their full text.
+                    // marker. leftFormText and rightFormText keep their full text.
                     if (this.FunctionChooser > 0) {
                         if (strFirstText.Length > 45) {
                             strFirstText = strFirstText.Substring(0, 45).Trim() + ResourceStrings.aj(1446265468);
@@ -525,7 +525,7 @@ namespace IxvoTro {
                     if ((!(blnDontExplain)) && (!(this.styleDefinitions.readOnly))) {
                         this.currentTest.editMode = TorvoTor.PerfectIt.Tests.Test.EditorMode.replace;
                         if ((this.currentTest.TestBespoke()) && (this.FunctionChooser != 32)) {
-                            this.menuSelectText.Text = ResourceStrings.aj(1446265435) + this.lastMessage + ResourceStrings.aj(1446265518);
+                            this.menuSelectText.Text = ResourceStrings.aj(1446265435) + this.leftFormText + ResourceStrings.aj(1446265518);
                             this.menuSelectText.Enabled = true;
                         }
                         else {
@@ -535,16 +535,16 @@ namespace IxvoTro {
 
                         this.currentTest.editMode = TorvoTor.PerfectIt.Tests.Test.EditorMode.rcl;
                         if ((this.currentTest.TestBespoke()) && (this.FunctionChooser != 32)) {
-                            this.exportMenuItem.Text = ResourceStrings.aj(1446265491) + this.reportPath + ResourceStrings.aj(1446265518);
-                            this.loadMenuItem.Text = ResourceStrings.aj(1446265491) + this.lastMessage + ResourceStrings.aj(1446265518);
+                            this.exportMenuItem.Text = ResourceStrings.aj(1446265491) + this.rightFormText + ResourceStrings.aj(1446265518);
+                            this.loadMenuItem.Text = ResourceStrings.aj(1446265491) + this.leftFormText + ResourceStrings.aj(1446265518);
                             this.loadMenuItem.Enabled = true;
                             this.exportMenuItem.Enabled = true;
                         }
                         else {
                             this.currentTest.editMode = TorvoTor.PerfectIt.Tests.Test.EditorMode.lcr;
                             if ((this.currentTest.TestBespoke()) && (this.FunctionChooser != 32)) {
-                                this.loadMenuItem.Text = ResourceStrings.aj(1446265577) + this.lastMessage;
-                                this.exportMenuItem.Text = ResourceStrings.aj(1446265577) + this.reportPath;
+                                this.loadMenuItem.Text = ResourceStrings.aj(1446265577) + this.leftFormText;
+                                this.exportMenuItem.Text = ResourceStrings.aj(1446265577) + this.rightFormText;
                                 this.loadMenuItem.Enabled = true;
                                 this.exportMenuItem.Enabled = true;
                             }
@@ -590,11 +590,11 @@ namespace IxvoTro {
                     this.exportMenuItem.Enabled = false;
 
                     // Only check 16 offers the select-text menu item, based on the selected
-                    // match's text, which is also stored as lastMessage for OnAddStyleItemClick.
+                    // match's text, which is also stored as leftFormText for OnAddStyleItemClick.
                     if (this.FunctionChooser == 16) {
                         this.menuSelectText.Enabled = true;
                         this.menuSelectText.Text = ResourceStrings.aj(1446265435) + this.arrMainMatches[this.PointInFunctionOnScreen, intIndex].Text + ResourceStrings.aj(1446265518);
-                        this.lastMessage = this.arrMainMatches[this.PointInFunctionOnScreen, intIndex].Text;
+                        this.leftFormText = this.arrMainMatches[this.PointInFunctionOnScreen, intIndex].Text;
                     }
                     else {
                         this.menuSelectText.Enabled = false;
@@ -678,18 +678,18 @@ namespace IxvoTro {
 
         /// <summary>
         /// Adds the current forms to the active house style as plain items, in the fifth argument.
-        /// Checks 16 and 6 add lastMessage. Check 8 adds the text of the first main match for the
-        /// entry. Any other check adds both lastMessage and reportPath.
+        /// Checks 16 and 6 add leftFormText. Check 8 adds the text of the first main match for the
+        /// entry. Any other check adds both leftFormText and rightFormText.
         /// </summary>
         void OnAddStyleItemClick(object e, EventArgs t) {
             switch (this.FunctionChooser) {
                 case 16:
-                    this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.lastMessage, string.Empty, string.Empty);
-                    this.ShowMessage(ResourceStrings.aj(1446265121) + this.lastMessage + ResourceStrings.aj(1446265146), string.Empty, false);
+                    this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.leftFormText, string.Empty, string.Empty);
+                    this.ShowMessage(ResourceStrings.aj(1446265121) + this.leftFormText + ResourceStrings.aj(1446265146), string.Empty, false);
                     return;
                 case 6:
-                    this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.lastMessage, string.Empty, string.Empty);
-                    this.ShowMessage(ResourceStrings.aj(1446265213) + this.lastMessage + ResourceStrings.aj(1446265146), string.Empty, false);
+                    this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.leftFormText, string.Empty, string.Empty);
+                    this.ShowMessage(ResourceStrings.aj(1446265213) + this.leftFormText + ResourceStrings.aj(1446265146), string.Empty, false);
                     return;
                 case 8:
                     this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.arrMainMatches[this.PointInFunctionOnScreen, 0].Text, string.Empty, string.Empty);
@@ -697,30 +697,30 @@ namespace IxvoTro {
                     return;
             }
 
-            this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.lastMessage, string.Empty, string.Empty);
-            this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.reportPath, string.Empty, string.Empty);
+            this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.leftFormText, string.Empty, string.Empty);
+            this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.rightFormText, string.Empty, string.Empty);
             this.ShowMessage(ResourceStrings.aj(1446265261)
-                + this.reportPath
+                + this.rightFormText
                 + ResourceStrings.aj(1446265223)
-                + this.lastMessage
+                + this.leftFormText
                 + ResourceStrings.aj(1446265237), string.Empty, false);
         }
 
         /// <summary>
         /// Records the right form as preferred. A non-bespoke test (checked in rcl mode) stores the
-        /// pair with reportPath in the third argument and lastMessage in the fourth.
+        /// pair with rightFormText in the third argument and leftFormText in the fourth.
         /// OnAcceptLeftClick uses the opposite order.
         /// </summary>
         void OnAcceptRightClick(object e, EventArgs t) {
             this.currentTest.editMode = TorvoTor.PerfectIt.Tests.Test.EditorMode.rcl;
             if (this.currentTest.TestBespoke() == false) {
-                this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, this.lastMessage, this.reportPath, string.Empty, string.Empty, string.Empty);
-                this.ShowMessage(ResourceStrings.aj(1446265288) + this.reportPath + ResourceStrings.aj(1446264840), string.Empty, false);
+                this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, this.leftFormText, this.rightFormText, string.Empty, string.Empty, string.Empty);
+                this.ShowMessage(ResourceStrings.aj(1446265288) + this.rightFormText + ResourceStrings.aj(1446264840), string.Empty, false);
             }
             else {
-                // A bespoke test stores the chosen bespoke option together with logPath. By
+                // A bespoke test stores the chosen bespoke option together with bespokeDescription. By
                 // default the option is index 2, the right form. For checks 21 and 22 the index is
-                // the option whose lower-case form equals reportPath, which works because
+                // the option whose lower-case form equals rightFormText, which works because
                 // UpdateDisplay lowered these forms.
                 this.currentTest.editMode = TorvoTor.PerfectIt.Tests.Test.EditorMode.lcr;
                 if (this.currentTest.TestBespoke() == true) {
@@ -738,7 +738,7 @@ namespace IxvoTro {
                         case 22:
                             for (int i = 0; i <= strBespoke.GetUpperBound(0); i++) {
                                 if (!string.IsNullOrEmpty(strBespoke[i])) {
-                                    if (strBespoke[i].ToLower() == this.reportPath) {
+                                    if (strBespoke[i].ToLower() == this.rightFormText) {
                                         intWhichSide = i;
                                         break;
                                     }
@@ -747,7 +747,7 @@ namespace IxvoTro {
                             break;
                     }
                     
-                    this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, string.Empty, this.logPath, strBespoke[intWhichSide]);
+                    this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, string.Empty, this.bespokeDescription, strBespoke[intWhichSide]);
                 }
             }
 
@@ -760,13 +760,13 @@ namespace IxvoTro {
 
         /// <summary>
         /// Mirror of OnAcceptRightClick for the left form: the pair order is swapped, the default
-        /// bespoke index is 1, and matching for checks 21 and 22 is against lastMessage.
+        /// bespoke index is 1, and matching for checks 21 and 22 is against leftFormText.
         /// </summary>
         void OnAcceptLeftClick(object e, EventArgs t) {
             this.currentTest.editMode = TorvoTor.PerfectIt.Tests.Test.EditorMode.rcl;
             if (this.currentTest.TestBespoke() == false) {
-                this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, this.reportPath, this.lastMessage, string.Empty, string.Empty, string.Empty);
-                this.ShowMessage(ResourceStrings.aj(1446265288) + this.lastMessage + ResourceStrings.aj(1446264930), string.Empty, false);
+                this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, this.rightFormText, this.leftFormText, string.Empty, string.Empty, string.Empty);
+                this.ShowMessage(ResourceStrings.aj(1446265288) + this.leftFormText + ResourceStrings.aj(1446264930), string.Empty, false);
             }
             else {
                 this.currentTest.editMode = TorvoTor.PerfectIt.Tests.Test.EditorMode.lcr;
@@ -785,7 +785,7 @@ namespace IxvoTro {
                         case 22:
                             for (int i = 0; i <= strBespoke.GetUpperBound(0); i++) {
                                 if (!string.IsNullOrEmpty(strBespoke[i])) {
-                                    if (strBespoke[i].ToLower() == this.lastMessage) {
+                                    if (strBespoke[i].ToLower() == this.leftFormText) {
                                         intWhichSide = i;
                                         break;
                                     }
@@ -794,7 +794,7 @@ namespace IxvoTro {
                             break;
                     }
 
-                    this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, string.Empty, this.logPath, strBespoke[intWhichSide]);
+                    this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, string.Empty, this.bespokeDescription, strBespoke[intWhichSide]);
                 }
             }
 
