@@ -68,7 +68,7 @@ namespace IxvoTro
         /// <summary>
         /// Readies a run on docTesting after CanRunTests: the wait form is shown (and the pane
         /// disabled) until the run hides it; no check is done yet; Word's major version goes to
-        /// activeTestNumber, which GatherInfo and the replacer read as the Word version; the
+        /// wordVersion, which GatherInfo and the replacer read as the Word version; the
         /// document text is loaded, and GatherInfo reads the paragraphs and the document's sections.
         /// </summary>
         private void PrepareTaskPane()
@@ -81,7 +81,7 @@ namespace IxvoTro
             waitForm.Show();
 
             TestCompleted = new bool[35];
-            activeTestNumber = (int)Convert.ToDouble(wordApp.Version, CultureInfo.InvariantCulture);
+            wordVersion = (int)Convert.ToDouble(wordApp.Version, CultureInfo.InvariantCulture);
             LoadDocumentRange();
 
             gatherInfo = new GatherInfo(docTesting);

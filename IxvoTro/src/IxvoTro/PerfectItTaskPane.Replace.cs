@@ -524,7 +524,7 @@ namespace IxvoTro {
 
                         if (intNoOfCharsInReplaceRng > 1) {
 
-                            if (activeTestNumber != 9) {
+                            if (wordVersion != 9) {
                                 blUseTryCatchMethod = true;
                             } else if ((((Word._Document)docTesting).TrackRevisions) == false) {
                                 blUseTryCatchMethod = true;

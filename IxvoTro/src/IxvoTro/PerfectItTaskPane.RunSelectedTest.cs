@@ -445,7 +445,7 @@ namespace IxvoTro
                                     // Heading-caps data for tests 20 and 26 depends on
                                     // strPhrasesInCaps, which test 19 stores after it runs.
                                     gatherInfo.getDocumentInfoCheckHeadingCaps
-                                        (FunctionChooser, strPhrasesInCaps, activeTestNumber);
+                                        (FunctionChooser, strPhrasesInCaps, wordVersion);
 
                                     currentTest.arrExpectedParagraphs =
                                         gatherInfo.arrExpectedParaTypes;
@@ -784,7 +784,7 @@ namespace IxvoTro
                             gatherInfo.FilterResults
                                 (FunctionChooser, ref currentTest.arrResultsString,
                                 ref currentTest.arrResultsCount,
-                                activeTestNumber);
+                                wordVersion);
 
                             if (gatherInfo.blnHitError)
                             {
@@ -837,9 +837,9 @@ namespace IxvoTro
                             fixesValid = true;
                             WordDocumentReplacer newFix = new WordDocumentReplacer();
 
-                            // The replacer gets Word's version (activeTestNumber), the logger, the selection
+                            // The replacer gets Word's version (wordVersion), the logger, the selection
                             // flag and the document it works on.
-                            newFix.retryCount = activeTestNumber;
+                            newFix.retryCount = wordVersion;
                             newFix.logger = logger;
                             newFix.useSelection = blnSelectionSearch;
                             newFix.activeDocument = docTesting;

@@ -185,7 +185,7 @@ namespace IxvoTro
         string bespokeDescription;
         string documentText;
         string errorText;
-        int activeTestNumber;
+        int wordVersion;
         bool[] TestCompleted;
         bool isUpdatingScreen;
         Word.Application wordApp;
