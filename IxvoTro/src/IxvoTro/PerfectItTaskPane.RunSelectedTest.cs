@@ -28,15 +28,15 @@ namespace IxvoTro
                 if (arrTestsSelected[FunctionChooser])
                 {
                     // Paragraph types are checked only for a selected test. An unselected test
-                    // gets isAutoMode = true, so it reaches the outer else with the auto flag
+                    // gets hasValidParaTypes = true, so it reaches the outer else with the flag
                     // still set and is simply stepped over.
-                    isAutoMode = AreParagraphTypesValid();
+                    hasValidParaTypes = AreParagraphTypesValid();
                 }
                 else
                 {
-                    isAutoMode = true;
+                    hasValidParaTypes = true;
                 }
-                if (arrTestsSelected[FunctionChooser] && isAutoMode)
+                if (arrTestsSelected[FunctionChooser] && hasValidParaTypes)
                 {
                     // The pane stays disabled while the wait form is visible, so the user cannot
                     // start another action during the test.
@@ -1074,7 +1074,7 @@ namespace IxvoTro
                             }
                         }
 
-                        if (isAutoMode == false)
+                        if (hasValidParaTypes == false)
                         {
                             Cursor.Current = Cursors.WaitCursor;
 

@@ -157,7 +157,7 @@ namespace IxvoTro
         public string strLog;
         bool IsRunningAll;
         bool isLastTestSelected;
-        bool isAutoMode;
+        bool hasValidParaTypes;
         StyleResults styleResults;
         string[,] MainMatchTexts;
         string[,] ReverseMatchTexts;
