@@ -1039,8 +1039,7 @@ namespace IxvoTro
                         waitForm.Refresh();
                         DescriptionLabel.Text = ResourceStrings.aj(1446268855);
                         // Progress is computed from the test number and the selected-test flags.
-                        int progressValue = currentTest.UpdateProgress((double)FunctionChooser, 0d, 0d, arrTestsSelected);
-                        ProgressBar.Value = progressValue;
+                        ProgressBar.Value = currentTest.UpdateProgress(FunctionChooser, 0d, 0d, arrTestsSelected);
                         this.Refresh();
                         Application.DoEvents();
                         if (Settings.Default.MultiDoc == false)
@@ -1091,11 +1090,11 @@ namespace IxvoTro
                             // its related tests before the increment below. 21 is set to 24 and
                             // the increment makes it 25. 25 becomes 26, then 27. 27 becomes 30,
                             // then 31. Any other test just moves to the next number.
-                            string strBspkeGetting = string.Empty;
+                            string strSkipMessage = string.Empty;
                             if (FunctionChooser == 21)
                             {
                                 FunctionChooser = 24;
-                                strBspkeGetting = "Getting formatting settings ";
+                                strSkipMessage = "Getting formatting settings ";
                                 if (paneState == PaneState.NoDifferent)
                                 {
                                     lastErrorMessage += "Getting formatting settings. ";
@@ -1105,7 +1104,7 @@ namespace IxvoTro
                                 if (FunctionChooser == 25)
                                 {
                                     FunctionChooser = 26;
-                                    strBspkeGetting = "Bespoke ";
+                                    strSkipMessage = "Bespoke ";
 
                                     if (paneState == PaneState.NoDifferent)
                                     {
@@ -1116,15 +1115,15 @@ namespace IxvoTro
                                     if (FunctionChooser == 27)
                                     {
                                         FunctionChooser = 30;
-                                        strBspkeGetting = ResourceStrings.aj(1446268456);
+                                        strSkipMessage = ResourceStrings.aj(1446268456);
 
                                         if (paneState == PaneState.NoDifferent)
                                         {
                                             lastErrorMessage += "Getting formatting settings. ";
                                         }
                                     }
-                            DescriptionLabel.Text = strBspkeGetting;
-                            waitForm.AddInstruction(strBspkeGetting);
+                            DescriptionLabel.Text = strSkipMessage;
+                            waitForm.AddInstruction(strSkipMessage);
                             this.Refresh();
                             Application.DoEvents();
                             // The one-second pause happens only for a single document outside
