@@ -171,10 +171,10 @@ namespace IxvoTro
             }
 
             int[,] arrContentStructure = new int[lngCountStructuredContentObjects + 1, 3];
-            bool blnTemp = false;
+            bool blnOtherContents = false;
             if ((lngIndexes + lngIToF + lngITOA > 0))
             {
-                blnTemp = true;
+                blnOtherContents = true;
             }
 
             int intContentIndex = 1;
@@ -186,7 +186,7 @@ namespace IxvoTro
                 intContentIndex++;
             }
 
-            if (blnTemp)
+            if (blnOtherContents)
             {
                 foreach (Word.Index oIndex in document.Indexes)
                 {
@@ -323,21 +323,21 @@ namespace IxvoTro
                         }
                     }
 
-                    string strMessage = oRng.Text;
-                    if (!string.IsNullOrEmpty(strMessage))
+                    string strParaText = oRng.Text;
+                    if (!string.IsNullOrEmpty(strParaText))
                     {
-                        string strOriginal = string.Copy(strMessage);
-                        arrParagraphStrings[i] = string.Copy(strMessage);
-                        int intNoOfChars = strMessage.Length;
-                        int lngFF = strMessage.IndexOf(System.Convert.ToString((char)12)) + 1;
+                        string strOriginal = string.Copy(strParaText);
+                        arrParagraphStrings[i] = string.Copy(strParaText);
+                        int intNoOfChars = strParaText.Length;
+                        int intFormFeedPos = strParaText.IndexOf(System.Convert.ToString((char)12)) + 1;
 
                         // form feed inside the paragraph
-                        if (lngFF > 0)
+                        if (intFormFeedPos > 0)
                         {
-                            arrFormFeedPosition[i] = lngFF;
-                            if (lngFF > 3)
+                            arrFormFeedPosition[i] = intFormFeedPos;
+                            if (intFormFeedPos > 3)
                             {
-                                if (lngFF < intNoOfChars - 3)
+                                if (intFormFeedPos < intNoOfChars - 3)
                                 {
                                     if (intNoOfChars > 10)
                                     {
@@ -349,20 +349,20 @@ namespace IxvoTro
                             }
                         }
 
-                        string[] arrTemp5 = strOriginal.Split(new char[] { ' ' });
-                        arrWordsInEachPara[i] = arrTemp5.Length - 1;
+                        string[] arrSplitWords = strOriginal.Split(new char[] { ' ' });
+                        arrWordsInEachPara[i] = arrSplitWords.Length - 1;
 
-                        if (!string.IsNullOrEmpty(strMessage))
+                        if (!string.IsNullOrEmpty(strParaText))
                         {
-                            oAdjuster = new TextAdjuster(strMessage);
-                            strMessage = oAdjuster.CleanUpParaText();
+                            oAdjuster = new TextAdjuster(strParaText);
+                            strParaText = oAdjuster.CleanUpParaText();
                         }
 
-                        if (!string.IsNullOrEmpty(strMessage))
+                        if (!string.IsNullOrEmpty(strParaText))
                         {
-                            arrTemp5 = strMessage.Split(new char[] { ' ' });
-                            oAdjuster = new TextAdjuster(strMessage);
-                            arrFirstWordFromSplit[i] = oAdjuster.getStrFirstWordFromSplit(arrTemp5);
+                            arrSplitWords = strParaText.Split(new char[] { ' ' });
+                            oAdjuster = new TextAdjuster(strParaText);
+                            arrFirstWordFromSplit[i] = oAdjuster.getStrFirstWordFromSplit(arrSplitWords);
                             arrStrUcaseFirstWord[i] = arrFirstWordFromSplit[i].ToUpper();
                         }
 
@@ -402,22 +402,22 @@ namespace IxvoTro
 
                         if (arrParaType[i] == 0)
                         {
-                            if (!string.IsNullOrEmpty(strMessage))
+                            if (!string.IsNullOrEmpty(strParaText))
                             {
-                                arrLastWordFromSplit[i] = arrTemp5[arrTemp5.Length - 1];
+                                arrLastWordFromSplit[i] = arrSplitWords[arrSplitWords.Length - 1];
 
                                 if (strOriginal.Length == 1)
                                 {
                                     if (intInTable == 0)
                                     {
-                                        int lngUNR = System.Convert.ToInt32(System.Convert.ToChar(strOriginal.Substring(0, 1)));
-                                        if (lngUNR < 33)
+                                        int intCharCode = System.Convert.ToInt32(System.Convert.ToChar(strOriginal.Substring(0, 1)));
+                                        if (intCharCode < 33)
                                         {
                                             arrParaType[i] = 17;
                                         }
                                         else
                                         {
-                                            if (lngUNR > 255)
+                                            if (intCharCode > 255)
                                             {
                                                 arrParaType[i] = 17;
                                             }
@@ -434,7 +434,7 @@ namespace IxvoTro
                                 arrExpectedPara[i, 0] = 1;
                             }
 
-                            if (arrTemp5.Length == 1)
+                            if (arrSplitWords.Length == 1)
                             {
                                 string strTestingString = arrFirstWordFromSplit[i];
                                 oAdjuster = new TextAdjuster(strTestingString);
@@ -527,11 +527,11 @@ namespace IxvoTro
                         if ((arrParaType[i] == 0 | intInTable == 1) & !(arrParaType[i] == 16))
                         {
                             int intPunctCode = 0;
-                            string strConTemp = string.Empty;
-                            int intwNTemp = 0;
-                            string strNTemp = string.Empty;
+                            string strListString = string.Empty;
+                            int intOutlineLevel = 0;
+                            string strStyleName = string.Empty;
                             Word.WdListType lType = Word.WdListType.wdListNoNumbering;
-                            int intPunctTemp = 0;
+                            int intListCharCode = 0;
 
                             if (arrParaType[i] != 12)
                             {
@@ -544,58 +544,58 @@ namespace IxvoTro
                                     arrStringValues[i, 0] = strOriginal.Substring(0, 15);
                                 }
 
-                                intwNTemp = arrExpectedPara[i, 12];
+                                intOutlineLevel = arrExpectedPara[i, 12];
 
                                 Word.Style oStyleCheckBody = oRng.Style as Word.Style;
                                 if (oStyleCheckBody != null)
                                 {
-                                    strNTemp = oStyleCheckBody.NameLocal.ToUpper();
+                                    strStyleName = oStyleCheckBody.NameLocal.ToUpper();
                                 }
                                 else
                                 {
-                                    strNTemp = string.Empty;
+                                    strStyleName = string.Empty;
                                 }
-                                arrStringValues[i, 4] = strNTemp;
+                                arrStringValues[i, 4] = strStyleName;
 
                                 oAdjuster = new TextAdjuster(strOriginal);
                                 intPunctCode = oAdjuster.GetGatherPunctuationCode();
 
                                 lType = oRng.ListFormat.ListType;
-                                strConTemp = oRng.ListFormat.ListString;
+                                strListString = oRng.ListFormat.ListString;
                             }
 
                             if (intInTable == 0)
                             {
-                                if (strNTemp.IndexOf(strHeadingMarker) > -1)
+                                if (strStyleName.IndexOf(strHeadingMarker) > -1)
                                 {
                                     arrGoodHeader[i] = true;
-                                    if (intwNTemp <= intMaxHeadingLevel)
+                                    if (intOutlineLevel <= intMaxHeadingLevel)
                                     {
-                                        if (arrHeadings[intwNTemp] == strNTemp)
+                                        if (arrHeadings[intOutlineLevel] == strStyleName)
                                         {
-                                            arrParaType[i] = 100 + intwNTemp;
+                                            arrParaType[i] = 100 + intOutlineLevel;
                                         }
                                         else
                                         {
-                                            if (string.IsNullOrEmpty(arrHeadings[intwNTemp]))
+                                            if (string.IsNullOrEmpty(arrHeadings[intOutlineLevel]))
                                             {
-                                                arrParaType[i] = 100 + intwNTemp;
-                                                arrHeadings[intwNTemp] = strNTemp;
+                                                arrParaType[i] = 100 + intOutlineLevel;
+                                                arrHeadings[intOutlineLevel] = strStyleName;
                                                 intNoOfHeadings++;
                                             }
                                         }
                                     }
 
-                                    string strChar = strNTemp.Substring(strNTemp.Length - 1, 1);
+                                    string strChar = strStyleName.Substring(strStyleName.Length - 1, 1);
                                     TextAdjuster isNumeric = new TextAdjuster(strChar);
-                                    if (intwNTemp == 10)
+                                    if (intOutlineLevel == 10)
                                     {
                                         if (isNumeric.IsNumeric())
                                         {
-                                            int intRUA = System.Convert.ToInt32(strChar);
-                                            if (intRUA <= intMaxHeadingLevel & intRUA > 0)
+                                            int intStyleLevel = System.Convert.ToInt32(strChar);
+                                            if (intStyleLevel <= intMaxHeadingLevel & intStyleLevel > 0)
                                             {
-                                                arrExpectedPara[i, 12] = intRUA;
+                                                arrExpectedPara[i, 12] = intStyleLevel;
                                             }
                                         }
                                     }
@@ -615,17 +615,17 @@ namespace IxvoTro
                                 {
                                     if (lType == Word.WdListType.wdListSimpleNumbering)
                                     {
-                                        if (!string.IsNullOrEmpty(strConTemp))
+                                        if (!string.IsNullOrEmpty(strListString))
                                         {
-                                            intPunctTemp = System.Convert.ToInt32(System.Convert.ToChar(strConTemp.Substring(0, 1)));
-                                            if (intPunctTemp < -3900 | intPunctTemp == 111 | intPunctTemp == 8211)
+                                            intListCharCode = System.Convert.ToInt32(System.Convert.ToChar(strListString.Substring(0, 1)));
+                                            if (intListCharCode < -3900 | intListCharCode == 111 | intListCharCode == 8211)
                                             {
                                                 arrExpectedPara[i, 5] = 4;
                                                 arrParaType[i] = 6;
                                             }
                                             else
                                             {
-                                                if (intPunctTemp > 61500 & intPunctTemp < 61700)
+                                                if (intListCharCode > 61500 & intListCharCode < 61700)
                                                 {
                                                     arrExpectedPara[i, 5] = 4;
                                                     arrParaType[i] = 6;
@@ -763,7 +763,7 @@ namespace IxvoTro
                                 {
                                     intListLevel = oRng.ListFormat.ListLevelNumber;
                                     oGather = new GatherMethods();
-                                    intListLevel = oGather.GetListLevel(intListLevel, strConTemp);
+                                    intListLevel = oGather.GetListLevel(intListLevel, strListString);
                                 }
                             }
 
@@ -774,7 +774,7 @@ namespace IxvoTro
                                 blnFontChecked = true;
                                 bool blnFootnote = false;
                                 oGather = new GatherMethods();
-                                int intFirstCharacterForFontTest = oGather.GetFirstCharacterForFontTest(strOriginal, arrTemp5, ref blnFootnote, strFontTestOption);
+                                int intFirstCharacterForFontTest = oGather.GetFirstCharacterForFontTest(strOriginal, arrSplitWords, ref blnFootnote, strFontTestOption);
                                 int intRangeWordCount = 0;
                                 bool blnFormattingExists = GetFontData(oRng, intFirstCharacterForFontTest, intFontsToTest, arrWordsInEachPara[i], intInTable, ref intRangeWordCount, ref intFontSize, ref intBold, ref intItalic, ref intUnderline, ref intAllCaps, ref intSmallCaps, blnFootnote, ref intSingleStyle);
 
@@ -811,30 +811,30 @@ namespace IxvoTro
                                         break;
 
                                     case Word.WdListType.wdListOutlineNumbering:
-                                        if (!string.IsNullOrEmpty(strConTemp))
+                                        if (!string.IsNullOrEmpty(strListString))
                                         {
-                                            if (strConTemp.IndexOf(ResourceStrings.GetString(1446251300)) == strConTemp.Length - 1 | strConTemp.IndexOf(ResourceStrings.GetString(1446255789)) == strConTemp.Length - 1)
+                                            if (strListString.IndexOf(ResourceStrings.GetString(1446251300)) == strListString.Length - 1 | strListString.IndexOf(ResourceStrings.GetString(1446255789)) == strListString.Length - 1)
                                             {
                                                 arrExpectedPara[i, 5] = 3;
                                             }
                                             else
                                             {
-                                                intPunctTemp = System.Convert.ToInt32(System.Convert.ToChar(strConTemp.Substring(0, 1)));
-                                                if (intPunctTemp < -3900 | intPunctTemp == 111)
+                                                intListCharCode = System.Convert.ToInt32(System.Convert.ToChar(strListString.Substring(0, 1)));
+                                                if (intListCharCode < -3900 | intListCharCode == 111)
                                                 {
                                                     arrParaType[i] = 6;
                                                     arrExpectedPara[i, 5] = 4;
                                                 }
                                                 else
                                                 {
-                                                    if (intPunctTemp > 61500 & intPunctTemp < 61700)
+                                                    if (intListCharCode > 61500 & intListCharCode < 61700)
                                                     {
                                                         arrParaType[i] = 6;
                                                         arrExpectedPara[i, 5] = 4;
                                                     }
                                                     else
                                                     {
-                                                        if (strConTemp.IndexOf(ResourceStrings.GetString(1446251300)) > -1 & strConTemp.IndexOf(ResourceStrings.GetString(1446251300)) < strConTemp.Length - 1)
+                                                        if (strListString.IndexOf(ResourceStrings.GetString(1446251300)) > -1 & strListString.IndexOf(ResourceStrings.GetString(1446251300)) < strListString.Length - 1)
                                                         {
                                                             arrExpectedPara[i, 5] = 2;
                                                         }
@@ -849,34 +849,34 @@ namespace IxvoTro
                                         break;
 
                                     case Word.WdListType.wdListSimpleNumbering:
-                                        if (!string.IsNullOrEmpty(strConTemp))
+                                        if (!string.IsNullOrEmpty(strListString))
                                         {
-                                            intPunctTemp = System.Convert.ToInt32(System.Convert.ToChar(strConTemp.Substring(0, 1)));
-                                            if (strConTemp.IndexOf(ResourceStrings.GetString(1446251300)) > -1 & strConTemp.IndexOf(ResourceStrings.GetString(1446251300)) < strConTemp.Length - 1)
+                                            intListCharCode = System.Convert.ToInt32(System.Convert.ToChar(strListString.Substring(0, 1)));
+                                            if (strListString.IndexOf(ResourceStrings.GetString(1446251300)) > -1 & strListString.IndexOf(ResourceStrings.GetString(1446251300)) < strListString.Length - 1)
                                             {
                                                 arrExpectedPara[i, 5] = 2;
                                             }
                                             else
                                             {
-                                                if (intPunctTemp < -3900 | intPunctTemp == 111)
+                                                if (intListCharCode < -3900 | intListCharCode == 111)
                                                 {
                                                     arrParaType[i] = 6;
                                                     arrExpectedPara[i, 5] = 4;
                                                 }
                                                 else
                                                 {
-                                                    if (intPunctTemp > 61500 & intPunctTemp < 61700)
+                                                    if (intListCharCode > 61500 & intListCharCode < 61700)
                                                     {
                                                         arrParaType[i] = 6;
                                                         arrExpectedPara[i, 5] = 4;
                                                     }
                                                     else
                                                     {
-                                                        if (strConTemp.IndexOf(ResourceStrings.GetString(1446256492)) > 0)
+                                                        if (strListString.IndexOf(ResourceStrings.GetString(1446256492)) > 0)
                                                         {
-                                                            strConTemp = strConTemp.Substring(0, strConTemp.IndexOf(ResourceStrings.GetString(1446256492))).Trim();
-                                                            strConTemp = strConTemp.ToUpper();
-                                                            if (strLabelWordsDelimited.IndexOf(string.Concat(strDelimiter, strConTemp, strDelimiter)) > -1)
+                                                            strListString = strListString.Substring(0, strListString.IndexOf(ResourceStrings.GetString(1446256492))).Trim();
+                                                            strListString = strListString.ToUpper();
+                                                            if (strLabelWordsDelimited.IndexOf(string.Concat(strDelimiter, strListString, strDelimiter)) > -1)
                                                             {
                                                                 arrStrHCheck[i] = ResourceStrings.GetString(1446255700);
                                                                 arrExpectedPara[i, 5] = 0;
@@ -986,12 +986,12 @@ namespace IxvoTro
                                 arrKeepsTogether[i, 9] = 0;
                             }
                             arrKeepsTogether[i, 10] = intShading;
-                            arrStringValues[i, 3] = strConTemp;
+                            arrStringValues[i, 3] = strListString;
 
                             GatherFromString oFromString = new GatherFromString(string.Empty);
-                            oFromString.arrSplitEachPara = arrTemp5;
+                            oFromString.arrSplitEachPara = arrSplitWords;
                             oFromString.arrExpectedPara = arrParaType;
-                            oFromString.strParaText = strMessage;
+                            oFromString.strParaText = strParaText;
                             oFromString.CheckForAbbreviationHeaders(arrExpectedPara, i, arrBlnNumericCell, ref intAbbrevFlag, ref intAbbrevPara, ref intReferenceStart);
                             arrParaType = oFromString.arrExpectedPara;
                         }
