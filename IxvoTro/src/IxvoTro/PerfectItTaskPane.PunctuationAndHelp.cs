@@ -452,13 +452,13 @@ namespace IxvoTro
         public void setRate(int topValue, decimal proportionOfBar)
         {
             // Set the maximum, and figure out where the one percent mark is.
-            errorCount = topValue;
+            progressItemCount = topValue;
 
             // Dividing the decimal first keeps the fraction, so a proportion of 20 gives 0.2 and
             // not an integer 0.
-            barSpan = proportionOfBar / 100 * defaultDecimal;
+            barSpan = proportionOfBar / 100 * progressScale;
 
-            maximumLength = barSpan / (decimal)errorCount;
+            progressPerItem = barSpan / progressItemCount;
         }
 
         public void AddValue(int count)
@@ -468,7 +468,7 @@ namespace IxvoTro
             // so the bar moves on the third item.
             int intBefore = (int)Math.Round(progressAccumulator);
 
-            progressAccumulator += count * maximumLength;
+            progressAccumulator += count * progressPerItem;
 
             int intTesting = (int)Math.Round(progressAccumulator);
 
@@ -482,9 +482,9 @@ namespace IxvoTro
         {
             // Restores the 50-unit scale that setRate scales proportions against. The rate stays
             // zero until setRate is called again.
-            defaultDecimal = 50;
+            progressScale = 50;
             progressAccumulator = 0;
-            maximumLength = 0;
+            progressPerItem = 0;
             barSpan = 0;
         }
 

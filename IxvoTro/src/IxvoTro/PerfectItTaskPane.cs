@@ -194,10 +194,10 @@ namespace IxvoTro
         bool isSaving;
         int fixedCount;
         bool hasErrors;
-        int errorCount;
-        decimal defaultDecimal = 50;
+        int progressItemCount;
+        decimal progressScale = 50;
         decimal barSpan;
-        decimal maximumLength;
+        decimal progressPerItem;
         decimal progressAccumulator;
         public bool blnMustClose;
         bool isInitializing;
