@@ -275,10 +275,10 @@ namespace IxvoTro
             int StartPosition = 0;
             int EndPosition = 0;
 
-            // Bookmarks are scanned only when pageCounter is 0 or 2. It is set to 1 straight
+            // Bookmarks are scanned only when bookmarkScanState is 0 or 2. It is set to 1 straight
             // afterwards, so later calls skip the scan and start and end stay 0, which falls
             // through to the whole document.
-            if (pageCounter == 0 | pageCounter == 2)
+            if (bookmarkScanState == 0 | bookmarkScanState == 2)
             {
                 foreach (Word.Bookmark objBookmark in docTesting.Bookmarks)
                 {
@@ -288,7 +288,7 @@ namespace IxvoTro
                         // bookmark is ignored so that the rest are still checked.
                         if (objBookmark.Name.ToUpper() == StringTable.aj(1446266399))
                         {
-                            pageCounter = 2;
+                            bookmarkScanState = 2;
                             StartPosition = objBookmark.Start;
                         }
                         else if (objBookmark.Name.ToUpper() == StringTable.aj(1446266476))
@@ -302,7 +302,7 @@ namespace IxvoTro
                 }
             }
 
-            pageCounter = 1;
+            bookmarkScanState = 1;
 
             if (!isUpdatingScreen)
             {

@@ -60,7 +60,7 @@ namespace IxvoTro
                 hintLabel.Text = "Ready to check the document";
                 startButton.Text = "Start";
                 // A new run looks for the start and end bookmarks again (LoadDocumentRange).
-                pageCounter = 0;
+                bookmarkScanState = 0;
                 intTop = PlaceRow(intTop, filterGroup);
                 intTop = PlaceRow(intTop, styleLabel);
                 intTop = PlaceRow(intTop, styleCombo, editStylesButton);

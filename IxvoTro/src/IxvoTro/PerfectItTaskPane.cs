@@ -189,7 +189,7 @@ namespace IxvoTro
         bool[] TestCompleted;
         bool isUpdatingScreen;
         Word.Application wordApp;
-        int pageCounter;
+        int bookmarkScanState;
         public bool blnKeyBoardMode;
         bool isSaving;
         int fixedCount;
