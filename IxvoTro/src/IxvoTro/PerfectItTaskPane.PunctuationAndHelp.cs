@@ -32,10 +32,10 @@ namespace IxvoTro
             string varAfter;
             string varReturn = string.Empty;
             string strCheckText;
-            bool blnAllReady;
+            bool blnOnlySeparators;
             int ii;
             int lngCounter;
-            TextAdjuster otaTextAdjusterTesting;
+            TextAdjuster oLetterAdjuster;
             string strCurrentText;
             string strTestingOne;
             string strTestingTwo;
@@ -48,7 +48,7 @@ namespace IxvoTro
             const int Ellipse = 8230;
             const int Dot = 46;
             const int Exclamation = 33;
-            string strVarBefore;
+            string strNextChar;
             #endregion
 
             #region Get Match
@@ -83,26 +83,26 @@ namespace IxvoTro
                         {
                             // i.e. there is just a small divergence, 4 characters or under
                             strCheckText = textTesting.Replace(strPunctuationBefore, string.Empty);
-                            blnAllReady = true;
+                            blnOnlySeparators = true;
                             ii = 0;
                             // The selection is adopted below only if every leftover character is a
                             // space, comma or semicolon. Any other character stops the scan.
-                            while (blnAllReady && ii <= strCheckText.Length - 1)
+                            while (blnOnlySeparators && ii <= strCheckText.Length - 1)
                             {
-                                int intCounterTwo = Convert.ToInt32(Convert.ToChar(strCheckText.Substring(ii, 1)));
-                                switch (intCounterTwo)
+                                int intCharCode = Convert.ToInt32(Convert.ToChar(strCheckText.Substring(ii, 1)));
+                                switch (intCharCode)
                                 {
                                     case Space:
                                     case Comma:
                                     case Semicolon:
                                         break;
                                     default:
-                                        blnAllReady = false;
+                                        blnOnlySeparators = false;
                                         break;
                                 }
                                 ii = ii + 1;
                             }
-                            if (blnAllReady)
+                            if (blnOnlySeparators)
                             {
                                 // The whole selection becomes the search text, so the later
                                 // Replace swaps out the entire range, stray separators included.
@@ -227,14 +227,14 @@ namespace IxvoTro
                                         {
                                             break;
                                         }
-                                        strVarBefore = strCurrentText.Substring(ii1, 1);
-                                        otaTextAdjusterTesting = new TextAdjuster(strVarBefore);
-                                        if (otaTextAdjusterTesting.IsCharacterALetterInEnglish())
+                                        strNextChar = strCurrentText.Substring(ii1, 1);
+                                        oLetterAdjuster = new TextAdjuster(strNextChar);
+                                        if (oLetterAdjuster.IsCharacterALetterInEnglish())
                                         {
                                             continue;
                                         }
 
-                                        if (otaTextAdjusterTesting.IsCharacterForeignLetter())
+                                        if (oLetterAdjuster.IsCharacterForeignLetter())
                                         {
                                             continue;
                                         }
@@ -369,11 +369,11 @@ namespace IxvoTro
                     }
                     else
                     {
-                        var otaTextAdjusterLibraryTestingAgain =
+                        var oLastWordAdjuster =
                                     new TextAdjuster(strTemp.Substring(0, 1));
                         // A single control character such as a paragraph mark must stay last. The
                         // punctuation is therefore attached to the word before it.
-                        if (otaTextAdjusterLibraryTestingAgain.IsCharacterSymbolBelow32())
+                        if (oLastWordAdjuster.IsCharacterSymbolBelow32())
                         {
                             varReturn = rngSelected.Text.Replace(rngSelected.Words.Item(rngSelected.Words.Count - 1).Text,
                                                                  rngSelected.Words.Item(rngSelected.Words.Count - 1)
@@ -632,7 +632,7 @@ namespace IxvoTro
         /// Hints are skipped while the mouse is down, while all tests are cycling, and for function
         /// 34.
         /// </summary>
-        private void ShowBubbleHelp(LabelSet.OptionGroup otaCommonErrorsChooser)
+        private void ShowBubbleHelp(LabelSet.OptionGroup optionGroup)
         {
 
             if (preferences.blnBubbleHelp)
@@ -641,45 +641,45 @@ namespace IxvoTro
                 {
                     if (FunctionChooser != 34)
                     {
-                        if (TaskState.flags[(int)otaCommonErrorsChooser] == false)
+                        if (TaskState.flags[(int)optionGroup] == false)
                         {
                             ToolTip strToolTip = new ToolTip();
-                            strToolTip.ToolTipTitle = TaskState.keys[(int)otaCommonErrorsChooser];
+                            strToolTip.ToolTipTitle = TaskState.keys[(int)optionGroup];
                             strToolTip.UseFading = true;
                             strToolTip.UseAnimation = true;
                             strToolTip.IsBalloon = true;
 
-                            if (otaCommonErrorsChooser == LabelSet.OptionGroup.btnCheckQuotes)
+                            if (optionGroup == LabelSet.OptionGroup.btnCheckQuotes)
                             {
                                 // Negative y offsets put the balloon above its control. Every hint
                                 // closes after 3000 ms.
-                                strToolTip.Show(TaskState.labels[(int)otaCommonErrorsChooser],
+                                strToolTip.Show(TaskState.labels[(int)optionGroup],
                                                 NoButton, (NoButton.Width - 15), -70, 3000);
                             }
-                            else if (otaCommonErrorsChooser == LabelSet.OptionGroup.lstCommonErrorsData)
+                            else if (optionGroup == LabelSet.OptionGroup.lstCommonErrorsData)
                             {
-                                strToolTip.Show(TaskState.labels[(int)otaCommonErrorsChooser],
+                                strToolTip.Show(TaskState.labels[(int)optionGroup],
                                                 FirstTaskList, (FirstTaskList.Width - 50), -35, 3000);
                             }
-                            else if (otaCommonErrorsChooser == LabelSet.OptionGroup.lstCommonErrorsDataTwo)
+                            else if (optionGroup == LabelSet.OptionGroup.lstCommonErrorsDataTwo)
                             {
-                                strToolTip.Show(TaskState.labels[(int)otaCommonErrorsChooser],
+                                strToolTip.Show(TaskState.labels[(int)optionGroup],
                                                 FirstTaskList, (FirstTaskList.Width - 15), -70, 3000);
                             }
-                            else if (otaCommonErrorsChooser == LabelSet.OptionGroup.radCommaQuotes)
+                            else if (optionGroup == LabelSet.OptionGroup.radCommaQuotes)
                             {
-                                strToolTip.Show(TaskState.labels[(int)otaCommonErrorsChooser], SecondModeRadio,
+                                strToolTip.Show(TaskState.labels[(int)optionGroup], SecondModeRadio,
                                                 (SecondModeRadio.Width - 15), -70, 3000);
                             }
-                            else if (otaCommonErrorsChooser == LabelSet.OptionGroup.lblDifferenceBetweenQuotes)
+                            else if (optionGroup == LabelSet.OptionGroup.lblDifferenceBetweenQuotes)
                             {
-                                strToolTip.Show(TaskState.labels[(int)otaCommonErrorsChooser],
+                                strToolTip.Show(TaskState.labels[(int)optionGroup],
                                                 hintLabel, (hintLabel.Width - 30),
                                                 -70, 3000);
                             }
                             // The flag is set even if no branch matched the group, so that group
                             // is never tried again.
-                            TaskState.flags[(int)otaCommonErrorsChooser] = true;
+                            TaskState.flags[(int)optionGroup] = true;
                         }
                     }
                 }
@@ -688,18 +688,18 @@ namespace IxvoTro
 
         }
 
-        private void ValidateListEntries(MyListBoxProperties otaMyListBoxPropertiesTestPane)
+        private void ValidateListEntries(MyListBoxProperties listState)
         {
             bool blnNothingInvalid = true;
             int ii;
 
             // Scans the current row across the columns of the second dimension. Empty entries are
             // ignored, and the first unrecognised result ends the scan.
-            for (ii = 0; ii < otaMyListBoxPropertiesTestPane.arrListBoxCurrentText.GetUpperBound(1); ii++)
+            for (ii = 0; ii < listState.arrListBoxCurrentText.GetUpperBound(1); ii++)
             {
-                if (!string.IsNullOrEmpty(otaMyListBoxPropertiesTestPane.arrListBoxCurrentText[PointInFunctionOnScreen, ii]))
+                if (!string.IsNullOrEmpty(listState.arrListBoxCurrentText[PointInFunctionOnScreen, ii]))
                 {
-                    switch (otaMyListBoxPropertiesTestPane.arrListBoxCurrentText[PointInFunctionOnScreen, ii])
+                    switch (listState.arrListBoxCurrentText[PointInFunctionOnScreen, ii])
                     {
                         case BitFactory.Logging.Strings.ResultShowAll:
                         case BitFactory.Logging.Strings.ResultQuoting:
