@@ -526,10 +526,10 @@ namespace IxvoTro
                 // The marker is scaled to a fixed height of 20 pixels while keeping its aspect
                 // ratio. For a 40 x 30 icon the scale is 20 / 30 ≈ 0.667, so it is drawn 26.7 wide
                 // by 20 high. All text is drawn to the right of that width.
-                float LowerLimit = 20f / boxItem.icon.Height;
+                float ScaleFactor = 20f / boxItem.icon.Height;
                 RectangleF imageRectangleSrc = new RectangleF(0, 0, boxItem.icon.Width, boxItem.icon.Height);
-                float IntegerOutputSinceSizeDimensionsAreAnInteger = LowerLimit * boxItem.icon.Width;
-                RectangleF imageRectangleDes = new RectangleF(e.Bounds.Left, e.Bounds.Top, IntegerOutputSinceSizeDimensionsAreAnInteger, 20);
+                float TrafficImageWidth = ScaleFactor * boxItem.icon.Width;
+                RectangleF imageRectangleDes = new RectangleF(e.Bounds.Left, e.Bounds.Top, TrafficImageWidth, 20);
 
                 //Draw the Image to the new rectangle
                 e.Graphics.DrawImage(boxItem.icon, imageRectangleDes, imageRectangleSrc, GraphicsUnit.Pixel);
@@ -546,8 +546,6 @@ namespace IxvoTro
 
                 //MyBounds is a special outside bounds so we can display one part of the text, then the next, without
                 //any overlapping.
-                float TrafficImageWidth = IntegerOutputSinceSizeDimensionsAreAnInteger + 0;
-
                 float X_LeftPosition_Dbl = e.Bounds.Left + TrafficImageWidth;
                 float Y_TopPosition_Dbl = e.Bounds.Top;
                 float X_LeftPositionFinal_Dbl = e.Bounds.Right - X_LeftPosition_Dbl;
@@ -706,7 +704,7 @@ namespace IxvoTro
         /// </summary>
         public bool KeyDownMessage(object sender, AddinExpress.MSO.ADXKeyDownEventArgs e)
         {
-            bool blnStopKeyBoardModeGlobalBool = true;
+            bool blnKeyHandled = true;
 
 
             switch (e.VirtualKey)
@@ -891,11 +889,11 @@ namespace IxvoTro
                 case (int)Keys.Up:
                 case (int)Keys.Down:
                     {
-                        Word.Range[,] BookmarkRanges = new Word.Range[1, 1];
-                        string[,] localBookmarkID = new string[1, 1];
-                        string[,] PrintList = new string[1, 1];
+                        Word.Range[,] MatchRanges = new Word.Range[1, 1];
+                        string[,] FixTexts = new string[1, 1];
+                        string[,] FoundTexts = new string[1, 1];
                         MyListBoxProperties objMyListBoxToUse = new MyListBoxProperties();
-                        ListBox ListboxToUse = getListBoxProperties(ref BookmarkRanges, ref localBookmarkID, ref PrintList, ref objMyListBoxToUse);
+                        ListBox ListboxToUse = getListBoxProperties(ref MatchRanges, ref FixTexts, ref FoundTexts, ref objMyListBoxToUse);
                         // Up and Down clamp at the ends of the active list. The first key press
                         // with nothing selected selects the first item. Only the main and reverse
                         // lists also move the document selection.
@@ -976,12 +974,12 @@ namespace IxvoTro
                     break;
                 default:
                     //Not a valid keystroke.... but it is valid enough to take the person out of keyboard mode
-                    blnStopKeyBoardModeGlobalBool = false;
+                    blnKeyHandled = false;
                     blnKeyBoardMode = false;
                     this.KeyboardOff();
                     break;
             }
-            return blnStopKeyBoardModeGlobalBool;
+            return blnKeyHandled;
         }
 
 
@@ -1012,10 +1010,10 @@ namespace IxvoTro
 
                 Test pclsAbbreviationTest = new Test(34, 1, documentText);
 
-                StyleResults objLocalStyleHolderBrilliant = new StyleResults();
-                objLocalStyleHolderBrilliant.BespokeExists = styleDefinitions.BespokeExists(16);
-                objLocalStyleHolderBrilliant.strExclude = styleDefinitions.strExclude;
-                pclsAbbreviationTest.oStyle = objLocalStyleHolderBrilliant;
+                StyleResults objAbbreviationStyle = new StyleResults();
+                objAbbreviationStyle.BespokeExists = styleDefinitions.BespokeExists(16);
+                objAbbreviationStyle.strExclude = styleDefinitions.strExclude;
+                pclsAbbreviationTest.oStyle = objAbbreviationStyle;
 
 
                 int[,] Results = new int[2, 2];
@@ -1036,7 +1034,7 @@ namespace IxvoTro
 
                 clsAbreviationChecker.blnHitError = false;
                 clsAbreviationChecker.logger = logger;
-                clsAbreviationChecker.oStyle = objLocalStyleHolderBrilliant;
+                clsAbreviationChecker.oStyle = objAbbreviationStyle;
 
 
                 // The acronym list and matches are cached across calls. They are rebuilt only when
@@ -1098,21 +1096,20 @@ namespace IxvoTro
                 waitForm.Hide();
             }
 
-            string GenerateIdea = strRegExOutputPattern;
-            return GenerateIdea;
+            return strRegExOutputPattern;
         }
 
 
         private void UpdateItemCountLabel(ListBox ToModify)
         {
-            int iLocalItemsCountcount = ToModify.Items.Count;
+            int ItemCount = ToModify.Items.Count;
 
             // With zero items the label is left unchanged.
-            if (iLocalItemsCountcount > 0)
+            if (ItemCount > 0)
             {
-                if (iLocalItemsCountcount > 1)
+                if (ItemCount > 1)
                 {
-                    CountLabel.Text = Convert.ToString (iLocalItemsCountcount ) + " tasks";
+                    CountLabel.Text = Convert.ToString (ItemCount ) + " tasks";
                 }
                 else
                 {
