@@ -30,7 +30,7 @@ namespace IxvoTro {
 
             ListBox lstBoxInLoop = getListBoxProperties(ref rngInstances, ref strTextInstances, ref TestTextInstances, ref mylbpTextInstances);
 
-            Int32 Iterator = lstBoxInLoop.SelectedIndex;
+            Int32 intSelectedIndex = lstBoxInLoop.SelectedIndex;
 
             // This must run before the loop. It refreshes the stored text for any item the user
             // edited by hand and relabels it, so that the loop skips those items.
@@ -41,7 +41,7 @@ namespace IxvoTro {
 
             // A single replace or undo covers only the selected index. If nothing is selected,
             // SelectedIndex is -1 and the array access fails.
-            int intLstStart = Iterator;
+            int intLstStart = intSelectedIndex;
             int intListLimit = intLstStart + 1;
 
             if (sender == SelectAllButton) {
@@ -69,10 +69,10 @@ namespace IxvoTro {
                 // for them.
                 if (strTag != CaptionTagOpposedPunct & strTag != CaptionTagOpposedPunctOption) {
 
-                    ((Word._Document)docTesting).UndoClear();
+                    docTesting.UndoClear();
 
-                    bool boFunctionCrashed = false;
-                    bool noWhiteSpace = false;
+                    bool boFixFailed = false;
+                    bool blNoChange = false;
 
                     Word.Range rngCurrentRange = rngInstances[PointInFunctionOnScreen, intListBoxIterator];
                     if ((rngCurrentRange != null) && (!string.IsNullOrEmpty(rngCurrentRange.Text))) {
@@ -194,7 +194,7 @@ namespace IxvoTro {
                                                     } else {
                                                         if (ibCheckListItem.DialogResult == DialogResult.Cancel)
 
-                                                            noWhiteSpace = true;
+                                                            blNoChange = true;
                                                     }
                                                 } finally {
                                                     if (ibCheckListItem != null) {
@@ -204,14 +204,14 @@ namespace IxvoTro {
                                                 }
 
                                             } else {
-                                                noWhiteSpace = true;
+                                                blNoChange = true;
                                             }
 
-                                            if (!noWhiteSpace) {
+                                            if (!blNoChange) {
                                                 if (strCheckListItemTrim != rngCurrentRange.Text) {
                                                     ReplaceFunction(ref rngCurrentRange, strCheckListItemTrim);
                                                 } else {
-                                                    noWhiteSpace = true;
+                                                    blNoChange = true;
                                                 }
 
                                             }
@@ -318,7 +318,7 @@ namespace IxvoTro {
                                             }
 
                                             if (strUpload != string.Empty) {
-                                                bool blUploadAtEnd = true;
+                                                bool blUploadFirst = true;
                                                 // The new text goes before the existing text unless
                                                 // some non-empty style setting differs from
                                                 // Settings1. In that case it is appended after the
@@ -329,7 +329,7 @@ namespace IxvoTro {
                                                         if (!string.IsNullOrEmpty(styleResults.arrSettings[intSetting, 0])) {
 
                                                             if (styleResults.arrSettings[intSetting, 1] != Settings1) {
-                                                                blUploadAtEnd = false;
+                                                                blUploadFirst = false;
                                                                 break;
                                                             }
                                                         }
@@ -337,7 +337,7 @@ namespace IxvoTro {
                                                 }
 
 
-                                                if (!blUploadAtEnd) {
+                                                if (!blUploadFirst) {
                                                     rngCurrentRange.InsertAfter(CommaString + strUpload +
                                                                                   CommaBracket);
                                                 } else {
@@ -345,7 +345,7 @@ namespace IxvoTro {
                                                     rngCurrentRange.InsertAfter(CommaBracket);
                                                 }
                                             } else {
-                                                noWhiteSpace = true;
+                                                blNoChange = true;
                                             }
                                             break;
 
@@ -395,7 +395,7 @@ namespace IxvoTro {
                                             break;
                                     }
                                 } catch {
-                                    boFunctionCrashed = true;
+                                    boFixFailed = true;
                                 }
                             }
                         }
@@ -405,13 +405,13 @@ namespace IxvoTro {
                         // which later loops skip.
                         if (rngCurrentRange.Text != null) {
                             if (strWrongText == rngCurrentRange.Text) {
-                                boFunctionCrashed = true;
+                                boFixFailed = true;
                             }
                         }
 
 
-                        if ((!boFunctionCrashed)) {
-                            if (!noWhiteSpace) {
+                        if ((!boFixFailed)) {
+                            if (!blNoChange) {
                                 if (sender != SelectAllButton) {
                                     if (!Properties.Settings.Default.MultiDoc) {
                                         ShowMessage("PIT-3364", string.Empty, false);
@@ -506,7 +506,7 @@ namespace IxvoTro {
 
             //Different replace methods are needed when text has track changes on and where the text is the same length as the new text to OR there is only a string of one character e.g "a", "A" or "a.."
 
-            bool blUseTryCatchMethod = false;
+            bool blUseCharByCharMethod = false;
             int intNoOfCharsInReplaceRng = 0;
             // An empty or null range text sends the call down the second branch with a character
             // count of 0.
@@ -525,20 +525,20 @@ namespace IxvoTro {
                         if (intNoOfCharsInReplaceRng > 1) {
 
                             if (wordVersion != 9) {
-                                blUseTryCatchMethod = true;
-                            } else if ((((Word._Document)docTesting).TrackRevisions) == false) {
-                                blUseTryCatchMethod = true;
+                                blUseCharByCharMethod = true;
+                            } else if (docTesting.TrackRevisions == false) {
+                                blUseCharByCharMethod = true;
                             }
                         }
                     }
                 }
             } else {
-                blUseTryCatchMethod = false;
+                blUseCharByCharMethod = false;
             }
 
-            if (blUseTryCatchMethod) {
+            if (blUseCharByCharMethod) {
                 //trying new replacement method for all others - a bit slower but seems to work in all cases better than the one below which instead would stop mid way through big strings.
-                ((Word._Application)wordApp).ScreenUpdating = false;
+                wordApp.ScreenUpdating = false;
 
                 
 
@@ -589,7 +589,7 @@ namespace IxvoTro {
                 }
 
 
-                ((Word._Application)wordApp).ScreenUpdating = true;
+                wordApp.ScreenUpdating = true;
 
 
 
@@ -740,7 +740,7 @@ namespace IxvoTro {
                     }
 
                 } else {
-                    ((Word._Application)wordApp).ScreenUpdating = false;
+                    wordApp.ScreenUpdating = false;
 
 
 
@@ -810,7 +810,7 @@ namespace IxvoTro {
                     // the whole replacement. This matters because the range is passed by ref and
                     // reused afterwards.
                     ReplaceRng.SetRange(intStartPosChar, ReplaceRng.End);
-                    ((Word._Application)wordApp).ScreenUpdating = true;
+                    wordApp.ScreenUpdating = true;
                 }
             }
 
