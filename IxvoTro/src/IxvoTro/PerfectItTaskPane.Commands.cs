@@ -116,8 +116,7 @@ namespace IxvoTro
                 Directory.CreateDirectory(this.appDataFolder);
             }
 
-            string strPath = Path.Combine(this.appDataFolder, "HarnessHistory.txt");
-            return strPath;
+            return Path.Combine(this.appDataFolder, "HarnessHistory.txt");
         }
 
         private void DoStyleTest()
@@ -866,7 +865,7 @@ namespace IxvoTro
 
         private void ZoomAdjustQuickFix_Load(object sender, EventArgs e)
         {
-            string strWVPath;
+            string strRestorePath;
             System.IO.StreamWriter sw;
             Exception err;
 
@@ -874,10 +873,10 @@ namespace IxvoTro
             {
                 if ((this.isClosing))
                 {
-                    strWVPath = Path.Combine(this.appDataFolder, "StyleRestore.txt");
+                    strRestorePath = Path.Combine(this.appDataFolder, "StyleRestore.txt");
                     try
                     {
-                        using (sw = new StreamWriter(strWVPath))
+                        using (sw = new StreamWriter(strRestorePath))
                         {
                             sw.Write(this.docTesting.Name);
                         }
@@ -968,8 +967,7 @@ namespace IxvoTro
 
         public ADXWordTaskPane TaskPane()
         {
-            ADXWordTaskPane drTest = this;
-            return drTest;
+            return this;
         }
 
         private void HarnessCasesChanged(object sender, EventArgs e)
@@ -1173,8 +1171,7 @@ namespace IxvoTro
 
             // The result is read after ShowDialog returns, so it reflects the button the user
             // pressed.
-            DialogResult answer = frmUserMsg.DialogResult;
-            return answer;
+            return frmUserMsg.DialogResult;
         }
     }
 }
