@@ -21,7 +21,7 @@ namespace IxvoTro
             wordApp.ScreenUpdating = false;
 
             int intChanges = 0;
-            int intCharType = 0;
+            int intFirstPass = 0;
             // Pass count for the pattern loop below. It is set to 10 further down whatever this
             // branch chooses.
             int intFinalLoop = 1;
@@ -68,7 +68,7 @@ namespace IxvoTro
                 }
                 catch (COMException e)
                 {
-                    intCharType = 1;
+                    intFirstPass = 1;
                     intFinalLoop = 10;
                 }
             }
@@ -82,7 +82,7 @@ namespace IxvoTro
             // pattern. If Find throws, it is swapped between period and comma and the search is
             // retried.
             string strCommaSeperator = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator; //get system comma seperator
-            // Passes run from intCharType up to 9. Cases 7 and 8 have their own patterns, and
+            // Passes run from intFirstPass up to 9. Cases 7 and 8 have their own patterns, and
             // every other number falls through to default.
             intFinalLoop = 10;
             string workingString = string.Empty;
@@ -100,7 +100,7 @@ namespace IxvoTro
                 bool blnCommaError = false;
                 // Each pass re-scans the document from the start with its own pattern, so a space
                 // removed by an earlier pass is not counted again.
-                for (int i = intCharType; i < intFinalLoop; i++)
+                for (int i = intFirstPass; i < intFinalLoop; i++)
                 {
                     docRange.SetRange(0, intMaxEnd);
                     blnContinue = true;
@@ -446,13 +446,13 @@ namespace IxvoTro
             //reput the track changes if we changed it
             docTesting.ShowRevisions = blnToggleRevisions;
             wordApp.ScreenUpdating = true;
-            string intChangesStr = Constant.cstrFrench + Constant.cstrFeminin;
+            string strChangesSuffix = Constant.cstrFrench + Constant.cstrFeminin;
             // The plural suffix is added for every count other than 1, including 0.
             if (intChanges != 1)
             {
-                intChangesStr = intChangesStr + Constant.cstrEs;
+                strChangesSuffix = strChangesSuffix + Constant.cstrEs;
             }
-            ShowMessage(Constant.cstrRemoved + intChanges + intChangesStr + Constant.cstrWith + Constant.cstrTwoSpaces + Constant.cstrSpace + Constant.cstrBetweenCharacters, string.Empty, false);
+            ShowMessage(Constant.cstrRemoved + intChanges + strChangesSuffix + Constant.cstrWith + Constant.cstrTwoSpaces + Constant.cstrSpace + Constant.cstrBetweenCharacters, string.Empty, false);
             if (blnErrorFound)
             {
                 // The error form is shown only after the count message, and only when something
@@ -470,7 +470,7 @@ namespace IxvoTro
             wordApp.ScreenUpdating = false;
 
             int intChanges = 0;
-            int intCharType = 0;
+            int intFirstPass = 0;
             int intFinalLoop = 1;
             if (blnSelectionSearch)
             {
@@ -517,7 +517,7 @@ namespace IxvoTro
                 }
                 catch (COMException e)
                 {
-                    intCharType = 1;
+                    intFirstPass = 1;
                     intFinalLoop = 10;
                 }
             }
@@ -531,30 +531,30 @@ namespace IxvoTro
 
             try
             {
-                for (int i = intCharType; i < intFinalLoop; i++)
+                for (int i = intFirstPass; i < intFinalLoop; i++)
                 {
                     // j picks the character placed after the spaces in the plain-text patterns:
                     // full stop, period, comma, "!" or "?".
                     for (int j = 0; j < 5; j++)
                     {
                         docRange.SetRange(0, intMaxEnd);
-                        string strSpaces = string.Empty;
+                        string strAfterSpaces = string.Empty;
                         switch (j)
                         {
                             case 0:
-                                strSpaces = Constant.cstrFullStop;
+                                strAfterSpaces = Constant.cstrFullStop;
                                 break;
                             case 1:
-                                strSpaces = Constant.cstrPeriod;
+                                strAfterSpaces = Constant.cstrPeriod;
                                 break;
                             case 2:
-                                strSpaces = Constant.cstrComma;
+                                strAfterSpaces = Constant.cstrComma;
                                 break;
                             case 3:
-                                strSpaces = "!";
+                                strAfterSpaces = "!";
                                 break;
                             case 4:
-                                strSpaces = "?";
+                                strAfterSpaces = "?";
                                 break;
                         }
                         blnContinue = true;
@@ -562,7 +562,7 @@ namespace IxvoTro
                         {
                             try
                             {
-                                // The wildcard pass 0 ignores strSpaces, so only its first j
+                                // The wildcard pass 0 ignores strAfterSpaces, so only its first j
                                 // iteration runs.
                                 if (i == 0 && j > 0)
                                 {
@@ -583,13 +583,13 @@ namespace IxvoTro
                                             break;
                                         case 1: //Western US
                                             wordApp.Selection.Find.MatchWildcards = false;
-                                            workingString = Constant.cstrFullStop + Constant.cstrSpace + Convert.ToString(Constant.cstrSpace) + strSpaces;
+                                            workingString = Constant.cstrFullStop + Constant.cstrSpace + Constant.cstrSpace + strAfterSpaces;
                                             break;
                                         case 7: //Eastern UK
-                                            workingString = Constant.cstrCircle + Constant.cstrSpace + strSpaces;
+                                            workingString = Constant.cstrCircle + Constant.cstrSpace + strAfterSpaces;
                                             break;
                                         case 8: //Eastern US
-                                            workingString = Constant.cstrFullStop + Constant.cstrSpace + strSpaces;
+                                            workingString = Constant.cstrFullStop + Constant.cstrSpace + strAfterSpaces;
                                             break;
                                         default:
                                             workingString = Constant.cstrFullStop + Constant.cstrSpace + Constant.cstrSpace + workingString;
@@ -718,14 +718,14 @@ namespace IxvoTro
             //reput the track changes if we changed it
             docTesting.ShowRevisions = blnToggleRevisions;
             wordApp.ScreenUpdating = true;
-            string intChangesStr = Constant.cstrFrench + Constant.cstrFeminin;
+            string strChangesSuffix = Constant.cstrFrench + Constant.cstrFeminin;
             if (intChanges != 1)
             {
-                intChangesStr = intChangesStr + Constant.cstrEs;
+                strChangesSuffix = strChangesSuffix + Constant.cstrEs;
             }
             // The count covers successful deletions from all passes. A delete that throws is not
             // counted.
-            ShowMessage(Constant.cstrRemoved + intChanges + intChangesStr + Constant.cstrWith + Constant.cstrOneSpace + Constant.cstrAfterFullStop, string.Empty, false);
+            ShowMessage(Constant.cstrRemoved + intChanges + strChangesSuffix + Constant.cstrWith + Constant.cstrOneSpace + Constant.cstrAfterFullStop, string.Empty, false);
             if (blnErrorFound)
             {
                 ShowErrorFormAndContinue(logger.ToString(), true);
