@@ -148,9 +148,9 @@ namespace IxvoTro {
                                 // expected and actual counts is put in front.
                                 strLog = strLog.Replace(ResourceStrings.Get(1446268493), ResourceStrings.Get(1446268509));
 
-                                Test PMT = new Test(0, 1, System.String.Empty);
+                                Test clsSummaryTest = new Test(0, 1, System.String.Empty);
                                 
-                                strLog = PMT.LogSummary(expectedCounts, actualCounts) + strLog;
+                                strLog = clsSummaryTest.LogSummary(expectedCounts, actualCounts) + strLog;
 
 
                                 ReportDisplay repDis = new ReportDisplay(strLog.Replace(ResourceStrings.Get(1446268574), ResourceStrings.Get(1446268646)), ResourceStrings.Get(1446272282));
@@ -328,45 +328,45 @@ namespace IxvoTro {
                 }
             }
 
-            bool[] arrModWordsPerPara = new bool[countOfParasInCurrentDoc+1];
+            bool[] arrSameWordCount = new bool[countOfParasInCurrentDoc+1];
 
             // Marks paragraphs whose word count is unchanged at the same position. Index 0 is
             // included, and it is 0 on both sides.
             for (int n = 0; n <= loopTo; n++) {
                 if (arr_tmpWordsPerPara[n] == arrWordsPerPara[n]) {
-                    arrModWordsPerPara[n] = true;
+                    arrSameWordCount[n] = true;
                 } else {
-                    arrModWordsPerPara[n] = false;
+                    arrSameWordCount[n] = false;
                 }
             }
 
 
-            bool blnFurtherInformation = false;
-            int intCountTrueInARow = 0;
+            bool blnRealign = false;
+            int intChangedInARow = 0;
             // Full realignment runs only once three non-empty paragraphs in a row have changed
             // word counts. Smaller edits keep the old types and refresh only the word counts.
             for (int n = 0; n <= arr_tmpWordsPerPara.GetUpperBound(0); n++)
             {
                 if (arr_tmpWordsPerPara[n] != 0)
                 {
-                    if (arrModWordsPerPara[n])
+                    if (arrSameWordCount[n])
                     {
-                        intCountTrueInARow = 0;
+                        intChangedInARow = 0;
                     }
                     else
                     {
-                        intCountTrueInARow += 1;
+                        intChangedInARow += 1;
 
-                        if (intCountTrueInARow == 3)
+                        if (intChangedInARow == 3)
                         {
-                            blnFurtherInformation = true;
+                            blnRealign = true;
                             break;
                         }
                     }
                 }
             }
 
-            if (blnFurtherInformation) 
+            if (blnRealign) 
             {
                 string strDebug = string.Empty;
 
@@ -958,9 +958,9 @@ namespace IxvoTro {
         {
             string writeStringForComment = null;
 
-            string owner;
+            string scopeText;
             string reviewer;
-            string startText;
+            string commentText;
 
             ReportDisplay repDis;
 
@@ -984,21 +984,21 @@ namespace IxvoTro {
                     {
                         try
                         {
-                            owner = oneComment.Scope.Text;
+                            scopeText = oneComment.Scope.Text;
                             reviewer = oneComment.Author;
-                            startText = oneComment.Range.Text;
-                            if (!String.IsNullOrEmpty(startText))
+                            commentText = oneComment.Range.Text;
+                            if (!String.IsNullOrEmpty(commentText))
                             {
-                                writeStringForComment += ResourceStrings.Get(1446272030) + oneComment.Index + ResourceStrings.Get(1446272109) + startText;
+                                writeStringForComment += ResourceStrings.Get(1446272030) + oneComment.Index + ResourceStrings.Get(1446272109) + commentText;
 
                                 if (!String.IsNullOrEmpty(reviewer))
                                 {
                                     writeStringForComment += ResourceStrings.Get(1446272118) + reviewer + ResourceStrings.Get(1446255789);
-                                    if (!String.IsNullOrEmpty(owner))
+                                    if (!String.IsNullOrEmpty(scopeText))
                                     {
-                                        if ((!String.IsNullOrEmpty(owner.Trim()) && (owner.Length > 1)))
+                                        if ((!String.IsNullOrEmpty(scopeText.Trim()) && (scopeText.Length > 1)))
                                         {
-                                            writeStringForComment += ResourceStrings.Get(1446272066) + owner.Trim() + ResourceStrings.Get(1446265518);
+                                            writeStringForComment += ResourceStrings.Get(1446272066) + scopeText.Trim() + ResourceStrings.Get(1446265518);
                                         }
                                     }
                                 }
