@@ -102,9 +102,6 @@ namespace IxvoTro
                         }
                     }
                 }
-                //*******************************************************//
-                //**STEP 2 fill arrays of fixs **//
-                //*******************************************************//
                 oFix.arrTextFromRanges = MainMatchTexts;
                 oFix.arrMainTextFromRanges = MainMatchTexts;
                 oFix.logger = logger;
@@ -259,9 +256,6 @@ namespace IxvoTro
             }
             if (blnArraysEmpty == false)
             {
-                //*******************************************************//
-                //**STEP 4 configure stuff for the form**//
-                //*******************************************************//
                 if (PointInFunctionOnScreen < (arrCountResults.GetUpperBound(0)))
                 {
                     PointInFunctionOnScreen++;
@@ -430,14 +424,14 @@ namespace IxvoTro
                                 {
                                     // Amber is the default light. Green is used only for the cases
                                     // below.
-                                    TrafficLight ndxImage = TrafficLight.Amber;
+                                    TrafficLight light = TrafficLight.Amber;
                                     if (intCounter == 0)
                                     {
                                         // For tests 14 and 18 the first item is shown green. The
                                         // default selection later skips it and starts at index 1.
                                         if (FunctionChooser == 14 || FunctionChooser == 18)
                                         {
-                                            ndxImage = TrafficLight.Green;
+                                            light = TrafficLight.Green;
                                         }
 
                                     }
@@ -445,7 +439,7 @@ namespace IxvoTro
                                     {
                                         if (MainListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter] != "No unpaired delimiters found")
                                         {
-                                            ndxImage = TrafficLight.Green;
+                                            light = TrafficLight.Green;
                                         }
 
                                     }
@@ -460,9 +454,9 @@ namespace IxvoTro
                                         // gets a green light.
                                         if (MainListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter] == "0 Results" || MainListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter] == "No Discrepancy")
                                         {
-                                            ndxImage = TrafficLight.Green;
+                                            light = TrafficLight.Green;
                                         }
-                                        AddListItem(FirstTaskList, MainListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter], ndxImage, AddOrReplace.Add, MainListState, 0);
+                                        AddListItem(FirstTaskList, MainListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter], light, AddOrReplace.Add, MainListState, 0);
                                     }
                                     else
                                     {
@@ -478,15 +472,15 @@ namespace IxvoTro
                                                         {
                                                             if (arrMainMatches[PointInFunctionOnScreen, intCounter].Start > 0)
                                                             {
-                                                                ndxImage = TrafficLight.Green;
+                                                                light = TrafficLight.Green;
 
                                                                 if (!String.IsNullOrEmpty(MainListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter]))
                                                                 {
-                                                                    AddListItem(FirstTaskList, MainListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter], ndxImage, AddOrReplace.Add, MainListState, 0);
+                                                                    AddListItem(FirstTaskList, MainListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter], light, AddOrReplace.Add, MainListState, 0);
                                                                 }
                                                                 else
                                                                 {
-                                                                    AddListItem(FirstTaskList, "No Discrepancy", ndxImage, AddOrReplace.Add, MainListState, 0);
+                                                                    AddListItem(FirstTaskList, "No Discrepancy", light, AddOrReplace.Add, MainListState, 0);
                                                                 }
                                                             }
                                                         }
@@ -701,7 +695,7 @@ namespace IxvoTro
                                 {
                                     for (int intCounter = 0; intCounter < arrCountResults[PointInFunctionOnScreen, 1]; intCounter++)
                                     {
-                                        TrafficLight intImageNo = TrafficLight.Amber;
+                                        TrafficLight light = TrafficLight.Amber;
                                         if (arrReverseRanges[PointInFunctionOnScreen, intCounter] != null)
                                         {
 
@@ -709,9 +703,9 @@ namespace IxvoTro
                                             {
                                                 if (ReverseListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter] == "0 Results" || ReverseListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter] == "No Discrepancy")
                                                 {
-                                                    intImageNo = TrafficLight.Green;
+                                                    light = TrafficLight.Green;
                                                 }
-                                                AddListItem(ReverseMatchList, ReverseListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter], intImageNo, AddOrReplace.Add, ReverseListState, 0);
+                                                AddListItem(ReverseMatchList, ReverseListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter], light, AddOrReplace.Add, ReverseListState, 0);
                                             }
                                         }
                                         else
@@ -731,14 +725,14 @@ namespace IxvoTro
                                                             {
                                                                 if (arrReverseRanges[PointInFunctionOnScreen, intCounter].Start > 0)
                                                                 {
-                                                                    intImageNo = TrafficLight.Green;
+                                                                    light = TrafficLight.Green;
                                                                     if (!String.IsNullOrEmpty(ReverseListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter]))
                                                                     {
-                                                                        AddListItem(ReverseMatchList, ReverseListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter], intImageNo, AddOrReplace.Add, ReverseListState, 0);
+                                                                        AddListItem(ReverseMatchList, ReverseListState.arrListBoxCurrentText[PointInFunctionOnScreen, intCounter], light, AddOrReplace.Add, ReverseListState, 0);
                                                                     }
                                                                     else
                                                                     {
-                                                                        AddListItem(ReverseMatchList, "No Discrepancy", intImageNo, AddOrReplace.Add, ReverseListState, 0);
+                                                                        AddListItem(ReverseMatchList, "No Discrepancy", light, AddOrReplace.Add, ReverseListState, 0);
                                                                     }
                                                                 }
                                                             }
