@@ -28,14 +28,14 @@ namespace IxvoTro
 
         private const string PeriodString = ".";
         // Check 16 writes a definition as "full form (ABBR)" or "ABBR (full form)".
-        private const string CommaString = " (";
-        private const string CommaBracket = ")";
+        private const string OpenBracketString = " (";
+        private const string CloseBracketString = ")";
         // Option index of a style-sheet setting's first option (0 is "not set").
         private const string Settings1 = "1";
 
         // Closing quotes: right single (soft) and right double.
         private const string strClosingSoft = "\u2019";
-        private const string strFzQuoteClosing = "\u201D";
+        private const string strClosingDouble = "\u201D";
         // Left and right double quotes, and the straight double and single quotes typed for them.
         private const int LQuote = 8220;
         private const char RQuote = '\u201D';

@@ -139,7 +139,7 @@ namespace IxvoTro
                     }
                     // A closing quote given as "before" is carried ahead of the dash, so it
                     // survives the replacement.
-                    if (strPunctuationBefore == strFzQuoteClosing || strPunctuationBefore == strClosingSoft)
+                    if (strPunctuationBefore == strClosingDouble || strPunctuationBefore == strClosingSoft)
                     {
                         strPunctuationAfter = strPunctuationBefore + strPunctuationAfter;
                     }
@@ -164,7 +164,7 @@ namespace IxvoTro
 
                             case 7:
                                 {
-                                    strPunctuationAfter = strFzQuoteClosing + strPunctuationAfter;
+                                    strPunctuationAfter = strClosingDouble + strPunctuationAfter;
                                 }
                                 break;
                             case 9:

@@ -338,11 +338,11 @@ namespace IxvoTro {
 
 
                                                 if (!blUploadFirst) {
-                                                    rngCurrentRange.InsertAfter(CommaString + strUpload +
-                                                                                  CommaBracket);
+                                                    rngCurrentRange.InsertAfter(OpenBracketString + strUpload +
+                                                                                  CloseBracketString);
                                                 } else {
-                                                    rngCurrentRange.InsertBefore(strUpload + CommaString);
-                                                    rngCurrentRange.InsertAfter(CommaBracket);
+                                                    rngCurrentRange.InsertBefore(strUpload + OpenBracketString);
+                                                    rngCurrentRange.InsertAfter(CloseBracketString);
                                                 }
                                             } else {
                                                 blNoChange = true;
