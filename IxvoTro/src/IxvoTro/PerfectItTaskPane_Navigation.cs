@@ -681,7 +681,7 @@ namespace IxvoTro {
         /// Checks 16 and 6 add leftFormText. Check 8 adds the text of the first main match for the
         /// entry. Any other check adds both leftFormText and rightFormText.
         /// </summary>
-        void OnAddStyleItemClick(object e, EventArgs t) {
+        void OnAddStyleItemClick(object sender, EventArgs e) {
             switch (this.FunctionChooser) {
                 case 16:
                     this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, string.Empty, string.Empty, this.leftFormText, string.Empty, string.Empty);
@@ -711,7 +711,7 @@ namespace IxvoTro {
         /// pair with rightFormText in the third argument and leftFormText in the fourth.
         /// OnAcceptLeftClick uses the opposite order.
         /// </summary>
-        void OnAcceptRightClick(object e, EventArgs t) {
+        void OnAcceptRightClick(object sender, EventArgs e) {
             this.currentTest.editMode = TorvoTor.PerfectIt.Tests.Test.EditorMode.rcl;
             if (this.currentTest.TestBespoke() == false) {
                 this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, this.leftFormText, this.rightFormText, string.Empty, string.Empty, string.Empty);
@@ -762,7 +762,7 @@ namespace IxvoTro {
         /// Mirror of OnAcceptRightClick for the left form: the pair order is swapped, the default
         /// bespoke index is 1, and matching for checks 21 and 22 is against leftFormText.
         /// </summary>
-        void OnAcceptLeftClick(object e, EventArgs t) {
+        void OnAcceptLeftClick(object sender, EventArgs e) {
             this.currentTest.editMode = TorvoTor.PerfectIt.Tests.Test.EditorMode.rcl;
             if (this.currentTest.TestBespoke() == false) {
                 this.styleDefinitions.AddItem(this.FunctionChooser, this.styleDefinitions.CurrentStyle, this.rightFormText, this.leftFormText, string.Empty, string.Empty, string.Empty);
@@ -838,13 +838,13 @@ namespace IxvoTro {
             string[,] strPoints = new string[1, 1];
 
             MyListBoxProperties mylbp1 = new MyListBoxProperties();
-            ListBox e1 = this.getListBoxProperties(ref wrMatches, ref strListBoxText, ref strPoints, ref mylbp1);
+            ListBox lstActive = this.getListBoxProperties(ref wrMatches, ref strListBoxText, ref strPoints, ref mylbp1);
 
             bool blnEnableFix = false;
             // Fix-all is enabled when at least one item has none of the four status texts, meaning
             // it is still open.
             if (this.currentTest.ActivateFixAll()) {
-                for (int i = 0; i < e1.Items.Count; i++) {
+                for (int i = 0; i < lstActive.Items.Count; i++) {
                     string strStatus = mylbp1.arrListBoxCurrentText[this.PointInFunctionOnScreen, i];
                     if ((strStatus != ResourceStrings.aj(1446267320))
                             && (strStatus != ResourceStrings.aj(1446264955))
@@ -862,7 +862,7 @@ namespace IxvoTro {
             }
 
             // With no selection, the first item's status is used.
-            int intSelectedIndex = e1.SelectedIndex;
+            int intSelectedIndex = lstActive.SelectedIndex;
             if (intSelectedIndex == -1) {
                 intSelectedIndex = 0;
             }
@@ -921,13 +921,13 @@ namespace IxvoTro {
 
             // Unchanged items are marked only when no errors were recorded.
             if (!this.hasErrors) {
-                this.MarkUnchangedItems(e1, strPoints, wrMatches, mylbp1);
+                this.MarkUnchangedItems(lstActive, strPoints, wrMatches, mylbp1);
             }
 
-            this.UpdateItemCountLabel(e1);
+            this.UpdateItemCountLabel(lstActive);
         }
 
-        void OnMainListSelected(object e, EventArgs t) {
+        void OnMainListSelected(object sender, EventArgs e) {
             try {
                 if (this.IsTopmostListBox(this.FirstTaskList) == true) {
                     // Selecting from any list sets FirstPassCounter to 4 before the document
@@ -937,11 +937,11 @@ namespace IxvoTro {
                 }
             }
             catch (System.Exception ex) {
-                this.HandleError(ex, e, true);
+                this.HandleError(ex, sender, true);
             }
         }
 
-        void OnReverseListSelected(object e, EventArgs t) {
+        void OnReverseListSelected(object sender, EventArgs e) {
             try {
                 if (this.IsTopmostListBox(this.ReverseMatchList) == true) {
                     this.FirstPassCounter = 4;
@@ -949,7 +949,7 @@ namespace IxvoTro {
                 }
             }
             catch (System.Exception ex) {
-                this.HandleError(ex, e, true);
+                this.HandleError(ex, sender, true);
             }
 
         }
@@ -958,17 +958,17 @@ namespace IxvoTro {
         /// A list counts as active only when it is at child index 0, the top of the z-order, so
         /// selection events from lists hidden behind it are ignored.
         /// </summary>
-        private bool IsTopmostListBox(ListBox e) {
+        private bool IsTopmostListBox(ListBox lstBox) {
             bool blnPass = true;
 
-            if (this.Controls.GetChildIndex(e) != 0) {
+            if (this.Controls.GetChildIndex(lstBox) != 0) {
                 blnPass = false;
             }
 
             return blnPass;
         }
 
-        void OnExtraReverseListSelected(object e, EventArgs t) {
+        void OnExtraReverseListSelected(object sender, EventArgs e) {
             try {
                 if (this.IsTopmostListBox(this.ExtraReverseMatchList) == true) {
                     this.FirstPassCounter = 4;
@@ -976,11 +976,11 @@ namespace IxvoTro {
                 }
             }
             catch (System.Exception ex) {
-                this.HandleError(ex, e, true);
+                this.HandleError(ex, sender, true);
             }
         }
 
-        void OnExtraMainListSelected(object e, EventArgs t) {
+        void OnExtraMainListSelected(object sender, EventArgs e) {
             try {
                 if (this.IsTopmostListBox(this.ExtraMatchList) == true) {
                     this.FirstPassCounter = 4;
@@ -988,7 +988,7 @@ namespace IxvoTro {
                 }
             }
             catch (System.Exception ex) {
-                this.HandleError(ex, e, true);
+                this.HandleError(ex, sender, true);
             }
         }
     }
