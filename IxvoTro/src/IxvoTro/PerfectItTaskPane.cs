@@ -224,7 +224,7 @@ namespace IxvoTro
 
                 appDataFolder = System.IO.Path.Combine(appdata, Properties.Settings.Default.AppSettingsFolder);
                 
-                string intelFile = System.IO.Path.Combine(appDataFolder, Properties.Settings.Default.AppSettingsLogFile);
+                string logFilePath = System.IO.Path.Combine(appDataFolder, Properties.Settings.Default.AppSettingsLogFile);
                 
 
                 // In single-document mode the log is emptied once it passes 4000 bytes and created
@@ -232,13 +232,13 @@ namespace IxvoTro
                 // In MultiDoc mode the file is left to grow.
                 if (!Properties.Settings.Default.MultiDoc)
                 {
-                    System.IO.FileInfo existingLogFile = new System.IO.FileInfo(intelFile);
+                    System.IO.FileInfo existingLogFile = new System.IO.FileInfo(logFilePath);
                     if (existingLogFile.Exists)
                     {
                         long lngLogFile = existingLogFile.Length;
                         if (lngLogFile > 4000L)
                         {
-                            using (System.IO.StreamWriter sw = new System.IO.StreamWriter(intelFile))
+                            using (System.IO.StreamWriter sw = new System.IO.StreamWriter(logFilePath))
                             {
                                 sw.Write(string.Empty);
                             }
@@ -246,7 +246,7 @@ namespace IxvoTro
                     }
                     else
                     {
-                        using (System.IO.StreamWriter sw = new System.IO.StreamWriter(intelFile))
+                        using (System.IO.StreamWriter sw = new System.IO.StreamWriter(logFilePath))
                         {
                             sw.Write(string.Empty);
                         }
