@@ -507,9 +507,9 @@ namespace IxvoTro
             {
                 ShowContextHelp(sender);
             }
-            catch (Exception ogd)
+            catch (Exception ex)
             {
-                HandleError(ogd, sender, true);
+                HandleError(ex, sender, true);
             }
         }
 
@@ -519,9 +519,9 @@ namespace IxvoTro
             {
                 ShowContextHelp(sender);
             }
-            catch (Exception ogd)
+            catch (Exception ex)
             {
-                HandleError(ogd, sender, true);
+                HandleError(ex, sender, true);
             }
         }
 
@@ -531,9 +531,9 @@ namespace IxvoTro
             {
                 ShowContextHelp(sender);
             }
-            catch (Exception ogd)
+            catch (Exception ex)
             {
-                HandleError(ogd, sender, true);
+                HandleError(ex, sender, true);
             }
         }
 
@@ -621,9 +621,9 @@ namespace IxvoTro
                     }
                 }
             }
-            catch (Exception ogd)
+            catch (Exception ex)
             {
-                HandleError(ogd, sender, true);
+                HandleError(ex, sender, true);
             }
         }
 
