@@ -336,7 +336,7 @@ namespace IxvoTro
             {
                 try
                 {
-                    System.Text.StringBuilder strWB = new StringBuilder();
+                    System.Text.StringBuilder sbParaRows = new StringBuilder();
                     // Index 0 is skipped. A row is written only where both arrays have an entry at
                     // j.
                     for (int j = 1; j <= this.gatherInfo.arrExpectedParaTypes.GetUpperBound(0); j++)
@@ -360,7 +360,7 @@ namespace IxvoTro
                                 }
                             }
 
-                            strWB.Append(
+                            sbParaRows.Append(
                                 Convert.ToString(
                                     this.docTesting.Name + ",," + j + ",," + this.gatherInfo.arrExpectedParaTypes[j] + ",," + this.gatherInfo.arrParagraphStrings[j] + "\r\n"));
                         }
@@ -368,7 +368,7 @@ namespace IxvoTro
 
                     // All rows are appended at once here. If an exception is thrown partway, none
                     // of this document's paragraph rows reach lastErrorMessage.
-                    this.lastErrorMessage += strWB.ToString();
+                    this.lastErrorMessage += sbParaRows.ToString();
                 }
                 catch (Exception)
                 {
