@@ -15,11 +15,11 @@ internal sealed class WordDocumentReplacer
 
   public BitFactory.Logging.MemoryLogger logger;
 
-  public bool isEnabled;
+  public bool hitError;
 
   public bool useSelection;
 
-  public int documentKind;
+  public int checkNumber;
 
   public Word.Application wordApp;
 
@@ -27,7 +27,7 @@ internal sealed class WordDocumentReplacer
 
   public TorvoTor.PerfectIt.Tests.Preferences preferences;
 
-  public int retryCount;
+  public int wordVersion;
 
   public void AddCallback(WordDocumentReplacer.ProgressCallback callback)
   {
@@ -101,8 +101,8 @@ internal sealed class WordDocumentReplacer
             range.SetRange(searchRange.Start, searchRange.End);
             return true;
           }
-          // For documentKind 19 only the current cell is searched.
-          if (this.documentKind != 19)
+          // For checkNumber 19 only the current cell is searched.
+          if (this.checkNumber != 19)
           {
             Word.Range nextCell = searchRange;
             object direction = Word.WdCollapseDirection.wdCollapseEnd;
@@ -715,7 +715,7 @@ internal sealed class WordDocumentReplacer
   /// extraCountResults become the numbers of ranges found; rows SearchFunctions.GoPastResults
   /// passes over, and rows left without a main match, are dropped, and when no row is left every
   /// grid is null. The paragraph checks (20-30) give a row per paragraph: those rows are grouped
-  /// by column 0 and kept in classicCounts. An error raises isEnabled and goes to the logger.
+  /// by column 0 and kept in classicCounts. An error raises hitError and goes to the logger.
   /// </summary>
   public void Fixes(
     int[] expectedTypes,
@@ -737,7 +737,7 @@ internal sealed class WordDocumentReplacer
       if (countResults == null || stringResults == null)
         return;
       TorvoTor.PerfectIt.Tests.SearchFunctions search = new TorvoTor.PerfectIt.Tests.SearchFunctions();
-      search.FunctionChooser = this.documentKind;
+      search.FunctionChooser = this.checkNumber;
       search.arrStringResults = stringResults;
       List<Word.Range>[,] found;
       if (search.ResultsBasedOnParagraph())
@@ -797,15 +797,15 @@ internal sealed class WordDocumentReplacer
       extraReverseMatches = grids[3];
       // Check 16 is shown as one set whose item j is row j's abbreviation, so its string rows
       // stay as they are.
-      if (this.documentKind != 16)
+      if (this.checkNumber != 16)
         stringResults = keptStrings;
       countResults = keptCounts;
     }
     catch (Exception ex)
     {
-      this.isEnabled = true;
+      this.hitError = true;
       if (this.logger != null)
-        this.logger.Log(BitFactory.Logging.LogSeverity.Error, "Fixes could not place the results of check " + this.documentKind + " in the document.", ex);
+        this.logger.Log(BitFactory.Logging.LogSeverity.Error, "Fixes could not place the results of check " + this.checkNumber + " in the document.", ex);
     }
   }
 
@@ -831,7 +831,7 @@ internal sealed class WordDocumentReplacer
     search.arrReverseStringsUCase = new string[rows];
     search.SetUpGroupArrays();
     // Checks 4, 5 and 9 keep the forms they search in columns 2 and 3, "|"-separated.
-    int formColumn = this.documentKind == 4 || this.documentKind == 5 || this.documentKind == 9 ? 2 : 0;
+    int formColumn = this.checkNumber == 4 || this.checkNumber == 5 || this.checkNumber == 9 ? 2 : 0;
     List<Word.Range> hits = new List<Word.Range>();
     List<int> hitRows = new List<int>();
     HashSet<string> searched = new HashSet<string>();
@@ -880,7 +880,7 @@ internal sealed class WordDocumentReplacer
               // that allow a possessive or plural ending look past the term with
               // IsFollowedByPunctuation; check 6 takes in the rest of the word below.
               bool openingPunctuation = false;
-              bool inWord = this.TouchesWordCharacter(hit, ref openingPunctuation, !search.blnAllowApostropheOrS && this.documentKind != 6);
+              bool inWord = this.TouchesWordCharacter(hit, ref openingPunctuation, !search.blnAllowApostropheOrS && this.checkNumber != 6);
               if (!inWord && search.blnAllowApostropheOrS)
                 inWord = !this.IsFollowedByPunctuation(ref hit);
               if (inWord)
@@ -922,7 +922,7 @@ internal sealed class WordDocumentReplacer
       int row;
       // SearchFunctions sets up no forms for check 32: a heading is the row it was searched for,
       // written as the row gives it.
-      if (this.documentKind == 32)
+      if (this.checkNumber == 32)
       {
         row = hitRows[index];
         isMain = text == stringResults[row, 0];
@@ -936,18 +936,18 @@ internal sealed class WordDocumentReplacer
         continue;
       // A find word holding a capital (group 1 of checks 3, 6, 7 and 8) counts only in its own
       // case.
-      if ((this.documentKind == 3 || this.documentKind == 6 || this.documentKind == 7 || this.documentKind == 8) && countResults[row, 2] == 1 && hit.Text != stringResults[row, isMain ? 0 : 1])
+      if ((this.checkNumber == 3 || this.checkNumber == 6 || this.checkNumber == 7 || this.checkNumber == 8) && countResults[row, 2] == 1 && hit.Text != stringResults[row, isMain ? 0 : 1])
         continue;
       // Checks 11 and 18 report what follows the defining span: for 11 the span is the reverse
       // form, for 18 the main one.
-      if (this.documentKind == 11 || this.documentKind == 18)
+      if (this.checkNumber == 11 || this.checkNumber == 18)
       {
-        if (this.documentKind == 11 ? isReverse : isMain)
+        if (this.checkNumber == 11 ? isReverse : isMain)
           spanFound[row] = true;
         else if (!spanFound[row])
           continue;
       }
-      if (this.documentKind == 6)
+      if (this.checkNumber == 6)
       {
         int end;
         do
@@ -963,7 +963,7 @@ internal sealed class WordDocumentReplacer
       found[row, list].Add(hit);
       // The last main item of check 12 is the definition (its reverse match); check 18's full
       // forms after the span are its main items too.
-      if ((this.documentKind == 12 || this.documentKind == 18) && isReverse)
+      if ((this.checkNumber == 12 || this.checkNumber == 18) && isReverse)
         found[row, list - 1].Add(hit);
       takenEnd = hit.End;
       located[row, 0] = found[row, 0].Count;
@@ -972,7 +972,7 @@ internal sealed class WordDocumentReplacer
       stopped[row] = !lookAgain;
     }
 
-    if (this.documentKind == 16)
+    if (this.checkNumber == 16)
     {
       // One set: item j is the first use of row j's abbreviation, so rows without one go.
       List<Word.Range>[,] single = WordDocumentReplacer.NewLists(1);
@@ -1058,15 +1058,15 @@ internal sealed class WordDocumentReplacer
           stringResults[group, column] = classicStrings[paragraph, column];
       }
       bool inStep = classicCounts[paragraph, 1] == classicCounts[paragraph, 2];
-      bool allShown = this.documentKind == 27 || this.documentKind == 29 || this.documentKind == 30;
+      bool allShown = this.checkNumber == 27 || this.checkNumber == 29 || this.checkNumber == 30;
       Word.Range range = this.ParagraphRange(gather, paragraph, localTypes);
       if (!inStep || allShown)
       {
-        if (this.documentKind == 30 && inStep)
+        if (this.checkNumber == 30 && inStep)
           stringResults[group, 0] += "UnpairedIndex" + found[group, 0].Count + "UnpairedIndex";
         found[group, 0].Add(range);
       }
-      if (inStep && this.documentKind != 27 && this.documentKind != 29)
+      if (inStep && this.checkNumber != 27 && this.checkNumber != 29)
         found[group, 1].Add(range);
       countResults[group, 0] = found[group, 0].Count;
       countResults[group, 1] = found[group, 1].Count;
@@ -1082,7 +1082,7 @@ internal sealed class WordDocumentReplacer
   private Word.Range ParagraphRange(IxvoTro.GatherInfo gather, int paragraph, int[] localTypes)
   {
     Word.Range range = this.activeDocument.Paragraphs.Item(paragraph).Range;
-    switch (this.documentKind)
+    switch (this.checkNumber)
     {
       case 21:
       case 22:

@@ -45,7 +45,7 @@ namespace UnitTests.AddIn
 
         private static WordDocumentReplacer Replacer(Word.Document doc, int check)
         {
-            return new WordDocumentReplacer { logger = new MemoryLogger(), activeDocument = doc, documentKind = check, preferences = new Preferences() };
+            return new WordDocumentReplacer { logger = new MemoryLogger(), activeDocument = doc, checkNumber = check, preferences = new Preferences() };
         }
 
         private static Test Run(int check, Word.Document doc, Action<Test> fill)
@@ -141,7 +141,7 @@ namespace UnitTests.AddIn
 
             fix.Fixes(null, ref main, ref reverse, ref extraMain, ref extraReverse, ref strings, ref counts, ref extraCounts, ref classic, null, new Test(1, 1, "An e mail."), string.Empty);
 
-            Assert.True(fix.isEnabled);
+            Assert.True(fix.hitError);
             Assert.Contains("Fixes could not place the results of check 1", fix.logger.ToString());
             Assert.Null(main);
         }

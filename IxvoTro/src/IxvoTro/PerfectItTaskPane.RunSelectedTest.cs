@@ -839,15 +839,15 @@ namespace IxvoTro
 
                             // The replacer gets Word's version (wordVersion), the logger, the selection
                             // flag and the document it works on.
-                            newFix.retryCount = wordVersion;
+                            newFix.wordVersion = wordVersion;
                             newFix.logger = logger;
                             newFix.useSelection = blnSelectionSearch;
                             newFix.activeDocument = docTesting;
-                            newFix.documentKind = FunctionChooser;
+                            newFix.checkNumber = FunctionChooser;
                             newFix.wordApp = wordApp;
-                            // isEnabled starts false and is raised by the replacer when it hits an
+                            // hitError starts false and is raised by the replacer when it hits an
                             // error.
-                            newFix.isEnabled = false;
+                            newFix.hitError = false;
 
                             newFix.AddCallback(new WordDocumentReplacer.ProgressCallback(ApplyProgressStep));
 
@@ -875,10 +875,10 @@ namespace IxvoTro
                                 boolFixError = true;
                             }
 
-                            // A raised isEnabled flag on the replacer is only logged with the
+                            // A raised hitError flag on the replacer is only logged with the
                             // replacer's logger. It leaves boolFixError as it is, so this case on
                             // its own never shows the error form.
-                            if (newFix.isEnabled)
+                            if (newFix.hitError)
                             {
                                 errorMessage = ErrorInfo("Error raised when getting fixes.");
                                 logger = newFix.logger;
