@@ -215,15 +215,6 @@ internal sealed class StyleCheckEngine
 				{
 					newGroup = true;
 				}
-				else
-				{
-					// A group still open at the last paragraph has nothing to close it, so its end
-					// is set here.
-					if (i == lastIndex)
-					{
-						groups[groupIndex, 2] = i;
-					}
-				}
 				if (newGroup)
 				{
 					inGroup = true;
@@ -235,10 +226,12 @@ internal sealed class StyleCheckEngine
 					groups[groupIndex, 1] = i;
 					groups[groupIndex, 3] = previousNonBlank[i, 0];
 					groups[groupIndex, 4] = previousNonBlank[i, 1];
-					if (i == lastIndex)
-					{
-						groups[groupIndex, 2] = i;
-					}
+				}
+				// A group still open at the last paragraph, new or continued, has nothing to close
+				// it, so its end is set here.
+				if (i == lastIndex)
+				{
+					groups[groupIndex, 2] = i;
 				}
 				// Once set to 2, the marker stays 2 for the group. It selects the alternate
 				// house-style key below.
