@@ -83,7 +83,7 @@ namespace TorvoTor.PerfectIt.Tests {
 								if ((int.TryParse(arrFnStringFromRangeFirstWord[intCounterParaGen], out intNextAlphaValue) && intNextAlphaValue == (intLastNumber + 1))) {
 									intLengthAlphaRow++;
 									blnIgnoreFalseAlpha = true;
-									intLastNumber = Convert.ToInt32(arrFnStringFromRangeFirstWord[intCounterParaGen]);
+									intLastNumber = intNextAlphaValue;
 								} else {
 									if ((intLengthAlphaRow > 2)) {
 										if ((blnIgnoreFalseAlpha)) {
