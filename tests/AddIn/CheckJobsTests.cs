@@ -47,8 +47,12 @@ namespace UnitTests.AddIn
             var enabled = new List<bool>();
             pane.EnabledChanged += (sender, e) => enabled.Add(pane.Enabled);
 
+            pane.strPhrasesInCaps = "|Earlier Document|";
             // Without a style sheet check 3 finds nothing.
             StartBehindLicence(3, 4);
+
+            // The start keeps the names GatherInfo reads (none without body text), not an earlier run's.
+            Assert.Equal(string.Empty, pane.strPhrasesInCaps);
 
             Assert.True(Field<bool[]>("TestCompleted")[3]);
             Assert.Equal(4, pane.FunctionChooser);

@@ -116,7 +116,7 @@ namespace IxvoTro
 
         #region General paragraph type gather methods
 
-        public void getDocumentInfo(string strNamesInThisDoc)
+        public void getDocumentInfo(ref string strNamesInThisDoc)
         {
             // get sections of document
             int intParasInDoc = document.Paragraphs.Count;

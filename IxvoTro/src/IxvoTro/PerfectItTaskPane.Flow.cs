@@ -90,7 +90,7 @@ namespace IxvoTro
             gatherInfo.WordApp = wordApp;
             gatherInfo.useSelectionText = blnSelectionSearch;
             gatherInfo.UpdateForm += new GatherInfo.UpdateFormHandler(ApplyProgressStep);
-            gatherInfo.getDocumentInfo(strPhrasesInCaps);
+            gatherInfo.getDocumentInfo(ref strPhrasesInCaps);
             documentSections = gatherInfo.oSections;
         }
 

@@ -443,7 +443,8 @@ namespace IxvoTro
                                 if ((FunctionChooser == 20) || (FunctionChooser == 26))
                                 {
                                     // Heading-caps data for tests 20 and 26 depends on
-                                    // strPhrasesInCaps, which test 19 stores after it runs.
+                                    // strPhrasesInCaps: the names GatherInfo found, or what test
+                                    // 19 stores after it runs.
                                     gatherInfo.getDocumentInfoCheckHeadingCaps
                                         (FunctionChooser, strPhrasesInCaps, wordVersion);
 
@@ -754,8 +755,8 @@ namespace IxvoTro
 
                     if (FunctionChooser == 19)
                     {
-                        // Only test 19 produces the capitalised phrases that later heading, bullet
-                        // and table tests read.
+                        // Test 19's capitalised phrases replace the names GatherInfo found for
+                        // the later heading, bullet and table tests.
                         strPhrasesInCaps = currentTest.strPhrasesInCaps;
                     }
 
